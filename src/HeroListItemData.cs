@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class HeroListItemData : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,56 @@
+using UnityEngine;
+using Spine.Unity;
+
+public class LangPackSpineUI : MonoBehaviour
+{
+    private bool mStarted;
+
+    private string[] skinNames = new string[]{
+        "jpn",
+        "eng"
+    };
+
+
+    public string GetSkinName()
+    {
+        if (skinNames != null && skinNames.Length > (int)LangPack.langType && skinNames[(int)LangPack.langType] != null)
+        {
+            return skinNames[(int)LangPack.langType];
+        }
+        return "default";
+    }
+    public string value
+    {
+        set
+        {
+            if (!string.IsNullOrEmpty(value))
+            {
+                SkeletonAnimation texture = base.GetComponent<SkeletonAnimation>();
+
+                if (texture != null)
+                {
+                    texture.skeleton.SetSkin(value);
+                }
+            }
+        }
+    }
+
+    void OnEnable()
+    {
+        if (mStarted)
+        {
+            this.OnChangeLang();
+        }
+
+    }
+    void Start()
+    {
+        mStarted = true;
+        this.OnChangeLang();
+    }
+    public void OnChangeLang()
+    {
+        this.value = GetSkinName();
+    }
+
+}

@@ -1,0 +1,4 @@
+using UnityEngine;
+
+// データ配列クラス
+public abstract class ListDataBase : Nullable {}

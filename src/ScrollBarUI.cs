@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ScrollBarUI : MonoBehaviour {
+    void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}

@@ -1,0 +1,6 @@
+namespace Talvovik.Social
+{
+  public class SocialPlatform : BaseSocialPlatform
+  {
+  }
+}

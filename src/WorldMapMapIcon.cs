@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class WorldMapMapIcon : MonoBehaviour
+{
+	public int[] stageIds;
+	public Vector3[] positions;
+
+	public void Refresh()
+	{
+		bool not_exist = true;
+		
+		for(int i = 0; i < stageIds.Length; i ++)
+		{
+			if(!StageTable.stageDataList.ContainsKey(stageIds[i]))
+			{
+				not_exist = false;
+				transform.localPosition = positions[i];
+				break;
+			}
+		}
+
+		gameObject.SetActive(!not_exist);
+	}
+}
