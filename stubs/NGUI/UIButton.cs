@@ -1,0 +1,4 @@
+// Stand-in for NGUI's UIButton: a button that can be switched on and off (isEnabled, from UIButtonColor).
+public class UIButton : UIButtonColor
+{
+}

@@ -1,0 +1,143 @@
+// The stand-in engine's own API (not Unity's): the player's and the tests' handle on frames, scenes, native messages and GUI presses.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public static class Engine
+	{
+		public static float FrameTime = 1f / 30f;
+		public static string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
+		public static string DataPath = Path.Combine(Path.GetTempPath(), "earthkeeper");
+
+		internal static readonly Dictionary<string, Action> Builders = new Dictionary<string, Action>();
+		static readonly Queue<string[]> s_messages = new Queue<string[]>();
+		internal static readonly List<string> Presses = new List<string>();
+		internal static bool s_quit;
+
+		public static bool QuitRequested { get { return s_quit; } }
+
+		public static void RegisterScene(string name, Action build)
+		{
+			Builders[name] = build;
+		}
+
+		public static void UnitySendMessage(string objectName, string method, string message)
+		{
+			lock (s_messages)
+				s_messages.Enqueue(new string[] { objectName, method, message });
+		}
+
+		public static void Press(string label)
+		{
+			lock (Presses)
+				Presses.Add(label);
+		}
+
+		// Sends OnApplicationPause(paused) to every active behaviour, as when the app goes to / comes back from the background.
+		public static void Pause(bool paused)
+		{
+			foreach (MonoBehaviour mb in Runtime.Scripts.ToArray())
+				if (!mb.m_destroyed && mb.m_gameObject.activeInHierarchy)
+					Runtime.Call(mb, "OnApplicationPause", paused);
+		}
+
+		public static void Frame()
+		{
+			// native messages
+			while (true)
+			{
+				string[] m;
+				lock (s_messages)
+				{
+					if (s_messages.Count == 0)
+						break;
+					m = s_messages.Dequeue();
+				}
+				GameObject go = GameObject.Find(m[0]);
+				if (go == null)
+					Debug.LogError("SendMessage: object " + m[0] + " not found!");
+				else
+					go.SendMessage(m[1], m[2]);
+			}
+			UnityEngine.SceneManagement.SceneManager.LoadPending();
+
+			// Start (once, before the first Update)
+			bool started = true;
+			for (int pass = 0; started && pass < 10; pass++)
+			{
+				started = false;
+				foreach (MonoBehaviour mb in Runtime.Scripts.ToArray())
+					if (!mb.m_started && mb.m_awakened && Runs(mb))
+					{
+						mb.m_started = true;
+						started = true;
+						IEnumerator routine = Runtime.Call(mb, "Start") as IEnumerator;
+						if (routine != null && Runs(mb))
+							mb.StartCoroutine(routine);
+					}
+			}
+			Each("Update");
+			Runtime.ResumeCoroutines(false);
+			Each("LateUpdate");
+			Runtime.ResumeCoroutines(true);
+			GUI.BeginFrame();
+			foreach (MonoBehaviour mb in Runtime.Scripts.ToArray())
+				if (Runs(mb))
+				{
+					GUI.s_current = mb;
+					Runtime.Call(mb, "OnGUI");
+				}
+			GUI.s_current = null;
+			Runtime.DestroyPending();
+			Time.Advance();
+		}
+
+		static bool Runs(MonoBehaviour mb)
+		{
+			return !mb.m_destroyed && mb.m_enabled && mb.m_gameObject.activeInHierarchy;
+		}
+
+		static void Each(string message)
+		{
+			foreach (MonoBehaviour mb in Runtime.Scripts.ToArray())
+				if (mb.m_started && Runs(mb))
+					Runtime.Call(mb, message);
+		}
+
+		public static bool Run(float seconds, Func<bool> until = null)
+		{
+			int frames = (int)Math.Ceiling(seconds / FrameTime - 1e-4);
+			for (int i = 0; i < frames; i++)
+			{
+				if (s_quit || (until != null && until()))
+					return true;
+				Frame();
+			}
+			return s_quit || (until != null && until());
+		}
+
+		public static void Reset()
+		{
+			foreach (GameObject go in Runtime.Roots())
+				Runtime.DestroyNow(go);
+			Runtime.Objects.Clear();
+			Runtime.Scripts.Clear();
+			Runtime.Coroutines.Clear();
+			Runtime.PendingDestroy.Clear();
+			Runtime.CurrentScene = "";
+			UnityEngine.SceneManagement.SceneManager.Forget();
+			lock (s_messages)
+				s_messages.Clear();
+			lock (Presses)
+				Presses.Clear();
+			GUI.Forget();
+			Resources.Forget();
+			PlayerPrefs.Forget();
+			Time.Forget();
+			s_quit = false;
+		}
+	}
+}
