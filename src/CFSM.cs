@@ -88,7 +88,7 @@ public abstract class CFSM
 	// If this msg id is defined not to be delay until an update is called, then it can be
 	// invoked imediately from here. Otherwise it will be stored in a queue, and when an update
 	// is called the queued messages will be processed in that sequence.
-	public static void SendFSMMessage( TObject tObject, FSM_INPUT nInputID, float stateTotalTime, object param = null ) { 
+	public static void SendFSMMessage( TObject tObject, FSM_INPUT nInputID, float stateTotalTime = 0f, object param = null ) { 
 		if ( tObject != null ) {
 			CFSMMsg msg = new CFSMMsg() { m_nInputID = nInputID, m_param = param, m_stateTotalTime = stateTotalTime };
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using CytaVan;
+using SkillSystem;
 
 public class EKActionData : Entity
 {

@@ -4,6 +4,8 @@ using System.Globalization;
 
 public class Item : Entity
 {
+    public enum ItemType { atk = 1, def, money }
+
     protected CytaVan.CSecureVar<int> se_itemId = new CytaVan.CSecureVar<int>();
     protected CytaVan.CSecureVar<int> se_hasCount = new CytaVan.CSecureVar<int>();
 

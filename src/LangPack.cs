@@ -10,6 +10,7 @@ public static class LangPack
 		JPN,
 		ENG,
 		OutOfIndex,
+		MAX = OutOfIndex,
 	}
 
 	public enum LangCode

@@ -9,6 +9,7 @@ public class Record : Entity
         Total = 0,
         Weekly,
         ToDay,
+        Today = ToDay,
         OutOfIndex,
     }
 

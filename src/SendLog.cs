@@ -26,7 +26,23 @@ public class SendLog
 		MissionAccept = 18,
 		EFCReset = 19,
 		PVPStart = 20,
-		PVPEnd = 21
+		PVPEnd = 21,
+		Rune_Sell = 22,
+
+		login = Login,
+		selectUnit = GameStart,
+		battleResult = GameEnd,
+		start_pvp_battle = PVPStart,
+		end_pvp_battle = PVPEnd,
+		del_friends = FriendDelete,
+		add_friends_candidate = FriendRequest,
+		push_friend = FriendAccept,
+		UnitMix = UnitCombine,
+		UnitSell = SellUnit,
+		GetAchievements = AchievementAccept,
+		MissionRewardAccept = MissionAccept,
+		Event_Lobby_BuyProduct = BuyProduct,
+		Event_Revenue_Purchase_Result = Purchase
 	}
 
 	public enum TrackEvent
@@ -38,6 +54,11 @@ public class SendLog
 		level30,			
 		level40,
 		level50,			
+		level60,
+		level70,
+		level80,
+		level90,
+		level99,
 		Charagacya,
 		runegacya,
 		Purchase,

@@ -171,6 +171,8 @@ public class StageData
         PVP,
         GuildWar,
         OutOfIndex,
+        Normal = Stage,
+        NORMAL = Stage,
     }
 
     public int stageID

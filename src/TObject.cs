@@ -24,6 +24,7 @@ public class TObject : baseObject
 
     public enum MoveDir
     {
+        None = Left,
         Left = 0,
         Right
     }

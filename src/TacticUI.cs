@@ -1,5 +1,5 @@
 using UnityEngine;
-using DataTable;
+using Lorneren;
 using System.Collections.Generic;
 
 public class TacticUI : LobbyUI

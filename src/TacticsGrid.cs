@@ -5,7 +5,7 @@ public class TacticsGrid : ListGridBase {
 	
 	List<ListDataBase> tacticItems;
 	
-	public void UpdateList(List<TacticsObjectData> tacticDatas, int index, bool refresh)
+	public void UpdateList(List<TacticsObjectData> tacticDatas, int index, bool refresh = false)
  	{
 		if (tacticItems==null)
 			tacticItems = new List<ListDataBase>();

@@ -11,7 +11,7 @@ public class TacticsObjectData : ListDataBase {
 	/// 6: 기본적으로 경험치 획득량 증가
 	/// 7: 쿨타임 감소
 	/// </summary>
-	public enum TacticsType{ energyCharge, maxEnergy, hitPoint, attack, leadership, gatherGold, gatherExp, coolTime, OutOfIndex }
+	public enum TacticsType{ energyCharge, maxEnergy, hitPoint, attack, leadership, gatherGold, gatherExp, coolTime, OutOfIndex, Max = OutOfIndex }
 
 	public TacticsObjectData(TacticsType tacticsType)
 	{

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System;
-using DataTable;
+using Lorneren;
 
 public abstract class UI_Singleton<T> : MonoBehaviour where T : MonoBehaviour
 {

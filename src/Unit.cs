@@ -5,7 +5,7 @@ using System.Text;
 using System.Collections.Generic;
 using CytaVan;
 using Lorneren;
-using JSON;
+using static JSON;
 
 public class Unit : Entity
 {	
@@ -16,6 +16,8 @@ public class Unit : Entity
 		Summon,
 		Hero
 	}
+
+	public enum UnitClass { Support }
 	
 	protected bool m_isNew;
 	protected bool m_isEnemy = false;

@@ -44,6 +44,7 @@ public class User
         Yellow = 7,
         White = 8,
         OutOfIndex,
+        Guardian = OutOfIndex,
 	}
 
 

@@ -4,7 +4,7 @@ using UnityEngine;
 using System.Security.Cryptography;
 using System.Linq;
 using Object = System.Object;
-using NativePluginUtil;
+using static NE.Hsp.NativePluginUtil;
 
 namespace NE.Hsp{
 	public class HSPCallbackManager : MonoBehaviour {
