@@ -1,0 +1,4 @@
+// クレジット表示のポップアップ
+public class CreditPopup : EarthKeeperPopupUI
+{
+}

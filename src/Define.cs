@@ -1,0 +1,4 @@
+// Files import this namespace of the game and take nothing from it.
+namespace Define
+{
+}

@@ -1,0 +1,10 @@
+public enum EKActionType
+{
+	None,
+	Attack,
+	Heal,
+	Summon,
+	Buff,
+	Debuff,
+	Param,
+}

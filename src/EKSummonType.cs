@@ -1,0 +1,5 @@
+public enum EKSummonType
+{
+	SummonUnit,
+	SummonEffect,
+}

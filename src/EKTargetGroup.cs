@@ -1,0 +1,7 @@
+public enum EKTargetGroup
+{
+	None,
+	Enemy,
+	Ally,
+	Self,
+}

@@ -1,0 +1,9 @@
+public enum EKTargetType
+{
+	None,
+	Foward,
+	Back,
+	Boss,
+	Week,
+	All,
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+// 유닛 머리 위의 상태이상 메시지
+public class EKUnitStatusMessage : MonoBehaviour
+{
+	private UnitObject m_owner;
+
+	public void init(UnitObject owner)
+	{
+		m_owner = owner;
+	}
+
+	// TODO [battle] 상태이상(owner.currentStatus)에 따른 메시지 표시 (프리팹을 모른다)
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+// イージング (t = 0..1)。前半は加速、後半は減速。
+public static class Easing
+{
+	public static float EaseInOut(float linearStep, EasingType type)
+	{
+		switch (type)
+		{
+			case EasingType.Cubic:
+				if (linearStep < 0.5f)
+					return 4f * linearStep * linearStep * linearStep;
+				float t = -2f * linearStep + 2f;
+				return 1f - t * t * t / 2f;
+		}
+		return linearStep;
+	}
+}

@@ -1,0 +1,54 @@
+using UnityEngine;
+
+// 結果画面: 出撃したユニットの列 (経験値の加算演出)
+public class EquipUnitSlotBelt : MonoBehaviour
+{
+	public float calcTime = 1.0f;		// 加算演出の長さ
+
+	private bool m_isCalc = false;
+	public bool isCalc { get { return m_isCalc; } }
+
+	private bool m_isComplete = false;
+	public bool isComplete { get { return m_isComplete; } }
+
+	private float m_calcTimer = 0f;
+
+	// インゲームの結果画面として表示する
+	public void ShowIngameUI()
+	{
+		gameObject.SetActive(true);
+		m_isCalc = false;
+		m_isComplete = false;
+		m_calcTimer = 0f;
+
+		// TODO [lobby]: 出撃スロットのユニット (User.myInfo.equipSlot) のアイコン・レベル表示
+	}
+
+	public void Calc()
+	{
+		if(m_isCalc == false)
+		{
+			m_isCalc = true;
+			m_isComplete = false;
+			m_calcTimer = 0f;
+		}
+	}
+
+	public void Skip()
+	{
+		m_isCalc = true;
+		m_isComplete = true;
+	}
+
+	void Update()
+	{
+		if(m_isCalc && !m_isComplete)
+		{
+			m_calcTimer += Time.deltaTime;
+			if(m_calcTimer >= calcTime)
+			{
+				m_isComplete = true;
+			}
+		}
+	}
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+// ワールドマップの同じステージにいるフレンドの一覧ポップアップ
+public class FriendListPopup : EarthKeeperPopupUI
+{
+	public FriendGrid friendGrid;
+
+	protected List<User.FriendInfo> m_friendList = new List<User.FriendInfo>();
+	public List<User.FriendInfo> friendList { get { return m_friendList; } }
+
+	public override void SetPopupInfo(PopupType popupType, object param)
+	{
+		base.SetPopupInfo(popupType, param);
+
+		List<User.FriendInfo> list = param as List<User.FriendInfo>;
+		m_friendList = list != null ? new List<User.FriendInfo>(list) : new List<User.FriendInfo>();
+
+		friendGrid.UpdateList(m_friendList, 0, false);
+	}
+
+	protected override void Refresh()
+	{
+		friendGrid.Refresh();
+	}
+}

@@ -1,0 +1,4 @@
+// フレンドポイント (友情) の説明ポップアップ
+public class FriendShipInfoPopup : EarthKeeperPopupUI
+{
+}

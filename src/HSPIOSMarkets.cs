@@ -1,0 +1,7 @@
+/// <summary>
+/// iOS market of the build (HSPUnityPluginController.iosMarket).
+/// </summary>
+public enum HSPIOSMarkets
+{
+	APPLE,
+}

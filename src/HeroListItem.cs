@@ -1,0 +1,21 @@
+using UnityEngine;
+
+// 英雄一覧の一個のセル
+public class HeroListItem : inventoryItemObjectBase
+{
+	public UILabel nameLabel;
+	public UILabel levelLabel;
+
+	protected override void _ApplyData()
+	{
+		Hero hero = m_inventoryItem as Hero;
+		gameObject.SetActive(hero != null);
+		if(hero == null)
+		{
+			return;
+		}
+
+		nameLabel.text = hero.unitData.name;
+		levelLabel.text = hero.level.ToString();
+	}
+}

@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using UnityEngine;
+
+// サーバーとの HTTP 通信。POST は別スレッドで送り、応答はメインスレッド (Update) でコールバックに渡す。
+// ここのフレームは実時間で進まないので、Update は送信中の応答が届くまで待つ (応答は送った次のフレームで渡る)。
+// セッションの Cookie は PlayerPrefsManager に保存して次のリクエストに付ける。
+public class HttpManager : MonoBehaviour
+{
+	public enum HttpStatus
+	{
+		Ok,
+		BadRequest,
+	}
+
+	private class Response
+	{
+		public bool ok;
+		public string text;
+		public string cookie;
+		public Exception error;
+		public Action<HttpStatus, JSONObject> callback;
+	}
+
+	private static readonly HttpClient s_client = new HttpClient() { Timeout = TimeSpan.FromSeconds(30) };
+	private static HttpManager s_instance;
+
+	private readonly ConcurrentQueue<Response> m_responses = new ConcurrentQueue<Response>();
+	private readonly SemaphoreSlim m_arrived = new SemaphoreSlim(0);
+	private int m_pending;
+
+	public static HttpManager Instance
+	{
+		get
+		{
+			if (s_instance == null)
+			{
+				GameObject go = new GameObject("HttpManager");
+				DontDestroyOnLoad(go);
+				s_instance = go.AddComponent<HttpManager>();
+			}
+			return s_instance;
+		}
+	}
+
+	// body (JSON テキスト) を url に POST する。callback はメインスレッドで呼ばれる:
+	// 2xx で応答が JSON なら (Ok, 応答)、それ以外の HTTP 応答は (BadRequest, 応答の JSON か null)、通信できない時は (BadRequest, null)
+	public void Post(string url, string body, Action<HttpStatus, JSONObject> callback)
+	{
+		string cookie = PlayerPrefsManager.GetCookieInfo();
+		m_pending++;
+		Task.Run(async () =>
+		{
+			Response response = new Response();
+			response.callback = callback;
+			try
+			{
+				using (HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, url))
+				{
+					request.Content = new StringContent(body, Encoding.UTF8, "application/json");
+					if (!string.IsNullOrEmpty(cookie))
+						request.Headers.TryAddWithoutValidation("Cookie", cookie);
+					using (HttpResponseMessage message = await s_client.SendAsync(request).ConfigureAwait(false))
+					{
+						response.ok = message.IsSuccessStatusCode;
+						response.text = await message.Content.ReadAsStringAsync().ConfigureAwait(false);
+						IEnumerable<string> setCookies;
+						if (message.Headers.TryGetValues("Set-Cookie", out setCookies))
+						{
+							foreach (string setCookie in setCookies)
+							{
+								response.cookie = setCookie.Split(';')[0].Trim();
+								break;
+							}
+						}
+					}
+				}
+			}
+			catch (Exception e)
+			{
+				response.ok = false;
+				response.error = e;
+			}
+			m_responses.Enqueue(response);
+			m_arrived.Release();
+		});
+	}
+
+	private void Update()
+	{
+		// このフレームの前に送ったものだけ (コールバックの中で送ったものは次のフレーム)
+		for (int count = m_pending; count > 0; count--)
+		{
+			if (!m_arrived.Wait(s_client.Timeout + TimeSpan.FromSeconds(5)))
+				break;
+			m_pending--;
+			Response response;
+			m_responses.TryDequeue(out response);
+			if (!string.IsNullOrEmpty(response.cookie))
+				PlayerPrefsManager.SetCookieInfo(response.cookie);
+
+			JSONObject data = null;
+			if (response.text != null)
+			{
+				try
+				{
+					data = new JSONObject(response.text);
+				}
+				catch (FormatException e)
+				{
+					Debug.LogWarning("HttpManager: the response is not JSON: " + e.Message);
+				}
+			}
+			if (response.error != null)
+				Debug.LogWarning("HttpManager: " + response.error.Message);
+
+			HttpStatus status = response.ok && data != null ? HttpStatus.Ok : HttpStatus.BadRequest;
+			if (response.callback != null)
+				response.callback(status, data);
+		}
+	}
+}

@@ -1,0 +1,631 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+
+// JSON オブジェクト: サーバーの応答とデータテーブルの行を読む。
+// 値は null / string / long / double / bool / JSONObject / List<object> で持つ。
+// ゲッターは寛容: 数値の文字列は数値として、数値は文字列として読める。キーがない・null・読めない時は既定値。
+public class JSONObject
+{
+	private Dictionary<string, object> m_fields = new Dictionary<string, object>();
+
+	public JSONObject()
+	{
+	}
+
+	// 空文字列は空のオブジェクト (DataTable はテーブルがない時に "" を渡す)
+	public JSONObject(string text)
+	{
+		if (string.IsNullOrWhiteSpace(text))
+			return;
+
+		Parser parser = new Parser(text);
+		object value = parser.ParseDocument();
+		JSONObject obj = value as JSONObject;
+		if (obj == null)
+			throw new FormatException("JSONObject: the text is not a JSON object");
+		m_fields = obj.m_fields;
+	}
+
+	public object Get(string key)
+	{
+		object value;
+		if (key != null && m_fields.TryGetValue(key, out value))
+			return value;
+		return null;
+	}
+
+	public int GetInt(string key, int defaultValue = 0)
+	{
+		double number;
+		if (!TryGetNumber(Get(key), out number))
+			return defaultValue;
+		return (int)number;
+	}
+
+	public long GetLong(string key, long defaultValue = 0)
+	{
+		object value = Get(key);
+		if (value is long)
+			return (long)value;
+		long parsed;
+		if (value is string && long.TryParse(((string)value).Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out parsed))
+			return parsed;
+		double number;
+		if (!TryGetNumber(value, out number))
+			return defaultValue;
+		return (long)number;
+	}
+
+	public float GetFloat(string key, float defaultValue = 0f)
+	{
+		double number;
+		if (!TryGetNumber(Get(key), out number))
+			return defaultValue;
+		return (float)number;
+	}
+
+	public string GetString(string key, string defaultValue = "")
+	{
+		object value = Get(key);
+		if (value == null)
+			return defaultValue;
+		if (value is string)
+			return (string)value;
+		if (value is JSONObject || value is List<object>)
+			return ToJson(value);
+		return ScalarToString(value);
+	}
+
+	// true / false, 0 以外の数値, 文字列 "true" / "false" / 数値
+	public bool GetBoolean(string key, bool defaultValue = false)
+	{
+		object value = Get(key);
+		if (value is bool)
+			return (bool)value;
+		if (value is string)
+		{
+			string text = ((string)value).Trim();
+			if (string.Equals(text, "true", StringComparison.OrdinalIgnoreCase))
+				return true;
+			if (string.Equals(text, "false", StringComparison.OrdinalIgnoreCase))
+				return false;
+		}
+		double number;
+		if (TryGetNumber(value, out number))
+			return number != 0;
+		return defaultValue;
+	}
+
+	public JSONObject GetJSONObject(string key)
+	{
+		return Get(key) as JSONObject;
+	}
+
+	// 配列の中のオブジェクト (オブジェクトでない要素は飛ばす)。配列でない時は null。
+	public List<JSONObject> GetJSONList(string key)
+	{
+		List<object> list = Get(key) as List<object>;
+		if (list == null)
+			return null;
+		List<JSONObject> result = new List<JSONObject>();
+		foreach (object item in list)
+		{
+			JSONObject obj = item as JSONObject;
+			if (obj != null)
+				result.Add(obj);
+		}
+		return result;
+	}
+
+	public List<int> GetIntList(string key)
+	{
+		List<int> result = new List<int>();
+		foreach (object item in GetScalarList(key))
+		{
+			double number;
+			if (TryGetNumber(item, out number))
+				result.Add((int)number);
+		}
+		return result;
+	}
+
+	public List<float> GetFloatList(string key)
+	{
+		List<float> result = new List<float>();
+		foreach (object item in GetScalarList(key))
+		{
+			double number;
+			if (TryGetNumber(item, out number))
+				result.Add((float)number);
+		}
+		return result;
+	}
+
+	public override string ToString()
+	{
+		return ToJson(this);
+	}
+
+	// 配列、または "1,2,3" / "1/2/3" の文字列、または数値ひとつ
+	private List<object> GetScalarList(string key)
+	{
+		object value = Get(key);
+		List<object> list = value as List<object>;
+		if (list != null)
+			return list;
+		List<object> result = new List<object>();
+		if (value is string)
+		{
+			string text = ((string)value).Trim();
+			if (text.StartsWith("[") && text.EndsWith("]"))
+				text = text.Substring(1, text.Length - 2);
+			foreach (string part in text.Split(new char[] { ',', '/' }, StringSplitOptions.RemoveEmptyEntries))
+				result.Add(part.Trim());
+		}
+		else if (value != null)
+		{
+			result.Add(value);
+		}
+		return result;
+	}
+
+	private static bool TryGetNumber(object value, out double number)
+	{
+		number = 0;
+		if (value is long)
+		{
+			number = (long)value;
+			return true;
+		}
+		if (value is double)
+		{
+			number = (double)value;
+			return true;
+		}
+		if (value is bool)
+		{
+			number = (bool)value ? 1 : 0;
+			return true;
+		}
+		if (value is string)
+			return double.TryParse(((string)value).Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out number);
+		return false;
+	}
+
+	private static string ScalarToString(object value)
+	{
+		if (value is bool)
+			return (bool)value ? "true" : "false";
+		if (value is double)
+			return ((double)value).ToString("R", CultureInfo.InvariantCulture);
+		if (value is long)
+			return ((long)value).ToString(CultureInfo.InvariantCulture);
+		return Convert.ToString(value, CultureInfo.InvariantCulture);
+	}
+
+	// 辞書・リスト・配列・数値型を JSONObject の値の形に揃える
+	private static object Normalize(object value)
+	{
+		if (value == null || value is string || value is bool || value is long || value is double || value is JSONObject)
+			return value;
+		if (value is Enum)
+			return Convert.ToInt64(value, CultureInfo.InvariantCulture);
+		if (value is float || value is decimal)
+			return Convert.ToDouble(value, CultureInfo.InvariantCulture);
+		if (value is int || value is short || value is byte || value is sbyte || value is ushort || value is uint || value is ulong)
+			return Convert.ToInt64(value, CultureInfo.InvariantCulture);
+		if (value is char)
+			return value.ToString();
+		IDictionary dictionary = value as IDictionary;
+		if (dictionary != null)
+		{
+			JSONObject obj = new JSONObject();
+			foreach (DictionaryEntry entry in dictionary)
+				obj.m_fields[Convert.ToString(entry.Key, CultureInfo.InvariantCulture)] = Normalize(entry.Value);
+			return obj;
+		}
+		IEnumerable enumerable = value as IEnumerable;
+		if (enumerable != null)
+		{
+			List<object> list = new List<object>();
+			foreach (object item in enumerable)
+				list.Add(Normalize(item));
+			return list;
+		}
+		return value.ToString();
+	}
+
+	#region 書き出し
+
+	// 値 (Dictionary / List / 配列 / JSONObject / スカラー) を JSON テキストにする。リクエストの本文にも使う。
+	internal static string ToJson(object value)
+	{
+		StringBuilder sb = new StringBuilder();
+		Write(sb, Normalize(value));
+		return sb.ToString();
+	}
+
+	private static void Write(StringBuilder sb, object value)
+	{
+		if (value == null)
+		{
+			sb.Append("null");
+		}
+		else if (value is string)
+		{
+			WriteString(sb, (string)value);
+		}
+		else if (value is JSONObject)
+		{
+			sb.Append('{');
+			bool first = true;
+			foreach (KeyValuePair<string, object> pair in ((JSONObject)value).m_fields)
+			{
+				if (!first)
+					sb.Append(',');
+				first = false;
+				WriteString(sb, pair.Key);
+				sb.Append(':');
+				Write(sb, pair.Value);
+			}
+			sb.Append('}');
+		}
+		else if (value is List<object>)
+		{
+			sb.Append('[');
+			bool first = true;
+			foreach (object item in (List<object>)value)
+			{
+				if (!first)
+					sb.Append(',');
+				first = false;
+				Write(sb, item);
+			}
+			sb.Append(']');
+		}
+		else if (value is double && (double.IsNaN((double)value) || double.IsInfinity((double)value)))
+		{
+			sb.Append("null");
+		}
+		else
+		{
+			sb.Append(ScalarToString(value));
+		}
+	}
+
+	private static void WriteString(StringBuilder sb, string text)
+	{
+		sb.Append('"');
+		foreach (char c in text)
+		{
+			switch (c)
+			{
+				case '"': sb.Append("\\\""); break;
+				case '\\': sb.Append("\\\\"); break;
+				case '\n': sb.Append("\\n"); break;
+				case '\r': sb.Append("\\r"); break;
+				case '\t': sb.Append("\\t"); break;
+				case '\b': sb.Append("\\b"); break;
+				case '\f': sb.Append("\\f"); break;
+				default:
+					if (c < 0x20)
+						sb.AppendFormat("\\u{0:x4}", (int)c);
+					else
+						sb.Append(c);
+					break;
+			}
+		}
+		sb.Append('"');
+	}
+
+	#endregion
+
+	#region TSV
+
+	// タブ区切りのテキスト (1 行目 = 列名) を行オブジェクトの JSON 配列にする。
+	// セルの書式:
+	//   空          → その列のキーを書かない (Get は null、GetXxx(key, def) は def)
+	//   数値        → 数値 (JSON の数値の書式のものだけ。"007" などは文字列のまま)
+	//   true/false  → 真偽値 (大文字小文字は問わない)
+	//   "[1,2,3]" か "1,2,3" (カンマを含む) → 配列 (GetIntList / GetFloatList で読む)。要素の数値は数値。
+	//     説明文のカンマはデータでは "[.]" と書く約束 (読む側が "," に戻す) なので、カンマは配列だけに使われる。
+	//   それ以外    → 文字列 ("a/b/c" のスラッシュ区切りは文字列のまま、読む側が分ける)
+	// 行末の \r は取る。空行と、全セルが空の行は飛ばす。
+	public static string TsvToJson(string tsv)
+	{
+		List<object> rows = new List<object>();
+		if (tsv == null)
+			return "[]";
+		if (tsv.Length > 0 && tsv[0] == '\uFEFF')
+			tsv = tsv.Substring(1);
+
+		string[] lines = tsv.Replace("\r\n", "\n").Replace('\r', '\n').Split('\n');
+		string[] header = null;
+		foreach (string line in lines)
+		{
+			if (line.Trim().Length == 0)
+				continue;
+			string[] cells = line.Split('\t');
+			if (header == null)
+			{
+				header = new string[cells.Length];
+				for (int i = 0; i < cells.Length; i++)
+					header[i] = cells[i].Trim();
+				continue;
+			}
+
+			JSONObject row = new JSONObject();
+			for (int i = 0; i < header.Length && i < cells.Length; i++)
+			{
+				if (header[i].Length == 0)
+					continue;
+				string cell = cells[i].Trim();
+				if (cell.Length == 0)
+					continue;
+				row.m_fields[header[i]] = CellValue(cell);
+			}
+			if (row.m_fields.Count > 0)
+				rows.Add(row);
+		}
+		return ToJson(rows);
+	}
+
+	private static object CellValue(string cell)
+	{
+		bool bracketed = cell.Length >= 2 && cell[0] == '[' && cell[cell.Length - 1] == ']' && cell != "[.]";
+		if (bracketed || cell.Contains(","))
+		{
+			string inner = bracketed ? cell.Substring(1, cell.Length - 2) : cell;
+			List<object> list = new List<object>();
+			foreach (string part in inner.Split(','))
+			{
+				string item = part.Trim();
+				if (item.Length > 0)
+					list.Add(ScalarCell(item));
+			}
+			return list;
+		}
+		return ScalarCell(cell);
+	}
+
+	private static object ScalarCell(string cell)
+	{
+		if (string.Equals(cell, "true", StringComparison.OrdinalIgnoreCase))
+			return true;
+		if (string.Equals(cell, "false", StringComparison.OrdinalIgnoreCase))
+			return false;
+		if (IsJsonNumber(cell))
+			return ParseNumber(cell);
+		return cell;
+	}
+
+	private static bool IsJsonNumber(string text)
+	{
+		int i = 0;
+		int n = text.Length;
+		if (i < n && text[i] == '-')
+			i++;
+		if (i >= n || !char.IsDigit(text[i]))
+			return false;
+		if (text[i] == '0' && i + 1 < n && char.IsDigit(text[i + 1]))
+			return false;
+		while (i < n && char.IsDigit(text[i]))
+			i++;
+		if (i < n && text[i] == '.')
+		{
+			i++;
+			if (i >= n || !char.IsDigit(text[i]))
+				return false;
+			while (i < n && char.IsDigit(text[i]))
+				i++;
+		}
+		if (i < n && (text[i] == 'e' || text[i] == 'E'))
+		{
+			i++;
+			if (i < n && (text[i] == '+' || text[i] == '-'))
+				i++;
+			if (i >= n || !char.IsDigit(text[i]))
+				return false;
+			while (i < n && char.IsDigit(text[i]))
+				i++;
+		}
+		return i == n;
+	}
+
+	private static object ParseNumber(string text)
+	{
+		long integer;
+		if (text.IndexOfAny(new char[] { '.', 'e', 'E' }) < 0 && long.TryParse(text, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out integer))
+			return integer;
+		return double.Parse(text, NumberStyles.Float, CultureInfo.InvariantCulture);
+	}
+
+	#endregion
+
+	#region 読み込み
+
+	private class Parser
+	{
+		private readonly string m_text;
+		private int m_pos;
+
+		public Parser(string text)
+		{
+			m_text = text;
+		}
+
+		public object ParseDocument()
+		{
+			if (m_text.Length > 0 && m_text[0] == '\uFEFF')
+				m_pos = 1;
+			object value = ParseValue();
+			SkipWhite();
+			if (m_pos < m_text.Length)
+				throw Error("unexpected text after the value");
+			return value;
+		}
+
+		private Exception Error(string message)
+		{
+			return new FormatException(string.Format("JSONObject: {0} at {1}", message, m_pos));
+		}
+
+		private void SkipWhite()
+		{
+			while (m_pos < m_text.Length && char.IsWhiteSpace(m_text[m_pos]))
+				m_pos++;
+		}
+
+		private object ParseValue()
+		{
+			SkipWhite();
+			if (m_pos >= m_text.Length)
+				throw Error("unexpected end");
+			char c = m_text[m_pos];
+			switch (c)
+			{
+				case '{': return ParseObject();
+				case '[': return ParseArray();
+				case '"': return ParseString();
+				case 't': Expect("true"); return true;
+				case 'f': Expect("false"); return false;
+				case 'n': Expect("null"); return null;
+			}
+			if (c == '-' || char.IsDigit(c))
+				return ParseNumberToken();
+			throw Error("unexpected character '" + c + "'");
+		}
+
+		private void Expect(string word)
+		{
+			if (string.CompareOrdinal(m_text, m_pos, word, 0, word.Length) != 0)
+				throw Error("expected " + word);
+			m_pos += word.Length;
+		}
+
+		private JSONObject ParseObject()
+		{
+			JSONObject obj = new JSONObject();
+			m_pos++;
+			SkipWhite();
+			if (m_pos < m_text.Length && m_text[m_pos] == '}')
+			{
+				m_pos++;
+				return obj;
+			}
+			while (true)
+			{
+				SkipWhite();
+				if (m_pos >= m_text.Length || m_text[m_pos] != '"')
+					throw Error("expected a key");
+				string key = ParseString();
+				SkipWhite();
+				if (m_pos >= m_text.Length || m_text[m_pos] != ':')
+					throw Error("expected ':'");
+				m_pos++;
+				obj.m_fields[key] = ParseValue();
+				SkipWhite();
+				if (m_pos >= m_text.Length)
+					throw Error("unexpected end");
+				if (m_text[m_pos] == ',')
+				{
+					m_pos++;
+					continue;
+				}
+				if (m_text[m_pos] == '}')
+				{
+					m_pos++;
+					return obj;
+				}
+				throw Error("expected ',' or '}'");
+			}
+		}
+
+		private List<object> ParseArray()
+		{
+			List<object> list = new List<object>();
+			m_pos++;
+			SkipWhite();
+			if (m_pos < m_text.Length && m_text[m_pos] == ']')
+			{
+				m_pos++;
+				return list;
+			}
+			while (true)
+			{
+				list.Add(ParseValue());
+				SkipWhite();
+				if (m_pos >= m_text.Length)
+					throw Error("unexpected end");
+				if (m_text[m_pos] == ',')
+				{
+					m_pos++;
+					continue;
+				}
+				if (m_text[m_pos] == ']')
+				{
+					m_pos++;
+					return list;
+				}
+				throw Error("expected ',' or ']'");
+			}
+		}
+
+		private string ParseString()
+		{
+			StringBuilder sb = new StringBuilder();
+			m_pos++;
+			while (true)
+			{
+				if (m_pos >= m_text.Length)
+					throw Error("unterminated string");
+				char c = m_text[m_pos++];
+				if (c == '"')
+					return sb.ToString();
+				if (c != '\\')
+				{
+					sb.Append(c);
+					continue;
+				}
+				if (m_pos >= m_text.Length)
+					throw Error("unterminated string");
+				char e = m_text[m_pos++];
+				switch (e)
+				{
+					case '"': sb.Append('"'); break;
+					case '\\': sb.Append('\\'); break;
+					case '/': sb.Append('/'); break;
+					case 'b': sb.Append('\b'); break;
+					case 'f': sb.Append('\f'); break;
+					case 'n': sb.Append('\n'); break;
+					case 'r': sb.Append('\r'); break;
+					case 't': sb.Append('\t'); break;
+					case 'u':
+						if (m_pos + 4 > m_text.Length)
+							throw Error("bad \\u escape");
+						sb.Append((char)int.Parse(m_text.Substring(m_pos, 4), NumberStyles.HexNumber, CultureInfo.InvariantCulture));
+						m_pos += 4;
+						break;
+					default:
+						throw Error("bad escape");
+				}
+			}
+		}
+
+		private object ParseNumberToken()
+		{
+			int start = m_pos;
+			while (m_pos < m_text.Length && "+-0123456789.eE".IndexOf(m_text[m_pos]) >= 0)
+				m_pos++;
+			string token = m_text.Substring(start, m_pos - start);
+			if (!IsJsonNumber(token))
+				throw Error("bad number '" + token + "'");
+			return ParseNumber(token);
+		}
+	}
+
+	#endregion
+}

@@ -1,0 +1,12 @@
+namespace Lorneren
+{
+	// テーブルの attackType / specialAttackType 列 (Util.Parse)
+	public enum AttackType
+	{
+		Nomal,
+		Fire,
+		Slow,
+		Defense,
+		Heal,
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// 選択画面 (SelectGrid / SelectObject が参照する)
+public class SelectWindow : MonoBehaviour
+{
+}

@@ -1,0 +1,10 @@
+public enum TakeType
+{
+	gold,
+	stone,
+	unit,
+	rune,
+	item,
+	hero,
+	friendPoint,
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+
+// 인게임 배속 버튼: 일시정지 중에는 시간을 멈추고, 풀리면 고른 배속으로 돌린다.
+public class TimeScaleButton : MonoBehaviour
+{
+	static TimeScaleButton s_instance;
+	public static TimeScaleButton Instance
+	{
+		get { return s_instance; }
+	}
+
+	private float m_timeScale = 1f;
+
+	void Awake()
+	{
+		s_instance = this;
+	}
+
+	void OnDestroy()
+	{
+		if (s_instance == this)
+		{
+			s_instance = null;
+		}
+	}
+
+	public void SetPause(bool isPause)
+	{
+		Time.timeScale = isPause ? 0f : m_timeScale;
+	}
+
+	public void HideButton()
+	{
+		gameObject.SetActive(false);
+	}
+
+	// TODO [battle] 배속 버튼 클릭 (x1/x2 전환)
+}

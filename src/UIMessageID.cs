@@ -1,0 +1,8 @@
+public enum UIMessageID
+{
+	ShowEFC,
+	OnClickPause,
+	OnClickExit,
+	SendResult,
+	SendPVPResult,
+}

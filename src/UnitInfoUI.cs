@@ -1,0 +1,72 @@
+using UnityEngine;
+
+// ユニットの情報 (モデル・名前) 表示
+public class UnitInfoUI : MonoBehaviour
+{
+	public Transform modelParent;		// ユニットのモデルを置く場所
+	public UILabel nameLabel;
+	public GameObject lockObject;		// 未収集のユニット
+
+	private UnitData m_unitData;
+	public UnitData unitData { get { return m_unitData; } }
+
+	private Unit m_unit;
+	public Unit unit { get { return m_unit; } }
+
+	public int depth { get; private set; }
+	public bool isLock { get; private set; }
+
+	public static UnitInfoUI CreateUI(UnitData unitData, Transform parent, Vector3 localPosition, int depth)
+	{
+		GameObject prefab = ResourcesManager.LoadAsset<GameObject>(AssetManager.AssetBundleType.Prefab, "UI/UnitInfoUI");
+		if(prefab == null)
+		{
+			return null;
+		}
+
+		GameObject obj = Instantiate(prefab) as GameObject;
+		obj.transform.parent = parent;
+		obj.transform.localPosition = localPosition;
+		obj.transform.localScale = Vector3.one;
+
+		UnitInfoUI infoUI = obj.GetComponent<UnitInfoUI>();
+		infoUI.ShowUI(unitData, depth, false);
+		return infoUI;
+	}
+
+	public void ShowUI(UnitData unitData, int depth, bool isLock)
+	{
+		m_unit = null;
+		m_unitData = unitData;
+		this.depth = depth;
+		this.isLock = isLock;
+
+		gameObject.SetActive(true);
+		if(lockObject != null)
+		{
+			lockObject.SetActive(isLock);
+		}
+		if(nameLabel != null)
+		{
+			nameLabel.text = unitData != null ? unitData.name : string.Empty;
+		}
+		if(modelParent != null)
+		{
+			modelParent.gameObject.SetActive(unitData != null);
+		}
+
+		// TODO [lobby]: ユニットの Spine モデルを modelParent に置き、depth の描画順で表示 (isLock はシルエット)
+	}
+
+	// 所持ユニットを表示する (null なら空欄)
+	public void ShowUI_Unit(Unit unit, int depth, bool isLock)
+	{
+		ShowUI(unit != null ? unit.unitData : null, depth, isLock);
+		m_unit = unit;
+	}
+
+	public void HideUI()
+	{
+		gameObject.SetActive(false);
+	}
+}
