@@ -91,8 +91,15 @@ namespace UnityEngine
 			foreach (Component c in m_components)
 				if (!c.m_destroyed && type.IsInstanceOfType(c))
 					return c;
-			if (m_placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !m_destroyed)
-				return AddComponent(type);
+			if (m_placeholder && typeof(Component).IsAssignableFrom(type) && !m_destroyed)
+			{
+				// A prefab is named after its main script: a popup's prefab asked for its base class answers with that script.
+				Type named = Runtime.FindType(name.Replace("(Clone)", ""));
+				if (named != null && type.IsAssignableFrom(named) && !named.IsAbstract)
+					return AddComponent(named);
+				if (!type.IsAbstract)
+					return AddComponent(type);
+			}
 			return null;
 		}
 

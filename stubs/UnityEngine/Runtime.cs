@@ -21,6 +21,28 @@ namespace UnityEngine
 
 		internal static void Register(GameObject go) { Objects.Add(go); }
 
+		static readonly Dictionary<string, Type> s_componentTypes = new Dictionary<string, Type>();
+
+		// The component class of that name in the loaded assemblies, or null.
+		internal static Type FindType(string name)
+		{
+			Type found;
+			if (s_componentTypes.TryGetValue(name, out found))
+				return found;
+			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				if (assembly.IsDynamic)
+					continue;
+				Type[] types;
+				try { types = assembly.GetTypes(); }
+				catch (ReflectionTypeLoadException e) { types = e.Types; }
+				foreach (Type t in types)
+					if (t != null && t.Name == name && typeof(Component).IsAssignableFrom(t))
+						found = t;
+			}
+			return s_componentTypes[name] = found;
+		}
+
 		internal static IEnumerable<Component> SceneComponents(Type type)
 		{
 			foreach (GameObject go in Objects.ToArray())

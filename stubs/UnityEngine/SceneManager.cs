@@ -74,6 +74,7 @@ namespace UnityEngine.SceneManagement
 			}
 			s_loaded.Add(name);
 			Runtime.CurrentScene = name;
+			Debug.Log(string.Format("[{0:0.00}s] Scene '{1}' ({2})", Time.realtimeSinceStartup, name, mode));
 			try
 			{
 				Action build;
