@@ -1,4 +1,5 @@
-// The start: registers the scenes, loads the first one and runs frames until Application.Quit() or the seconds given.
+// The start: registers the scenes, loads the first one (or the one named after the seconds) and runs frames until
+// Application.Quit() or the seconds given.
 // A line on standard input presses the GUI button of that label (the HSP sample screens).
 using System;
 using System.Globalization;
@@ -12,7 +13,7 @@ public static class Program
 		float seconds = args.Length > 0 ? float.Parse(args[0], CultureInfo.InvariantCulture) : 60f;
 		new Thread(ReadLabels) { IsBackground = true }.Start();
 		Scenes.Register();
-		UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.First);
+		UnityEngine.SceneManagement.SceneManager.LoadScene(args.Length > 1 ? args[1] : Scenes.First);
 		Engine.Run(seconds);
 		return 0;
 	}

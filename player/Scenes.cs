@@ -1,7 +1,8 @@
 // The player's scene builders: each scene as the root objects and components that the game's code expects there.
+// Each area adds its scenes in a file of its own (Scenes.<Area>.cs) through the partial methods below.
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
 	public const string First = "Splash";
 
@@ -12,5 +13,14 @@ public static class Scenes
 			new GameObject("SplashUI").AddComponent<SplashUI>();
 		});
 		Engine.RegisterScene("Loading", () => { });
+		RegisterHsp();
+		RegisterLobby();
+		RegisterIngame();
+		RegisterWorldMap();
 	}
+
+	static partial void RegisterHsp();
+	static partial void RegisterLobby();
+	static partial void RegisterIngame();
+	static partial void RegisterWorldMap();
 }

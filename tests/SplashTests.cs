@@ -8,8 +8,7 @@ public class SplashTests
 	[Fact]
 	public void SplashShowsItsLogosAndThenAsksForTheLobby()
 	{
-		Engine.Reset();
-		Scenes.Register();
+		TestEnv.Reset();
 		float lobbyAskedAt = -1f;
 		Engine.RegisterScene("Lobby", () => lobbyAskedAt = Time.realtimeSinceStartup);
 
