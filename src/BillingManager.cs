@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// ストア課金: 購入は HSPPayment に任せる。商品情報は起動時に HSPPayment.LoadProductInfos で読んでおく。
+// 스토어 결제: 구매는 HSPPayment 에 맡긴다. 상품 정보는 시작할 때 HSPPayment.LoadProductInfos 로 읽어 둔다.
 public class BillingManager : SA_Singleton<BillingManager>, HSPPayment.HSPPurchaseCB, HSPPayment.HSPProductInfosCB
 {
 	private Action<bool, string> m_buyCallback;
@@ -13,7 +13,7 @@ public class BillingManager : SA_Singleton<BillingManager>, HSPPayment.HSPPurcha
 		HSPPayment.LoadProductInfos(this);
 	}
 
-	// productId (ストアの商品 ID) を購入する。callback(成功したか, HSP の結果メッセージ)
+	// productId (스토어 상품 ID) 를 구매한다. callback(성공 여부, HSP 결과 메시지)
 	public void BuyItem(string productId, Action<bool, string> callback)
 	{
 		m_buyCallback = callback;

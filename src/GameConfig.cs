@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// HSP Game Config: 起動時に一度だけ初期化する設定
+// HSP Game Config: 시작할 때 한 번만 초기화하는 설정
 public class GameConfig
 {
 	private static GameConfig s_instance;

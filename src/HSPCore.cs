@@ -198,9 +198,10 @@ public class HSPCore
 		HspCoreImpl.Instance.Login(loginType, callback);
 	}
 
+	// HspCoreImpl.Login(string) 은 facebook/google/naver/hangame 외에는 GUEST 로 바꾸므로 제공자 번호를 그대로 보낸다.
 	public void Login(HSPOAuthProviderType providerType, HSPLoginCB callback)
 	{
-		HspCoreImpl.Instance.Login(providerType.ToString(), ToLoginDelegate(callback));
+		HspNativeBridge.CoreCall(1, ToLoginDelegate(callback), (int)providerType);
 	}
 
 	public void Login(bool useManualLogin, HSPLoginCB callback)

@@ -30,13 +30,60 @@ namespace NE.Hsp
 		public static readonly HspReply NotLoggedIn = new HspReply("HSPSERVICE", 4105, 0, "Not logged in");
 		public static readonly HspReply PaymentCancelled = new HspReply("PAYMENTSERVICE", 524296, 0, "Payment cancelled");
 		public static readonly HspReply PaymentNotLoggedIn = new HspReply("PAYMENTSERVICE", 524292, 0, "Not logged in");
+		public static readonly HspReply UserCancelled = new HspReply("LOGINSERVICE", 16389, 0, "User cancelled");
+		public static readonly HspReply InvalidParameter = new HspReply("HSPSERVICE", 4099, 0, "Invalid parameter");
 	}
 
-	internal sealed class NativeProfile
+	// A member's profile as the service keeps it (HspMyProfile reports change it).
+	internal sealed class NativeMember
 	{
 		public long MemberNo;
-		public string Nickname;
+		public string Nickname = "Guest";
+		public bool NicknameChanged;
+		public string TodayWords = "";
+		public int Gender;				// HSPDetailedProfile.HSPGender
+		public DateTime BirthDate;		// MinValue: not reported
+		public string GameUserData = "";
+		public bool OnlineExposed = true;
+		public bool AgeExposed;
+		public bool GenderExposed;
 		public DateTime LastLogin;
+
+		public int Age
+		{
+			get
+			{
+				if (BirthDate == DateTime.MinValue)
+				{
+					return 0;
+				}
+				DateTime today = DateTime.Today;
+				int age = today.Year - BirthDate.Year;
+				return BirthDate.AddYears(age) > today ? age - 1 : age;
+			}
+		}
+	}
+
+	// HspProfile / HspMyProfile object: a view of a member; DetailedIndex is its loaded HspDetailedProfile (-1: none).
+	internal sealed class NativeProfile
+	{
+		public NativeMember Member;
+		public int DetailedIndex = -1;
+	}
+
+	internal sealed class NativeDetailedProfile
+	{
+		public NativeMember Member;
+	}
+
+	// HspProductInfo object: a product of the store's catalogue.
+	internal sealed class NativeProduct
+	{
+		public string Id;
+		public string Name;
+		public string Description;
+		public double Price;
+		public string Currency;
 	}
 
 	internal sealed class NativeUiUri
@@ -61,7 +108,10 @@ namespace NE.Hsp
 		public static int State = STATE_INIT;
 		public static long MemberNo = -1;
 		public static string Ticket = "";
-		public static DateTime LoginTime;
+		public static long DeviceMemberNo = -1;		// the guest account of this device (-1: from the device id); a transfer moves it
+		public static bool ServicePropertiesLoaded;
+		public static readonly Dictionary<long, NativeMember> Members = new Dictionary<long, NativeMember>();
+		public static readonly Dictionary<string, long> TransferKeys = new Dictionary<string, long>();
 
 		public static readonly Dictionary<object, object> Config = new Dictionary<object, object>();
 		public static bool PushEnabled = true;
@@ -81,6 +131,10 @@ namespace NE.Hsp
 			State = STATE_INIT;
 			MemberNo = -1;
 			Ticket = "";
+			DeviceMemberNo = -1;
+			ServicePropertiesLoaded = false;
+			Members.Clear();
+			TransferKeys.Clear();
 			Config.Clear();
 			PushEnabled = true;
 			AdPushAgreed = NightAdPushAgreed = Gambling = false;
@@ -97,10 +151,57 @@ namespace NE.Hsp
 
 		public static void GuestLogin()
 		{
-			MemberNo = GuestMemberNo();
+			MemberNo = DeviceMemberNo >= 0 ? DeviceMemberNo : GuestMemberNo();
 			Ticket = Guid.NewGuid().ToString("N");
-			LoginTime = DateTime.Now;
+			Me.LastLogin = DateTime.Now;
 			State = STATE_ONLINE;
+		}
+
+		// The signed-in member (null when signed out).
+		public static NativeMember Me
+		{
+			get
+			{
+				if (MemberNo < 0)
+				{
+					return null;
+				}
+				NativeMember member;
+				if (!Members.TryGetValue(MemberNo, out member))
+				{
+					member = new NativeMember { MemberNo = MemberNo };
+					Members[MemberNo] = member;
+				}
+				return member;
+			}
+		}
+
+		// A one-time key that moves this account to the device that uses it (TransferAccount).
+		public static string NewTransferKey()
+		{
+			const string chars = "ABCDEFGHJKLMNPQRSTUVWXYZ23456789";
+			char[] key = new char[8];
+			for (int i = 0; i < key.Length; i++)
+			{
+				key[i] = chars[RandomNumberGenerator.GetInt32(chars.Length)];
+			}
+			string text = new string(key);
+			TransferKeys[text] = MemberNo;
+			return text;
+		}
+
+		// Moves the account of the key to this device: the session ends, the next login is that account.
+		public static bool TransferAccount(string key)
+		{
+			long memberNo;
+			if (key == null || !TransferKeys.TryGetValue(key, out memberNo))
+			{
+				return false;
+			}
+			TransferKeys.Remove(key);
+			DeviceMemberNo = memberNo;
+			Logout();
+			return true;
 		}
 
 		public static void Logout()
@@ -108,6 +209,48 @@ namespace NE.Hsp
 			MemberNo = -1;
 			Ticket = "";
 			State = STATE_OFFLINE;
+		}
+
+		// The store's catalogue: the game's products sold for money, as registered in the store
+		// (rows of the game's `products` table with priceType -1: store id = data, name = description, price in JPY).
+		public static List<NativeProduct> Catalogue()
+		{
+			List<NativeProduct> products = new List<NativeProduct>();
+			TextAsset table = Resources.Load<TextAsset>("products");
+			if (table == null)
+			{
+				return products;
+			}
+			string[] header = null;
+			foreach (string line in table.text.Replace("\r", "").Split('\n'))
+			{
+				if (line.Trim().Length == 0)
+				{
+					continue;
+				}
+				string[] cells = line.Split('\t');
+				if (header == null)
+				{
+					header = cells;
+					continue;
+				}
+				Dictionary<string, string> row = new Dictionary<string, string>();
+				for (int i = 0; i < header.Length && i < cells.Length; i++)
+				{
+					row[header[i].Trim()] = cells[i].Trim();
+				}
+				string priceType, id, price, name;
+				if (!row.TryGetValue("priceType", out priceType) || priceType != "-1" || !row.TryGetValue("data", out id) || id.Length == 0)
+				{
+					continue;
+				}
+				row.TryGetValue("price", out price);
+				row.TryGetValue("description", out name);
+				double value;
+				double.TryParse(price, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
+				products.Add(new NativeProduct { Id = id, Name = name ?? "", Description = name ?? "", Price = value, Currency = "JPY" });
+			}
+			return products;
 		}
 
 		#region native objects
@@ -135,7 +278,7 @@ namespace NE.Hsp
 
 		public static int NewMyProfile()
 		{
-			return AddObject(new NativeProfile { MemberNo = MemberNo, Nickname = "Guest", LastLogin = LoginTime });
+			return AddObject(new NativeProfile { Member = Me });
 		}
 		#endregion
 

@@ -84,12 +84,7 @@ namespace NE.Hsp
 		// reply method and payload layout (HspNative.ReplyEmpty) of the requests that this service does not offer
 		static readonly Dictionary<int, string[]> s_coreUnsupported = new Dictionary<int, string[]> {
 			{ 5, new[] { "onAccountWithdraw", "R" } },
-			{ 8, new[] { "onAccountRemapping", "lilsR" } },
 			{ 11, new[] { "onShortTermTicketLoad", "sR" } },
-			{ 12, new[] { "onTransferKey", "sR" } },
-			{ 13, new[] { "onCompleted", "R" } },
-			{ 14, new[] { "onServicePropertiesLoad", "R" } },
-			{ 16, new[] { "onAccountRemapping", "lilsR" } },
 		};
 
 		static readonly Dictionary<int, string[]> s_utilUnsupported = new Dictionary<int, string[]> {
@@ -113,7 +108,6 @@ namespace NE.Hsp
 		};
 
 		static readonly Dictionary<int, string[]> s_purchaseUnsupported = new Dictionary<int, string[]> {
-			{ 3, new[] { "onProductInfosLoad", "iR" } },
 			{ 4, new[] { "onGoogleProductInfosLoad", "i" } },
 			{ 5, new[] { "onCompleted", "R" } },
 			{ 6, new[] { "onItemDeliveryRequest", "lisR" } },
@@ -238,6 +232,27 @@ namespace NE.Hsp
 					HspNative.Logout();
 					HspNative.Reply("onLogout", handle, HspReply.Success);
 					break;
+				case 8:		// RequestMappingToAccount(type, overwrite[, datas]): no Google/Facebook/... sign-in here to agree to it
+				case 16:
+					HspNative.ReplyEmpty("onAccountRemapping", handle, "lilsR", HspNative.IsLoggedIn ? HspReply.UserCancelled : HspReply.NotLoggedIn);
+					break;
+				case 12:	// LoadTransferKey
+					if (HspNative.IsLoggedIn)
+					{
+						HspNative.Reply("onTransferKey", handle, HspNative.NewTransferKey(), HspReply.Success);
+					}
+					else
+					{
+						HspNative.ReplyEmpty("onTransferKey", handle, "sR", HspReply.NotLoggedIn);
+					}
+					break;
+				case 13:	// TransferAccount(key)
+					HspNative.Reply("onCompleted", handle, HspNative.TransferAccount(HspNative.As<string>(args[0])) ? HspReply.Success : HspReply.InvalidParameter);
+					break;
+				case 14:	// LoadServiceProperties
+					HspNative.ServicePropertiesLoaded = true;
+					HspNative.Reply("onServicePropertiesLoad", handle, HspReply.Success);
+					break;
 				case 17:	// Resume
 					HspNative.Reply("onCompleted", handle, HspNative.IsLoggedIn ? HspReply.Success : HspReply.NotLoggedIn);
 					break;
@@ -266,7 +281,9 @@ namespace NE.Hsp
 					return HspNative.As<T>(HspNative.State);
 				case 5:		// LaunchingState: OK
 					return HspNative.As<T>(0);
-				default:	// web URL, server address, max ranking size, has service properties: none
+				case 7:		// HasServiceProperties
+					return HspNative.As<T>(HspNative.ServicePropertiesLoaded);
+				default:	// web URL, server address, max ranking size: this service has no web pages, servers or rankings
 					return HspNative.As<T>(null);
 			}
 		}
@@ -302,7 +319,12 @@ namespace NE.Hsp
 				case 3:		// JogaWebView: no web view here, so the notice is not agreed (HSPJogaResult.HSP_JOGA_CANCELED)
 					HspNative.Reply("onJogaWebviewCheck", handle, 1);
 					break;
-				case 9:		// SetPushNotification(bool)
+				case 9:		// SetPushNotification(bool): a setting of the signed-in member
+					if (!HspNative.IsLoggedIn)
+					{
+						HspNative.Reply("onPushNotificationSet", handle, HspReply.NotLoggedIn);
+						break;
+					}
 					HspNative.PushEnabled = HspNative.As<bool>(args[0]);
 					HspNative.Reply("onPushNotificationSet", handle, HspReply.Success);
 					break;
@@ -338,7 +360,7 @@ namespace NE.Hsp
 				case 1:		// unique device id
 					return HspNative.As<T>(SystemInfo.deviceUniqueIdentifier);
 				case 2:		// ISO 639-2 language code
-					return HspNative.As<T>(CultureInfo.CurrentCulture.ThreeLetterISOLanguageName);
+					return HspNative.As<T>(Locale().ThreeLetterISOLanguageName);
 				case 3:		// ISO 3166 country code
 					return HspNative.As<T>(CountryCode());
 				case 8:		// IsEnablePushNotification
@@ -350,13 +372,20 @@ namespace NE.Hsp
 			}
 		}
 
+		// The device's locale; the C/POSIX locale (invariant culture) is English (United States), as Java's default.
+		static CultureInfo Locale()
+		{
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			return culture.Equals(CultureInfo.InvariantCulture) ? CultureInfo.GetCultureInfo("en-US") : culture;
+		}
+
 		static string CountryCode()
 		{
 			try
 			{
-				return RegionInfo.CurrentRegion.ThreeLetterISORegionName;
+				return new RegionInfo(Locale().Name).ThreeLetterISORegionName;
 			}
-			catch (System.ArgumentException)
+			catch (System.ArgumentException)	// a neutral culture (language only): no region
 			{
 				return "";
 			}
@@ -372,8 +401,24 @@ namespace NE.Hsp
 				case 0:		// Purchase(productId[, receiverMemberNo | data])
 				case 1:
 				case 2:
-					HspReply result = PurchasePaid ? HspReply.Success : HspNative.IsLoggedIn ? HspReply.PaymentCancelled : HspReply.PaymentNotLoggedIn;
+					HspReply result = !HspNative.IsLoggedIn ? HspReply.PaymentNotLoggedIn : PurchasePaid ? HspReply.Success : HspReply.PaymentCancelled;
 					HspNative.Reply("onPurchase", handle, result);
+					break;
+				case 3:		// LoadProductInfos: the store's catalogue
+					if (!HspNative.IsLoggedIn)
+					{
+						HspNative.ReplyEmpty("onProductInfosLoad", handle, "iR", HspReply.PaymentNotLoggedIn);
+						break;
+					}
+					List<object> values = new List<object> { handle };
+					List<NativeProduct> products = HspNative.Catalogue();
+					values.Add(products.Count);
+					foreach (NativeProduct product in products)
+					{
+						values.Add(HspNative.AddObject(product));
+					}
+					values.Add(HspReply.Success);
+					HspNative.Reply("onProductInfosLoad", values.ToArray());
 					break;
 				case 9:		// SetGambling(bool)
 					HspNative.Gambling = HspNative.As<bool>(args[0]);
