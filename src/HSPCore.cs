@@ -4,7 +4,7 @@ using NE.Hsp;
 
 /// <summary>
 /// HSP core: initialisation, login, logout, account mapping and the logged-in member.
-/// Every request goes through HspCoreImpl to the native plug-in; the answer comes back through HSPCallbackManager.
+/// Requests go through HspCoreImpl (a login by provider straight) to the native plug-in; the answer comes back through HSPCallbackManager.
 /// </summary>
 public class HSPCore
 {

@@ -179,8 +179,8 @@ namespace NE.Hsp
 					return member == null ? "" : member.LastLogin.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
 				case "getRecentPlayedGameNo":
 					return member == null ? 0 : HspNative.GameNo;
-				case "getDetailedProfile":
-					return profile == null ? -1 : profile.DetailedIndex;
+				case "getDetailedProfile":	// the one loaded, while it is not released
+					return profile == null || HspNative.GetObject<NativeDetailedProfile>(profile.DetailedIndex) == null ? -1 : profile.DetailedIndex;
 				case "getProfileImageURL":	// no profile images here
 					return "";
 				case "loadDetailedProfile":
@@ -190,7 +190,7 @@ namespace NE.Hsp
 						HspNative.ReplyEmpty("onDetailedProfileLoad", handle, "oR", HspReply.InvalidParameter);
 						return null;
 					}
-					if (profile.DetailedIndex < 0)
+					if (HspNative.GetObject<NativeDetailedProfile>(profile.DetailedIndex) == null)
 					{
 						profile.DetailedIndex = HspNative.AddObject(new NativeDetailedProfile { Member = member });
 					}
