@@ -192,7 +192,6 @@ public class HspTests
 		Assert.False(wrong.IsSuccess());
 		Assert.True(right.IsSuccess());
 		Assert.False(again.IsSuccess());
-		Assert.Equal(HSPCore.HSPState.HSP_STATE_OFFLINE, HSPCore.GetInstance().GetState());
 	}
 
 	[Fact]

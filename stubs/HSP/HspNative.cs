@@ -190,7 +190,7 @@ namespace NE.Hsp
 			return text;
 		}
 
-		// Moves the account of the key to this device: the session ends, the next login is that account.
+		// Moves the account of the key to this device: from now on this device signs in as that account.
 		public static bool TransferAccount(string key)
 		{
 			long memberNo;
@@ -200,7 +200,10 @@ namespace NE.Hsp
 			}
 			TransferKeys.Remove(key);
 			DeviceMemberNo = memberNo;
-			Logout();
+			if (IsLoggedIn)
+			{
+				MemberNo = memberNo;
+			}
 			return true;
 		}
 
