@@ -38,13 +38,9 @@ public class HspTests
 		}
 	}
 
-	// The C# half keeps the session in static state (HspCoreImpl): a test starts signed out, as the app does.
 	static void Start()
 	{
 		TestEnv.Reset();
-		HspCoreImpl.Instance.IsLoggedIn = false;
-		HspCoreImpl.Instance.LoginType = HSPCore.HSPLoginType.UNKNOWN;
-		HspCoreImpl.Instance.MemberNo = -1;
 		UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.First);
 		Engine.Frame();
 	}
@@ -198,7 +194,6 @@ public class HspTests
 	public void SampleAppTypedIntoThePlayer()
 	{
 		TestEnv.Reset();
-		HspCoreImpl.Instance.IsLoggedIn = false;
 		var printed = new StringWriter();
 		TextWriter console = Console.Out;
 		Console.SetOut(printed);
