@@ -49,6 +49,10 @@ public class DataTests
 		Assert.Single(UnitTable.playerUnitDataList);
 		Assert.Equal(2, UnitTable.GetUnitData(7).grade);
 		Assert.Empty(ItemTable.itemDataList);
+
+		// the tables are static: leave them as loaded from Resources for the tests after this one
+		Directory.Delete(cache, true);
+		AssetManager.LoadTable();
 	}
 
 	// J08: both languages, the key itself when missing; ChangeLangType saves LangType and LangPackUI relabels through UIRoot.Broadcast
@@ -103,6 +107,9 @@ public class DataTests
 		fresh.ShowUI();
 		Assert.True(string.IsNullOrEmpty(fresh.tipLabel.text));
 		Assert.NotNull(fresh.unitInfoUI.unitData);
+
+		File.Delete(Path.Combine(Application.temporaryCachePath, "Assets", "lang"));
+		LangPack.LoadTable();
 	}
 
 	// tactics: base value at level 1, base + rate at the last price level, linear between
@@ -167,6 +174,7 @@ public class DataTests
 		Assert.False(Stage.ValidStage(1001, User.myInfo));
 		User.myInfo.UpdateEvents(new JSONObject("{\"e\":[{\"id\":1,\"type\":\"bonusStage\",\"datas\":\"1001,1002\"},{\"id\":2,\"type\":\"extraStage\",\"datas\":\"1003\"}]}").GetJSONList("e"));
 		Assert.True(Stage.ValidStage(1001, User.myInfo));
+		User.myInfo.UpdateEvents(new System.Collections.Generic.List<JSONObject>());
 	}
 
 	// hp / attack grow by the growth type's rate per level (grade adds 10 levels, the level is capped by grade and reinforcement); heal attack stays flat
