@@ -76,11 +76,11 @@ namespace UnityEngine
 			s_current = null;
 		}
 
-		// True once for each Engine.Press(label) queued.
+		// True once for each Engine.Press(label) queued; a label on two lines is typed on one ("Load service properties").
 		internal static bool Pressed(string label)
 		{
 			lock (Engine.Presses)
-				return Engine.Presses.Remove(label);
+				return label != null && Engine.Presses.Remove(string.Join(" ", label.Split(new char[] { ' ', '\n' }, StringSplitOptions.RemoveEmptyEntries)));
 		}
 
 		public static bool Button(Rect position, string text) { return Pressed(text); }
