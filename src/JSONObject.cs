@@ -3,6 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
+using System.Text.Encodings.Web;
+using System.Text.Json;
 
 // JSON オブジェクト: サーバーの応答とデータテーブルの行を読む。
 // 値は null / string / long / double / bool / JSONObject / List<object> で持つ。
@@ -21,8 +23,16 @@ public class JSONObject
 		if (string.IsNullOrWhiteSpace(text))
 			return;
 
-		Parser parser = new Parser(text);
-		object value = parser.ParseDocument();
+		object value;
+		try
+		{
+			using (JsonDocument document = JsonDocument.Parse(text))
+				value = ReadValue(document.RootElement);
+		}
+		catch (JsonException e)
+		{
+			throw new FormatException("JSONObject: " + e.Message, e);
+		}
 		JSONObject obj = value as JSONObject;
 		if (obj == null)
 			throw new FormatException("JSONObject: the text is not a JSON object");
@@ -298,27 +308,7 @@ public class JSONObject
 
 	private static void WriteString(StringBuilder sb, string text)
 	{
-		sb.Append('"');
-		foreach (char c in text)
-		{
-			switch (c)
-			{
-				case '"': sb.Append("\\\""); break;
-				case '\\': sb.Append("\\\\"); break;
-				case '\n': sb.Append("\\n"); break;
-				case '\r': sb.Append("\\r"); break;
-				case '\t': sb.Append("\\t"); break;
-				case '\b': sb.Append("\\b"); break;
-				case '\f': sb.Append("\\f"); break;
-				default:
-					if (c < 0x20)
-						sb.AppendFormat("\\u{0:x4}", (int)c);
-					else
-						sb.Append(c);
-					break;
-			}
-		}
-		sb.Append('"');
+		sb.Append('"').Append(JsonEncodedText.Encode(text, JavaScriptEncoder.UnsafeRelaxedJsonEscaping).Value).Append('"');
 	}
 
 	#endregion
@@ -447,183 +437,26 @@ public class JSONObject
 
 	#region 読み込み
 
-	private class Parser
+	// System.Text.Json で読み、値を JSONObject の値の形 (long / double / string / bool / null / JSONObject / List<object>) にする
+	private static object ReadValue(JsonElement element)
 	{
-		private readonly string m_text;
-		private int m_pos;
-
-		public Parser(string text)
+		switch (element.ValueKind)
 		{
-			m_text = text;
-		}
-
-		public object ParseDocument()
-		{
-			if (m_text.Length > 0 && m_text[0] == '\uFEFF')
-				m_pos = 1;
-			object value = ParseValue();
-			SkipWhite();
-			if (m_pos < m_text.Length)
-				throw Error("unexpected text after the value");
-			return value;
-		}
-
-		private Exception Error(string message)
-		{
-			return new FormatException(string.Format("JSONObject: {0} at {1}", message, m_pos));
-		}
-
-		private void SkipWhite()
-		{
-			while (m_pos < m_text.Length && char.IsWhiteSpace(m_text[m_pos]))
-				m_pos++;
-		}
-
-		private object ParseValue()
-		{
-			SkipWhite();
-			if (m_pos >= m_text.Length)
-				throw Error("unexpected end");
-			char c = m_text[m_pos];
-			switch (c)
-			{
-				case '{': return ParseObject();
-				case '[': return ParseArray();
-				case '"': return ParseString();
-				case 't': Expect("true"); return true;
-				case 'f': Expect("false"); return false;
-				case 'n': Expect("null"); return null;
-			}
-			if (c == '-' || char.IsDigit(c))
-				return ParseNumberToken();
-			throw Error("unexpected character '" + c + "'");
-		}
-
-		private void Expect(string word)
-		{
-			if (string.CompareOrdinal(m_text, m_pos, word, 0, word.Length) != 0)
-				throw Error("expected " + word);
-			m_pos += word.Length;
-		}
-
-		private JSONObject ParseObject()
-		{
-			JSONObject obj = new JSONObject();
-			m_pos++;
-			SkipWhite();
-			if (m_pos < m_text.Length && m_text[m_pos] == '}')
-			{
-				m_pos++;
+			case JsonValueKind.Object:
+				JSONObject obj = new JSONObject();
+				foreach (JsonProperty property in element.EnumerateObject())
+					obj.m_fields[property.Name] = ReadValue(property.Value);
 				return obj;
-			}
-			while (true)
-			{
-				SkipWhite();
-				if (m_pos >= m_text.Length || m_text[m_pos] != '"')
-					throw Error("expected a key");
-				string key = ParseString();
-				SkipWhite();
-				if (m_pos >= m_text.Length || m_text[m_pos] != ':')
-					throw Error("expected ':'");
-				m_pos++;
-				obj.m_fields[key] = ParseValue();
-				SkipWhite();
-				if (m_pos >= m_text.Length)
-					throw Error("unexpected end");
-				if (m_text[m_pos] == ',')
-				{
-					m_pos++;
-					continue;
-				}
-				if (m_text[m_pos] == '}')
-				{
-					m_pos++;
-					return obj;
-				}
-				throw Error("expected ',' or '}'");
-			}
-		}
-
-		private List<object> ParseArray()
-		{
-			List<object> list = new List<object>();
-			m_pos++;
-			SkipWhite();
-			if (m_pos < m_text.Length && m_text[m_pos] == ']')
-			{
-				m_pos++;
+			case JsonValueKind.Array:
+				List<object> list = new List<object>();
+				foreach (JsonElement item in element.EnumerateArray())
+					list.Add(ReadValue(item));
 				return list;
-			}
-			while (true)
-			{
-				list.Add(ParseValue());
-				SkipWhite();
-				if (m_pos >= m_text.Length)
-					throw Error("unexpected end");
-				if (m_text[m_pos] == ',')
-				{
-					m_pos++;
-					continue;
-				}
-				if (m_text[m_pos] == ']')
-				{
-					m_pos++;
-					return list;
-				}
-				throw Error("expected ',' or ']'");
-			}
-		}
-
-		private string ParseString()
-		{
-			StringBuilder sb = new StringBuilder();
-			m_pos++;
-			while (true)
-			{
-				if (m_pos >= m_text.Length)
-					throw Error("unterminated string");
-				char c = m_text[m_pos++];
-				if (c == '"')
-					return sb.ToString();
-				if (c != '\\')
-				{
-					sb.Append(c);
-					continue;
-				}
-				if (m_pos >= m_text.Length)
-					throw Error("unterminated string");
-				char e = m_text[m_pos++];
-				switch (e)
-				{
-					case '"': sb.Append('"'); break;
-					case '\\': sb.Append('\\'); break;
-					case '/': sb.Append('/'); break;
-					case 'b': sb.Append('\b'); break;
-					case 'f': sb.Append('\f'); break;
-					case 'n': sb.Append('\n'); break;
-					case 'r': sb.Append('\r'); break;
-					case 't': sb.Append('\t'); break;
-					case 'u':
-						if (m_pos + 4 > m_text.Length)
-							throw Error("bad \\u escape");
-						sb.Append((char)int.Parse(m_text.Substring(m_pos, 4), NumberStyles.HexNumber, CultureInfo.InvariantCulture));
-						m_pos += 4;
-						break;
-					default:
-						throw Error("bad escape");
-				}
-			}
-		}
-
-		private object ParseNumberToken()
-		{
-			int start = m_pos;
-			while (m_pos < m_text.Length && "+-0123456789.eE".IndexOf(m_text[m_pos]) >= 0)
-				m_pos++;
-			string token = m_text.Substring(start, m_pos - start);
-			if (!IsJsonNumber(token))
-				throw Error("bad number '" + token + "'");
-			return ParseNumber(token);
+			case JsonValueKind.String: return element.GetString();
+			case JsonValueKind.Number: return ParseNumber(element.GetRawText());
+			case JsonValueKind.True: return true;
+			case JsonValueKind.False: return false;
+			default: return null;
 		}
 	}
 
