@@ -10,6 +10,9 @@ using UnityEngine;
 // サーバーとの HTTP 通信。POST は別スレッドで送り、応答はメインスレッド (Update) でコールバックに渡す。
 // ここのフレームは実時間で進まないので、Update は送信中の応答が届くまで待つ (応答は送った次のフレームで渡る)。
 // セッションの Cookie は PlayerPrefsManager に保存して次のリクエストに付ける。
+// 暗号化する時は本文を Aes で暗号化した base64 で送り、種類をヘッダー X-Aes-Type に書く (応答も同じ形で返る)。
+// 成功した応答は、サーバー時刻 (serverTime) を Timef に合わせ、エンティティを User / EFC / PVP に反映してからコールバックに渡す。
+// セッションが切れていれば (status 401) User.RetryAuth で認証し直して 1 度だけ送り直す。
 public class HttpManager : MonoBehaviour
 {
 	public enum HttpStatus
@@ -18,8 +21,15 @@ public class HttpManager : MonoBehaviour
 		BadRequest,
 	}
 
+	private const string AesHeader = "X-Aes-Type";
+	private const int StatusNotLoggedIn = 401;
+
 	private class Response
 	{
+		public string url;
+		public string body;
+		public Aes.Type? type;
+		public bool retried;
 		public bool ok;
 		public string text;
 		public string cookie;
@@ -50,25 +60,51 @@ public class HttpManager : MonoBehaviour
 
 	// body (JSON テキスト) を url に POST する。callback はメインスレッドで呼ばれる:
 	// 2xx で応答が JSON なら (Ok, 応答)、それ以外の HTTP 応答は (BadRequest, 応答の JSON か null)、通信できない時は (BadRequest, null)
-	public void Post(string url, string body, Action<HttpStatus, JSONObject> callback)
+	public void Post(string url, string body, Aes.Type? type, Action<HttpStatus, JSONObject> callback)
+	{
+		Post(url, body, type, callback, false);
+	}
+
+	private void Post(string url, string body, Aes.Type? type, Action<HttpStatus, JSONObject> callback, bool retried)
 	{
 		string cookie = PlayerPrefsManager.GetCookieInfo();
 		m_pending++;
 		Task.Run(async () =>
 		{
 			Response response = new Response();
+			response.url = url;
+			response.body = body;
+			response.type = type;
+			response.retried = retried;
 			response.callback = callback;
 			try
 			{
 				using (HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, url))
 				{
-					request.Content = new StringContent(body, Encoding.UTF8, "application/json");
+					if (type.HasValue)
+					{
+						byte[] encrypted;
+						Aes.Encrypt(Encoding.UTF8.GetBytes(body), type.Value, out encrypted);
+						request.Content = new StringContent(Convert.ToBase64String(encrypted), Encoding.UTF8, "text/plain");
+						request.Headers.TryAddWithoutValidation(AesHeader, type.Value.ToString());
+					}
+					else
+					{
+						request.Content = new StringContent(body, Encoding.UTF8, "application/json");
+					}
 					if (!string.IsNullOrEmpty(cookie))
 						request.Headers.TryAddWithoutValidation("Cookie", cookie);
 					using (HttpResponseMessage message = await s_client.SendAsync(request).ConfigureAwait(false))
 					{
 						response.ok = message.IsSuccessStatusCode;
 						response.text = await message.Content.ReadAsStringAsync().ConfigureAwait(false);
+						if (type.HasValue && message.Headers.Contains(AesHeader))
+						{
+							byte[] decrypted;
+							if (!Aes.Decrypt(Convert.FromBase64String(response.text), type.Value, out decrypted))
+								throw new FormatException("the response does not decrypt");
+							response.text = Encoding.UTF8.GetString(decrypted);
+						}
 						IEnumerable<string> setCookies;
 						if (message.Headers.TryGetValues("Set-Cookie", out setCookies))
 						{
@@ -120,8 +156,37 @@ public class HttpManager : MonoBehaviour
 				Debug.LogWarning("HttpManager: " + response.error.Message);
 
 			HttpStatus status = response.ok && data != null ? HttpStatus.Ok : HttpStatus.BadRequest;
+			if (status == HttpStatus.Ok)
+			{
+				if (data.Get("serverTime") != null)
+					Timef.timestamp = data.GetLong("serverTime");
+				if (data.GetInt("status") == StatusNotLoggedIn && !response.retried && response.url != Config.URL_USER_LOGIN)
+				{
+					RetryAuth(response, data);
+					continue;
+				}
+				User.UpdateMyInfo(data);
+				EFC.UpdateEFCData(data);
+				PVP.UpdateData(data);
+			}
 			if (response.callback != null)
 				response.callback(status, data);
 		}
+	}
+
+	// 認証し直せたら同じリクエストを送り直す。できなければ最初の応答をそのまま渡す。
+	private void RetryAuth(Response response, JSONObject data)
+	{
+		User.RetryAuth((status, result) =>
+		{
+			if (status == HttpStatus.Ok && result.GetBoolean("success"))
+			{
+				Post(response.url, response.body, response.type, response.callback, true);
+			}
+			else if (response.callback != null)
+			{
+				response.callback(HttpStatus.Ok, data);
+			}
+		});
 	}
 }

@@ -7,28 +7,27 @@ public static class JSON
 
 	public static void post(string url, Dictionary<string, object> query, CallbackJSON callback)
 	{
-		send(url, query, callback);
+		send(url, query, callback, null, false);
 	}
 
-	// type: 暗号化の種類 (Aes.Type.Default)。showLoading: 購入・スロット変更など、ユーザーの操作を待たせる通信に true。
+	// type: 本文の暗号化の種類 (応答も同じ種類で暗号化されて返る)。showLoading: 応答が届くまでローディングを表示する。
 	public static void post(string url, Dictionary<string, object> query, CallbackJSON callback, Aes.Type type, bool showLoading = false)
 	{
-		send(url, query, callback);
+		send(url, query, callback, type, showLoading);
 	}
 
-	// ---- minimal version (begin) ----
-	// 本文は平文の JSON で送り、応答をそのまま callback に渡すだけ。
-	// まだしていないこと (後の課題): Aes.Type での暗号化、showLoading の表示、
-	// 応答のエンティティの反映 (User.UpdateMyInfo / EFC.UpdateEFCData / PVP.UpdateData を callback の前に)、
-	// 通信失敗時の再試行ポップアップ (ConnectErrorPopup.ShowRetryPopup)、サーバー時刻の同期。
-	private static void send(string url, Dictionary<string, object> query, CallbackJSON callback)
+	// 応答が届くと HttpManager が応答のエンティティを User / EFC / PVP に反映してから callback を呼ぶ。
+	private static void send(string url, Dictionary<string, object> query, CallbackJSON callback, Aes.Type? type, bool showLoading)
 	{
 		string body = JSONObject.ToJson(query != null ? query : new Dictionary<string, object>());
-		HttpManager.Instance.Post(url, body, (status, data) =>
+		if (showLoading)
+			Loading.Enable(url);
+		HttpManager.Instance.Post(url, body, type, (status, data) =>
 		{
+			if (showLoading)
+				Loading.Disable(url);
 			if (callback != null)
 				callback(status, data);
 		});
 	}
-	// ---- minimal version (end) ----
 }
