@@ -12,7 +12,7 @@ using UnityEngine;
 // セッションの Cookie は PlayerPrefsManager に保存して次のリクエストに付ける。
 // 暗号化する時は本文を Aes で暗号化した base64 で送り、種類をヘッダー X-Aes-Type に書く (応答も同じ形で返る)。
 // 成功した応答は、サーバー時刻 (serverTime) を Timef に合わせ、エンティティを User / EFC / PVP に反映してからコールバックに渡す。
-// セッションが切れていれば (status 401) User.RetryAuth で認証し直して 1 度だけ送り直す。
+// セッションが切れていれば (status 14) User.RetryAuth で認証し直して 1 度だけ送り直す。
 public class HttpManager : MonoBehaviour
 {
 	public enum HttpStatus
@@ -22,7 +22,7 @@ public class HttpManager : MonoBehaviour
 	}
 
 	private const string AesHeader = "X-Aes-Type";
-	private const int StatusNotLoggedIn = 401;
+	private const int StatusNotLoggedIn = 14;	// ErrorMessage14 "ログインしてください。"
 
 	private class Response
 	{

@@ -3,8 +3,8 @@ using System.Text.Json.Nodes;
 
 public partial class GameServer
 {
-	public const int StatusCouponUnknown = 200;
-	public const int StatusCouponUsed = 201;
+	public const int StatusCouponUsed = 2;		// ErrorCouponMessage2
+	public const int StatusCouponUnknown = 100;	// no text in the game's lang table: the game shows the server's message
 
 	// "coupons": { number: { text, textEng, takeType, takeId, takeNumber } }; "usedCoupons": [number, ...]
 	[Endpoint("/product/coupon")]

@@ -133,7 +133,7 @@ public partial class GameServer : IDisposable
 		{
 			Cookie cookie = request.Cookies[CookieName];
 			if (route.Key.session && (m_session == null || cookie == null || cookie.Value != m_session))
-				answer = Fail(401, "Not logged in.");
+				answer = Fail(StatusNotLoggedIn, "Not logged in.");
 			else
 				answer = (JsonObject)route.Value.Invoke(this, new object[] { query });
 			answer["serverTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();

@@ -4,9 +4,10 @@ using System.Text.Json.Nodes;
 
 public partial class GameServer
 {
-	public const int StatusNotFound = 100;
-	public const int StatusWrongPassword = 101;
-	public const int StatusTaken = 102;
+	// the codes of the game's lang table (ErrorMessage{status})
+	public const int StatusInvalid = 1;
+	public const int StatusNotFound = 6;
+	public const int StatusNotLoggedIn = 14;
 
 	// what the account keeps besides the player: password, osType, lang, push
 	public JsonObject account
@@ -31,9 +32,9 @@ public partial class GameServer
 	{
 		string username = Text(query, "username", "");
 		if (username == "")
-			return Fail(StatusNotFound, "No user name.");
+			return Fail(StatusInvalid, "No user name.");
 		if (Text(user, "username", "") != "")
-			return Fail(StatusTaken, "The account is already registered.");
+			return Fail(StatusInvalid, "The account is already registered.");
 		user["username"] = username;
 		user["deviceId"] = Text(query, "deviceId");
 		user["userType"] = Text(query, "userType", "guest");
@@ -49,7 +50,7 @@ public partial class GameServer
 		if (!IsRegistered(Text(query, "username")))
 			return Fail(StatusNotFound, "The user is not registered.");
 		if (Text(query, "password") != Text(account, "password"))
-			return Fail(StatusWrongPassword, "The password does not match.");
+			return Fail(StatusInvalid, "The password does not match.");
 
 		foreach (string key in new string[] { "userType", "deviceId", "profileURL" })
 		{
@@ -97,7 +98,7 @@ public partial class GameServer
 	{
 		string fullName = Text(query, "fullName", "");
 		if (fullName == "")
-			return Fail(StatusNotFound, "No name.");
+			return Fail(StatusInvalid, "No name.");
 		user["fullName"] = fullName;
 		return Ok(query);
 	}
