@@ -12,7 +12,7 @@ using UnityEngine;
 // セッションの Cookie は PlayerPrefsManager に保存して次のリクエストに付ける。
 // 暗号化する時は本文を Aes で暗号化した base64 で送り、種類をヘッダー X-Aes-Type に書く (応答も同じ形で返る)。
 // 成功した応答は、サーバー時刻 (serverTime) を Timef に合わせ、エンティティを User / EFC / PVP に反映してからコールバックに渡す。
-// セッションが切れていれば (status 14) User.RetryAuth で認証し直して 1 度だけ送り直す。
+// ログイン中にセッションが切れていれば (status 14) User.RetryAuth で認証し直して 1 度だけ送り直す。
 public class HttpManager : MonoBehaviour
 {
 	public enum HttpStatus
@@ -160,7 +160,7 @@ public class HttpManager : MonoBehaviour
 			{
 				if (data.Get("serverTime") != null)
 					Timef.timestamp = data.GetLong("serverTime");
-				if (data.GetInt("status") == StatusNotLoggedIn && !response.retried && response.url != Config.URL_USER_LOGIN)
+				if (data.GetInt("status") == StatusNotLoggedIn && !response.retried && response.url != Config.URL_USER_LOGIN && User.myInfo != null)
 				{
 					RetryAuth(response, data);
 					continue;

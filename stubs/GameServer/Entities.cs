@@ -91,12 +91,12 @@ public partial class GameServer
 		return result;
 	}
 
-	// a value, or a list of values; not an entity (object) nor a list of entities
+	// a value, or a list of values; not an entity (object) nor a list of entities (an empty list may be either: not sent)
 	private static bool IsPlain(JsonNode node)
 	{
 		if (node is JsonObject)
 			return false;
 		JsonArray list = node as JsonArray;
-		return list == null || list.All(item => !(item is JsonObject));
+		return list == null || (list.Count > 0 && list.All(item => !(item is JsonObject)));
 	}
 }
