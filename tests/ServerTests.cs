@@ -48,18 +48,27 @@ public static class TestServer
 		s_listening = true;
 	}
 
-	// HSP guest login and profile through HSPManager (the title's part), then the game server's register and login
-	public static HSPManager LogIn()
+	// the title's part: the first scene (the HSP plug-in's controller), the tables, HSP guest login and profile
+	public static HSPManager HspLogIn()
 	{
-		LoadTitle();
+		UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.First);
+		AssetManager.LoadTable();
+		Engine.Frame();
 		HSPManager hsp = SA_Singleton<HSPManager>.Instance;
+		Engine.Frame();
 		var hspDone = new HspCallbacks();
 		hsp.Login(HSPCore.HSPLoginType.GUEST, hspDone);
 		Engine.Run(5f, () => hspDone.loggedIn);
 		hsp.LoadProfile(hspDone);
 		Engine.Run(5f, () => hspDone.profile);
 		Assert.True(hsp.hasProfile);
+		return hsp;
+	}
 
+	// HspLogIn, then the game server's register and login
+	public static HSPManager LogIn()
+	{
+		HSPManager hsp = HspLogIn();
 		bool done = false;
 		User.Register((status, data) => {
 			User.Login((s, d) => done = d.GetBoolean("success"));
@@ -67,16 +76,6 @@ public static class TestServer
 		Engine.Run(5f, () => done);
 		Assert.NotNull(User.myInfo);
 		return hsp;
-	}
-
-	// the first scene (the HSP plug-in's controller), the tables loaded and HSPManager started
-	public static void LoadTitle()
-	{
-		UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.First);
-		AssetManager.LoadTable();
-		Engine.Frame();
-		var hsp = SA_Singleton<HSPManager>.Instance;
-		Engine.Frame();
 	}
 
 	public class HspCallbacks : HSPCore.HSPLoginCB, HSPMyProfile.HSPLoadMyProfileCB
@@ -95,13 +94,7 @@ public class ServerTests
 	{
 		TestEnv.Reset();
 		var server = TestServer.Start();
-		TestServer.LoadTitle();
-		HSPManager hsp = SA_Singleton<HSPManager>.Instance;
-		var hspDone = new TestServer.HspCallbacks();
-		hsp.Login(HSPCore.HSPLoginType.GUEST, hspDone);
-		Engine.Run(5f, () => hspDone.loggedIn);
-		hsp.LoadProfile(hspDone);
-		Engine.Run(5f, () => hspDone.profile);
+		HSPManager hsp = TestServer.HspLogIn();
 		string memberNo = hsp.profile.GetMemberNo().ToString();
 
 		int refused = -1;
@@ -110,13 +103,13 @@ public class ServerTests
 		Assert.Equal(GameServer.StatusNotFound, refused);
 		Assert.Null(User.myInfo);
 
-		string fullNameInCallback = null;
+		string usernameInCallback = null;
 		User.Register((status, data) => {
 			Assert.True(data.GetBoolean("success"));
-			User.Login((s, d) => fullNameInCallback = User.myInfo.username);
+			User.Login((s, d) => usernameInCallback = User.myInfo.username);
 		});
-		Engine.Run(5f, () => fullNameInCallback != null);
-		Assert.Equal(memberNo, fullNameInCallback);
+		Engine.Run(5f, () => usernameInCallback != null);
+		Assert.Equal(memberNo, usernameInCallback);
 		Assert.Equal(memberNo, (string)server.user["username"]);
 		Assert.Equal(1000, User.myInfo.wealth.freeGold);
 		Assert.False(User.myInfo.tutorial);
