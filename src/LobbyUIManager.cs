@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 // ロビーシーンの UI 管理
 public class LobbyUIManager : MonoBehaviour
@@ -44,9 +45,13 @@ public class LobbyUIManager : MonoBehaviour
 
 	private bool m_isStarted = false;
 
+	// 今の状態で表示している画面
+	private List<LobbyUI> m_shownUIs = new List<LobbyUI>();
+
 	void Awake()
 	{
 		s_instance = this;
+		UIMessageManager.onUIMessage += OnUIMessage;
 	}
 
 	void Start()
@@ -57,6 +62,7 @@ public class LobbyUIManager : MonoBehaviour
 
 	void OnDestroy()
 	{
+		UIMessageManager.onUIMessage -= OnUIMessage;
 		if(s_instance == this)
 		{
 			s_instance = null;
@@ -97,7 +103,99 @@ public class LobbyUIManager : MonoBehaviour
 			}
 		}
 
-		// TODO [lobby]: 各状態の画面 (MainUI, ワールドマップ, 出撃準備, チーム, 英雄, フレンド, オプション, コレクション, 戦術, 募集, PVP, EFC) の表示切替
+		// ワールドマップはロビーに重ねて読み込むシーン
+		if(prevState == LobbyState.Map && state != LobbyState.Map)
+		{
+			SceneManager.UnloadWorldMap();
+		}
+
+		if(state == LobbyState.Login)
+		{
+			ShowScreens(new List<LobbyUI>());
+			return;
+		}
+
+		// 画面ごとの情報をサーバーから更新してから表示する (失敗しても手元の情報で表示する)
+		if(User.myInfo != null)
+		{
+			User.myInfo.UpdateDetailInfo(state, (bool success) => {
+				if(m_currentState == state)
+				{
+					ShowState(state);
+				}
+			});
+		}
+		else
+		{
+			ShowState(state);
+		}
+	}
+
+	private void ShowState(LobbyState state)
+	{
+		if(state == LobbyState.Map)
+		{
+			SceneManager.LoadWorldMapAdditive();
+		}
+		ShowScreens(GetScreens(state));
+	}
+
+	// 状態ごとの画面 (src にある画面だけ)
+	private List<LobbyUI> GetScreens(LobbyState state)
+	{
+		List<LobbyUI> screens = new List<LobbyUI>();
+		switch(state)
+		{
+		case LobbyState.Main:
+			screens.Add(UI_Singleton<MainUI>.Instance);
+			break;
+		case LobbyState.Tatic:
+			screens.Add(UI_Singleton<TacticUI>.Instance);
+			break;
+		case LobbyState.Friends:
+			screens.Add(UI_Singleton<FriendViewUI>.Instance);
+			screens.Add(UI_Singleton<FriendFindUI>.Instance);
+			break;
+		case LobbyState.Ready:
+		case LobbyState.GameStart:
+			screens.Add(UI_Singleton<SelectUI>.Instance);
+			break;
+		case LobbyState.MyTeam:
+		case LobbyState.MyHero:
+			screens.Add(UI_Singleton<SelectUI>.Instance);
+			screens.Add(UI_Singleton<inventoryItemObjectBase>.Instance);
+			break;
+		case LobbyState.EFC:
+			screens.Add(UI_Singleton<RewardInfos>.Instance);
+			break;
+		}
+		return screens;
+	}
+
+	// 新しい画面を表示し、それ以外の画面を隠す
+	private void ShowScreens(List<LobbyUI> screens)
+	{
+		for(int i = 0; i < m_shownUIs.Count; i++)
+		{
+			if(m_shownUIs[i] != null && !screens.Contains(m_shownUIs[i]))
+			{
+				m_shownUIs[i].HideUI();
+			}
+		}
+		m_shownUIs = screens;
+		for(int i = 0; i < screens.Count; i++)
+		{
+			screens[i].ShowUI();
+		}
+	}
+
+	// ロビーのボタンから届くメッセージ (EFCButton)
+	private void OnUIMessage(UIMessageID messageID)
+	{
+		if(messageID == UIMessageID.ShowEFC)
+		{
+			SetLobbyState(LobbyState.EFC);
+		}
 	}
 
 	// 表示中の画面とポップアップを最新の情報に更新する
