@@ -61,7 +61,7 @@ public class InfoPopup : MonoBehaviour
 		p.gameObject.SetActive(true);
 	}
 
-	// TODO [lobby]: 2 番目の引数の意味 (呼び出し側はサーバーエラー時に true を渡す)
+	// flag: 呼び出し側はサーバーの応答エラーなどで true を渡す (同じ文言でも渡さない所があり、表示は変えない)
 	public static void ShowWarningPopup(string desc, bool flag = false)
 	{
 		Debug.LogWarning("InfoPopup: " + desc);

@@ -97,7 +97,7 @@ public class LobbyUIManager : MonoBehaviour
 			{
 				titleUI.ShowUI();
 			}
-			else if(prevState == LobbyState.Login)
+			else
 			{
 				titleUI.HideUI();
 			}

@@ -1,5 +1,25 @@
 // ゲームモード (ステージ / EFC / PVP) の選択ポップアップ
 public class ModeSelectPopup : EarthKeeperPopupUI
 {
-	// TODO [lobby]: モードボタン (LobbyUIManager.SetLobbyState)
+	public void OnClickStage()
+	{
+		SelectMode(LobbyUIManager.LobbyState.Map);
+	}
+
+	public void OnClickEFC()
+	{
+		SelectMode(LobbyUIManager.LobbyState.EFC);
+	}
+
+	public void OnClickPVP()
+	{
+		SelectMode(LobbyUIManager.LobbyState.PVP);
+	}
+
+	private void SelectMode(LobbyUIManager.LobbyState state)
+	{
+		SoundManager.instance.PlayUISound(SoundManager.SoundType.effect, SoundManager.effectSoundName.btn_main.ToString(), false);
+		HideUI();
+		LobbyUIManager.SetLobbyState(state);
+	}
 }

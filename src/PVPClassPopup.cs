@@ -1,5 +1,23 @@
 // PVP の階級のポップアップ
 public class PVPClassPopup : EarthKeeperPopupUI
 {
-	// TODO [lobby]: ClassForPVPTable の階級一覧と自分の階級の表示
+	public UILabel myClassLabel;		// 自分の階級
+	public UILabel[] classLabels;		// 階級の一覧 (Gold から順に)
+
+	public override void SetPopupInfo(PopupType popupType, string titleText = "", string descText = "", string iconSpriteName = "", string IconText = "", System.Action okAction = null, System.Action cancelAction = null)
+	{
+		base.SetPopupInfo(popupType, titleText, descText, iconSpriteName, IconText, okAction, cancelAction);
+
+		int i = 0;
+		for(User.ClassForPVP classType = User.ClassForPVP.Gold; classType < User.ClassForPVP.OutOfIndex && i < classLabels.Length; ++classType, ++i)
+		{
+			ClassForPVPData classData;
+			ClassForPVPTable.data.TryGetValue(classType, out classData);
+			classLabels[i].text = classData != null ? classData.name : string.Empty;
+		}
+
+		ClassForPVPData myClass;
+		ClassForPVPTable.data.TryGetValue(User.myInfo.pvpInfo.classForPVP, out myClass);
+		myClassLabel.text = myClass != null ? myClass.name : string.Empty;
+	}
 }

@@ -38,5 +38,51 @@ public class ProductObject : ListObjectBase
 		}
 	}
 
-	// TODO [lobby]: 購入ボタン (Wealth.BuyProduct / BillingManager.BuyItem → Wealth.DeliveryProduct)
+	// 購入ボタン: ストア課金はストアで支払ってから配送、それ以外はゲーム内通貨で購入
+	public void OnClickBuy()
+	{
+		ProductData product = productData;
+		if(product == null)
+		{
+			return;
+		}
+		SoundManager.instance.PlayUISound(SoundManager.SoundType.effect, SoundManager.effectSoundName.btn_main.ToString(), false);
+
+		if(product.priceType == Wealth.WealthType.market)
+		{
+			SA_Singleton<BillingManager>.Instance.BuyItem(product.data, (bool buySuccess, string buyMessage) =>
+			{
+				if(buySuccess)
+				{
+					Wealth.DeliveryProduct(product.id, false, OnBuy);
+				}
+			});
+		}
+		else
+		{
+			Wealth.BuyProduct(product.id, OnBuy);
+		}
+	}
+
+	private void OnBuy(HttpManager.HttpStatus status, JSONObject result)
+	{
+		if(status != HttpManager.HttpStatus.Ok)
+		{
+			return;
+		}
+		if(result.GetBoolean("success"))
+		{
+			LobbyUIManager.Instance.Refresh();
+		}
+		else
+		{
+			string message = string.Empty;
+			JSONObject error = result.GetJSONObject("error");
+			if(error != null)
+			{
+				message = error.GetString("message");
+			}
+			InfoPopup.ShowWarningPopup(message, true);
+		}
+	}
 }

@@ -1,9 +1,16 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 // 募集 (スロットマシン) で出るユニットの一覧ポップアップ
 public class UnitThumbScrollViewPopup : EarthKeeperPopupUI
 {
 	public UILabel titleNameLabel;
+	public Transform thumbParent;		// サムネイルを並べる場所
+	public float thumbWidth = 100f;
+	public GameObject rateUpObject;		// 確率アップのイベント中の表示
+
+	protected List<UnitData> m_units = new List<UnitData>();
+	public List<UnitData> units { get { return m_units; } }
 
 	protected SolmeVia.SlotData m_slotData;
 	public SolmeVia.SlotData slotData { get { return m_slotData; } }
@@ -18,6 +25,22 @@ public class UnitThumbScrollViewPopup : EarthKeeperPopupUI
 		m_slotData = slotData;
 		m_eventData = eventData;
 
-		// TODO [lobby]: slotData の排出ユニットのサムネイル一覧 (eventData があれば確率アップの表示)
+		titleNameLabel.text = slotData.name;
+
+		// 排出されるユニットのサムネイル一覧
+		m_units.Clear();
+		foreach(UnitData unitData in UnitTable.playerUnitDataList.Values)
+		{
+			if(slotData.isDraw(unitData))
+			{
+				m_units.Add(unitData);
+			}
+		}
+		for(int i = 0; i < m_units.Count; i++)
+		{
+			UnitInfoUI.CreateUI(m_units[i], thumbParent, new Vector3(i * thumbWidth, 0f, 0f), popupPanel.depth + 1);
+		}
+
+		rateUpObject.SetActive(eventData != null && eventData.isOnEvent());
 	}
 }
