@@ -4,6 +4,7 @@ using UnityEngine;
 public class CollectUnitItemObject : inventoryItemObjectBase
 {
 	public UILabel nameLabel;
+	public UITexture iconTexture;
 
 	public override void SetUnitItem(InventoryScrollWindow inventoryScrollWindow, ListDataBase inventoryItem)
 	{
@@ -32,6 +33,6 @@ public class CollectUnitItemObject : inventoryItemObjectBase
 		}
 
 		nameLabel.text = unitData.name;
-		// TODO [lobby]: ユニットのアイコン画像
+		iconTexture.mainTexture = unitData.GetIcon();
 	}
 }

@@ -3,6 +3,8 @@ using UnityEngine;
 // 結果画面: 出撃したユニットの列 (経験値の加算演出)
 public class EquipUnitSlotBelt : MonoBehaviour
 {
+	public UnitInfoUI[] unitInfos;		// 出撃スロットのユニット
+	public UILabel[] levelLabels;		// そのレベル
 	public float calcTime = 1.0f;		// 加算演出の長さ
 
 	private bool m_isCalc = false;
@@ -21,7 +23,16 @@ public class EquipUnitSlotBelt : MonoBehaviour
 		m_isComplete = false;
 		m_calcTimer = 0f;
 
-		// TODO [lobby]: 出撃スロットのユニット (User.myInfo.equipSlot) のアイコン・レベル表示
+		Unit[] units = User.myInfo.equipSlot.unitSlots;
+		for(int i = 0; i < unitInfos.Length; i++)
+		{
+			Unit unit = i < units.Length ? units[i] : null;
+			unitInfos[i].ShowUI_Unit(unit, 0, false);
+			if(i < levelLabels.Length)
+			{
+				levelLabels[i].text = unit != null ? unit.level.ToString() : string.Empty;
+			}
+		}
 	}
 
 	public void Calc()

@@ -6,6 +6,8 @@ public class FriendInfoPopup : EarthKeeperPopupUI
 	public UILabel nameLabel;
 	public UILabel levelLabel;
 	public FBPhoto photo;
+	public UnitInfoUI[] slotUnits;		// 出撃スロットのユニット
+	public UnitInfoUI heroUnit;			// 装備中の英雄
 
 	protected User.FriendInfo m_friendInfo;
 	public User.FriendInfo friendInfo { get { return m_friendInfo; } }
@@ -16,6 +18,17 @@ public class FriendInfoPopup : EarthKeeperPopupUI
 
 		m_friendInfo = param as User.FriendInfo;
 		Refresh();
+
+		// 出撃スロットと英雄はサーバーから取ってから表示する
+		if(m_friendInfo != null)
+		{
+			m_friendInfo.UpdateDetailInfo((bool success) => {
+				if(this != null)
+				{
+					Refresh();
+				}
+			});
+		}
 	}
 
 	protected override void Refresh()
@@ -28,6 +41,11 @@ public class FriendInfoPopup : EarthKeeperPopupUI
 		levelLabel.text = m_friendInfo.level.ToString();
 		photo.SetUserInfo(m_friendInfo);
 
-		// TODO [lobby]: 出撃スロット・英雄の表示 (FriendInfo.UpdateDetailInfo)
+		Unit[] units = m_friendInfo.equipSlot != null ? m_friendInfo.equipSlot.unitSlots : null;
+		for(int i = 0; i < slotUnits.Length; i++)
+		{
+			slotUnits[i].ShowUI_Unit(units != null && i < units.Length ? units[i] : null, popupPanel.depth + 1, false);
+		}
+		heroUnit.ShowUI_Unit(m_friendInfo.heroSlot, popupPanel.depth + 1, false);
 	}
 }

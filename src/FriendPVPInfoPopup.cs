@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 // フレンドの PVP 情報ポップアップ
 public class FriendPVPInfoPopup : EarthKeeperPopupUI
@@ -7,6 +8,7 @@ public class FriendPVPInfoPopup : EarthKeeperPopupUI
 	public UILabel levelLabel;
 	public UILabel pvpPointLabel;
 	public UILabel pvpRankLabel;
+	public UnitInfoUI[] slotUnits;		// PVP スロットのユニット (登場時間順)
 
 	protected User.FriendInfo m_friendInfo;
 	public User.FriendInfo friendInfo { get { return m_friendInfo; } }
@@ -17,6 +19,17 @@ public class FriendPVPInfoPopup : EarthKeeperPopupUI
 
 		m_friendInfo = param as User.FriendInfo;
 		Refresh();
+
+		// PVP スロットはサーバーから取ってから表示する
+		if(m_friendInfo != null)
+		{
+			m_friendInfo.UpdateDetailInfo((bool success) => {
+				if(this != null)
+				{
+					Refresh();
+				}
+			});
+		}
 	}
 
 	protected override void Refresh()
@@ -30,6 +43,11 @@ public class FriendPVPInfoPopup : EarthKeeperPopupUI
 		pvpPointLabel.text = m_friendInfo.pvpInfo.pvpPoint.ToString();
 		pvpRankLabel.text = m_friendInfo.pvpInfo.pvpRank.ToString();
 
-		// TODO [lobby]: PVP スロットの表示
+		List<PVPSlotInfo> slots = m_friendInfo.pvpSlot.GetSlotList();
+		for(int i = 0; i < slotUnits.Length; i++)
+		{
+			Unit unit = i < slots.Count ? slots[i].slot as Unit : null;
+			slotUnits[i].ShowUI_Unit(unit, popupPanel.depth + 1, false);
+		}
 	}
 }

@@ -19,5 +19,26 @@ public class LobbyDragUI : MonoBehaviour
 		m_inventoryItem = inventoryItem;
 	}
 
-	// TODO [lobby]: ドラッグ操作 (OnPress / OnDrag で dragTarget を動かし、スロットに落とす)
+	// 押している間は dragTarget をこのアイテムの位置に出し、指に合わせて動かす (NGUI の OnPress / OnDrag)
+	void OnPress(bool isPressed)
+	{
+		if(m_dragTarget == null)
+		{
+			return;
+		}
+		m_dragTarget.SetActive(isPressed);
+		if(isPressed)
+		{
+			m_dragTarget.transform.position = transform.position;
+		}
+	}
+
+	void OnDrag(Vector2 delta)
+	{
+		if(m_dragTarget == null)
+		{
+			return;
+		}
+		m_dragTarget.transform.localPosition += new Vector3(delta.x, delta.y, 0f);
+	}
 }

@@ -6,6 +6,9 @@ public class RuneStatusInfoUI : MonoBehaviour
 	public UILabel nameLabel;
 	public UILabel levelLabel;
 	public UILabel descLabel;
+	public UITexture iconTexture;
+	public UISprite runeTypeIcon;
+	public UILabel runeTypeLabel;
 
 	private EKRuneData m_runeData;
 	public EKRuneData runeData { get { return m_runeData; } }
@@ -34,7 +37,9 @@ public class RuneStatusInfoUI : MonoBehaviour
 		levelLabel.text = string.Empty;
 		descLabel.text = string.Empty;
 
-		// TODO [lobby]: ルーンのアイコンと効果の表示
+		iconTexture.mainTexture = runeData.GetIcon();
+		runeTypeIcon.spriteName = runeData.runeTypeIcon;
+		runeTypeLabel.text = runeData.runeTypeDesc;
 	}
 
 	public void HideUI()

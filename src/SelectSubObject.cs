@@ -3,6 +3,8 @@ using UnityEngine;
 // 選択画面の一行の中の一個 (一行に三個)
 public class SelectSubObject : MonoBehaviour
 {
+	public UILabel nameLabel;
+
 	private SelectWindow m_selectWindow;
 	public SelectWindow selectWindow { get { return m_selectWindow; } }
 
@@ -17,6 +19,26 @@ public class SelectSubObject : MonoBehaviour
 		// 空のマスは表示しない
 		gameObject.SetActive(item != null);
 
-		// TODO [lobby]: アイテムの表示と選択 (SelectWindow へ通知)
+		if(item is Unit)
+		{
+			nameLabel.text = ((Unit)item).GetUnitName();
+		}
+		else if(item is Item)
+		{
+			nameLabel.text = ((Item)item).itemData.name;
+		}
+		else if(item is Rune)
+		{
+			nameLabel.text = ((Rune)item).name;
+		}
+	}
+
+	// 押されたら選択画面に知らせる
+	public void OnClick()
+	{
+		if(m_selectWindow != null && m_item != null)
+		{
+			m_selectWindow.SelectItem(m_item);
+		}
 	}
 }

@@ -3,6 +3,13 @@ using UnityEngine;
 // 結果画面のスロットマシン
 public class SlotMachinePanel : MonoBehaviour
 {
+	public UITexture slotTexture;		// リールの絵
+	public GameObject feverObject;		// 当たりなし (-2) のフィーバー表示
+	public float spinTime = 2.0f;		// リールが回る時間
+	public float spinInterval = 0.1f;	// 絵を切り替える間隔
+
+	private float m_spinTimer = 0f;
+
 	private SlotInfo[] m_slotInfos = new SlotInfo[0];
 	public SlotInfo[] slotInfos { get { return m_slotInfos; } }
 
@@ -35,7 +42,40 @@ public class SlotMachinePanel : MonoBehaviour
 			this.targetSlot = targetSlot;
 		}
 		isSpin = true;
+		m_spinTimer = 0f;
+		feverObject.SetActive(false);
+	}
 
-		// TODO [lobby]: リールの回転演出と当たり (targetSlot) の表示
+	// リールを回し、spinTime の後に当たりのスロットで止める
+	void Update()
+	{
+		if(!isSpin)
+		{
+			return;
+		}
+		m_spinTimer += Time.deltaTime;
+		if(m_spinTimer < spinTime)
+		{
+			if(m_slotInfos.Length > 0)
+			{
+				ShowSlot(Mathf.FloorToInt(m_spinTimer / spinInterval) % m_slotInfos.Length);
+			}
+			return;
+		}
+
+		isSpin = false;
+		if(targetSlot >= 0 && targetSlot < m_slotInfos.Length)
+		{
+			ShowSlot(targetSlot);
+		}
+		else
+		{
+			feverObject.SetActive(true);
+		}
+	}
+
+	private void ShowSlot(int index)
+	{
+		slotTexture.mainTexture = ResourcesManager.LoadAsset<Texture>(AssetManager.AssetBundleType.None, m_slotInfos[index].imgPath);
 	}
 }

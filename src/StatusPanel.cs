@@ -6,6 +6,12 @@ public class StatusPanel : MonoBehaviour
 	public UILabel nameLabel;
 	public UILabel levelLabel;
 	public UILabel descLabel;
+	public UILabel hitPointLabel;
+	public UILabel attackLabel;
+	public UILabel specialAttackLabel;
+	public UILabel unitTypeLabel;
+	public UILabel attackSpeedLabel;
+	public UILabel costLabel;
 
 	private Unit m_unit;
 	public Unit unit { get { return m_unit; } }
@@ -23,7 +29,12 @@ public class StatusPanel : MonoBehaviour
 		levelLabel.text = unit.level.ToString();
 		descLabel.text = unit.unitData.descript;
 
-		// TODO [lobby]: 能力値 (攻撃力・体力など) とスキルの表示
+		hitPointLabel.text = unit.GetHitPoint().ToString();
+		attackLabel.text = unit.GetAttack().ToString();
+		specialAttackLabel.text = unit.GetSpecialAttack().ToString();
+		unitTypeLabel.text = unit.GetUnitTypeText();
+		attackSpeedLabel.text = unit.GetAttackSpeedText();
+		costLabel.text = unit.GetSpendResource().ToString();
 	}
 
 	public void ShowUI(Hero hero)

@@ -7,6 +7,9 @@ public class UnitInfoUI : MonoBehaviour
 	public UILabel nameLabel;
 	public GameObject lockObject;		// 未収集のユニット
 
+	private Spine.Unity.SkeletonAnimation m_model;
+	public Spine.Unity.SkeletonAnimation model { get { return m_model; } }
+
 	private UnitData m_unitData;
 	public UnitData unitData { get { return m_unitData; } }
 
@@ -55,7 +58,16 @@ public class UnitInfoUI : MonoBehaviour
 			modelParent.gameObject.SetActive(unitData != null);
 		}
 
-		// TODO [lobby]: ユニットの Spine モデルを modelParent に置き、depth の描画順で表示 (isLock はシルエット)
+		// ユニットの Spine モデル (未収集はグレーのシルエット)
+		if(m_model != null)
+		{
+			Destroy(m_model.gameObject);
+			m_model = null;
+		}
+		if(unitData != null && modelParent != null)
+		{
+			m_model = ResourcesManager.CreateUnit(unitData, depth, modelParent, isLock);
+		}
 	}
 
 	// 所持ユニットを表示する (null なら空欄)
