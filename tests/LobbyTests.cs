@@ -70,4 +70,93 @@ public class LobbyTests
 		FriendViewUI view = Object.FindObjectOfType<FriendViewUI>();
 		Assert.Equal(new[] { 8, 7 }, view.friendGrid.datas.ConvertAll(d => ((FriendData)d).friendItem.id).ToArray());
 	}
+
+	// A list row as its prefab would be: the row script with n children of the given component.
+	static GameObject Row<TRow, TChild>(int n, System.Action<TRow, TChild[]> wire) where TRow : Component where TChild : Component
+	{
+		GameObject row = new GameObject(typeof(TRow).Name);
+		TRow script = row.AddComponent<TRow>();
+		TChild[] children = new TChild[n];
+		for (int i = 0; i < n; i++)
+		{
+			GameObject child = new GameObject(typeof(TChild).Name + i);
+			child.transform.parent = row.transform;
+			children[i] = child.AddComponent<TChild>();
+		}
+		wire(script, children);
+		return row;
+	}
+
+	[Fact]
+	public void CollectionPagesLockTheUnitsNotCollected()
+	{
+		TestEnv.Reset();
+		AssetManager.LoadTable();
+		Apply("{\"user\":{\"id\":1,\"tutorial\":true,\"unitCollects\":[1,23,24]}}");
+		LobbyUIManager lobby = EnterLobby(LobbyUIManager.LobbyState.Collect);
+
+		CollectionPageGrid grid = new GameObject("CollectionPageGrid").AddComponent<CollectionPageGrid>();
+		grid.transform.parent = lobby.transform;
+		grid.itemPrefab = Row<CollectionPageObject, UnitInfoUI>(4, (page, infos) => {
+			page.unitInfoUIs = infos;
+			page.lockIcon = System.Array.ConvertAll(infos, info => info.gameObject.AddComponent<UISprite>());
+		});
+		grid.UpdateList(CollectTable.itemDataList, 0, false);
+
+		// group 1: units 23/24/41/47, two of them collected; the fourth cell of group 2 (two units) is blank
+		CollectionPageObject page1 = (CollectionPageObject)grid.items[1];
+		Assert.Equal(new[] { false, false, true, true }, System.Array.ConvertAll(page1.lockIcon, l => l.gameObject.activeSelf));
+		Assert.Equal(new[] { 23, 24, 41, 47 }, System.Array.ConvertAll(page1.unitInfoUIs, u => u.unitData.unitID));
+		Assert.True(page1.unitInfoUIs[2].isLock);
+		CollectionPageObject page2 = (CollectionPageObject)grid.items[2];
+		Assert.Null(page2.unitInfoUIs[3].unitData);
+		Assert.False(page2.lockIcon[3].gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void MissionListShowsTodayThenWeeklyMissions()
+	{
+		TestEnv.Reset();
+		AssetManager.LoadTable();
+		Apply("{\"user\":{\"id\":1,\"tutorial\":true,\"hasMissions\":[{\"id\":1,\"type\":\"playCount\",\"term\":0,\"target\":3},{\"id\":2,\"type\":\"winCount\",\"term\":0,\"target\":1},{\"id\":3,\"type\":\"captureCount\",\"term\":1,\"target\":20}]}}");
+		LobbyUIManager lobby = EnterLobby(LobbyUIManager.LobbyState.Option);
+
+		EarthKeeperPopupUI.ShowMissionListPopup(lobby.uiCamera.transform);
+		MissionListPopup popup = (MissionListPopup)EarthKeeperPopupUI.GetPopupUI(EarthKeeperPopupUI.PopupType.MissionListPopup);
+		Assert.Equal(new[] { 1, 2 }, popup.missionGrid.datas.ConvertAll(d => ((Mission)d).id).ToArray());
+		Assert.Equal("btn_today_on", popup.todayTapImg.spriteName);
+
+		popup.OnClickWeeklyTap();
+		Assert.Equal(new[] { 3 }, popup.missionGrid.datas.ConvertAll(d => ((Mission)d).id).ToArray());
+		Assert.Equal("btn_weekly_on", popup.weeklyTapImg.spriteName);
+
+		// harmless: closing the popup takes it off the popup stack
+		popup.OnClickCancel();
+		Assert.Null(EarthKeeperPopupUI.GetPopupUI(EarthKeeperPopupUI.PopupType.MissionListPopup));
+	}
+
+	[Fact]
+	public void StarRewardsListTheStarGradesAndOfferOnlyTheReachedOne()
+	{
+		TestEnv.Reset();
+		AssetManager.LoadTable();
+		Apply("{\"user\":{\"id\":1,\"tutorial\":true,\"userStage\":{\"clearStageId\":3,\"stageScores\":[3,2,3]},\"userAchievements\":[{\"id\":11,\"type\":\"Star\",\"grade\":1}]}}");
+		LobbyUIManager lobby = EnterLobby(LobbyUIManager.LobbyState.Option);
+
+		EarthKeeperPopupUI.ShowStarRewardPopup(lobby.uiCamera.transform);
+		StarRewardPopup popup = (StarRewardPopup)EarthKeeperPopupUI.GetPopupUI(EarthKeeperPopupUI.PopupType.StarRewardPopup);
+		StarRewardGrid grid = popup.starRewardGrid;
+		Assert.Equal(new[] { 3, 9, 15 }, grid.datas.ConvertAll(d => ((StarAchievementData)d).targetValue).ToArray());
+
+		grid.itemPrefab = Row<StarRewardObject, Transform>(0, (o, none) => { });
+		grid.UpdateList(grid.datas.ConvertAll(d => (StarAchievementData)d), 0, false);
+		StarRewardObject[] rows = grid.items.ConvertAll(i => (StarRewardObject)i).ToArray();
+		// 8 stars: grade 0 taken, grade 1 (9 stars) not reached yet: nothing to accept (harmless)
+		Assert.Equal(new[] { true, false, false }, System.Array.ConvertAll(rows, r => r.completeIcon.activeSelf));
+		Assert.Equal(new[] { false, false, false }, System.Array.ConvertAll(rows, r => r.acceptBtn.activeSelf));
+
+		Apply("{\"user\":{\"id\":1,\"userStage\":{\"clearStageId\":4,\"stageScores\":[3,2,3,1]}}}");
+		lobby.Refresh();
+		Assert.True(rows[1].acceptBtn.activeSelf);
+	}
 }
