@@ -133,6 +133,17 @@ public class LobbyUIManager : MonoBehaviour
 
 	private void ShowState(LobbyState state)
 	{
+		SoundManager.bgmSoundName bgm = SoundManager.bgmSoundName.main_bgm;
+		if(state == LobbyState.EFC)
+		{
+			bgm = SoundManager.bgmSoundName.efc_bgm;
+		}
+		else if(state == LobbyState.Recruit)
+		{
+			bgm = SoundManager.bgmSoundName.recruit;
+		}
+		SoundManager.instance.PlayBgm(SoundManager.SoundType.bgm, bgm.ToString());
+
 		if(state == LobbyState.Map)
 		{
 			SceneManager.LoadWorldMapAdditive();

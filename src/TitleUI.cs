@@ -23,6 +23,7 @@ public class TitleUI : LobbyUI, HSPCore.HSPLoginCB, HSPMyProfile.HSPLoadMyProfil
 	public override void ShowUI(params object[] datas)
 	{
 		gameObject.SetActive(true);
+		SoundManager.instance.PlayBgm(SoundManager.SoundType.bgm, SoundManager.bgmSoundName.main_title.ToString());
 		StartCoroutine(LoginProcess());
 	}
 

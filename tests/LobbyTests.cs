@@ -4,9 +4,12 @@ using Xunit;
 
 public class LobbyTests
 {
-	// The lobby scene entered in a state, as SceneManager.LoadLobbySceneTo... does.
+	// The lobby scene entered in a state, as SceneManager.LoadLobbySceneTo... does (after the first scene, which
+	// leaves the HSP plug-in's object behind).
 	static LobbyUIManager EnterLobby(LobbyUIManager.LobbyState state)
 	{
+		UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.First);
+		Engine.Frame();
 		LobbyUIManager.SetLobbyState(state);
 		UnityEngine.SceneManagement.SceneManager.LoadScene("Lobby");
 		Engine.Run(0.1f);
@@ -158,5 +161,48 @@ public class LobbyTests
 		Apply("{\"user\":{\"id\":1,\"userStage\":{\"clearStageId\":4,\"stageScores\":[3,2,3,1]}}}");
 		lobby.Refresh();
 		Assert.True(rows[1].acceptBtn.activeSelf);
+	}
+
+	class PushResult : HSPMessage.HSPSetPushNotificationCB
+	{
+		public HSPResult result;
+		public void OnPushNotificationSet(HSPResult result) { this.result = result; }
+	}
+
+	[Fact]
+	public void SettingsTurnTheMusicOffRelabelTheLobbyAndSwitchPushOff()
+	{
+		TestEnv.Reset();
+		AssetManager.LoadTable();
+		LangPack.ChangeLangType(LangPack.LangType.JPN);
+		LobbyUIManager lobby = EnterLobby(LobbyUIManager.LobbyState.Tatic);
+		Assert.True(SoundManager.instance.bgmSource.isPlaying);
+
+		UILabel friend = new GameObject("FriendButtonLabel").AddComponent<UILabel>();
+		friend.transform.parent = lobby.transform;
+		friend.gameObject.AddComponent<LangPackUI>().key = "Friend";
+		UILabel unknown = new GameObject("Label").AddComponent<UILabel>();
+		unknown.transform.parent = lobby.transform;
+		unknown.gameObject.AddComponent<LangPackUI>().key = "NoSuchKey";
+		Engine.Frame();
+		Assert.Equal("フレンド", friend.text);
+
+		PlayerPrefsManager.SetMusicOn(false);
+		SoundManager.instance.ChangeVolum();
+		Assert.False(SoundManager.instance.bgmSource.isPlaying);
+
+		LangPack.ChangeLangType(LangPack.LangType.ENG);
+		Assert.Equal("Friends", friend.text);
+		// harmless: a key missing from the language pack shows the key itself
+		Assert.Equal("NoSuchKey", unknown.text);
+
+		PushResult push = new PushResult();
+		HSPManager hsp = SA_Singleton<HSPManager>.Instance;
+		Engine.Frame();
+		hsp.SetPushNotification(false, push);
+		Engine.Run(0.2f, () => push.result != null);
+		Assert.True(push.result.IsSuccess());
+		Assert.False(HSPMessage.IsEnablePushNotification());
+		Assert.Equal(1, PlayerPrefsManager.GetLang());
 	}
 }
