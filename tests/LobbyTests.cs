@@ -163,10 +163,11 @@ public class LobbyTests
 		Assert.True(rows[1].acceptBtn.activeSelf);
 	}
 
-	class PushResult : HSPMessage.HSPSetPushNotificationCB
+	class HspResults : HSPMessage.HSPSetPushNotificationCB, HSPCore.HSPLoginCB
 	{
 		public HSPResult result;
 		public void OnPushNotificationSet(HSPResult result) { this.result = result; }
+		public void OnLogin(HSPResult result, bool isPlayable) { this.result = result; }
 	}
 
 	[Fact]
@@ -196,9 +197,12 @@ public class LobbyTests
 		// harmless: a key missing from the language pack shows the key itself
 		Assert.Equal("NoSuchKey", unknown.text);
 
-		PushResult push = new PushResult();
+		HspResults push = new HspResults();
 		HSPManager hsp = SA_Singleton<HSPManager>.Instance;
 		Engine.Frame();
+		hsp.Login(HSPCore.HSPLoginType.GUEST, push);
+		Engine.Run(0.2f, () => push.result != null);
+		push.result = null;
 		hsp.SetPushNotification(false, push);
 		Engine.Run(0.2f, () => push.result != null);
 		Assert.True(push.result.IsSuccess());
