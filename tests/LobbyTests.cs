@@ -209,4 +209,33 @@ public class LobbyTests
 		Assert.False(HSPMessage.IsEnablePushNotification());
 		Assert.Equal(1, PlayerPrefsManager.GetLang());
 	}
+
+	[Fact]
+	public void InventoryRowsHandTheirUnitsToTheCellsWithTheSelectAndDragTargets()
+	{
+		TestEnv.Reset();
+		AssetManager.LoadTable();
+		Apply("{\"user\":{\"id\":1,\"tutorial\":true,\"hasUnits\":[{\"id\":11,\"unitId\":1,\"level\":2},{\"id\":12,\"unitId\":23,\"level\":1},{\"id\":13,\"unitId\":24,\"level\":5},{\"id\":14,\"unitId\":47,\"level\":1}]}}");
+		LobbyUIManager lobby = EnterLobby(LobbyUIManager.LobbyState.Collect);
+
+		InventoryGrid grid = new GameObject("InventoryGrid").AddComponent<InventoryGrid>();
+		grid.transform.parent = lobby.transform;
+		grid.itemPrefab = Row<InventoryObject, CollectUnitItemObject>(3, (row, cells) => row.inventoryItemObject = cells);
+		List<ListDataBase> units = new List<ListDataBase>(User.myInfo.hasUnits.Values);
+		grid.UpdateList(units, 0, false);
+
+		Assert.Equal(2, grid.datas.Count);
+		InventoryObject second = (InventoryObject)grid.items[1];
+		CollectUnitItemObject cell = (CollectUnitItemObject)second.inventoryItemObject[0];
+		Assert.Equal(47, ((Unit)cell.inventoryItem).unitData.unitID);
+		Assert.Same(grid.inventoryScrollWindow.selectObject, cell.selectUI.selectObject);
+		Assert.Same(grid.inventoryScrollWindow.dragObject, cell.dragUI.dragTarget);
+		Assert.Same(cell.inventoryItem, cell.dragUI.inventoryItem);
+		// harmless: the row's empty cells are hidden
+		Assert.False(second.inventoryItemObject[1].gameObject.activeSelf);
+
+		// the selected unit's frame (SelectUI) shows on its cell
+		cell.selectUI.ShowUI();
+		Assert.Same(cell.selectUI.cachedTransform, cell.selectUI.selectObject.transform.parent);
+	}
 }
