@@ -1,4 +1,5 @@
-// The lobby scene: the UI root with the lobby's manager (its camera and title screen are wired as its fields).
+// The lobby scene: the UI root with the lobby's manager (its camera and title screen are wired as its fields);
+// the tutorial's story scenes that the title starts for a new player: the Synopsys cut-scene player.
 using UnityEngine;
 
 public static partial class Scenes
@@ -10,5 +11,7 @@ public static partial class Scenes
 			root.AddComponent<UIRoot>();
 			root.AddComponent<LobbyUIManager>();
 		});
+		foreach (string name in new[] { "Synopsys0", "Synopsys1", "Synopsys2", "Synopsys3" })
+			Engine.RegisterScene(name, () => new GameObject("Synopsys").AddComponent<Synopsys>());
 	}
 }
