@@ -86,4 +86,69 @@ public class EconomyTests
 		Assert.Equal(GameServer.StatusGold, Call(cb => Unit.DrawUnit(2, false, cb)).GetInt("status"));
 		Assert.Single(me.hasUnits);
 	}
+
+	static JsonNode Units(params int[] unitIds)
+	{
+		return new JsonArray(unitIds.Select((unitId, i) => Json("{\"id\":" + (i + 1) + ",\"unitId\":" + unitId + ",\"level\":1,\"reinforcement\":0,\"exp\":" + (i == 1 ? 500 : 0) + "}")).ToArray());
+	}
+
+	// J22: feeding, combining, selling and placing units, as the client's previews say; buying a team slot in the lobby
+	// with free then paid stones; a unit no longer owned is not sold again
+	[Fact]
+	public void UnitsAreFedCombinedSoldAndPlaced()
+	{
+		GameServer server = LogIn(user => {
+			user["hasUnits"] = Units(1, 1, 1, 2, 3, 23);
+			user["wealth"]["freeGold"] = 100;
+			user["wealth"]["freeStone"] = 10;
+			user["wealth"]["stone"] = 25;
+		});
+		User.UserInfo me = User.myInfo;
+		Unit target = me.hasUnits[1], material = me.hasUnits[2];
+
+		Unit preview = target.GetLevelUPResult(material);
+		Assert.Equal(1450, material.GetMixExp(target));
+		JSONObject fed = Call(cb => Unit.EarnExp(target, material, cb));
+		Assert.True(fed.GetBoolean("success"), fed.ToString());
+		Assert.Equal(preview.level, me.hasUnits[1].level);
+		Assert.Equal(5, me.hasUnits[1].level);
+		Assert.Equal(preview.exp, me.hasUnits[1].exp);
+		Assert.False(me.hasUnits.ContainsKey(2));
+		Assert.Equal(0, me.wealth.gold);
+
+		Assert.Equal(100, target.GetReinforcementRate(me.hasUnits[3]));
+		Assert.Equal(50, target.GetReinforcementRate(me.hasUnits[4]));
+		Assert.Equal(0, me.hasUnits[6].GetReinforcementRate(me.hasUnits[4]));
+		JSONObject combined = Call(cb => Unit.CombineUnit(me.hasUnits[1], me.hasUnits[3], cb));
+		Assert.Equal(1, combined.GetJSONObject("takeUnit").GetInt("id"));
+		Assert.Equal(1, me.hasUnits[1].reinforcement);
+		Assert.False(me.hasUnits.ContainsKey(3));
+
+		Call(cb => EquipSlot.EquipUnit(new List<int> { 0, 1 }, new List<Unit> { me.hasUnits[1], me.hasUnits[5] }, cb));
+		Assert.Same(me.hasUnits[5], me.equipSlot.unitSlots[1]);
+		Assert.Equal(5, me.equipSlot.unitSlots[0].level);
+
+		Unit sold = me.hasUnits[4];
+		JSONObject sale = Call(cb => Unit.SellUnit(sold, cb));
+		Assert.Equal(sold.GetSellPrice(), sale.GetInt("rewardGold"));
+		int gold = me.hasUnits[5].GetSellPrice() + me.hasUnits[6].GetSellPrice();
+		Call(cb => Unit.SellUnits(new List<Unit> { me.hasUnits[5], me.hasUnits[6] }, cb));
+		Assert.Equal(sold.GetSellPrice() + gold, me.wealth.gold);
+		Assert.Equal(new[] { 1 }, me.hasUnits.Keys.ToArray());
+		Refresh(LobbyUIManager.LobbyState.MyTeam);
+		Assert.Null(me.equipSlot.unitSlots[1]);
+
+		Assert.Equal(GameServer.StatusMissing, Call(cb => Unit.SellUnit(sold, cb)).GetInt("status"));
+		Assert.Equal(sold.GetSellPrice() + gold, me.wealth.gold);
+
+		LobbyUIManager.SetLobbyState(LobbyUIManager.LobbyState.MyTeam);
+		UnityEngine.SceneManagement.SceneManager.LoadScene("Lobby");
+		Engine.Run(0.5f);
+		EquipSlot.BuySlot();
+		Engine.Run(5f, () => me.equipSlot.slotNumber == 6);
+		Assert.Equal(6, me.equipSlot.slotNumber);
+		Assert.Equal(0, me.wealth.freeStone);
+		Assert.Equal(5, me.wealth.paidStone);
+		Assert.Equal(6, (int)server.user["unitSlot"]["slotNumber"]);
+	}
 }
