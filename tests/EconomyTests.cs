@@ -151,4 +151,45 @@ public class EconomyTests
 		Assert.Equal(5, me.wealth.paidStone);
 		Assert.Equal(6, (int)server.user["unitSlot"]["slotNumber"]);
 	}
+
+	// J23: the leading hero, a rune equipped on it, runes reinforced, mixed into a higher grade and sold; a reinforcement
+	// not affordable changes nothing
+	[Fact]
+	public void HeroLeadsWearsRunesAndRunesAreReinforcedMixedAndSold()
+	{
+		LogIn(user => {
+			user["hasHeros"] = Json("[{\"id\":1,\"unitId\":5001,\"level\":1,\"reinforcement\":0,\"exp\":0,\"equipSlot\":[]},{\"id\":2,\"unitId\":5002,\"level\":1,\"reinforcement\":0,\"exp\":0,\"equipSlot\":[]}]");
+			user["hasRunes"] = new JsonArray(new[] { 1, 1, 2, 2, 5, 1 }.Select((runeId, i) => Json("{\"id\":" + (i + 1) + ",\"userId\":1,\"runeId\":" + runeId + ",\"reinforce\":0}")).ToArray());
+			user["wealth"]["freeGold"] = 100;
+		});
+		User.UserInfo me = User.myInfo;
+		Refresh(LobbyUIManager.LobbyState.MyHero);
+		Assert.Equal(6, me.hasRune.Count);
+
+		Call(cb => User.EquipHero(me.hasHero[2], cb));
+		Assert.Same(me.hasHero[2], me.heroSlot);
+		Call(cb => me.heroSlot.EquipRune(1, me.hasRune[5], cb));
+		Assert.Same(me.hasRune[5], me.heroSlot.equipRune[1]);
+
+		Assert.True(Call(cb => Rune.Reinforcement(me.hasRune[1], me.hasRune[2], cb)).GetBoolean("success"));
+		Assert.Equal(1, me.hasRune[1].reinforcement);
+		Assert.False(me.hasRune.ContainsKey(2));
+		Assert.Equal(0, me.wealth.gold);
+		Assert.Equal(GameServer.StatusGold, Call(cb => Rune.Reinforcement(me.hasRune[1], me.hasRune[6], cb)).GetInt("status"));
+		Assert.True(me.hasRune.ContainsKey(6));
+
+		Call(cb => Rune.Mix(me.hasRune[3], me.hasRune[4], cb));
+		Rune mixed = me.hasRune.Values.Single(rune => rune.id > 6);
+		Assert.Equal(2, mixed.GetGrade());
+		Assert.True(me.runeCollectIds.ContainsKey(mixed.runeId));
+		Assert.False(me.hasRune.ContainsKey(3) || me.hasRune.ContainsKey(4));
+
+		int gold = me.hasRune[6].GetSellPrice() + me.hasRune[1].GetSellPrice() + me.hasRune[5].GetSellPrice();
+		Assert.Equal(me.hasRune[6].GetSellPrice(), Call(cb => Rune.SellRune(me.hasRune[6], cb)).GetInt("rewardGold"));
+		Call(cb => Rune.SellRunes(new List<Rune> { me.hasRune[1], me.hasRune[5] }, cb));
+		Assert.Equal(gold, me.wealth.gold);
+		Assert.Equal(new[] { mixed.id }, me.hasRune.Keys.ToArray());
+		Refresh(LobbyUIManager.LobbyState.MyHero);
+		Assert.Null(me.heroSlot.equipRune[1]);
+	}
 }
