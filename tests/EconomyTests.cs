@@ -7,11 +7,13 @@ using Xunit;
 
 public class EconomyTests
 {
-	// the stand-in's stored player changed by seed, the tables loaded and the player logged in
+	// the stand-in's stored player (past the tutorial) changed by seed, the tables loaded and the player logged in
 	static GameServer LogIn(Action<JsonObject> seed = null)
 	{
 		TestEnv.Reset();
+		Synopsys.showSynopsys = false;	// the tutorial's story, if an earlier test's new player started it
 		GameServer server = TestServer.Start();
+		server.user["tutorial"] = true;
 		if (seed != null)
 			seed(server.user);
 		AssetManager.LoadTable();
@@ -191,5 +193,112 @@ public class EconomyTests
 		Assert.Equal(new[] { mixed.id }, me.hasRune.Keys.ToArray());
 		Refresh(LobbyUIManager.LobbyState.MyHero);
 		Assert.Null(me.heroSlot.equipRune[1]);
+	}
+
+	// J24: a complete collection's reward once, with the new marks of units, enemies and runes newly collected; an
+	// incomplete collection gives nothing
+	[Fact]
+	public void CompleteCollectionGivesItsRewardOnceAndMarksNewCollects()
+	{
+		GameServer server = LogIn(user => user["unitCollects"] = Json("[1,2]"));
+		User.UserInfo me = User.myInfo;
+		Assert.Equal(GameServer.StatusInvalid, Call(cb => User.RequestCollectReward(0, cb)).GetInt("status"));
+		Assert.Empty(me.userCollectIds);
+
+		// a battle's capture and a draw brought unit 3, enemy 1002 and rune 1 to the stored player
+		server.user["unitCollects"] = Json("[1,2,3,1002]");
+		server.user["runeCollects"] = Json("[1]");
+		Assert.True(Call(cb => User.RequestCollectReward(0, cb)).GetBoolean("success"));
+		Assert.Equal(new List<int> { 0 }, me.userCollectIds);
+		Assert.Equal(20, me.wealth.stone);
+		Assert.True(me.isNewCollect && me.isNewEnemyCollect && me.isNewRuneCollect);
+		Assert.True(me.unitCollectIds[3]);
+
+		me.isNewCollect = false;
+		Assert.False(me.unitCollectIds[3]);
+		Assert.True(me.unitCollectIds[1002]);
+		me.isNewRuneCollect = false;
+		Assert.False(me.runeCollectIds[1]);
+		Assert.Equal(GameServer.StatusReceived, Call(cb => User.RequestCollectReward(0, cb)).GetInt("status"));
+		Assert.Equal(20, me.wealth.stone);
+	}
+
+	// J25: products bought with free then paid stones within their limits, the wallet shown free and paid; a store
+	// product is delivered only when the store's purchase is paid
+	[Fact]
+	public void ProductsAreBoughtWithinLimitsAndStoreProductsOnlyWhenPaid()
+	{
+		LogIn(user => {
+			user["wealth"]["freeStone"] = 5;
+			user["wealth"]["stone"] = 400;
+		});
+		User.UserInfo me = User.myInfo;
+		Call(cb => Wealth.BuyProduct(101, cb));
+		Assert.Equal(2000, me.wealth.gold);
+		Assert.Equal(0, me.wealth.freeStone);
+		Assert.Equal(395, me.wealth.paidStone);
+
+		ProductData package = ProductTable.GetProductData(1102);
+		for (int i = 0; i < 3; i++)
+		{
+			Assert.True(me.IsBuyProduct(package));
+			Call(cb => Wealth.BuyProduct(1102, cb));
+		}
+		Assert.Equal(3, me.hasRune.Values.Count(rune => rune.runeId == 1));
+		Assert.Equal(GameServer.StatusLimit, Call(cb => Wealth.BuyProduct(1102, cb)).GetInt("status"));
+		Assert.Equal(95, me.wealth.stone);
+		// the purchase history comes with the next login (or draw)
+		Call(cb => User.Login(cb));
+		Assert.Equal(3, me.PurchaseCount(1102));
+		Assert.False(me.IsBuyProduct(package));
+
+		LobbyUIManager.SetLobbyState(LobbyUIManager.LobbyState.None);
+		UnityEngine.SceneManagement.SceneManager.LoadScene("Lobby");
+		Engine.Run(0.2f);
+		EarthKeeperPopupUI.ShowPurchaseInfoPopup(LobbyUIManager.Instance.uiCamera.transform);
+		PurchaseInfoPopup wallet = UnityEngine.Object.FindObjectOfType<PurchaseInfoPopup>();
+		Assert.Equal("2000", wallet.freeGold.text);
+		Assert.Equal("0", wallet.paidGold.text);
+		Assert.Equal("95", wallet.paidCash.text);
+
+		ProductData stones = ProductTable.GetProductData(201);
+		bool? paid = null;
+		SA_Singleton<BillingManager>.Instance.BuyItem(stones.data, (ok, message) => paid = ok);
+		Engine.Run(5f, () => paid != null);
+		Assert.False(paid);
+		Assert.Equal(95, me.wealth.stone);
+
+		NE.Hsp.HspNativeBridge.PurchasePaid = true;
+		JSONObject delivered = null;
+		SA_Singleton<BillingManager>.Instance.BuyItem(stones.data, (ok, message) => {
+			if (ok)
+				Wealth.DeliveryProduct(stones.id, false, (status, data) => delivered = data);
+		});
+		Engine.Run(5f, () => delivered != null);
+		Assert.True(delivered.GetBoolean("success"));
+		Assert.Equal(105, me.wealth.paidStone);
+	}
+
+	// J26: stars come back one per charge time up to five; gold and stones are free plus paid. J27: an ad's reward once.
+	[Fact]
+	public void StarsRegenerateUpToFiveAndAnAdRewardsOnce()
+	{
+		LogIn(user => {
+			JsonNode wealth = user["wealth"];
+			wealth["star"] = 2;
+			wealth["remainTimeStar"] = -46 * 60 * 1000;
+			wealth["freeGold"] = 100;
+			wealth["gold"] = 50;
+		});
+		Wealth wallet = User.myInfo.wealth;
+		Assert.Equal(new[] { 3, 4, 5, 5 }, new[] { wallet.star, wallet.star, wallet.star, wallet.star });
+		Assert.Equal(0L, wallet.RemainTime());
+		Assert.Equal(150, wallet.gold);
+		Assert.Equal(10, wallet.stone);
+
+		Call(cb => User.RequestADReward("lobby", cb));
+		Assert.Equal(15, wallet.stone);
+		Assert.Equal(GameServer.StatusReceived, Call(cb => User.RequestADReward("lobby", cb)).GetInt("status"));
+		Assert.Equal(15, wallet.stone);
 	}
 }
