@@ -301,4 +301,111 @@ public class EconomyTests
 		Assert.Equal(GameServer.StatusReceived, Call(cb => User.RequestADReward("lobby", cb)).GetInt("status"));
 		Assert.Equal(15, wallet.stone);
 	}
+
+	// J29: a message accepted is gone with its reward (then the entities of the kind granted), all the rest at once, a
+	// friend point sent to a friend; a message already taken is not found
+	[Fact]
+	public void MessagesAreAcceptedWithTheirRewardsAndFriendPointsSent()
+	{
+		LogIn(user => {
+			user["messages"] = Json("[{\"id\":1,\"text\":\"u\",\"takeType\":\"unit\",\"takeId\":23,\"takeNumber\":1},{\"id\":2,\"takeType\":\"gold\",\"takeNumber\":500},{\"id\":3,\"takeType\":\"friendPoint\",\"takeNumber\":10}]");
+			user["friends"] = Json("[{\"id\":7,\"fullName\":\"f\",\"lastFriendShip\":\"20261201000000\"}]");
+		});
+		User.UserInfo me = User.myInfo;
+		Refresh(LobbyUIManager.LobbyState.Main);
+		Assert.Equal(3, me.messages.Count);
+		Assert.Equal(TakeType.unit, me.messages[1].rewardType);
+
+		JSONObject followUp = Call(cb => Message.AsseptMessage(1, cb));
+		Assert.NotNull(followUp.GetJSONObject("user").Get("hasUnits"));
+		Assert.Contains(me.hasUnits.Values, unit => unit.unitID == 23);
+		Assert.True(me.unitCollectIds.ContainsKey(23));
+		Assert.False(me.messages.ContainsKey(1));
+		Assert.Equal(GameServer.StatusMissing, Call(cb => Message.AsseptMessage(1, cb)).GetInt("status"));
+
+		JSONObject all = Call(cb => Message.AsseptAllMessage(cb));
+		Assert.Equal(2, all.GetJSONList("takes").Count);
+		Assert.Empty(me.messages);
+		Assert.Equal(1500, me.wealth.gold);
+		Assert.Equal(10, me.wealth.friendPoint);
+
+		Refresh(LobbyUIManager.LobbyState.Friends);
+		Call(cb => Message.SendFP(me.friends[7], cb));
+		Assert.True((Timef.time - me.friends[7].lastFriendShip).TotalMinutes < 1);
+	}
+
+	// J30: a daily mission clears when today's record reaches its target and gives its reward once; before, nothing
+	[Fact]
+	public void MissionClearsOnTodaysRecordAndGivesItsRewardOnce()
+	{
+		GameServer server = LogIn(user => {
+			user["hasMissions"] = Json("[{\"id\":1,\"type\":\"playCount\",\"term\":0,\"target\":2,\"takeType\":\"stone\",\"takeValue\":5,\"acceptReward\":false}]");
+			user["userRecord"]["today"]["playCount"] = 1;
+		});
+		User.UserInfo me = User.myInfo;
+		Refresh(LobbyUIManager.LobbyState.Main);
+		Mission mission = me.hasmissions[1];
+		Assert.False(me.CheckMissionClear(mission));
+		Assert.Equal(GameServer.StatusInvalid, Call(cb => Mission.AsseptReward(mission, cb)).GetInt("status"));
+		Assert.Equal(10, me.wealth.stone);
+
+		// a stage played today
+		server.user["userRecord"]["today"]["playCount"] = 2;
+		Refresh(LobbyUIManager.LobbyState.Main);
+		Assert.True(mission.clear);
+		Assert.True(me.isRewardMission(true));
+		Assert.True(Call(cb => Mission.AsseptReward(mission, cb)).GetBoolean("success"));
+		Refresh(LobbyUIManager.LobbyState.Main);
+		Assert.Equal(15, me.wealth.stone);
+		Assert.True(mission.acceptReward);
+		Assert.False(me.isRewardMission());
+	}
+
+	// J31: an achievement's grade reached gives its reward and moves on; the star reward's button accepts the star
+	// achievement; a grade not reached gives nothing
+	[Fact]
+	public void AchievementGradesAndStarRewardsAreAccepted()
+	{
+		LogIn(user => {
+			user["userAchievements"] = Json("[{\"id\":1,\"type\":\"UnitMix\",\"grade\":0},{\"id\":2,\"type\":\"Star\",\"grade\":0}]");
+			user["userRecord"]["total"]["reinforceCount"] = 3;
+			user["userStage"]["stageScores"] = Json("[3,1]");
+		});
+		User.UserInfo me = User.myInfo;
+		Refresh(LobbyUIManager.LobbyState.Main);
+		Achievement mix = me.achievements[AchievementData.AchievementType.UnitMix];
+		Assert.True(me.CheckAchievementClear(mix));
+		Assert.True(Call(cb => Achievement.AsseptReward(mix, cb)).GetBoolean("success"));
+		Assert.Equal(1, mix.grade);
+		Assert.Equal(1100, me.wealth.gold);
+		Assert.False(me.CheckAchievementClear(mix));
+		Assert.Equal(GameServer.StatusInvalid, Call(cb => Achievement.AsseptReward(mix, cb)).GetInt("status"));
+		Assert.Equal(1, mix.grade);
+
+		LobbyUIManager.SetLobbyState(LobbyUIManager.LobbyState.None);
+		UnityEngine.SceneManagement.SceneManager.LoadScene("Lobby");
+		Engine.Run(0.2f);
+		Assert.Equal(4, me.stage.GetStarScore());
+		new GameObject("StarRewardObject").AddComponent<StarRewardObject>().OnClickAccept();
+		Engine.Run(5f, () => me.achievements[AchievementData.AchievementType.Star].grade == 1);
+		Assert.Equal(20, me.wealth.stone);
+	}
+
+	// J32: the attendance count from the login and the main screen's refresh; a day attended shows as complete
+	[Fact]
+	public void AttendanceComesWithTheLoginAndTheMainRefresh()
+	{
+		GameServer server = LogIn(user => user["attendance"] = 3);
+		Assert.Equal(3, User.myInfo.attendance);
+		server.user["attendance"] = 4;
+		Refresh(LobbyUIManager.LobbyState.Main);
+		Assert.Equal(4, User.myInfo.attendance);
+
+		AttendanceItem day = new GameObject("AttendanceItem").AddComponent<AttendanceItem>();
+		day.completeIcon = new GameObject("complete");
+		day.Show(true, null);
+		Assert.True(day.completeIcon.activeSelf);
+		day.Show(false, null);
+		Assert.False(day.completeIcon.activeSelf);
+	}
 }
