@@ -5,8 +5,17 @@ using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
-public class EconomyTests
+public class EconomyTests : IDisposable
 {
+	// the player logs out (User.myInfo gone), as the next test's player has not logged in yet
+	public void Dispose()
+	{
+		if (User.myInfo == null)
+			return;
+		User.Logout();
+		Engine.Run(5f, () => User.myInfo == null);
+	}
+
 	// the stand-in's stored player (past the tutorial) changed by seed, the tables loaded and the player logged in
 	static GameServer LogIn(Action<JsonObject> seed = null)
 	{
@@ -101,12 +110,14 @@ public class EconomyTests
 	{
 		GameServer server = LogIn(user => {
 			user["hasUnits"] = Units(1, 1, 1, 2, 3, 23);
+			user["unitSlot"]["slotNumber"] = 6;
 			user["wealth"]["freeGold"] = 100;
 			user["wealth"]["freeStone"] = 10;
 			user["wealth"]["stone"] = 25;
 		});
 		User.UserInfo me = User.myInfo;
 		Unit target = me.hasUnits[1], material = me.hasUnits[2];
+		Assert.Equal(6, me.equipSlot.slotNumber);
 
 		Unit preview = target.GetLevelUPResult(material);
 		Assert.Equal(1450, material.GetMixExp(target));
@@ -147,11 +158,11 @@ public class EconomyTests
 		UnityEngine.SceneManagement.SceneManager.LoadScene("Lobby");
 		Engine.Run(0.5f);
 		EquipSlot.BuySlot();
-		Engine.Run(5f, () => me.equipSlot.slotNumber == 6);
-		Assert.Equal(6, me.equipSlot.slotNumber);
+		Engine.Run(5f, () => me.equipSlot.slotNumber == 7);
+		Assert.Equal(7, me.equipSlot.slotNumber);
 		Assert.Equal(0, me.wealth.freeStone);
 		Assert.Equal(5, me.wealth.paidStone);
-		Assert.Equal(6, (int)server.user["unitSlot"]["slotNumber"]);
+		Assert.Equal(7, (int)server.user["unitSlot"]["slotNumber"]);
 	}
 
 	// J23: the leading hero, a rune equipped on it, runes reinforced, mixed into a higher grade and sold; a reinforcement
