@@ -1,9 +1,11 @@
+extern alias StandIn;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
+using GameServer = StandIn::GameServer;
 
 public class EconomyTests : IDisposable
 {
@@ -79,9 +81,10 @@ public class EconomyTests : IDisposable
 		LogIn(user => user["wealth"]["freeGold"] = 5000);
 		User.UserInfo me = User.myInfo;
 		Assert.False(me.isNewCollect);
+		int team = me.hasUnits.Count;
 
 		JSONObject drawn = Call(cb => Unit.DrawUnit(2, false, cb));
-		Unit unit = me.hasUnits.Values.Single();
+		Unit unit = me.hasUnits.Values.Single(owned => owned.id > team);
 		Assert.Contains(unit.unitID, SlotMachineTable.itemDataList[2].pool);
 		Assert.Equal(unit.id, drawn.GetJSONObject("takeUnit").GetInt("id"));
 		Assert.True(me.unitCollectIds.ContainsKey(unit.unitID));
@@ -95,7 +98,7 @@ public class EconomyTests : IDisposable
 		Assert.Equal(0, me.wealth.gold);
 
 		Assert.Equal(GameServer.StatusGold, Call(cb => Unit.DrawUnit(2, false, cb)).GetInt("status"));
-		Assert.Single(me.hasUnits);
+		Assert.Equal(team + 1, me.hasUnits.Count);
 	}
 
 	static JsonNode Units(params int[] unitIds)
@@ -110,7 +113,7 @@ public class EconomyTests : IDisposable
 	{
 		GameServer server = LogIn(user => {
 			user["hasUnits"] = Units(1, 1, 1, 2, 3, 23);
-			user["unitSlot"]["slotNumber"] = 6;
+			user["unitSlot"] = Json("{\"id\":1,\"slotNumber\":6,\"slots\":[]}");
 			user["wealth"]["freeGold"] = 100;
 			user["wealth"]["freeStone"] = 10;
 			user["wealth"]["stone"] = 25;
@@ -151,7 +154,7 @@ public class EconomyTests : IDisposable
 		Refresh(LobbyUIManager.LobbyState.MyTeam);
 		Assert.Null(me.equipSlot.unitSlots[1]);
 
-		Assert.Equal(GameServer.StatusMissing, Call(cb => Unit.SellUnit(sold, cb)).GetInt("status"));
+		Assert.Equal(GameServer.StatusNotFound, Call(cb => Unit.SellUnit(sold, cb)).GetInt("status"));
 		Assert.Equal(sold.GetSellPrice() + gold, me.wealth.gold);
 
 		LobbyUIManager.SetLobbyState(LobbyUIManager.LobbyState.MyTeam);
@@ -332,7 +335,7 @@ public class EconomyTests : IDisposable
 		Assert.Contains(me.hasUnits.Values, unit => unit.unitID == 23);
 		Assert.True(me.unitCollectIds.ContainsKey(23));
 		Assert.False(me.messages.ContainsKey(1));
-		Assert.Equal(GameServer.StatusMissing, Call(cb => Message.AsseptMessage(1, cb)).GetInt("status"));
+		Assert.Equal(GameServer.StatusNotFound, Call(cb => Message.AsseptMessage(1, cb)).GetInt("status"));
 
 		JSONObject all = Call(cb => Message.AsseptAllMessage(cb));
 		Assert.Equal(2, all.GetJSONList("takes").Count);

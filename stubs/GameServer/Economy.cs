@@ -8,13 +8,11 @@ using System.Text.Json.Nodes;
 
 public partial class GameServer
 {
-	// the error statuses the game shows as ErrorMessage<status>
-	public const int StatusInvalid = 1;
+	// the error statuses the game shows as ErrorMessage<status> (with StatusInvalid 1 and StatusNotFound 6)
 	public const int StatusGold = 2;
 	public const int StatusStone = 3;
 	public const int StatusFriendPoint = 4;
 	public const int StatusStar = 5;
-	public const int StatusMissing = 6;
 	public const int StatusLimit = 10;
 	public const int StatusReceived = 13;
 

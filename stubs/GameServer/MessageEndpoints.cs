@@ -12,7 +12,7 @@ public partial class GameServer
 	{
 		JsonObject message = FindIn("messages", (int)query["messageId"]);
 		if (message == null)
-			return Fail(StatusMissing, "No message " + query["messageId"] + ".");
+			return Fail(StatusNotFound, "No message " + query["messageId"] + ".");
 		return Ok(query, Take(message));
 	}
 
@@ -42,7 +42,7 @@ public partial class GameServer
 	{
 		JsonObject friend = List("friends").FirstOrDefault(f => (int)f["id"] == (int)query["friendId"]) as JsonObject;
 		if (friend == null)
-			return Fail(StatusMissing, "No friend " + query["friendId"] + ".");
+			return Fail(StatusNotFound, "No friend " + query["friendId"] + ".");
 		DateTime last = DateTime.ParseExact(Text(friend, "lastFriendShip", "20000101000000"), "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
 		if (DateTime.UtcNow - last < TimeSpan.FromHours(24))
 			return Fail(StatusReceived, "A friend point was already sent today.");

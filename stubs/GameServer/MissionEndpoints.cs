@@ -12,7 +12,7 @@ public partial class GameServer
 	{
 		JsonObject mission = FindIn("hasMissions", (int)query["missionId"]);
 		if (mission == null)
-			return Fail(StatusMissing, "No mission " + query["missionId"] + ".");
+			return Fail(StatusNotFound, "No mission " + query["missionId"] + ".");
 		if (mission["acceptReward"] != null && (bool)mission["acceptReward"])
 			return Fail(StatusReceived, "The mission's reward is already received.");
 		string type = Text(mission, "type");
@@ -48,7 +48,7 @@ public partial class GameServer
 		Dictionary<string, string> data = Row("achievements", "type", type);
 		JsonObject achievement = List("userAchievements").FirstOrDefault(a => Text(a.AsObject(), "type") == type) as JsonObject;
 		if (data == null || achievement == null)
-			return Fail(StatusMissing, "No achievement " + type + ".");
+			return Fail(StatusNotFound, "No achievement " + type + ".");
 		int grade = (int)achievement["grade"];
 		string[] goals = data["goal"].Split('/');
 		if ((int)query["grade"] != grade || grade >= goals.Length)

@@ -11,7 +11,7 @@ public partial class GameServer
 	{
 		Dictionary<string, string> machine = Row("runeSlotMachine", "id", Text(query, "slotMachineId", ""));
 		if (machine == null)
-			return Fail(StatusMissing, "No rune slot machine " + Text(query, "slotMachineId") + ".");
+			return Fail(StatusNotFound, "No rune slot machine " + Text(query, "slotMachineId") + ".");
 		Dictionary<string, string> drawn = DrawFrom(Pool(machine, "runes", "isDraw"));
 		if (drawn == null)
 			return Fail(StatusInvalid, "The slot machine has nothing to draw.");
@@ -30,7 +30,7 @@ public partial class GameServer
 		JsonObject target = FindIn("hasRunes", (int)query["targetHasRuneId"]);
 		JsonObject material = FindIn("hasRunes", (int)query["useHasRuneId"]);
 		if (target == null || material == null || target == material)
-			return Fail(StatusMissing, "The runes are not owned.");
+			return Fail(StatusNotFound, "The runes are not owned.");
 		JsonObject failed = Pay(1, 100 + 150 * ((int)target["reinforce"] * 5));
 		if (failed != null)
 			return failed;
@@ -47,7 +47,7 @@ public partial class GameServer
 		JsonObject first = FindIn("hasRunes", (int)query["hasRuneId1"]);
 		JsonObject second = FindIn("hasRunes", (int)query["hasRuneId2"]);
 		if (first == null || second == null || first == second)
-			return Fail(StatusMissing, "The runes are not owned.");
+			return Fail(StatusNotFound, "The runes are not owned.");
 		Dictionary<string, string> data = Row("runes", "id", first["runeId"]);
 		List<Dictionary<string, string>> next = Table("runes").Where(row => Cell(row, "grade") == Cell(data, "grade") + 1).ToList();
 		Dictionary<string, string> made = next.FirstOrDefault(row => row["type"] == data["type"]) ?? next.FirstOrDefault();
@@ -64,7 +64,7 @@ public partial class GameServer
 	{
 		List<int> ids = Ids(query["hasRuneId"]);
 		if (ids.Count == 0 || ids.Any(id => FindIn("hasRunes", id) == null))
-			return Fail(StatusMissing, "The runes are not owned.");
+			return Fail(StatusNotFound, "The runes are not owned.");
 		int gold = ids.Select(id => FindIn("hasRunes", id)).Sum(rune => SellPrice(Cell(Row("runes", "id", rune["runeId"]), "grade"), (int)rune["reinforce"] + 1));
 		RemoveRunes(ids);
 		Give("gold", 0, gold);
@@ -76,7 +76,7 @@ public partial class GameServer
 	{
 		foreach (JsonNode rune in List("hasRunes").Where(rune => ids.Contains((int)rune["id"])).ToList())
 			List("hasRunes").Remove(rune);
-		foreach (JsonNode hero in List("hasHeros"))
+		foreach (JsonNode hero in List("hasHeros").Where(hero => hero["equipSlot"] != null))
 		{
 			JsonArray slots = hero["equipSlot"].AsArray();
 			foreach (JsonNode slot in slots.Where(slot => ids.Contains((int)slot["hasRune"]["id"])).ToList())
@@ -91,13 +91,15 @@ public partial class GameServer
 	{
 		JsonObject hero = FindIn("hasHeros", (int)query["hasHeroId"]);
 		if (hero == null)
-			return Fail(StatusMissing, "The hero is not owned.");
+			return Fail(StatusNotFound, "The hero is not owned.");
 		foreach (JsonNode change in query["slots"].AsArray())
 		{
 			int runeId = (int)change["hasRuneId"];
 			if ((int)change["slotNumber"] < 1 || (runeId != -1 && FindIn("hasRunes", runeId) == null))
-				return Fail(StatusMissing, "No slot " + change["slotNumber"] + " or the rune is not owned.");
+				return Fail(StatusNotFound, "No slot " + change["slotNumber"] + " or the rune is not owned.");
 		}
+		if (hero["equipSlot"] == null)
+			hero["equipSlot"] = new JsonArray();
 		JsonArray slots = hero["equipSlot"].AsArray();
 		foreach (JsonNode change in query["slots"].AsArray())
 		{
@@ -118,16 +120,15 @@ public partial class GameServer
 	{
 		JsonObject hero = FindIn("hasHeros", (int)query["equip"]);
 		if (hero == null)
-			return Fail(StatusMissing, "The hero is not owned.");
-		user["heroSlotId"] = (int)hero["id"];
-		HeroSlot();
+			return Fail(StatusNotFound, "The hero is not owned.");
+		user["heroSlot"] = hero.DeepClone();
 		return Ok(query);
 	}
 
 	// heroSlot: the leading hero as it is now
 	private void HeroSlot()
 	{
-		if (user["heroSlotId"] != null)
-			user["heroSlot"] = FindIn("hasHeros", (int)user["heroSlotId"]).DeepClone();
+		if (user["heroSlot"] != null)
+			user["heroSlot"] = FindIn("hasHeros", (int)user["heroSlot"]["id"]).DeepClone();
 	}
 }

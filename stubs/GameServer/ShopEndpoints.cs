@@ -14,7 +14,7 @@ public partial class GameServer
 	{
 		Dictionary<string, string> product = Row("products", "id", Text(query, "productId", ""));
 		if (product == null || Cell(product, "priceType") < 0)
-			return Fail(StatusMissing, "No product " + Text(query, "productId") + " sold for game money.");
+			return Fail(StatusNotFound, "No product " + Text(query, "productId") + " sold for game money.");
 		if (!UnderLimit(product))
 			return Fail(StatusLimit, "The product's purchase limit is reached.");
 		JsonObject failed = Pay(Cell(product, "priceType"), Cell(product, "price"));
@@ -31,7 +31,7 @@ public partial class GameServer
 		string sku = Text(query, "itemId", "");
 		Dictionary<string, string> product = Table("products").FirstOrDefault(row => row["data"] == sku && Cell(row, "priceType") < 0);
 		if (product == null || sku == "")
-			return Fail(StatusMissing, "No store product " + sku + ".");
+			return Fail(StatusNotFound, "No store product " + sku + ".");
 		if (!UnderLimit(product))
 			return Fail(StatusLimit, "The product's purchase limit is reached.");
 		Deliver(product, true);
@@ -82,7 +82,7 @@ public partial class GameServer
 	{
 		Dictionary<string, string> collect = Row("collects", "id", Text(query, "collectId", ""));
 		if (collect == null)
-			return Fail(StatusMissing, "No collection " + Text(query, "collectId") + ".");
+			return Fail(StatusNotFound, "No collection " + Text(query, "collectId") + ".");
 		if (List("userCollects").Any(id => (int)id == Cell(collect, "id")))
 			return Fail(StatusReceived, "The collection's reward is already received.");
 		if (collect["units"].Split('/').Any(unit => !List("unitCollects").Any(id => id.ToString() == unit)))
@@ -99,7 +99,7 @@ public partial class GameServer
 		string id = Text(query, "id", "");
 		JsonObject reward = data["adRewards"] == null ? null : data["adRewards"][id] as JsonObject;
 		if (reward == null)
-			return Fail(StatusMissing, "No ad reward " + id + ".");
+			return Fail(StatusNotFound, "No ad reward " + id + ".");
 		if (data["adRewarded"] == null)
 			data["adRewarded"] = new JsonArray();
 		if (data["adRewarded"].AsArray().Any(done => done.ToString() == id))

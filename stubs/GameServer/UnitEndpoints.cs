@@ -38,7 +38,7 @@ public partial class GameServer
 	{
 		Dictionary<string, string> machine = Row("slotMachine", "id", Text(query, "chip", ""));
 		if (machine == null)
-			return Fail(StatusMissing, "No slot machine " + Text(query, "chip") + ".");
+			return Fail(StatusNotFound, "No slot machine " + Text(query, "chip") + ".");
 		Dictionary<string, string> drawn = DrawFrom(Pool(machine, "units", "isDrawUnit"));
 		if (drawn == null)
 			return Fail(StatusInvalid, "The slot machine has nothing to draw.");
@@ -59,7 +59,7 @@ public partial class GameServer
 		JsonObject target = FindIn("hasUnits", (int)query["targetHasUnitId"]);
 		JsonObject material = FindIn("hasUnits", (int)query["useHasUnitId"]);
 		if (target == null || material == null || target == material)
-			return Fail(StatusMissing, "The units are not owned.");
+			return Fail(StatusNotFound, "The units are not owned.");
 		int level = (int)target["level"];
 		JsonObject failed = Pay(1, 100 + 150 * (level - 1));
 		if (failed != null)
@@ -98,7 +98,7 @@ public partial class GameServer
 		JsonObject target = FindIn("hasUnits", (int)query["hasUnitId1"]);
 		JsonObject material = FindIn("hasUnits", (int)query["hasUnitId2"]);
 		if (target == null || material == null || target == material)
-			return Fail(StatusMissing, "The units are not owned.");
+			return Fail(StatusNotFound, "The units are not owned.");
 		target["reinforcement"] = (int)target["reinforcement"] + 1;
 		RemoveUnits(new List<int> { (int)material["id"] });
 		Collect("unitCollects", (int)target["unitId"]);
@@ -112,7 +112,7 @@ public partial class GameServer
 	{
 		List<int> ids = Ids(query["hasUnitId"]);
 		if (ids.Count == 0 || ids.Any(id => FindIn("hasUnits", id) == null))
-			return Fail(StatusMissing, "The units are not owned.");
+			return Fail(StatusNotFound, "The units are not owned.");
 		int gold = 0;
 		foreach (int id in ids)
 		{
@@ -162,7 +162,7 @@ public partial class GameServer
 			int order = (int)change["orderNumber"];
 			JsonObject unit = change["hasUnitId"] == null ? null : FindIn("hasUnits", (int)change["hasUnitId"]);
 			if (order < 0 || order >= (int)team["slotNumber"] || (change["hasUnitId"] != null && unit == null))
-				return Fail(StatusMissing, "No slot " + order + " or the unit is not owned.");
+				return Fail(StatusNotFound, "No slot " + order + " or the unit is not owned.");
 		}
 		foreach (JsonNode change in query["slots"].AsArray())
 		{
