@@ -9,13 +9,14 @@ using GameServer = StandIn::GameServer;
 
 public class EconomyTests : IDisposable
 {
-	// the player logs out (User.myInfo gone), as the next test's player has not logged in yet
+	// the player logs out of the game and HSP (User.myInfo gone, no loading left), as the next test's player has not
+	// logged in yet
 	public void Dispose()
 	{
 		if (User.myInfo == null)
 			return;
 		User.Logout();
-		Engine.Run(5f, () => User.myInfo == null);
+		Engine.Run(5f, () => User.myInfo == null && !Loading.isEnable);
 	}
 
 	// the stand-in's stored player (past the tutorial) changed by seed, the tables loaded and the player logged in
@@ -78,14 +79,17 @@ public class EconomyTests : IDisposable
 	[Fact]
 	public void DrawnUnitAndRuneAreOwnedAndCollected()
 	{
-		LogIn(user => user["wealth"]["freeGold"] = 5000);
+		LogIn(user => {
+			user["wealth"]["freeGold"] = 2000;
+			user["wealth"]["freeStone"] = 30;
+		});
 		User.UserInfo me = User.myInfo;
 		Assert.False(me.isNewCollect);
 		int team = me.hasUnits.Count;
 
-		JSONObject drawn = Call(cb => Unit.DrawUnit(2, false, cb));
+		JSONObject drawn = Call(cb => Unit.DrawUnit(3, false, cb));
 		Unit unit = me.hasUnits.Values.Single(owned => owned.id > team);
-		Assert.Contains(unit.unitID, SlotMachineTable.itemDataList[2].pool);
+		Assert.Contains(unit.unitID, SlotMachineTable.itemDataList[3].pool);
 		Assert.Equal(unit.id, drawn.GetJSONObject("takeUnit").GetInt("id"));
 		Assert.True(me.unitCollectIds.ContainsKey(unit.unitID));
 		Assert.True(me.isNewCollect);
@@ -96,8 +100,9 @@ public class EconomyTests : IDisposable
 		Assert.True(me.runeCollectIds.ContainsKey(rune.runeData.id));
 		Assert.True(me.isNewRuneCollect);
 		Assert.Equal(0, me.wealth.gold);
+		Assert.Equal(0, me.wealth.stone);
 
-		Assert.Equal(GameServer.StatusGold, Call(cb => Unit.DrawUnit(2, false, cb)).GetInt("status"));
+		Assert.Equal(GameServer.StatusStone, Call(cb => Unit.DrawUnit(3, false, cb)).GetInt("status"));
 		Assert.Equal(team + 1, me.hasUnits.Count);
 	}
 
