@@ -32,8 +32,9 @@ public class TitleUI : LobbyUI, HSPCore.HSPLoginCB, HSPMyProfile.HSPLoadMyProfil
 	{
 		m_currentLoginState = LoginState.Init;
 
-		// HSPManager.Start で HSP が初期化される
+		// HSPManager.Start (次のフレーム) で HSP が初期化される
 		HSPManager hspManager = SA_Singleton<HSPManager>.Instance;
+		yield return null;
 		while(HSPCore.GetInstance() == null)
 		{
 			yield return null;

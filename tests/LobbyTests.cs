@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
+using System.Text.Json.Nodes;
 using Xunit;
 
 public class LobbyTests
@@ -14,6 +16,27 @@ public class LobbyTests
 		UnityEngine.SceneManagement.SceneManager.LoadScene("Lobby");
 		Engine.Run(0.1f);
 		return LobbyUIManager.Instance;
+	}
+
+	// The player's way in: the first scene; the lobby's title logs in (HSP guest login, the server's register and
+	// login) and ends on the main screen, or on the title when the login is refused.
+	static LobbyUIManager Launch()
+	{
+		UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.First);
+		Engine.Run(30f, () => LobbyUIManager.Instance != null && (Object.FindObjectOfType<MainUI>() != null || ConnectErrorPopup.Instance != null));
+		return LobbyUIManager.Instance;
+	}
+
+	static GameServer Server(bool tutorialDone = true)
+	{
+		GameServer server = TestServer.Start();
+		server.user["tutorial"] = tutorialDone;
+		return server;
+	}
+
+	static void Seed(JsonObject owner, string name, string json)
+	{
+		owner[name] = JsonNode.Parse(json);
 	}
 
 	// What the transport applies from a server answer (User.UpdateMyInfo).
@@ -39,39 +62,6 @@ public class LobbyTests
 		Engine.Frame();
 		Assert.False(tactics.gameObject.activeSelf);
 		Assert.Equal(LobbyUIManager.LobbyState.Option, lobby.currentState);
-	}
-
-	[Fact]
-	public void EFCButtonIsLockedBelowStage25AndThenOpensTheEFCState()
-	{
-		TestEnv.Reset();
-		Apply("{\"user\":{\"id\":1,\"tutorial\":true,\"userStage\":{\"clearStageId\":24}}}");
-		LobbyUIManager lobby = EnterLobby(LobbyUIManager.LobbyState.Main);
-		Engine.Run(1f, () => Object.FindObjectOfType<MainUI>() != null);
-		EFCButton efc = Object.FindObjectOfType<MainUI>().efcButton;
-		Assert.True(efc.lockIcon.activeSelf);
-
-		// harmless: the locked button only tells why
-		efc.OnClickBtn();
-		Assert.Equal("EFC_LOCK", InfoPopup.Instance.descLabel.text);
-		Assert.Equal(LobbyUIManager.LobbyState.Main, lobby.currentState);
-
-		Apply("{\"user\":{\"id\":1,\"userStage\":{\"clearStageId\":25}}}");
-		lobby.Refresh();
-		Assert.False(efc.lockIcon.activeSelf);
-		efc.OnClickBtn();
-		Assert.Equal(LobbyUIManager.LobbyState.EFC, lobby.currentState);
-	}
-
-	[Fact]
-	public void FriendsStateListsFriendsSortedWithTheirCount()
-	{
-		TestEnv.Reset();
-		Apply("{\"user\":{\"id\":1,\"tutorial\":true},\"friends\":[{\"id\":7,\"fullName\":\"b\",\"level\":9,\"lastUpdated\":\"20261210000000\"},{\"id\":8,\"fullName\":\"a\",\"level\":3,\"lastUpdated\":\"20261201000000\"}]}");
-		LobbyUIManager lobby = EnterLobby(LobbyUIManager.LobbyState.Friends);
-		Engine.Run(1f, () => Object.FindObjectOfType<FriendViewUI>() != null);
-		FriendViewUI view = Object.FindObjectOfType<FriendViewUI>();
-		Assert.Equal(new[] { 8, 7 }, view.friendGrid.datas.ConvertAll(d => ((FriendData)d).friendItem.id).ToArray());
 	}
 
 	// A list row as its prefab would be: the row script with n children of the given component.
@@ -161,6 +151,7 @@ public class LobbyTests
 		Apply("{\"user\":{\"id\":1,\"userStage\":{\"clearStageId\":4,\"stageScores\":[3,2,3,1]}}}");
 		lobby.Refresh();
 		Assert.True(rows[1].acceptBtn.activeSelf);
+		popup.OnClickCancel();
 	}
 
 	class HspResults : HSPMessage.HSPSetPushNotificationCB, HSPCore.HSPLoginCB
@@ -237,5 +228,134 @@ public class LobbyTests
 		// the selected unit's frame (SelectUI) shows on its cell
 		cell.selectUI.ShowUI();
 		Assert.Same(cell.selectUI.cachedTransform, cell.selectUI.selectObject.transform.parent);
+	}
+
+	[Fact]
+	public void LaunchReachesTheLobbysMainScreen()
+	{
+		TestEnv.Reset();
+		GameServer server = Server();
+		LobbyUIManager lobby = Launch();
+		Assert.Equal(LobbyUIManager.LobbyState.Main, lobby.currentState);
+		Assert.True(Object.FindObjectOfType<MainUI>().gameObject.activeSelf);
+		Assert.False(lobby.titleUI.gameObject.activeSelf);
+		Assert.Equal(SA_Singleton<HSPManager>.Instance.id, (string)server.user["username"]);
+
+		// harmless: the app reinstalled (nothing remembered on the device): the server refuses to register the
+		// account again and the login goes on to the main screen
+		TestEnv.Reset();
+		lobby = Launch();
+		Assert.Equal(LobbyUIManager.LobbyState.Main, lobby.currentState);
+	}
+
+	[Fact]
+	public void TitleLogsInAndARefusedLoginOffersARetry()
+	{
+		TestEnv.Reset();
+		GameServer server = Server();
+		LobbyUIManager lobby = Launch();
+		Assert.Equal(TitleUI.LoginState.StartGame, lobby.titleUI.currentLoginState);
+		Assert.Equal(LobbyUIManager.LobbyState.Main, lobby.currentState);
+		Assert.True(PlayerPrefsManager.IsAlreadyLogin());
+		Assert.Equal(HSPCore.HSPLoginType.GUEST, PlayerPrefsManager.GetUserType());
+
+		// the server forgot the account: the device's login is refused and the title offers to retry
+		server.Reset();
+		UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.First);
+		Engine.Run(30f, () => ConnectErrorPopup.Instance != null);
+		lobby = LobbyUIManager.Instance;
+		Assert.Equal(LobbyUIManager.LobbyState.Login, lobby.currentState);
+		Assert.Equal(TitleUI.LoginState.GameLogin, lobby.titleUI.currentLoginState);
+		Assert.Equal(LangPack.Get("ConnectError"), ConnectErrorPopup.Instance.descLabel.text);
+	}
+
+	[Fact]
+	public void ANewPlayerGoesFromTheTitleToTheTutorialsFirstScene()
+	{
+		TestEnv.Reset();
+		Server(false);
+		UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.First);
+		Engine.Run(30f, () => Synopsys.Instance != null);
+		Assert.NotNull(Synopsys.Instance);
+		Assert.Null(LobbyUIManager.Instance);
+		Assert.False(User.myInfo.tutorial);
+	}
+
+	[Fact]
+	public void EFCButtonIsLockedBelowStage25AndThenOpensTheEFCState()
+	{
+		TestEnv.Reset();
+		GameServer server = Server();
+		Seed(server.user, "userStage", "{\"clearStageId\":24,\"stageScores\":[],\"gmSuccessStageIds\":[]}");
+		LobbyUIManager lobby = Launch();
+		EFCButton efc = Object.FindObjectOfType<MainUI>().efcButton;
+		Assert.True(efc.lockIcon.activeSelf);
+
+		// harmless: the locked button only tells why
+		efc.OnClickBtn();
+		Assert.Equal(LangPack.Get("EFC_LOCK"), InfoPopup.Instance.descLabel.text);
+		Assert.Equal(LobbyUIManager.LobbyState.Main, lobby.currentState);
+
+		server.user["userStage"]["clearStageId"] = 25;
+		bool updated = false;
+		User.myInfo.UpdateDetailInfo(LobbyUIManager.LobbyState.Main, ok => updated = ok, true);
+		Engine.Run(5f, () => updated);
+		lobby.Refresh();
+		Assert.False(efc.lockIcon.activeSelf);
+		Assert.Equal(LangPack.Get("EFC_OPEN"), InfoPopup.Instance.descLabel.text);
+		efc.OnClickBtn();
+		Engine.Run(5f, () => Object.FindObjectOfType<MainUI>() == null);
+		Assert.Equal(LobbyUIManager.LobbyState.EFC, lobby.currentState);
+	}
+
+	static int[] Ids(ListGridBase grid)
+	{
+		return grid.datas.ConvertAll(d => ((FriendData)d).friendItem.id).ToArray();
+	}
+
+	[Fact]
+	public void FriendsAreListedSearchedRequestedAcceptedAndDeleted()
+	{
+		TestEnv.Reset();
+		GameServer server = Server();
+		Seed(server.user, "friends", "[{\"id\":5,\"fullName\":\"Eve\",\"level\":9,\"lastUpdated\":\"20261210000000\"},{\"id\":6,\"fullName\":\"Dan\",\"level\":3,\"lastUpdated\":\"20261201000000\"}]");
+		Seed(server.user, "friendRequests", "[{\"id\":9,\"requestId\":31,\"fullName\":\"Ivy\",\"level\":2}]");
+		Seed(server.data, "users", "[{\"id\":7,\"fullName\":\"Alice\",\"level\":4},{\"id\":8,\"fullName\":\"Bob\",\"level\":5},{\"id\":5,\"fullName\":\"Eve\",\"level\":9}]");
+		LobbyUIManager lobby = Launch();
+
+		LobbyUIManager.SetLobbyState(LobbyUIManager.LobbyState.Friends);
+		Engine.Run(5f, () => Object.FindObjectOfType<FriendFindUI>() != null);
+		FriendViewUI view = Object.FindObjectOfType<FriendViewUI>();
+		FriendFindUI find = Object.FindObjectOfType<FriendFindUI>();
+		Assert.Equal(new[] { 6, 5 }, Ids(view.friendGrid));
+		Assert.Equal(string.Format(LangPack.Get("FriendCount"), "[00fd11]2[-]"), view.friendCountText.text);
+		Assert.Equal(new[] { 9 }, Ids(find.AcceptGrid));
+		Assert.Equal(new[] { 7, 8 }, Ids(find.SearchGrid));
+
+		// harmless: a one-letter name is refused before asking the server
+		find.searchText.value = "A";
+		find.SearchUser();
+		Assert.Equal(LangPack.Get("InvalidNickName"), InfoPopup.Instance.descLabel.text);
+		Assert.Empty(OtherUserManager.findUsers);
+
+		find.searchText.value = "Ali";
+		find.SearchUser();
+		Engine.Run(5f, () => find.SearchGrid.datas.Count == 1);
+		Assert.Equal(new[] { 7 }, Ids(find.SearchGrid));
+
+		bool done = false;
+		User.RequestFriend(OtherUserManager.findUsers[7], (s, d) => done = true);
+		Engine.Run(5f, () => done);
+		Assert.True((bool)server.data["users"][0]["requested"]);
+
+		done = false;
+		User.AcceptFriendRequest(User.myInfo.friendRequests[9], true, (s, d) => done = true);
+		Engine.Run(5f, () => done);
+		done = false;
+		User.DeleteFriend(User.myInfo.friends[6], (s, d) => done = true);
+		Engine.Run(5f, () => done);
+		lobby.Refresh();
+		Assert.Equal(new[] { 5, 9 }, Ids(view.friendGrid).OrderBy(id => id).ToArray());
+		Assert.Empty(find.AcceptGrid.datas);
 	}
 }
