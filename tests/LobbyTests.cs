@@ -1,8 +1,10 @@
+extern alias StandIn;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using System.Text.Json.Nodes;
 using Xunit;
+using GameServer = StandIn::GameServer;
 
 public class LobbyTests
 {
