@@ -8,18 +8,6 @@ using GameServer = StandIn::GameServer;
 
 public class LobbyTests
 {
-	// The lobby scene entered in a state, as SceneManager.LoadLobbySceneTo... does (after the first scene, which
-	// leaves the HSP plug-in's object behind).
-	static LobbyUIManager EnterLobby(LobbyUIManager.LobbyState state)
-	{
-		UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.First);
-		Engine.Frame();
-		LobbyUIManager.SetLobbyState(state);
-		UnityEngine.SceneManagement.SceneManager.LoadScene("Lobby");
-		Engine.Run(0.1f);
-		return LobbyUIManager.Instance;
-	}
-
 	// The player's way in: the first scene; the lobby's title logs in (HSP guest login, the server's register and
 	// login) and ends on the main screen, or on the title when the login is refused.
 	static LobbyUIManager Launch()
@@ -41,23 +29,21 @@ public class LobbyTests
 		owner[name] = JsonNode.Parse(json);
 	}
 
-	// What the transport applies from a server answer (User.UpdateMyInfo).
-	static void Apply(string json)
-	{
-		User.UpdateMyInfo(new JSONObject(json));
-	}
-
 	[Fact]
 	public void TacticsStateListsTheEightTacticsAndHidesThemOnLeaving()
 	{
 		TestEnv.Reset();
-		LobbyUIManager lobby = EnterLobby(LobbyUIManager.LobbyState.Tatic);
+		Server();
+		LobbyUIManager lobby = Launch();
+		MainUI main = Object.FindObjectOfType<MainUI>();
+		LobbyUIManager.SetLobbyState(LobbyUIManager.LobbyState.Tatic);
+		Engine.Frame();
 
 		TacticUI tactics = Object.FindObjectOfType<TacticUI>();
 		Assert.Equal(LobbyUIManager.LobbyState.Tatic, lobby.currentState);
 		Assert.Equal(8, tactics.tacticsGrid.datas.Count);
 		Assert.Equal(TacticsObjectData.TacticsType.coolTime, ((TacticsObjectData)tactics.tacticsGrid.datas[7]).tacticsType);
-		Assert.False(lobby.titleUI.gameObject.activeSelf);
+		Assert.False(main.gameObject.activeSelf);
 
 		// harmless: a screen with no counterpart in src (Option) only hides the tactics
 		LobbyUIManager.SetLobbyState(LobbyUIManager.LobbyState.Option);
@@ -86,9 +72,9 @@ public class LobbyTests
 	public void CollectionPagesLockTheUnitsNotCollected()
 	{
 		TestEnv.Reset();
-		AssetManager.LoadTable();
-		Apply("{\"user\":{\"id\":1,\"tutorial\":true,\"unitCollects\":[1,23,24]}}");
-		LobbyUIManager lobby = EnterLobby(LobbyUIManager.LobbyState.Collect);
+		Seed(Server().user, "unitCollects", "[1,23,24]");
+		LobbyUIManager lobby = Launch();
+		LobbyUIManager.SetLobbyState(LobbyUIManager.LobbyState.Collect);
 
 		CollectionPageGrid grid = new GameObject("CollectionPageGrid").AddComponent<CollectionPageGrid>();
 		grid.transform.parent = lobby.transform;
@@ -112,9 +98,8 @@ public class LobbyTests
 	public void MissionListShowsTodayThenWeeklyMissions()
 	{
 		TestEnv.Reset();
-		AssetManager.LoadTable();
-		Apply("{\"user\":{\"id\":1,\"tutorial\":true,\"hasMissions\":[{\"id\":1,\"type\":\"playCount\",\"term\":0,\"target\":3},{\"id\":2,\"type\":\"winCount\",\"term\":0,\"target\":1},{\"id\":3,\"type\":\"captureCount\",\"term\":1,\"target\":20}]}}");
-		LobbyUIManager lobby = EnterLobby(LobbyUIManager.LobbyState.Option);
+		Seed(Server().user, "hasMissions", "[{\"id\":1,\"type\":\"playCount\",\"term\":0,\"target\":3},{\"id\":2,\"type\":\"winCount\",\"term\":0,\"target\":1},{\"id\":3,\"type\":\"captureCount\",\"term\":1,\"target\":20}]");
+		LobbyUIManager lobby = Launch();
 
 		EarthKeeperPopupUI.ShowMissionListPopup(lobby.uiCamera.transform);
 		MissionListPopup popup = (MissionListPopup)EarthKeeperPopupUI.GetPopupUI(EarthKeeperPopupUI.PopupType.MissionListPopup);
@@ -134,9 +119,10 @@ public class LobbyTests
 	public void StarRewardsListTheStarGradesAndOfferOnlyTheReachedOne()
 	{
 		TestEnv.Reset();
-		AssetManager.LoadTable();
-		Apply("{\"user\":{\"id\":1,\"tutorial\":true,\"userStage\":{\"clearStageId\":3,\"stageScores\":[3,2,3]},\"userAchievements\":[{\"id\":11,\"type\":\"Star\",\"grade\":1}]}}");
-		LobbyUIManager lobby = EnterLobby(LobbyUIManager.LobbyState.Option);
+		GameServer server = Server();
+		Seed(server.user, "userStage", "{\"clearStageId\":3,\"stageScores\":[3,2,3],\"gmSuccessStageIds\":[]}");
+		Seed(server.user, "userAchievements", "[{\"id\":11,\"type\":\"Star\",\"grade\":1}]");
+		LobbyUIManager lobby = Launch();
 
 		EarthKeeperPopupUI.ShowStarRewardPopup(lobby.uiCamera.transform);
 		StarRewardPopup popup = (StarRewardPopup)EarthKeeperPopupUI.GetPopupUI(EarthKeeperPopupUI.PopupType.StarRewardPopup);
@@ -150,26 +136,21 @@ public class LobbyTests
 		Assert.Equal(new[] { true, false, false }, System.Array.ConvertAll(rows, r => r.completeIcon.activeSelf));
 		Assert.Equal(new[] { false, false, false }, System.Array.ConvertAll(rows, r => r.acceptBtn.activeSelf));
 
-		Apply("{\"user\":{\"id\":1,\"userStage\":{\"clearStageId\":4,\"stageScores\":[3,2,3,1]}}}");
+		Seed(server.user, "userStage", "{\"clearStageId\":4,\"stageScores\":[3,2,3,1],\"gmSuccessStageIds\":[]}");
+		UpdateMain();
 		lobby.Refresh();
 		Assert.True(rows[1].acceptBtn.activeSelf);
 		popup.OnClickCancel();
-	}
-
-	class HspResults : HSPMessage.HSPSetPushNotificationCB, HSPCore.HSPLoginCB
-	{
-		public HSPResult result;
-		public void OnPushNotificationSet(HSPResult result) { this.result = result; }
-		public void OnLogin(HSPResult result, bool isPlayable) { this.result = result; }
+		Engine.Run(1f, () => EarthKeeperPopupUI.popupStack.Count == 0);
 	}
 
 	[Fact]
 	public void SettingsTurnTheMusicOffRelabelTheLobbyAndSwitchPushOff()
 	{
 		TestEnv.Reset();
-		AssetManager.LoadTable();
+		GameServer server = Server();
 		LangPack.ChangeLangType(LangPack.LangType.JPN);
-		LobbyUIManager lobby = EnterLobby(LobbyUIManager.LobbyState.Tatic);
+		LobbyUIManager lobby = Launch();
 		Assert.True(SoundManager.instance.bgmSource.isPlaying);
 
 		UILabel friend = new GameObject("FriendButtonLabel").AddComponent<UILabel>();
@@ -185,31 +166,48 @@ public class LobbyTests
 		SoundManager.instance.ChangeVolum();
 		Assert.False(SoundManager.instance.bgmSource.isPlaying);
 
+		bool done = false;
 		LangPack.ChangeLangType(LangPack.LangType.ENG);
+		User.LangSetting(LangPack.langCode.ToString(), (st, d) => done = d.GetBoolean("success"));
+		Engine.Run(5f, () => done);
 		Assert.Equal("Friends", friend.text);
+		Assert.Equal(LangPack.langCode.ToString(), (string)server.account["lang"]);
 		// harmless: a key missing from the language pack shows the key itself
 		Assert.Equal("NoSuchKey", unknown.text);
 
-		HspResults push = new HspResults();
-		HSPManager hsp = SA_Singleton<HSPManager>.Instance;
-		Engine.Frame();
-		hsp.Login(HSPCore.HSPLoginType.GUEST, push);
-		Engine.Run(0.2f, () => push.result != null);
-		push.result = null;
-		hsp.SetPushNotification(false, push);
-		Engine.Run(0.2f, () => push.result != null);
+		PushResult push = new PushResult();
+		SA_Singleton<HSPManager>.Instance.SetPushNotification(false, push);
+		done = false;
+		User.PushSetting(false, (st, d) => done = d.GetBoolean("success"));
+		Engine.Run(5f, () => push.result != null && done);
 		Assert.True(push.result.IsSuccess());
 		Assert.False(HSPMessage.IsEnablePushNotification());
-		Assert.Equal(1, PlayerPrefsManager.GetLang());
+		Assert.False((bool)server.account["push"]);
+	}
+
+	class PushResult : HSPMessage.HSPSetPushNotificationCB
+	{
+		public HSPResult result;
+		public void OnPushNotificationSet(HSPResult result) { this.result = result; }
+	}
+
+	// the main screen's refresh, asked now
+	static void UpdateMain()
+	{
+		bool updated = false;
+		User.myInfo.UpdateDetailInfo(LobbyUIManager.LobbyState.Main, ok => updated = ok, true);
+		Engine.Run(5f, () => updated);
 	}
 
 	[Fact]
 	public void InventoryRowsHandTheirUnitsToTheCellsWithTheSelectAndDragTargets()
 	{
 		TestEnv.Reset();
-		AssetManager.LoadTable();
-		Apply("{\"user\":{\"id\":1,\"tutorial\":true,\"hasUnits\":[{\"id\":11,\"unitId\":1,\"level\":2},{\"id\":12,\"unitId\":23,\"level\":1},{\"id\":13,\"unitId\":24,\"level\":5},{\"id\":14,\"unitId\":47,\"level\":1}]}}");
-		LobbyUIManager lobby = EnterLobby(LobbyUIManager.LobbyState.Collect);
+		Seed(Server().user, "hasUnits", "[{\"id\":11,\"unitId\":1,\"level\":2},{\"id\":12,\"unitId\":23,\"level\":1},{\"id\":13,\"unitId\":24,\"level\":5},{\"id\":14,\"unitId\":47,\"level\":1}]");
+		LobbyUIManager lobby = Launch();
+		LobbyUIManager.SetLobbyState(LobbyUIManager.LobbyState.MyTeam);
+		Engine.Run(5f, () => Object.FindObjectOfType<SelectUI>() != null);
+		Assert.True(Object.FindObjectOfType<SelectUI>().gameObject.activeSelf);
 
 		InventoryGrid grid = new GameObject("InventoryGrid").AddComponent<InventoryGrid>();
 		grid.transform.parent = lobby.transform;
@@ -299,9 +297,7 @@ public class LobbyTests
 		Assert.Equal(LobbyUIManager.LobbyState.Main, lobby.currentState);
 
 		server.user["userStage"]["clearStageId"] = 25;
-		bool updated = false;
-		User.myInfo.UpdateDetailInfo(LobbyUIManager.LobbyState.Main, ok => updated = ok, true);
-		Engine.Run(5f, () => updated);
+		UpdateMain();
 		lobby.Refresh();
 		Assert.False(efc.lockIcon.activeSelf);
 		Assert.Equal(LangPack.Get("EFC_OPEN"), InfoPopup.Instance.descLabel.text);
