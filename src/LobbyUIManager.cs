@@ -89,6 +89,7 @@ public class LobbyUIManager : MonoBehaviour
 
 		LobbyState prevState = m_currentState;
 		m_currentState = state;
+		Debug.Log("LobbyState : " + state);
 		s_nextState = LobbyState.None;
 
 		if(titleUI != null)
