@@ -1,0 +1,359 @@
+extern alias StandIn;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using System.Text.Json.Nodes;
+using Xunit;
+using GameServer = StandIn::GameServer;
+
+public class LobbyTests
+{
+	// The player's way in: the first scene; the lobby's title logs in (HSP guest login, the server's register and
+	// login) and ends on the main screen, or on the title when the login is refused.
+	static LobbyUIManager Launch()
+	{
+		UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.First);
+		Engine.Run(30f, () => LobbyUIManager.Instance != null && (Object.FindObjectOfType<MainUI>() != null || ConnectErrorPopup.Instance != null));
+		return LobbyUIManager.Instance;
+	}
+
+	static GameServer Server(bool tutorialDone = true)
+	{
+		GameServer server = TestServer.Start();
+		server.user["tutorial"] = tutorialDone;
+		return server;
+	}
+
+	static void Seed(JsonObject owner, string name, string json)
+	{
+		owner[name] = JsonNode.Parse(json);
+	}
+
+	[Fact]
+	public void TacticsStateListsTheEightTacticsAndHidesThemOnLeaving()
+	{
+		TestEnv.Reset();
+		Server();
+		LobbyUIManager lobby = Launch();
+		MainUI main = Object.FindObjectOfType<MainUI>();
+		LobbyUIManager.SetLobbyState(LobbyUIManager.LobbyState.Tatic);
+		Engine.Frame();
+
+		TacticUI tactics = Object.FindObjectOfType<TacticUI>();
+		Assert.Equal(LobbyUIManager.LobbyState.Tatic, lobby.currentState);
+		Assert.Equal(8, tactics.tacticsGrid.datas.Count);
+		Assert.Equal(TacticsObjectData.TacticsType.coolTime, ((TacticsObjectData)tactics.tacticsGrid.datas[7]).tacticsType);
+		Assert.False(main.gameObject.activeSelf);
+
+		// harmless: a screen with no counterpart in src (Option) only hides the tactics
+		LobbyUIManager.SetLobbyState(LobbyUIManager.LobbyState.Option);
+		Engine.Frame();
+		Assert.False(tactics.gameObject.activeSelf);
+		Assert.Equal(LobbyUIManager.LobbyState.Option, lobby.currentState);
+	}
+
+	// A list row as its prefab would be: the row script with n children of the given component.
+	static GameObject Row<TRow, TChild>(int n, System.Action<TRow, TChild[]> wire) where TRow : Component where TChild : Component
+	{
+		GameObject row = new GameObject(typeof(TRow).Name);
+		TRow script = row.AddComponent<TRow>();
+		TChild[] children = new TChild[n];
+		for (int i = 0; i < n; i++)
+		{
+			GameObject child = new GameObject(typeof(TChild).Name + i);
+			child.transform.parent = row.transform;
+			children[i] = child.AddComponent<TChild>();
+		}
+		wire(script, children);
+		return row;
+	}
+
+	[Fact]
+	public void CollectionPagesLockTheUnitsNotCollected()
+	{
+		TestEnv.Reset();
+		Seed(Server().user, "unitCollects", "[1,23,24]");
+		LobbyUIManager lobby = Launch();
+		LobbyUIManager.SetLobbyState(LobbyUIManager.LobbyState.Collect);
+
+		CollectionPageGrid grid = new GameObject("CollectionPageGrid").AddComponent<CollectionPageGrid>();
+		grid.transform.parent = lobby.transform;
+		grid.itemPrefab = Row<CollectionPageObject, UnitInfoUI>(4, (page, infos) => {
+			page.unitInfoUIs = infos;
+			page.lockIcon = System.Array.ConvertAll(infos, info => info.gameObject.AddComponent<UISprite>());
+		});
+		grid.UpdateList(CollectTable.itemDataList, 0, false);
+
+		// group 1: units 23/24/41/47, two of them collected; the fourth cell of group 2 (two units) is blank
+		CollectionPageObject page1 = (CollectionPageObject)grid.items[1];
+		Assert.Equal(new[] { false, false, true, true }, System.Array.ConvertAll(page1.lockIcon, l => l.gameObject.activeSelf));
+		Assert.Equal(new[] { 23, 24, 41, 47 }, System.Array.ConvertAll(page1.unitInfoUIs, u => u.unitData.unitID));
+		Assert.True(page1.unitInfoUIs[2].isLock);
+		CollectionPageObject page2 = (CollectionPageObject)grid.items[2];
+		Assert.Null(page2.unitInfoUIs[3].unitData);
+		Assert.False(page2.lockIcon[3].gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void MissionListShowsTodayThenWeeklyMissions()
+	{
+		TestEnv.Reset();
+		Seed(Server().user, "hasMissions", "[{\"id\":1,\"type\":\"playCount\",\"term\":0,\"target\":3},{\"id\":2,\"type\":\"winCount\",\"term\":0,\"target\":1},{\"id\":3,\"type\":\"captureCount\",\"term\":1,\"target\":20}]");
+		LobbyUIManager lobby = Launch();
+
+		EarthKeeperPopupUI.ShowMissionListPopup(lobby.uiCamera.transform);
+		MissionListPopup popup = (MissionListPopup)EarthKeeperPopupUI.GetPopupUI(EarthKeeperPopupUI.PopupType.MissionListPopup);
+		Assert.Equal(new[] { 1, 2 }, popup.missionGrid.datas.ConvertAll(d => ((Mission)d).id).ToArray());
+		Assert.Equal("btn_today_on", popup.todayTapImg.spriteName);
+
+		popup.OnClickWeeklyTap();
+		Assert.Equal(new[] { 3 }, popup.missionGrid.datas.ConvertAll(d => ((Mission)d).id).ToArray());
+		Assert.Equal("btn_weekly_on", popup.weeklyTapImg.spriteName);
+
+		// harmless: closing the popup takes it off the popup stack
+		popup.OnClickCancel();
+		Assert.Null(EarthKeeperPopupUI.GetPopupUI(EarthKeeperPopupUI.PopupType.MissionListPopup));
+	}
+
+	[Fact]
+	public void StarRewardsListTheStarGradesAndOfferOnlyTheReachedOne()
+	{
+		TestEnv.Reset();
+		GameServer server = Server();
+		Seed(server.user, "userStage", "{\"clearStageId\":3,\"stageScores\":[3,2,3],\"gmSuccessStageIds\":[]}");
+		Seed(server.user, "userAchievements", "[{\"id\":11,\"type\":\"Star\",\"grade\":1}]");
+		LobbyUIManager lobby = Launch();
+
+		EarthKeeperPopupUI.ShowStarRewardPopup(lobby.uiCamera.transform);
+		StarRewardPopup popup = (StarRewardPopup)EarthKeeperPopupUI.GetPopupUI(EarthKeeperPopupUI.PopupType.StarRewardPopup);
+		StarRewardGrid grid = popup.starRewardGrid;
+		Assert.Equal(new[] { 3, 9, 15 }, grid.datas.ConvertAll(d => ((StarAchievementData)d).targetValue).ToArray());
+
+		grid.itemPrefab = Row<StarRewardObject, Transform>(0, (o, none) => { });
+		grid.UpdateList(grid.datas.ConvertAll(d => (StarAchievementData)d), 0, false);
+		StarRewardObject[] rows = grid.items.ConvertAll(i => (StarRewardObject)i).ToArray();
+		// 8 stars: grade 0 taken, grade 1 (9 stars) not reached yet: nothing to accept (harmless)
+		Assert.Equal(new[] { true, false, false }, System.Array.ConvertAll(rows, r => r.completeIcon.activeSelf));
+		Assert.Equal(new[] { false, false, false }, System.Array.ConvertAll(rows, r => r.acceptBtn.activeSelf));
+
+		Seed(server.user, "userStage", "{\"clearStageId\":4,\"stageScores\":[3,2,3,1],\"gmSuccessStageIds\":[]}");
+		UpdateMain();
+		lobby.Refresh();
+		Assert.True(rows[1].acceptBtn.activeSelf);
+		popup.OnClickCancel();
+		Engine.Run(1f, () => EarthKeeperPopupUI.popupStack.Count == 0);
+	}
+
+	[Fact]
+	public void SettingsTurnTheMusicOffRelabelTheLobbyAndSwitchPushOff()
+	{
+		TestEnv.Reset();
+		GameServer server = Server();
+		LangPack.ChangeLangType(LangPack.LangType.JPN);
+		LobbyUIManager lobby = Launch();
+		Assert.True(SoundManager.instance.bgmSource.isPlaying);
+
+		UILabel friend = new GameObject("FriendButtonLabel").AddComponent<UILabel>();
+		friend.transform.parent = lobby.transform;
+		friend.gameObject.AddComponent<LangPackUI>().key = "Friend";
+		UILabel unknown = new GameObject("Label").AddComponent<UILabel>();
+		unknown.transform.parent = lobby.transform;
+		unknown.gameObject.AddComponent<LangPackUI>().key = "NoSuchKey";
+		Engine.Frame();
+		Assert.Equal("フレンド", friend.text);
+
+		PlayerPrefsManager.SetMusicOn(false);
+		SoundManager.instance.ChangeVolum();
+		Assert.False(SoundManager.instance.bgmSource.isPlaying);
+
+		bool done = false;
+		LangPack.ChangeLangType(LangPack.LangType.ENG);
+		User.LangSetting(LangPack.langCode.ToString(), (st, d) => done = d.GetBoolean("success"));
+		Engine.Run(5f, () => done);
+		Assert.Equal("Friends", friend.text);
+		Assert.Equal(LangPack.langCode.ToString(), (string)server.account["lang"]);
+		// harmless: a key missing from the language pack shows the key itself
+		Assert.Equal("NoSuchKey", unknown.text);
+
+		PushResult push = new PushResult();
+		SA_Singleton<HSPManager>.Instance.SetPushNotification(false, push);
+		done = false;
+		User.PushSetting(false, (st, d) => done = d.GetBoolean("success"));
+		Engine.Run(5f, () => push.result != null && done);
+		Assert.True(push.result.IsSuccess());
+		Assert.False(HSPMessage.IsEnablePushNotification());
+		Assert.False((bool)server.account["push"]);
+	}
+
+	class PushResult : HSPMessage.HSPSetPushNotificationCB
+	{
+		public HSPResult result;
+		public void OnPushNotificationSet(HSPResult result) { this.result = result; }
+	}
+
+	// the main screen's refresh, asked now
+	static void UpdateMain()
+	{
+		bool updated = false;
+		User.myInfo.UpdateDetailInfo(LobbyUIManager.LobbyState.Main, ok => updated = ok, true);
+		Engine.Run(5f, () => updated);
+	}
+
+	[Fact]
+	public void InventoryRowsHandTheirUnitsToTheCellsWithTheSelectAndDragTargets()
+	{
+		TestEnv.Reset();
+		Seed(Server().user, "hasUnits", "[{\"id\":11,\"unitId\":1,\"level\":2},{\"id\":12,\"unitId\":23,\"level\":1},{\"id\":13,\"unitId\":24,\"level\":5},{\"id\":14,\"unitId\":47,\"level\":1}]");
+		LobbyUIManager lobby = Launch();
+		LobbyUIManager.SetLobbyState(LobbyUIManager.LobbyState.MyTeam);
+		Engine.Run(5f, () => Object.FindObjectOfType<SelectUI>() != null);
+		Assert.True(Object.FindObjectOfType<SelectUI>().gameObject.activeSelf);
+
+		InventoryGrid grid = new GameObject("InventoryGrid").AddComponent<InventoryGrid>();
+		grid.transform.parent = lobby.transform;
+		grid.itemPrefab = Row<InventoryObject, CollectUnitItemObject>(3, (row, cells) => row.inventoryItemObject = cells);
+		List<ListDataBase> units = new List<ListDataBase>(User.myInfo.hasUnits.Values);
+		grid.UpdateList(units, 0, false);
+
+		Assert.Equal(2, grid.datas.Count);
+		InventoryObject second = (InventoryObject)grid.items[1];
+		CollectUnitItemObject cell = (CollectUnitItemObject)second.inventoryItemObject[0];
+		Assert.Equal(47, ((Unit)cell.inventoryItem).unitData.unitID);
+		Assert.Same(grid.inventoryScrollWindow.selectObject, cell.selectUI.selectObject);
+		Assert.Same(grid.inventoryScrollWindow.dragObject, cell.dragUI.dragTarget);
+		Assert.Same(cell.inventoryItem, cell.dragUI.inventoryItem);
+		// harmless: the row's empty cells are hidden
+		Assert.False(second.inventoryItemObject[1].gameObject.activeSelf);
+
+		// the selected unit's frame (SelectUI) shows on its cell
+		cell.selectUI.ShowUI();
+		Assert.Same(cell.selectUI.cachedTransform, cell.selectUI.selectObject.transform.parent);
+	}
+
+	[Fact]
+	public void LaunchReachesTheLobbysMainScreen()
+	{
+		TestEnv.Reset();
+		GameServer server = Server();
+		LobbyUIManager lobby = Launch();
+		Assert.Equal(LobbyUIManager.LobbyState.Main, lobby.currentState);
+		Assert.True(Object.FindObjectOfType<MainUI>().gameObject.activeSelf);
+		Assert.False(lobby.titleUI.gameObject.activeSelf);
+		Assert.Equal(SA_Singleton<HSPManager>.Instance.id, (string)server.user["username"]);
+
+		// harmless: the app reinstalled (nothing remembered on the device): the server refuses to register the
+		// account again and the login goes on to the main screen
+		TestEnv.Reset();
+		lobby = Launch();
+		Assert.Equal(LobbyUIManager.LobbyState.Main, lobby.currentState);
+	}
+
+	[Fact]
+	public void TitleLogsInAndARefusedLoginOffersARetry()
+	{
+		TestEnv.Reset();
+		GameServer server = Server();
+		LobbyUIManager lobby = Launch();
+		Assert.Equal(TitleUI.LoginState.StartGame, lobby.titleUI.currentLoginState);
+		Assert.Equal(LobbyUIManager.LobbyState.Main, lobby.currentState);
+		Assert.True(PlayerPrefsManager.IsAlreadyLogin());
+		Assert.Equal(HSPCore.HSPLoginType.GUEST, PlayerPrefsManager.GetUserType());
+
+		// the server forgot the account: the device's login is refused and the title offers to retry
+		server.Reset();
+		UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.First);
+		Engine.Run(30f, () => ConnectErrorPopup.Instance != null);
+		lobby = LobbyUIManager.Instance;
+		Assert.Equal(LobbyUIManager.LobbyState.Login, lobby.currentState);
+		Assert.Equal(TitleUI.LoginState.GameLogin, lobby.titleUI.currentLoginState);
+		Assert.Equal(LangPack.Get("ConnectError"), ConnectErrorPopup.Instance.descLabel.text);
+	}
+
+	[Fact]
+	public void ANewPlayerGoesFromTheTitleToTheTutorialsFirstScene()
+	{
+		TestEnv.Reset();
+		Server(false);
+		UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.First);
+		Engine.Run(30f, () => Synopsys.Instance != null);
+		Assert.NotNull(Synopsys.Instance);
+		Assert.Null(LobbyUIManager.Instance);
+		Assert.False(User.myInfo.tutorial);
+	}
+
+	[Fact]
+	public void EFCButtonIsLockedBelowStage25AndThenOpensTheEFCState()
+	{
+		TestEnv.Reset();
+		GameServer server = Server();
+		Seed(server.user, "userStage", "{\"clearStageId\":24,\"stageScores\":[],\"gmSuccessStageIds\":[]}");
+		LobbyUIManager lobby = Launch();
+		EFCButton efc = Object.FindObjectOfType<MainUI>().efcButton;
+		Assert.True(efc.lockIcon.activeSelf);
+
+		// harmless: the locked button only tells why
+		efc.OnClickBtn();
+		Assert.Equal(LangPack.Get("EFC_LOCK"), InfoPopup.Instance.descLabel.text);
+		Assert.Equal(LobbyUIManager.LobbyState.Main, lobby.currentState);
+
+		server.user["userStage"]["clearStageId"] = 25;
+		UpdateMain();
+		lobby.Refresh();
+		Assert.False(efc.lockIcon.activeSelf);
+		Assert.Equal(LangPack.Get("EFC_OPEN"), InfoPopup.Instance.descLabel.text);
+		efc.OnClickBtn();
+		Engine.Run(5f, () => Object.FindObjectOfType<MainUI>() == null);
+		Assert.Equal(LobbyUIManager.LobbyState.EFC, lobby.currentState);
+	}
+
+	static int[] Ids(ListGridBase grid)
+	{
+		return grid.datas.ConvertAll(d => ((FriendData)d).friendItem.id).ToArray();
+	}
+
+	[Fact]
+	public void FriendsAreListedSearchedRequestedAcceptedAndDeleted()
+	{
+		TestEnv.Reset();
+		GameServer server = Server();
+		Seed(server.user, "friends", "[{\"id\":5,\"fullName\":\"Eve\",\"level\":9,\"lastUpdated\":\"20261210000000\"},{\"id\":6,\"fullName\":\"Dan\",\"level\":3,\"lastUpdated\":\"20261201000000\"}]");
+		Seed(server.user, "friendRequests", "[{\"id\":9,\"requestId\":31,\"fullName\":\"Ivy\",\"level\":2}]");
+		Seed(server.data, "users", "[{\"id\":7,\"fullName\":\"Alice\",\"level\":4},{\"id\":8,\"fullName\":\"Bob\",\"level\":5},{\"id\":5,\"fullName\":\"Eve\",\"level\":9}]");
+		LobbyUIManager lobby = Launch();
+
+		LobbyUIManager.SetLobbyState(LobbyUIManager.LobbyState.Friends);
+		Engine.Run(5f, () => Object.FindObjectOfType<FriendFindUI>() != null);
+		FriendViewUI view = Object.FindObjectOfType<FriendViewUI>();
+		FriendFindUI find = Object.FindObjectOfType<FriendFindUI>();
+		Assert.Equal(new[] { 6, 5 }, Ids(view.friendGrid));
+		Assert.Equal(string.Format(LangPack.Get("FriendCount"), "[00fd11]2[-]"), view.friendCountText.text);
+		Assert.Equal(new[] { 9 }, Ids(find.AcceptGrid));
+		Assert.Equal(new[] { 7, 8 }, Ids(find.SearchGrid));
+
+		// harmless: a one-letter name is refused before asking the server
+		find.searchText.value = "A";
+		find.SearchUser();
+		Assert.Equal(LangPack.Get("InvalidNickName"), InfoPopup.Instance.descLabel.text);
+		Assert.Empty(OtherUserManager.findUsers);
+
+		find.searchText.value = "Ali";
+		find.SearchUser();
+		Engine.Run(5f, () => find.SearchGrid.datas.Count == 1);
+		Assert.Equal(new[] { 7 }, Ids(find.SearchGrid));
+
+		bool done = false;
+		User.RequestFriend(OtherUserManager.findUsers[7], (s, d) => done = true);
+		Engine.Run(5f, () => done);
+		Assert.True((bool)server.data["users"][0]["requested"]);
+
+		done = false;
+		User.AcceptFriendRequest(User.myInfo.friendRequests[9], true, (s, d) => done = true);
+		Engine.Run(5f, () => done);
+		done = false;
+		User.DeleteFriend(User.myInfo.friends[6], (s, d) => done = true);
+		Engine.Run(5f, () => done);
+		lobby.Refresh();
+		Assert.Equal(new[] { 5, 9 }, Ids(view.friendGrid).OrderBy(id => id).ToArray());
+		Assert.Empty(find.AcceptGrid.datas);
+	}
+}
