@@ -116,11 +116,11 @@ public class LobbyUIManager : MonoBehaviour
 			return;
 		}
 
-		// 画面ごとの情報をサーバーから更新してから表示する (失敗しても手元の情報で表示する)
+		// 画面ごとの情報をサーバーから更新してから表示する (更新が断られても手元の情報で表示する)
 		if(User.myInfo != null)
 		{
 			User.myInfo.UpdateDetailInfo(state, (bool success) => {
-				if(m_currentState == state)
+				if(this != null && m_currentState == state)
 				{
 					ShowState(state);
 				}

@@ -52,6 +52,20 @@ public class LobbyTests
 		Assert.Equal(LobbyUIManager.LobbyState.Option, lobby.currentState);
 	}
 
+	[Fact]
+	public void AStateLeftBeforeItsServerRefreshArrivesIsNotShown()
+	{
+		TestEnv.Reset();
+		Server();
+		LobbyUIManager lobby = Launch();
+		LobbyUIManager.SetLobbyState(LobbyUIManager.LobbyState.Friends);
+		LobbyUIManager.SetLobbyState(LobbyUIManager.LobbyState.Tatic);
+		Engine.Run(2f);
+		Assert.Equal(LobbyUIManager.LobbyState.Tatic, lobby.currentState);
+		Assert.NotNull(Object.FindObjectOfType<TacticUI>());
+		Assert.Null(Object.FindObjectOfType<FriendViewUI>());
+	}
+
 	// A list row as its prefab would be: the row script with n children of the given component.
 	static GameObject Row<TRow, TChild>(int n, System.Action<TRow, TChild[]> wire) where TRow : Component where TChild : Component
 	{
