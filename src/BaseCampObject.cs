@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 // 기지: 체력이 0이 되면 패배/승리. 전투 시간(activeTimer), 버티기 미션, 깃발병/구출 NPC 등장을 맡는다.
 public class BaseCampObject : TObject
@@ -23,6 +24,21 @@ public class BaseCampObject : TObject
     private int m_npcUnitHp = 0;
     private int m_npcUnitTime = 0;
     private bool m_isNpcAppear = false;
+
+    // 에너지 (유닛 소환 자원) 와 기지 포격 충전
+    private float m_energy = 0f;
+    private int m_attackCount = 0;
+    private float m_attackChargeTimer = 0f;
+
+    public float energy
+    {
+        get { return m_energy; }
+    }
+
+    public int attackCount
+    {
+        get { return m_attackCount; }
+    }
 
     public RespawnInfo[] respawnInfos
     {
@@ -69,11 +85,24 @@ public class BaseCampObject : TObject
         return baseCamp;
     }
 
-    // TODO [battle] 프리팹 경로는 원본을 모른다
+    // 모델과 포격 무기: 기지 프리팹 "BaseCamp/{player|enemy}/{player|enemy}" 와 "..._weapon"
     void LoadModel()
     {
         string campName = currentCamp == CampType.Player ? "player" : "enemy";
         SetSkeletonModel(ResourcesManager.LoadAsset<GameObject>(AssetManager.AssetBundleType.None, string.Format("BaseCamp/{0}/{0}", campName)));
+
+        GameObject weaponPrefab = ResourcesManager.LoadAsset<GameObject>(AssetManager.AssetBundleType.None, string.Format("BaseCamp/{0}/{0}_weapon", campName));
+        if (weaponPrefab != null)
+        {
+            WeaponObject weapon = ((GameObject)Instantiate(weaponPrefab)).GetComponent<WeaponObject>();
+            weapon.transform.parent = modelTransform != null ? modelTransform : cachedTransform;
+            weapon.transform.localPosition = Vector3.zero;
+            weapon.weaponType = WeaponObject.WeaponType.Throw;
+            weapon.init(this);
+            weapon.SetAttackInfo(false, baseCampData.attackAreaRange, Lorneren.AttackType.Nomal);
+            weapon.SetDir(currentCamp == CampType.Player ? BulletObject.BulletDir.Right : BulletObject.BulletDir.Left);
+            weapons.Add(weapon);
+        }
 
         if (modelSkeleton != null)
         {
@@ -136,6 +165,9 @@ public class BaseCampObject : TObject
         m_activeTimer = 0f;
         m_flagManTimer = 0f;
         m_isNpcAppear = false;
+        m_energy = 0f;
+        m_attackCount = 0;
+        m_attackChargeTimer = 0f;
 
         if (m_respawnInfos != null)
         {
@@ -192,9 +224,77 @@ public class BaseCampObject : TObject
             ObjectManager.Instance.npcUnit = ObjectManager.Instance.RespawnUnit(this, m_npcUnitId, m_npcUnitLv, m_npcUnitHp);
         }
 
-        // TODO [battle] 기지 포격(attackMaxCnt/attackChargeTime)과 에너지 충전
+        // 에너지: energyChargeTime 동안 0에서 maxEnergy 까지 찬다.
+        if (baseCampData.energyChargeTime > 0f)
+        {
+            m_energy = Mathf.Min(baseCampData.maxEnergy, m_energy + baseCampData.maxEnergy * Time.deltaTime / baseCampData.energyChargeTime);
+        }
+
+        // 포격: attackChargeTime 마다 한 발씩 attackMaxCnt 발까지 모인다.
+        if (m_attackCount < baseCampData.attackMaxCnt)
+        {
+            m_attackChargeTimer += Time.deltaTime;
+            if (m_attackChargeTimer >= baseCampData.attackChargeTime)
+            {
+                m_attackChargeTimer = 0f;
+                m_attackCount++;
+            }
+        }
 
         return true;
+    }
+
+    /// <summary>
+    /// 에너지를 써서 유닛을 소환할 수 있으면 쓴다.
+    /// </summary>
+    public bool UseEnergy(int price)
+    {
+        if (m_energy < price)
+            return false;
+
+        m_energy -= price;
+        return true;
+    }
+
+    /// <summary>
+    /// 기지 포격: 모인 포탄으로 가장 앞의 적을 쏜다 (탄환은 애니메이션의 throw 이벤트에 날아간다).
+    /// </summary>
+    public bool Fire()
+    {
+        if (m_attackCount <= 0 || !isLive || currentState != FSM_STATE.FSM_STATE_ID_IDLE)
+            return false;
+
+        TObject target = ObjectManager.Instance.GetFirstEnemyUnit(currentCamp);
+        if (target == null || !target.isLive)
+            return false;
+
+        m_attackCount--;
+        targetObject = target;
+        SetCurrentWeapon(0);
+        CFSM.SendFSMMessage(this, FSM_INPUT.FSM_INPUT_ID_ATTACK, 0f);
+        return true;
+    }
+
+    public override bool AvailableBasicAction(float penalty = 0)
+    {
+        return isLive && targetObject != null && targetObject.isLive;
+    }
+
+    // 포탄이 닿으면 포격 공격력만큼 (범위가 있으면 그 안의 적 모두에게)
+    public override void Hit(TObject target, int hitCnt = 1)
+    {
+        if (baseCampData.attackAreaRange > 0f)
+        {
+            List<TObject> targets = ObjectManager.Instance.GetAreaInUnits(target.currentCamp, baseCampData.attackAreaRange, target.cachedTransform.position.x);
+            for (int i = 0; i < targets.Count; i++)
+            {
+                targets[i].OnDamage(baseCampData.attack);
+            }
+        }
+        else
+        {
+            target.OnDamage(baseCampData.attack);
+        }
     }
 
     public override int OnDamage(int damage, bool isKnockback = false, bool isDirect = false, bool isCritical = false)

@@ -4,11 +4,18 @@ public class CState_Unit_Attack : CState_Unit_Base {
 
     EffectObject attackEffect;
 
+    // 특수 공격(CState_Unit_SpecialAttack)이면 두 번째 무기(Weapon1)와 special 애니메이션, 특수 공격 수치를 쓴다.
+    readonly bool isSpecial;
+
     /**
      * Constructor
      */
-    public CState_Unit_Attack() : base(){
+    public CState_Unit_Attack() : this(false){
 
+    }
+
+    protected CState_Unit_Attack(bool isSpecial) : base(){
+        this.isSpecial = isSpecial;
     }
 
     public override void OnEnd() {
@@ -24,46 +31,57 @@ public class CState_Unit_Attack : CState_Unit_Base {
     public override void OnEnter() {
 
         ownerUnit.SetDefaultMoveDir();
-        ownerUnit.SetCurrentWeapon(0);
+        ownerUnit.SetCurrentWeapon(isSpecial ? 1 : 0);
+        UnitData unitData = ownerUnit.unitItem.unitData;
+        string animationName = isSpecial ? StringList.SPECIAL : StringList.ATTACK;
+        float range = isSpecial ? ownerUnit.unitObjData.specialAttackRange : ownerUnit.unitObjData.attackRange;
+        bool isHeal = (isSpecial ? ownerUnit.unitItem.GetSpecialAttackType() : ownerUnit.unitItem.GetAttackType()) == Lorneren.AttackType.Heal;
         TObject targetObject = null;
 
         SpineAnimationManager eventModel = subModelAnimationManager != null ? subModelAnimationManager : modelAnimationManager;
 
-        modelAnimationManager.CrossFadeAuto (StringList.ATTACK, false, 1 + ownerUnit.unitObjData.attackParam / 100f, 0);
+        modelAnimationManager.CrossFadeAuto (animationName, false, 1 + ownerUnit.unitObjData.attackParam / 100f, 0);
 
         if (subModelAnimationManager)
-            subModelAnimationManager.CrossFadeAuto (StringList.ATTACK, false, 1 + ownerUnit.unitObjData.attackParam / 100f, 0);
+            subModelAnimationManager.CrossFadeAuto (animationName, false, 1 + ownerUnit.unitObjData.attackParam / 100f, 0);
 
-        attackEffect = EffectObjectPool.Instance.ShowObject (ownerUnit.unitItem.unitData.attackEffect, ownerUnit.cachedTransform, ownerUnit.modelCenter.localPosition, true, delegate() {
+        attackEffect = EffectObjectPool.Instance.ShowObject (isSpecial ? unitData.specialAttackEffect : unitData.attackEffect, ownerUnit.cachedTransform, ownerUnit.modelCenter.localPosition, true, delegate() {
             attackEffect = null;
         });
 
-        if (ownerUnit.unitItem.unitData.attackSound != SoundManager.characterSoundName.outofindex)
-            SoundManager.instance.PlaySound (SoundManager.SoundType.character, ownerUnit.unitItem.unitData.attackSound.ToString());
+        SoundManager.characterSoundName attackSound = isSpecial ? unitData.specialAttackSound : unitData.attackSound;
+        SoundManager.characterSoundName attackVoice = isSpecial ? unitData.specialAttackVoice : unitData.attackVoice;
+        SoundManager.characterSoundName throwSound = isSpecial ? unitData.specialThrowSound : unitData.throwSound;
 
-        if (ownerUnit.unitItem.unitData.attackVoice != SoundManager.characterSoundName.outofindex)
-            SoundManager.instance.PlaySound (SoundManager.SoundType.character, ownerUnit.unitItem.unitData.attackVoice.ToString());
+        if (attackSound != SoundManager.characterSoundName.outofindex)
+            SoundManager.instance.PlaySound (SoundManager.SoundType.character, attackSound.ToString());
+
+        if (attackVoice != SoundManager.characterSoundName.outofindex)
+            SoundManager.instance.PlaySound (SoundManager.SoundType.character, attackVoice.ToString());
 
         eventModel.EventTrigger = delegate(string eventName, int param) {
             if (eventName == StringList.THROW) {
-                if (ownerUnit.unitItem.unitData.throwSound != SoundManager.characterSoundName.outofindex)
-                    SoundManager.instance.PlaySound (SoundManager.SoundType.character, ownerUnit.unitItem.unitData.throwSound.ToString());
+                if (throwSound != SoundManager.characterSoundName.outofindex)
+                    SoundManager.instance.PlaySound (SoundManager.SoundType.character, throwSound.ToString());
 
                 if (ownerUnit.GetCurrentWeapon() != null && ownerUnit.GetCurrentWeapon().weaponType == WeaponObject.WeaponType.Throw && ownerUnit.AvailableBasicAction()) {
                     ownerUnit.GetCurrentWeapon().ThrowWeapon(ownerUnit.targetObject);
                 }
             } else if (eventName == StringList.HIT) {
                 if (ownerUnit.AvailableBasicAction()) {
-                    ownerUnit.Hit(param);
+                    if (isSpecial)
+                        ownerUnit.SpecialHit(param);
+                    else
+                        ownerUnit.Hit(param);
                 }
             } else if (eventName == StringList.SHOW) {
                 if (ownerUnit.GetCurrentWeapon() != null && ownerUnit.GetCurrentWeapon().weaponType == WeaponObject.WeaponType.Throw) {
-                    if (ownerUnit.unitItem.GetAttackType() != Lorneren.AttackType.Heal) {
+                    if (!isHeal) {
                         if (ownerUnit.AvailableBasicAction()) {
                             ownerUnit.GetCurrentWeapon().ShowWeapon(ownerUnit.targetObject);
                         }
                     } else {
-                        targetObject = ownerUnit.GetRecoveryTarget(ownerUnit.unitObjData.attackRange);
+                        targetObject = ownerUnit.GetRecoveryTarget(range);
 
                         if (targetObject == null) {
                             targetObject = ownerUnit;
@@ -82,10 +100,10 @@ public class CState_Unit_Attack : CState_Unit_Base {
         };
 
         if (ownerUnit.GetCurrentWeapon() != null && ownerUnit.GetCurrentWeapon().weaponType != WeaponObject.WeaponType.Throw) {
-            if (ownerUnit.unitItem.GetAttackType() != Lorneren.AttackType.Heal) {
+            if (!isHeal) {
                 targetObject = ownerUnit.targetObject;
             } else {
-                targetObject = ownerUnit.GetRecoveryTarget(ownerUnit.unitObjData.attackRange);
+                targetObject = ownerUnit.GetRecoveryTarget(range);
 
                 if (targetObject == null) {
                     targetObject = ownerUnit;
@@ -97,9 +115,9 @@ public class CState_Unit_Attack : CState_Unit_Base {
 
                 if (ownerUnit.GetCurrentWeapon().weaponType == WeaponObject.WeaponType.Special) {
                     if (ownerUnit.currentCamp == TObject.CampType.Player) {
-                        hitPosition.x = Mathf.Min(ownerUnit.rightXPos + ownerUnit.unitObjData.attackRange, hitPosition.x);
+                        hitPosition.x = Mathf.Min(ownerUnit.rightXPos + range, hitPosition.x);
                     } else {
-                        hitPosition.x = Mathf.Max(ownerUnit.leftXPos - ownerUnit.unitObjData.attackRange, hitPosition.x);
+                        hitPosition.x = Mathf.Max(ownerUnit.leftXPos - range, hitPosition.x);
                     }
                 } else {
                     hitPosition = ownerUnit.GetCurrentWeapon().cachedTransform.position;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 // 인게임 UI 루트: 화면 연출(IngameScreenEffect), 일시정지, 점령 수, UI 메시지 처리.
 public class IngameUIManager : MonoBehaviour
@@ -16,6 +17,18 @@ public class IngameUIManager : MonoBehaviour
 	private BaseCampObject m_playerBaseCamp;
 	private HeroObject m_hero;
 	private int m_towerCaptureCount = 0;
+	private bool m_isFriendCalled = false;
+	private bool m_isSummoned = false;
+	private PVPRespawnController m_playerAI;
+
+	// 결과 (SetResultData)
+	private long m_clearTime = 0;
+	private bool m_gmSuccess = false;
+
+	public int towerCaptureCount
+	{
+		get { return m_towerCaptureCount; }
+	}
 
 	void Awake()
 	{
@@ -35,24 +48,21 @@ public class IngameUIManager : MonoBehaviour
 	public void InitUI(BaseCampObject playerBaseCamp)
 	{
 		m_playerBaseCamp = playerBaseCamp;
-		m_towerCaptureCount = 0;
-
-		if (pauseScreen != null)
-		{
-			pauseScreen.HideUI();
-		}
-
-		// TODO [battle] 유닛 소환 버튼(playerBaseCamp.respawnInfos), 에너지, 아이템/룬 버튼
+		ResetUI();
 	}
 
-	// TODO [battle] PVP 미니맵
+	// 대전: 양쪽 모두 AI(PVPRespawnController)가 정해진 순서로 소환하므로 버튼은 쓰지 않는다.
 	public void InitPVPMap(PVPRespawnController playerAI, PVPRespawnController enemyAI)
 	{
+		m_playerAI = playerAI;
 	}
 
 	public void ResetUI()
 	{
 		m_towerCaptureCount = 0;
+		m_isFriendCalled = false;
+		m_isSummoned = false;
+		StageManager.Instance.useItemId.Clear();
 		StopScreenEffect();
 
 		if (pauseScreen != null)
@@ -61,10 +71,100 @@ public class IngameUIManager : MonoBehaviour
 		}
 	}
 
-	// TODO [battle] 영웅 체력 UI
+	// 영웅 체력 표시는 영웅 자신의 게이지(UnitHPGauge)가 한다. 여기서는 조종할 영웅을 잡아 둔다.
 	public void SetHeroHPUI(HeroObject hero)
 	{
 		m_hero = hero;
+	}
+
+	/// <summary>
+	/// 유닛 소환 버튼: 에너지가 값만큼 있고 쿨타임이 아니면 소환한다.
+	/// </summary>
+	public UnitObject OnClickRespawnUnit(int index)
+	{
+		if (!_IsPlaying() || m_playerBaseCamp.respawnInfos == null || index < 0 || index >= m_playerBaseCamp.respawnInfos.Length)
+			return null;
+
+		RespawnInfo respawnInfo = m_playerBaseCamp.respawnInfos[index];
+		if (respawnInfo == null || respawnInfo.isDelay || !m_playerBaseCamp.UseEnergy(respawnInfo.price))
+			return null;
+
+		respawnInfo.StartDelay();
+		return ObjectManager.Instance.RespawnUnit(m_playerBaseCamp, respawnInfo.unitItem);
+	}
+
+	/// <summary>
+	/// 아이템 버튼: 장착한 아이템을 한 판에 한 번 쓴다.
+	/// </summary>
+	public bool OnClickItem(int slot)
+	{
+		Item[] itemSlots = User.myInfo.equipSlot.itemSlots;
+		if (!_IsPlaying() || slot < 0 || slot >= itemSlots.Length || itemSlots[slot] == null)
+			return false;
+
+		Item item = itemSlots[slot];
+		if (StageManager.Instance.useItemId.Contains(item.itemId))
+			return false;
+
+		StageManager.Instance.useItemId.Add(item.itemId);
+
+		switch ((ItemObject.ItemType)item.itemId)
+		{
+			case ItemObject.ItemType.FireBall:
+				SoundManager.instance.PlaySound(SoundManager.SoundType.ingame, SoundManager.ingameSoundName.item_fireball_1.ToString());
+				ObjectManager.Instance.ShowFireBall(TObject.CampType.Player);
+				break;
+			case ItemObject.ItemType.StopTime:
+				SoundManager.instance.PlaySound(SoundManager.SoundType.ingame, SoundManager.ingameSoundName.item_stoptime.ToString());
+				StageManager.Instance.ChangeSubState(StageManager.StageSubState.PlayerBlizzard, ItemTable.itemDataList[item.itemId].value);
+				break;
+			case ItemObject.ItemType.Nuclear:
+				SoundManager.instance.PlaySound(SoundManager.SoundType.ingame, SoundManager.ingameSoundName.item_nuclear_1.ToString());
+				ObjectManager.Instance.ShowNuclear();
+				break;
+			case ItemObject.ItemType.AttackAura:
+				StageManager.Instance.ChangeSubState(StageManager.StageSubState.PlayerAttackAura, ItemTable.itemDataList[item.itemId].value);
+				break;
+			case ItemObject.ItemType.DefenseAura:
+				StageManager.Instance.ChangeSubState(StageManager.StageSubState.PlayerDefenceAura, ItemTable.itemDataList[item.itemId].value);
+				break;
+			case ItemObject.ItemType.WindStorm:
+				SoundManager.instance.PlaySound(SoundManager.SoundType.ingame, SoundManager.ingameSoundName.item_windstorm.ToString());
+				ObjectManager.Instance.ShowWindStorm(TObject.CampType.Enemy);
+				break;
+		}
+		return true;
+	}
+
+	/// <summary>
+	/// 도우미(친구 또는 NPC) 호출 버튼: 한 판에 한 번
+	/// </summary>
+	public bool OnClickFriend()
+	{
+		if (!_IsPlaying() || m_isFriendCalled || User.myInfo.equipSlot.helperSlot == null)
+			return false;
+
+		m_isFriendCalled = true;
+		ObjectManager.Instance.AppearFriend(m_playerBaseCamp);
+		return true;
+	}
+
+	/// <summary>
+	/// 소환수 버튼: 한 판에 한 번
+	/// </summary>
+	public bool OnClickSummon()
+	{
+		if (!_IsPlaying() || m_isSummoned || User.myInfo.equipSlot.summonSlot == null)
+			return false;
+
+		m_isSummoned = true;
+		ObjectManager.Instance.SummonUnit(m_playerBaseCamp);
+		return true;
+	}
+
+	bool _IsPlaying()
+	{
+		return m_playerAI == null && m_playerBaseCamp != null && m_playerBaseCamp.isLive && StageManager.Instance.currentState == StageManager.StageState.Play && !StageManager.Instance.isEnd;
 	}
 
 	public void SetTowerCaptureCount(int count)
@@ -128,9 +228,23 @@ public class IngameUIManager : MonoBehaviour
 		}
 	}
 
-	// TODO [battle] 결과 화면에 넘길 데이터 (J15)
+	/// <summary>
+	/// 결과 화면과 서버에 넘길 데이터: 클리어 시간(ms), 구출 NPC 생존(gmSuccess)
+	/// </summary>
 	public void SetResultData()
 	{
+		m_clearTime = m_playerBaseCamp != null ? (long)(m_playerBaseCamp.activeTimer * 1000f) : 0;
+		m_gmSuccess = ObjectManager.Instance.isNpcLive;
+	}
+
+	void _ShowResult(HttpManager.HttpStatus status, JSONObject data)
+	{
+		if (status != HttpManager.HttpStatus.Ok || !data.GetBoolean("success"))
+			return;
+
+		ResultScreen.instance.SetUI();
+		ResultScreen.instance.ShowUI();
+		ResultScreen.instance.CalcResult(null, 0);
 	}
 
 	void OnUIMessage(UIMessageID messageID)
@@ -153,7 +267,17 @@ public class IngameUIManager : MonoBehaviour
 				SetPause(true);
 			}
 			break;
-		// TODO [battle] OnClickExit (로비로), SendResult/SendPVPResult (User.GameEnd/PVPEnd, 결과 화면), ShowEFC
+		case UIMessageID.OnClickExit:
+			// 중간에 나가면 로비의 월드맵(EFC 면 EFC)으로
+			Time.timeScale = 1f;
+			SceneManager.LoadLobbySceneToWorldMap();
+			break;
+		case UIMessageID.SendResult:
+			User.GameEnd(StageManager.Instance.isWin, StageManager.Instance.captureCount, StageManager.Instance.useItemId.ToArray(), m_gmSuccess, m_clearTime, _ShowResult);
+			break;
+		case UIMessageID.SendPVPResult:
+			User.PVPEnd(StageManager.Instance.result, PVP.selectEnemy.id, StageManager.Instance.captureCount, _ShowResult);
+			break;
 		}
 	}
 }
