@@ -9,14 +9,25 @@ public static partial class Scenes
 		{
 			Engine.RegisterScene(name, () => {
 				new GameObject("StageManager").AddComponent<StageManager>();
-				new GameObject("ObjectManager").AddComponent<ObjectManager>();
+				ObjectManager objectManager = new GameObject("ObjectManager").AddComponent<ObjectManager>();
+				objectManager.bulletGuideLines.Add(new ObjectManager.BulletGuidLineInfo(0, "straight", new AnimationCurve()));
 				new GameObject("MapManager").AddComponent<MapManager>();
 				new GameObject("EffectObjectPool").AddComponent<EffectObjectPool>();
 				new GameObject("CameraManObject").AddComponent<CameraManObject>();
-				new GameObject("IngameUIManager").AddComponent<IngameUIManager>();
+				IngameUIManager ui = new GameObject("IngameUIManager").AddComponent<IngameUIManager>();
+				ui.screenEffect.spineAnimationObject = SpineObject(ui.screenEffect.transform, "spineAnimationObject");
 				new GameObject("TimeScaleButton").AddComponent<TimeScaleButton>();
 				new GameObject("ResultScreen").AddComponent<ResultScreen>();
 			});
 		}
+	}
+
+	// A Spine object as prefabs have it: the SpineAnimationManager beside its SkeletonAnimation.
+	public static SpineAnimationManager SpineObject(Transform parent, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent;
+		go.AddComponent<Spine.Unity.SkeletonAnimation>();
+		return go.AddComponent<SpineAnimationManager>();
 	}
 }

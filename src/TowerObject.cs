@@ -32,7 +32,7 @@ public class TowerObject : TObject
         return towerObject;
     }
 
-    // TODO [battle] 프리팹 경로는 원본을 모른다 (미사일 포트의 "Tower/missile/missile" 에 맞춤)
+    // 모델: 미사일 포트("Tower/missile/missile")와 같은 자리의 "Tower/tower/tower", 타겟 영역, 미사일 포트
     void LoadModel()
     {
         SetSkeletonModel(ResourcesManager.LoadAsset<GameObject>(AssetManager.AssetBundleType.Prefab_Tower, "Tower/tower/tower"));
@@ -50,6 +50,11 @@ public class TowerObject : TObject
             targetAreaObject.transform.localPosition = Vector3.zero;
             targetAreaObject.transform.localScale = Vector3.one;
             targetArea = targetAreaObject.GetComponent<TargetArea>();
+            // 프리팹에서처럼 애니메이션 관리자는 각 스켈레톤 옆에 있다
+            targetArea.targetSkeletonTransform = targetArea.targetSkeleton.transform;
+            targetArea.targetObjectAnimation = targetArea.targetSkeleton.gameObject.AddComponent<SpineAnimationManager>();
+            targetArea.hitAnimation = targetArea.hitSkeleton.gameObject.AddComponent<SpineAnimationManager>();
+            targetArea.spikeAnimation = targetArea.spikeSkeleton.gameObject.AddComponent<SpineAnimationManager>();
             targetArea.SetTower(this);
         }
 

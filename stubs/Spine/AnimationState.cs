@@ -21,6 +21,8 @@ namespace Spine
 		readonly List<TrackEntry> tracks = new List<TrackEntry>();
 		readonly List<Event> events = new List<Event>();
 		float timeScale = 1f;
+		// The owner's filter of keyed events (SkeletonAnimation: which of show/throw/hit its kind of attack has).
+		internal System.Predicate<Event> keyed;
 
 		public AnimationState(AnimationStateData data)
 		{
@@ -69,7 +71,7 @@ namespace Spine
 				current.animation.Apply(skeleton, current.lastTime, time, loop, events);
 				foreach (Event e in events.ToArray())
 				{
-					if (Event != null)
+					if (Event != null && (keyed == null || keyed(e)))
 						Event(this, i, e);
 				}
 				if (loop ? (current.endTime > 0 && current.lastTime % current.endTime > time % current.endTime)

@@ -1,5 +1,7 @@
 // Stand-in for Spine.Unity.SkeletonAnimation (spine-unity 3.0-3.4): a SkeletonRenderer with an AnimationState that
-// Update advances by Time.deltaTime * timeScale.
+// Update advances by Time.deltaTime * timeScale. Its attacks key what the owner's kind of attack has, as the real
+// skeletons do: the owner (up the hierarchy, the object with GetCurrentWeapon) throws when its current weapon's
+// weaponType is Throw and then gets "show" and "throw"; every other attacker (no weapon, swing, effect) gets "hit".
 using UnityEngine;
 
 namespace Spine.Unity
@@ -40,11 +42,37 @@ namespace Spine.Unity
 				return;
 			base.Initialize(overwrite);
 			state = new Spine.AnimationState(skeletonDataAsset != null ? skeletonDataAsset.GetAnimationStateData() : new AnimationStateData(skeleton.Data));
+			state.keyed = Keyed;
 			if (!string.IsNullOrEmpty(_animationName))
 			{
 				state.SetAnimation(0, _animationName, loop);
 				Advance(0f);
 			}
+		}
+
+		bool Keyed(Event e)
+		{
+			string eventName = e.Data.Name;
+			if (eventName != "show" && eventName != "throw" && eventName != "hit")
+				return true;
+			return (eventName == "hit") != Throws();
+		}
+
+		bool Throws()
+		{
+			for (Transform t = transform; t != null; t = t.parent)
+			{
+				foreach (Component c in t.GetComponents<Component>())
+				{
+					System.Reflection.MethodInfo getWeapon = c.GetType().GetMethod("GetCurrentWeapon", System.Type.EmptyTypes);
+					if (getWeapon == null)
+						continue;
+					object weapon = getWeapon.Invoke(c, null);
+					System.Reflection.FieldInfo weaponType = weapon == null ? null : weapon.GetType().GetField("weaponType");
+					return weaponType != null && weaponType.GetValue(weapon).ToString() == "Throw";
+				}
+			}
+			return false;
 		}
 
 		public virtual void Update()

@@ -1,7 +1,7 @@
 // Stand-in for Spine.SkeletonData (spine-csharp 3.0-3.4): answers any animation, skin and event name.
 // An animation not added beforehand lasts one second; an attacking one ("attack", "special", "heal", "rune..." in its
-// name) has a "hit" event (Int 1) at half its duration. A skeleton whose attacks key other events (e.g. "show" and
-// "throw") gets them by adding its Animation to Animations before it is asked for.
+// name) keys "show" at a quarter and "throw" and "hit" (Int 1) at half its duration: the skeleton's owner gets the
+// ones its kind of attack has (SkeletonAnimation: a thrower "show"/"throw", the others "hit").
 using System.Collections.Generic;
 
 namespace Spine
@@ -28,7 +28,11 @@ namespace Spine
 					return a;
 			Animation made = new Animation(animationName, 1f);
 			if (IsAttack(animationName))
+			{
+				made.events.Add(new Event(made.duration / 4f, FindEvent("show")));
+				made.events.Add(new Event(made.duration / 2f, FindEvent("throw")));
 				made.events.Add(new Event(made.duration / 2f, FindEvent("hit")) { Int = 1 });
+			}
 			animations.Add(made);
 			return made;
 		}

@@ -13,9 +13,10 @@ namespace UnityEngine
 		public int sortingOrder;
 		public string sortingLayerName = "Default";
 
+		// A prefab's renderer has its material: a blank one when none was set.
 		public Material material
 		{
-			get { return m_material; }
+			get { if (m_material == null) m_material = new Material(); return m_material; }
 			set { m_material = value; }
 		}
 
