@@ -1,6 +1,10 @@
+extern alias StandIn;
 using System.Collections;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
+using GameServer = StandIn::GameServer;
 
 public class BattleTests
 {
@@ -36,15 +40,82 @@ public class BattleTests
 		return stage;
 	}
 
+	// J13: the team, an item, a friend and a summon chosen, the stage started on the server and the Ingame scene entered;
+	// with no star left the start is refused.
+	[Fact]
+	public void AStageIsPreparedAndStarted()
+	{
+		TestEnv.Reset();
+		var server = TestServer.Start();
+		server.user["hasSummons"] = JsonNode.Parse(@"[{""id"":31,""unitId"":4001,""level"":1}]");
+		server.user["friends"] = JsonNode.Parse(@"[{""id"":9,""username"":""friend"",""level"":5,""lastCall"":""20260101000000"",
+			""unitSlot"":{""id"":2,""slots"":[{""orderNumber"":0,""hasUnit"":{""id"":91,""unitId"":23,""level"":5}}]}}]");
+		TestServer.LogIn();
+		User.UserInfo me = User.myInfo;
+		int refreshed = 0;
+		me.UpdateDetailInfo(LobbyUIManager.LobbyState.Friends, ok => refreshed++);
+		me.UpdateDetailInfo(LobbyUIManager.LobbyState.GameStart, ok => refreshed++);
+		Engine.Run(5f, () => refreshed == 2);
+		me.friends[9].UpdateDetailInfo(ok => refreshed++);
+		Engine.Run(5f, () => refreshed == 3);
+
+		bool teamDone = false;
+		EquipSlot.EquipUnit(new List<int> { 3 }, new List<Unit> { me.hasUnits[1] }, (status, data) => teamDone = true);
+		Engine.Run(5f, () => teamDone);
+		Assert.Equal(1, me.equipSlot.unitSlots[3].unitID);
+
+		me.equipSlot.EquipItem(0, me.hasItems[2]);
+		Assert.Equal(2, PlayerPrefsManager.GetEquipItemId(0));
+		me.equipSlot.EquipHelper(me.friends[9]);
+		me.equipSlot.EquipSummon(me.hasSummons[31]);
+		int gold = me.wealth.gold, star = me.wealth.star;
+
+		Stage.SelectStage(StageTable.stageDataList[1]);
+		JSONObject answer = null;
+		User.GameStart((status, data) => { answer = data; SceneManager.LoadIngameScene(); });
+		Engine.Run(5f, () => answer != null);
+		Assert.True(answer.GetBoolean("success"));
+		Assert.Equal(star - 1, me.wealth.star);
+		Assert.Equal(gold - ItemTable.itemDataList[2].price, me.wealth.gold);
+
+		Engine.Run(15f, () => StageManager.Instance != null && StageManager.Instance.currentState == StageManager.StageState.Play);
+		Assert.Equal(StageManager.StageState.Play, StageManager.Instance.currentState);
+		Assert.True(IngameUIManager.Instance.OnClickFriend());
+		Assert.True(IngameUIManager.Instance.OnClickSummon());
+		Assert.Contains(ObjectManager.Instance.activePlayerUnitList, u => u.unitItem.unitID == 23);
+		Assert.Contains(ObjectManager.Instance.activePlayerUnitList, u => u.unitItem.unitID == 4001);
+
+		server.user["wealth"]["star"] = 0;
+		answer = null;
+		User.GameStart((status, data) => answer = data);
+		Engine.Run(5f, () => answer != null);
+		Assert.False(answer.GetBoolean("success"));
+		Assert.Equal(GameServer.StatusNoStar, answer.GetInt("status"));
+		TestServer.Stop();
+	}
+
 	[Fact]
 	public void AStageIsPlayedToItsResult()
 	{
 		TestEnv.Reset();
 		SignIn();
-		StageManager stage = PlayScene(1);
+		User.myInfo.equipSlot.EquipItem(0, User.myInfo.hasItems[2]);
+		StageManager stage = PlayScene(4);
 		Engine.Run(3f, () => stage.currentState == StageManager.StageState.Play);
 		Assert.Equal(StageManager.StageState.Play, stage.currentState);
-		Engine.Run(200f, () => stage.isEnd);
+		var seen = new System.Collections.Generic.List<UnitObject>();
+		ObjectManager.Instance.OnRespawnUnit += u => { if (!seen.Contains(u)) seen.Add(u); };
+		int died = 0; int captured = 0; bool item = false;
+		var states = new System.Collections.Generic.HashSet<string>();
+		Engine.Run(300f, () => {
+			for (int i = 0; i < 6; i++) IngameUIManager.Instance.OnClickRespawnUnit(i);
+			if (!item && ObjectManager.Instance.activeEnemyUnitList.Count > 0) item = IngameUIManager.Instance.OnClickItem(0);
+			foreach (var u in seen) states.Add(u.name + ":" + u.currentState);
+			foreach (var t in ObjectManager.Instance.towerObjects) if (t.currentCamp == TObject.CampType.Player) captured++;
+			return stage.isEnd; });
+		foreach (var u in seen) if (!u.isLive) died++;
+		System.Console.WriteLine("result " + stage.result + " t=" + Time.time + " seen " + seen.Count + " died " + died + " captured " + captured + " item " + item + " capCount " + stage.captureCount + " base " + ObjectManager.Instance.playerBaseCamp.baseCampData.currentHitPoint + "/" + ObjectManager.Instance.enemyBaseCamp.baseCampData.currentHitPoint);
+		System.Console.WriteLine(string.Join(" ", states));
 		Assert.True(stage.isEnd);
 	}
 }
