@@ -17,7 +17,7 @@ public class Unit : Entity
 		Hero
 	}
 
-	public enum UnitClass { Support }
+	public enum UnitClass { Support = 4001 }	// 튜토리얼의 소환수 (units 테이블의 Summon 유닛)
 	
 	protected bool m_isNew;
 	protected bool m_isEnemy = false;

@@ -13,7 +13,7 @@ public class BattleTests
 		""hasUnits"":[{""id"":11,""unitId"":1,""level"":5},{""id"":12,""unitId"":3,""level"":5},{""id"":13,""unitId"":23,""level"":5},
 			{""id"":14,""unitId"":24,""level"":5},{""id"":15,""unitId"":41,""level"":5},{""id"":16,""unitId"":46,""level"":5}],
 		""unitSlot"":{""id"":1,""slots"":[{""orderNumber"":0,""hasUnit"":{""id"":11}},{""orderNumber"":1,""hasUnit"":{""id"":12}},
-			{""orderNumber"":2,""hasUnit"":{""id"":13}},{""orderNumber"":3,""hasUnit"":{""id"":14}}]},
+			{""orderNumber"":2,""hasUnit"":{""id"":13}},{""orderNumber"":3,""hasUnit"":{""id"":14}},{""orderNumber"":4,""hasUnit"":{""id"":16}}]},
 		""hasItems"":[{""id"":1,""itemId"":1,""hasCount"":3},{""id"":2,""itemId"":2,""hasCount"":3},{""id"":3,""itemId"":3,""hasCount"":3},
 			{""id"":4,""itemId"":4,""hasCount"":3},{""id"":5,""itemId"":5,""hasCount"":3},{""id"":6,""itemId"":6,""hasCount"":3}],
 		""hasSummons"":[{""id"":21,""unitId"":4001}],
@@ -94,6 +94,8 @@ public class BattleTests
 		TestServer.Stop();
 	}
 
+	// J14: stage 4 (capture, two towers): the flag carrier (46) takes the towers while the others walk and fight, a fire
+	// ball is used (a second use refused), and the stage ends on its own in a win by capture.
 	[Fact]
 	public void AStageIsPlayedToItsResult()
 	{
@@ -103,19 +105,52 @@ public class BattleTests
 		StageManager stage = PlayScene(4);
 		Engine.Run(3f, () => stage.currentState == StageManager.StageState.Play);
 		Assert.Equal(StageManager.StageState.Play, stage.currentState);
-		var seen = new System.Collections.Generic.List<UnitObject>();
-		ObjectManager.Instance.OnRespawnUnit += u => { if (!seen.Contains(u)) seen.Add(u); };
-		int died = 0; int captured = 0; bool item = false;
-		var states = new System.Collections.Generic.HashSet<string>();
+
+		var seen = new HashSet<string>();
 		Engine.Run(300f, () => {
-			for (int i = 0; i < 6; i++) IngameUIManager.Instance.OnClickRespawnUnit(i);
-			if (!item && ObjectManager.Instance.activeEnemyUnitList.Count > 0) item = IngameUIManager.Instance.OnClickItem(0);
-			foreach (var u in seen) states.Add(u.name + ":" + u.currentState);
-			foreach (var t in ObjectManager.Instance.towerObjects) if (t.currentCamp == TObject.CampType.Player) captured++;
-			return stage.isEnd; });
-		foreach (var u in seen) if (!u.isLive) died++;
-		System.Console.WriteLine("result " + stage.result + " t=" + Time.time + " seen " + seen.Count + " died " + died + " captured " + captured + " item " + item + " capCount " + stage.captureCount + " base " + ObjectManager.Instance.playerBaseCamp.baseCampData.currentHitPoint + "/" + ObjectManager.Instance.enemyBaseCamp.baseCampData.currentHitPoint);
-		System.Console.WriteLine(string.Join(" ", states));
-		Assert.True(stage.isEnd);
+			IngameUIManager.Instance.OnClickRespawnUnit(4);
+			if (Time.time > 20f)
+				for (int i = 0; i < 4; i++)
+					IngameUIManager.Instance.OnClickRespawnUnit(i);
+			if (ObjectManager.Instance.activeEnemyUnitList.Count > 0 && stage.useItemId.Count == 0)
+				Assert.True(IngameUIManager.Instance.OnClickItem(0));
+			foreach (UnitObject unit in ObjectManager.Instance.activePlayerUnitList)
+				seen.Add("player " + unit.currentState);
+			foreach (UnitObject unit in ObjectManager.Instance.activeEnemyUnitList)
+				seen.Add("enemy " + unit.currentState);
+			return stage.isEnd;
+		});
+
+		Assert.Equal(StageManager.StageResult.Win, stage.result);
+		Assert.True(ObjectManager.Instance.enemyBaseCamp.isLive);
+		Assert.All(ObjectManager.Instance.towerObjects, tower => Assert.Equal(TObject.CampType.Player, tower.currentCamp));
+		Assert.Subset(seen, new HashSet<string> { "player FSM_STATE_ID_MOVE", "player FSM_STATE_ID_ATTACK", "player FSM_STATE_ID_CLIMB", "enemy FSM_STATE_ID_DIE" });
+		Assert.Equal(new List<int> { 2 }, stage.useItemId);
+		Assert.False(IngameUIManager.Instance.OnClickItem(0));
+	}
+
+	// J14, the tutorial stage 1001: the fixed deck of the synopsis, played to its end.
+	[Fact]
+	public void TheTutorialStageIsPlayedWithItsFixedDeck()
+	{
+		TestEnv.Reset();
+		SignIn();
+		Synopsys.showSynopsys = true;
+		try
+		{
+			StageManager stage = PlayScene(1001);
+			RespawnInfo[] deck = ObjectManager.Instance.playerBaseCamp.respawnInfos;
+			Assert.Equal(new[] { 47, 23, 24, 48, 46, 41 }, System.Array.ConvertAll(deck, info => info.unitID));
+			Engine.Run(300f, () => {
+				for (int i = 0; i < deck.Length; i++)
+					IngameUIManager.Instance.OnClickRespawnUnit(i);
+				return stage.isEnd;
+			});
+			Assert.Equal(StageManager.StageResult.Win, stage.result);
+		}
+		finally
+		{
+			Synopsys.showSynopsys = false;
+		}
 	}
 }
