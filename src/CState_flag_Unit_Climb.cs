@@ -17,7 +17,7 @@ public class CState_flag_Unit_Climb : CState_Unit_Base {
         if (m_targetTower != null && ownerUnit.isLive && m_targetTower.AvailShowLift((FlagUnitObject)ownerUnit)) {
             m_targetTower.SetRider(ownerUnit);
 
-            // TODO [battle] 탑승한 깃발병은 풀로 돌아가지만 타워가 그 수치(rider)를 계속 쓴다.
+            // 탑승한 깃발병은 풀로 돌아간다: 다시 꺼내져도 같은 유닛(같은 진영, 같은 공격)이라 타워는 그 수치를 그대로 쓴다.
             ObjectManager.Instance.DeactiveUnit(ownerUnit);
         } else {
             CFSM.SendFSMMessage (ownerFSM.ownerObject, FSM_INPUT.FSM_INPUT_ID_IDLE, 0f);

@@ -26,6 +26,11 @@ public class CameraManObject : MonoBehaviour
 	private float m_followSpeed = 8f;
 	private float m_releaseTimer = -1f;
 	private bool m_isStart = false;
+	private bool m_isLock = false;
+	private float m_defaultSize = -1f;
+	private float m_targetSize = -1f;
+	private float m_maxDistance = 999f;
+	private System.Collections.Generic.Dictionary<EffectType, EffectObject> m_screenEffects = new System.Collections.Generic.Dictionary<EffectType, EffectObject>();
 
 	Transform m_cachedTransform;
 	public Transform cachedTransform
@@ -61,6 +66,9 @@ public class CameraManObject : MonoBehaviour
 		m_followTarget = null;
 		m_releaseTimer = -1f;
 		m_isStart = false;
+		m_isLock = false;
+		m_defaultSize = ingameCamera.ScreenCamera.orthographicSize;
+		m_targetSize = m_defaultSize;
 
 		Vector3 position = cachedTransform.position;
 		position.x = stageData.startXPos;
@@ -77,6 +85,8 @@ public class CameraManObject : MonoBehaviour
 		m_isStart = false;
 		m_followTarget = null;
 		m_releaseTimer = -1f;
+		m_isLock = false;
+		m_targetSize = m_defaultSize;
 	}
 
 	public void SetControllerHero(HeroObject hero)
@@ -84,11 +94,20 @@ public class CameraManObject : MonoBehaviour
 		m_controllerHero = hero;
 	}
 
-	// TODO [battle] 줌(size, minSize)과 최대 거리(maxDistance), lock 인자의 원래 의미
+	/// <summary>
+	/// 대상을 따라간다: 화면 크기(size, minSize 보다 작아지지 않는다)로 줌하고 speed 로 따라가며, maxDistance 보다 멀면 바로 옮긴다.
+	/// isLock 이면 풀릴 때까지(ReleaseFollowTarget, releaseTime) 잠기지 않은 다른 대상이 끼어들지 못한다.
+	/// </summary>
 	public void AttachFollowTarget(Transform target, float size, float minSize, float speed, float maxDistance, bool isLock, float releaseTime = -1f)
 	{
+		if (m_isLock && !isLock && m_followTarget != null)
+			return;
+
 		m_followTarget = target;
 		m_followSpeed = speed;
+		m_maxDistance = maxDistance;
+		m_targetSize = Mathf.Max(size, minSize);
+		m_isLock = isLock;
 		m_releaseTimer = releaseTime;
 	}
 
@@ -98,16 +117,34 @@ public class CameraManObject : MonoBehaviour
 		{
 			m_followTarget = null;
 			m_releaseTimer = -1f;
+			m_isLock = false;
+			m_targetSize = m_defaultSize;
 		}
 	}
 
-	// TODO [battle] 아이템 화면 이펙트 (ItemAura, WindStorm) 프리팹
+	// 아이템의 화면 이펙트 (ItemAura, WindStorm): 카메라에 붙여 보이고 숨긴다
 	public void ShowScreenEffect(EffectType effectType)
 	{
+		if (m_screenEffects.ContainsKey(effectType))
+			return;
+
+		EffectObject effect = EffectObjectPool.Instance.ShowObject(effectType, cachedTransform, Vector3.zero, true, delegate() {
+			m_screenEffects.Remove(effectType);
+		});
+		if (effect != null)
+		{
+			m_screenEffects[effectType] = effect;
+		}
 	}
 
 	public void HideScreenEffect(EffectType effectType)
 	{
+		EffectObject effect;
+		if (m_screenEffects.TryGetValue(effectType, out effect))
+		{
+			m_screenEffects.Remove(effectType);
+			effect.HideObject();
+		}
 	}
 
 	void LateUpdate()
@@ -120,7 +157,7 @@ public class CameraManObject : MonoBehaviour
 			m_releaseTimer -= Time.deltaTime;
 			if (m_releaseTimer <= 0f)
 			{
-				m_followTarget = null;
+				ReleaseFollowTarget(m_followTarget);
 			}
 		}
 
@@ -130,14 +167,24 @@ public class CameraManObject : MonoBehaviour
 			target = m_controllerHero.cachedTransform;
 		}
 
+		Camera screenCamera = ingameCamera.ScreenCamera;
+		screenCamera.orthographicSize = Mathf.Lerp(screenCamera.orthographicSize, m_targetSize, Mathf.Min(1f, 4f * Time.deltaTime));
+
 		if (target == null)
 			return;
 
 		Vector3 position = cachedTransform.position;
-		position.x = Mathf.Lerp(position.x, target.position.x, Mathf.Min(1f, m_followSpeed * Time.deltaTime));
+		if (Mathf.Abs(target.position.x - position.x) > m_maxDistance)
+			position.x = target.position.x;
+		else
+			position.x = Mathf.Lerp(position.x, target.position.x, Mathf.Min(1f, m_followSpeed * Time.deltaTime));
 		cachedTransform.position = _Clamp(position);
 
-		// TODO [battle] 원경/근경(m_farObj, m_nearObj) 패럴랙스
+		// 원경은 카메라의 절반 속도로, 근경은 카메라보다 빨리 지나간다
+		if (m_farObj != null)
+			m_farObj.position = new Vector3(cachedTransform.position.x * 0.5f, m_farObj.position.y, m_farObj.position.z);
+		if (m_nearObj != null)
+			m_nearObj.position = new Vector3(-cachedTransform.position.x * 0.2f, m_nearObj.position.y, m_nearObj.position.z);
 	}
 
 	Vector3 _Clamp(Vector3 position)

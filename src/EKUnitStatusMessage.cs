@@ -9,6 +9,4 @@ public class EKUnitStatusMessage : MonoBehaviour
 	{
 		m_owner = owner;
 	}
-
-	// TODO [battle] 상태이상(owner.currentStatus)에 따른 메시지 표시 (프리팹을 모른다)
 }

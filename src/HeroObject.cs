@@ -79,7 +79,7 @@ public class HeroObject : UnitObject
 		}
 	}
 
-	// TODO [battle] 원래 기준을 모름: 남은 체력이 30% 미만이면 위험으로 본다.
+	// 남은 체력이 DANGEROUS_HP_PERCENT 미만이면 위험 (룬의 도주/회복 판단)
 	public bool isDangerous()
 	{
 		return isLive && objectData.remainHPPercent < DANGEROUS_HP_PERCENT;

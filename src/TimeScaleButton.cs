@@ -34,5 +34,15 @@ public class TimeScaleButton : MonoBehaviour
 		gameObject.SetActive(false);
 	}
 
-	// TODO [battle] 배속 버튼 클릭 (x1/x2 전환)
+	/// <summary>
+	/// 배속 버튼 (NGUI OnClick): 플레이 중이면 x1 과 x2 를 오간다.
+	/// </summary>
+	void OnClick()
+	{
+		if (StageManager.Instance == null || StageManager.Instance.currentState != StageManager.StageState.Play)
+			return;
+
+		m_timeScale = m_timeScale > 1f ? 1f : 2f;
+		Time.timeScale = m_timeScale;
+	}
 }

@@ -4,6 +4,10 @@ using UnityEngine;
 public class TowerObject : TObject
 {
     public UnitObject rider { get; private set; }
+
+    // 얼음/독 타워의 상태이상: 3초 동안 50% 느리게, 불태우기
+    private EKSkillDataWrapper.AttributeWrapper m_slow = new EKSkillDataWrapper.AttributeWrapper(new EKSkillData.Attribute("debuff_Slow", 100, 50, 3, EKApplyType.None), 0, 0f);
+    private EKSkillDataWrapper.AttributeWrapper m_burn = new EKSkillDataWrapper.AttributeWrapper(new EKSkillData.Attribute("debuff_Burn", 100, 10, 3, EKApplyType.None), 0, 0f);
     public TargetArea targetArea { get; private set; }
     public MissilePort missilePort { get; private set; }
 
@@ -194,8 +198,18 @@ public class TowerObject : TObject
             if (target == null || !target.isLive)
                 continue;
 
-            // TODO [battle] Slow(얼음)/Fire(독) 타워의 추가 효과
             target.OnDamage(attackVal);
+
+            // 얼음 타워는 느리게, 독 타워는 불태운다 (이펙트는 CState_Tower_Attack 이 보인다)
+            switch (rider.unitItem.GetAttackType())
+            {
+                case Lorneren.AttackType.Slow:
+                    target.ApplyStatus("tower_slow", m_slow);
+                    break;
+                case Lorneren.AttackType.Fire:
+                    target.ApplyStatus("tower_burn", m_burn);
+                    break;
+            }
         }
     }
 }

@@ -1,12 +1,14 @@
 using UnityEngine;
 
-// 튜토리얼 화면: 처음 한 번(또는 도움말 버튼으로 강제로) 보여 주고, 닫히면 콜백을 부른다.
-public static class TutorialScreen
+// 튜토리얼 화면: 처음 한 번(또는 도움말 버튼으로 강제로) parent 아래에 띄우고, 닫히면(OnClickClose) 콜백을 부른다.
+public class TutorialScreen : MonoBehaviour
 {
 	public enum TutorialType
 	{
 		IngameTutorial,
 	}
+
+	private System.Action m_onClose;
 
 	public static void ShowTutorial(TutorialType tutorialType, Transform parent, bool isForce, System.Action onClose)
 	{
@@ -17,10 +19,24 @@ public static class TutorialScreen
 		PlayerPrefs.SetInt(key, 1);
 		PlayerPrefs.Save();
 
-		// TODO [battle] 튜토리얼 화면(프리팹)을 띄우고 닫힐 때 onClose 를 부른다. 지금은 바로 닫힌 것으로 본다.
-		if (onClose != null)
+		GameObject prefab = ResourcesManager.LoadAsset<GameObject>(AssetManager.AssetBundleType.None, string.Format("UI/Tutorial/{0}", tutorialType));
+		GameObject screen = Instantiate(prefab);
+		screen.transform.parent = parent;
+		screen.transform.localPosition = Vector3.zero;
+		screen.transform.localScale = Vector3.one;
+		screen.GetComponent<TutorialScreen>().m_onClose = onClose;
+	}
+
+	/// <summary>
+	/// 닫기 버튼
+	/// </summary>
+	public void OnClickClose()
+	{
+		Destroy(gameObject);
+
+		if (m_onClose != null)
 		{
-			onClose();
+			m_onClose();
 		}
 	}
 }

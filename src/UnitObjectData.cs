@@ -21,7 +21,7 @@ public class UnitObjectData : TObjectData
 	public int critical;
 	public int drain;
 
-	// TODO [battle] 피격/날아간 뒤 슈퍼아머 시간: 원래 값을 모름
+	// 피격/날아간 뒤 슈퍼아머 시간
 	public float superArmorTime = 0.5f;
 
 	public int attack

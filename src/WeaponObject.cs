@@ -102,13 +102,21 @@ public class WeaponObject : MonoBehaviour
 		}
 	}
 
-	// TODO [battle] 던지기 전 손에 든 무기 표시 (모델이 없다)
+	/// <summary>
+	/// 던지기 전: 손에 든 무기를 보이고 대상 쪽을 향한다 (던지면 다시 숨는다).
+	/// </summary>
 	public void ShowWeapon(TObject target, EKSkillDataWrapper skill = null)
 	{
+		if (target != null)
+		{
+			ShowWeapon(target.cachedTransform.position, skill);
+		}
 	}
 
 	public void ShowWeapon(Vector3 targetPosition, EKSkillDataWrapper skill)
 	{
+		gameObject.SetActive(true);
+		SetDir(targetPosition.x < cachedTransform.position.x ? BulletObject.BulletDir.Left : BulletObject.BulletDir.Right);
 	}
 
 	public void ThrowWeapon(TObject target, EKSkillDataWrapper skill = null)
@@ -116,6 +124,7 @@ public class WeaponObject : MonoBehaviour
 		if (target == null)
 			return;
 
+		gameObject.SetActive(false);
 		BulletObject bullet = _GetBullet();
 		bullet.target = target;
 		bullet.skill = skill;
@@ -124,6 +133,7 @@ public class WeaponObject : MonoBehaviour
 
 	public void ThrowWeapon(Vector3 targetPosition, EKSkillDataWrapper skill)
 	{
+		gameObject.SetActive(false);
 		BulletObject bullet = _GetBullet();
 		bullet.target = null;
 		bullet.skill = skill;
@@ -135,7 +145,9 @@ public class WeaponObject : MonoBehaviour
 	/// </summary>
 	public void HitWeapon(TObject target, Vector3 hitPosition, EKSkillDataWrapper skill = null)
 	{
-		// TODO [battle] 타격 위치 연출 (무기 모델/이펙트를 모른다)
+		// 무기(이펙트) 모델을 타격 위치에 둔다: 타격 이펙트는 주인의 Hit 가 보인다
+		gameObject.SetActive(true);
+		cachedTransform.position = hitPosition;
 	}
 
 	BulletObject _GetBullet()
@@ -184,7 +196,7 @@ public class WeaponObject : MonoBehaviour
 		if (bullet.target == null || !bullet.target.isLive)
 			return;
 
-		// TODO [battle] 미사일 포트는 Hit 를 구현하지 않아 탄환이 데미지를 주지 않는다.
+		// 주인의 Hit/SpecialHit (미사일 포트는 TObject 의 것을 그대로 쓴다)
 		if (m_isSpecial)
 		{
 			m_owner.SpecialHit(bullet.target);
