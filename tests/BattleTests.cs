@@ -153,4 +153,111 @@ public class BattleTests
 			Synopsys.showSynopsys = false;
 		}
 	}
+
+	static UnitObject Place(TObject baseCamp, int unitId, float x)
+	{
+		UnitObject unit = ObjectManager.Instance.RespawnUnit(baseCamp, unitId, 5, 0);
+		unit.cachedTransform.position = new Vector3(x, unit.cachedTransform.position.y, unit.cachedTransform.position.z);
+		return unit;
+	}
+
+	// Targeting: the first enemy within range in front, self, the allies, and the units within an area around a point.
+	[Fact]
+	public void TargetsAreTheFirstInRangeOrTheUnitsInTheArea()
+	{
+		TestEnv.Reset();
+		SignIn();
+		PlayScene(1);
+		ObjectManager objects = ObjectManager.Instance;
+		UnitObject player = Place(objects.playerBaseCamp, 1, 10f);
+		UnitObject near = Place(objects.enemyBaseCamp, 1001, 13f);
+		UnitObject far = Place(objects.enemyBaseCamp, 1001, 30f);
+		objects.UpdateFirstUnit();
+
+		Assert.Same(near, objects.GetTargetUnit(player, new EKTargetInfo(EKTargetGroup.Enemy, EKTargetType.Foward, 10f)));
+		Assert.Null(objects.GetTargetUnit(player, new EKTargetInfo(EKTargetGroup.Enemy, EKTargetType.Foward, 0.5f)));
+		Assert.Same(player, objects.GetTargetUnit(player, new EKTargetInfo(EKTargetGroup.Self)));
+		Assert.Same(player, objects.GetTargetUnit(near, new EKTargetInfo(EKTargetGroup.Enemy, EKTargetType.Foward, 10f)));
+
+		List<TObject> inArea = objects.GetAreaInUnits(TObject.CampType.Enemy, 4f, 13f);
+		Assert.Contains(near, inArea);
+		Assert.DoesNotContain(far, inArea);
+		Assert.Contains(objects.enemyBaseCamp, objects.GetAreaInUnits(TObject.CampType.Enemy, 4f, objects.enemyBaseCamp.cachedTransform.position.x));
+		Assert.Empty(objects.GetAreaInUnits(TObject.CampType.Player, 4f, 30f));
+	}
+
+	// Damage and skills: the attack aura doubles a unit's attack for its time, the defence aura takes 80% off the damage,
+	// a direct hit ignores it.
+	[Fact]
+	public void AurasChangeAttackAndDamageForTheirTime()
+	{
+		TestEnv.Reset();
+		SignIn();
+		StageManager stage = PlayScene(1);
+		Engine.Run(3f, () => stage.currentState == StageManager.StageState.Play);
+		UnitObject unit = Place(ObjectManager.Instance.playerBaseCamp, 23, 5f);
+		int attack = unit.unitObjData.attack;
+
+		stage.ChangeSubState(StageManager.StageSubState.PlayerAttackAura, 5f);
+		stage.ChangeSubState(StageManager.StageSubState.PlayerDefenceAura, 5f);
+		Assert.Equal(attack * 2, unit.unitObjData.attack);
+		Assert.Equal(20, unit.OnDamage(100));
+		Assert.Equal(100, unit.OnDamage(100, false, true));
+
+		Engine.Run(5.5f);
+		Assert.Equal(attack, unit.unitObjData.attack);
+		Assert.Equal(100, unit.OnDamage(100));
+		Assert.False(stage.CheckSubState(StageManager.StageSubState.PlayerAttackAura));
+	}
+
+	// Capture: a capture stage is won when every tower is the player's (not before); other stages are not; in PVP at
+	// the time limit the side with more towers wins, equal is a draw.
+	[Theory]
+	[InlineData(4, 1, 0, false, StageManager.StageResult.None)]
+	[InlineData(4, 2, 0, false, StageManager.StageResult.Win)]
+	[InlineData(3, 2, 0, false, StageManager.StageResult.None)]
+	[InlineData(3001, 1, 1, true, StageManager.StageResult.Draw)]
+	[InlineData(3001, 0, 1, true, StageManager.StageResult.Lose)]
+	public void TowersDecideACaptureStage(int stageId, int playerTowers, int enemyTowers, bool isTimeOver, StageManager.StageResult result)
+	{
+		TestEnv.Reset();
+		SignIn();
+		StageManager stage = PlayScene(stageId);
+		TowerObject[] towers = ObjectManager.Instance.towerObjects;
+		for (int i = 0; i < towers.Length; i++)
+			towers[i].SetCampType(i < playerTowers ? TObject.CampType.Player : i < playerTowers + enemyTowers ? TObject.CampType.Enemy : TObject.CampType.None);
+
+		ObjectManager.Instance.CheckCaptureWin(isTimeOver);
+		Assert.Equal(result, stage.result);
+		Assert.Equal(result != StageManager.StageResult.None, stage.isEnd);
+	}
+
+	// Respawn: each deck unit's cool-down and cost follow the cool-time and leadership tactics, a summon in the deck is
+	// not respawned from the base; a respawn spends its cost and the slot waits its cool-down.
+	[Fact]
+	public void RespawnCostsAndCoolDownsFollowTheTactics()
+	{
+		TestEnv.Reset();
+		SignIn();
+		User.myInfo.equipSlot.unitSlots[5] = new Unit(-1, 4001, 1, 0, 0);
+		RespawnInfo[] low = User.GetRespawnInfos();
+		User.UpdateMyInfo(new JSONObject(@"{""user"":{""userTactic"":{""leadership"":10,""coolTime"":10}}}"));
+		RespawnInfo[] high = User.GetRespawnInfos();
+		Assert.Null(low[5]);
+		Assert.True(high[0].price < low[0].price);
+		Assert.True(high[0].respawnTime < low[0].respawnTime);
+		Assert.Equal(User.myInfo.equipSlot.unitSlots[0].GetSpendResource(), low[0].price);
+
+		StageManager stage = PlayScene(1);
+		Engine.Run(3f, () => stage.currentState == StageManager.StageState.Play);
+		BaseCampObject baseCamp = ObjectManager.Instance.playerBaseCamp;
+		RespawnInfo info = baseCamp.respawnInfos[0];
+		Engine.Run(30f, () => baseCamp.energy >= 2 * info.price);
+		float energy = baseCamp.energy;
+		Assert.NotNull(IngameUIManager.Instance.OnClickRespawnUnit(0));
+		Assert.Equal(energy - info.price, baseCamp.energy, 1);
+		Assert.Null(IngameUIManager.Instance.OnClickRespawnUnit(0));
+		Engine.Run(info.respawnTime + 0.5f);
+		Assert.NotNull(IngameUIManager.Instance.OnClickRespawnUnit(0));
+	}
 }
