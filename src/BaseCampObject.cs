@@ -261,7 +261,7 @@ public class BaseCampObject : TObject
     /// </summary>
     public bool Fire()
     {
-        if (m_attackCount <= 0 || !isLive || currentState != FSM_STATE.FSM_STATE_ID_IDLE)
+        if (m_attackCount <= 0 || !isLive || currentState == FSM_STATE.FSM_STATE_ID_ATTACK)
             return false;
 
         TObject target = ObjectManager.Instance.GetFirstEnemyUnit(currentCamp);

@@ -162,6 +162,14 @@ public class IngameUIManager : MonoBehaviour
 		return true;
 	}
 
+	/// <summary>
+	/// 기지 포격 버튼: 모인 포탄이 있으면 가장 앞의 적을 쏜다.
+	/// </summary>
+	public bool OnClickCannon()
+	{
+		return _IsPlaying() && m_playerBaseCamp.Fire();
+	}
+
 	bool _IsPlaying()
 	{
 		return m_playerAI == null && m_playerBaseCamp != null && m_playerBaseCamp.isLive && StageManager.Instance.currentState == StageManager.StageState.Play && !StageManager.Instance.isEnd;

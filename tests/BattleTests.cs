@@ -208,6 +208,16 @@ public class BattleTests
 		Assert.Equal(attack, unit.unitObjData.attack);
 		Assert.Equal(100, unit.OnDamage(100));
 		Assert.False(stage.CheckSubState(StageManager.StageSubState.PlayerAttackAura));
+
+		// the base camp's cannon: a charged shot thrown at the first enemy hits it once with the camp's attack
+		BaseCampObject baseCamp = ObjectManager.Instance.playerBaseCamp;
+		unit.OnDamage(unit.unitObjData.currentHitPoint, false, true);
+		UnitObject enemy = Place(ObjectManager.Instance.enemyBaseCamp, 1003, 20f);
+		Engine.Run(60f, () => baseCamp.attackCount > 0);
+		int hitPoint = enemy.unitObjData.currentHitPoint;
+		Assert.True(IngameUIManager.Instance.OnClickCannon());
+		Engine.Run(3f, () => enemy.unitObjData.currentHitPoint < hitPoint);
+		Assert.Equal(hitPoint - baseCamp.baseCampData.attack, enemy.unitObjData.currentHitPoint);
 	}
 
 	// Capture: a capture stage is won when every tower is the player's (not before); other stages are not; in PVP at
