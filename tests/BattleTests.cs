@@ -270,4 +270,35 @@ public class BattleTests
 		Engine.Run(info.respawnTime + 0.5f);
 		Assert.NotNull(IngameUIManager.Instance.OnClickRespawnUnit(0));
 	}
+
+	// A thrower's attack lands once, when its bullet arrives; a swinger's once, on the animation's hit: each drop of the
+	// target's hit points is one attack (or one special attack), the next a whole attack later.
+	[Theory]
+	[InlineData(3)]
+	[InlineData(1)]
+	public void AnAttackLandsOnce(int unitId)
+	{
+		TestEnv.Reset();
+		SignIn();
+		StageManager stage = PlayScene(1);
+		Engine.Run(3f, () => stage.currentState == StageManager.StageState.Play);
+		UnitObject attacker = Place(ObjectManager.Instance.playerBaseCamp, unitId, 10f);
+		UnitObject target = Place(ObjectManager.Instance.enemyBaseCamp, 1003, 15f);
+		var drops = new List<int>();
+		var times = new List<float>();
+		int hitPoint = target.unitObjData.currentHitPoint;
+		Engine.Run(6f, () => {
+			if (target.unitObjData.currentHitPoint != hitPoint)
+			{
+				drops.Add(hitPoint - target.unitObjData.currentHitPoint);
+				times.Add(Time.time);
+			}
+			hitPoint = target.unitObjData.currentHitPoint;
+			return drops.Count == 3;
+		});
+
+		Assert.Equal(3, drops.Count);
+		Assert.All(drops, drop => Assert.Contains(drop, new[] { attacker.unitObjData.attack, attacker.unitObjData.specialAttack }));
+		Assert.True(times[1] - times[0] > 0.5f && times[2] - times[1] > 0.5f);
+	}
 }
