@@ -10,6 +10,10 @@ public static partial class Scenes
 			Engine.RegisterScene(name, () => {
 				new GameObject("StageManager").AddComponent<StageManager>();
 				ObjectManager objectManager = new GameObject("ObjectManager").AddComponent<ObjectManager>();
+				// the units and heroes ObjectManager follows are found at run time: none in the scene
+				foreach (UnitObject unit in new UnitObject[] { objectManager.m_firstPlayerUnit, objectManager.m_firstEnemyUnit, objectManager.playerHero, objectManager.emenyHero })
+					Object.DestroyImmediate(unit.gameObject);
+				objectManager.m_firstPlayerUnit = objectManager.m_firstEnemyUnit = objectManager.playerHero = objectManager.emenyHero = null;
 				objectManager.bulletGuideLines.Add(new ObjectManager.BulletGuidLineInfo(0, "straight", new AnimationCurve()));
 				new GameObject("MapManager").AddComponent<MapManager>();
 				new GameObject("EffectObjectPool").AddComponent<EffectObjectPool>();
