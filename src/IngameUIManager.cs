@@ -13,10 +13,11 @@ public class IngameUIManager : MonoBehaviour
 	public UICamera uiCamera;
 	public IngameScreenEffect screenEffect;
 	public PauseScreen pauseScreen;
+	public TowerMissionUI towerMissionUI;
+	public UILabel heroHPLabel;
 
 	private BaseCampObject m_playerBaseCamp;
 	private HeroObject m_hero;
-	private int m_towerCaptureCount = 0;
 	private bool m_isFriendCalled = false;
 	private bool m_isSummoned = false;
 	private PVPRespawnController m_playerAI;
@@ -24,11 +25,6 @@ public class IngameUIManager : MonoBehaviour
 	// 결과 (SetResultData)
 	private long m_clearTime = 0;
 	private bool m_gmSuccess = false;
-
-	public int towerCaptureCount
-	{
-		get { return m_towerCaptureCount; }
-	}
 
 	void Awake()
 	{
@@ -48,6 +44,7 @@ public class IngameUIManager : MonoBehaviour
 	public void InitUI(BaseCampObject playerBaseCamp)
 	{
 		m_playerBaseCamp = playerBaseCamp;
+		towerMissionUI.SetMaxTowerCount(Stage.selectStageData.towerCnt);
 		ResetUI();
 	}
 
@@ -59,7 +56,7 @@ public class IngameUIManager : MonoBehaviour
 
 	public void ResetUI()
 	{
-		m_towerCaptureCount = 0;
+		towerMissionUI.SetTowerCaptureCount(0);
 		m_isFriendCalled = false;
 		m_isSummoned = false;
 		StageManager.Instance.useItemId.Clear();
@@ -71,10 +68,18 @@ public class IngameUIManager : MonoBehaviour
 		}
 	}
 
-	// 영웅 체력 표시는 영웅 자신의 게이지(UnitHPGauge)가 한다. 여기서는 조종할 영웅을 잡아 둔다.
+	// 조종하는 영웅의 체력 표시
 	public void SetHeroHPUI(HeroObject hero)
 	{
 		m_hero = hero;
+	}
+
+	void Update()
+	{
+		if (m_hero != null)
+		{
+			heroHPLabel.text = string.Format("{0}/{1}", Mathf.Max(m_hero.objectData.currentHitPoint, 0), m_hero.objectData.currentMaxHitPoint);
+		}
 	}
 
 	/// <summary>
@@ -177,7 +182,7 @@ public class IngameUIManager : MonoBehaviour
 
 	public void SetTowerCaptureCount(int count)
 	{
-		m_towerCaptureCount = count;
+		towerMissionUI.SetTowerCaptureCount(count);
 	}
 
 	/// <summary>

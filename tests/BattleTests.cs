@@ -240,6 +240,8 @@ public class BattleTests
 		ObjectManager.Instance.CheckCaptureWin(isTimeOver);
 		Assert.Equal(result, stage.result);
 		Assert.Equal(result != StageManager.StageResult.None, stage.isEnd);
+		if (stageId == 4)
+			Assert.Equal(string.Format("[05d3ae]{0}[-]/2", playerTowers), IngameUIManager.Instance.towerMissionUI.descLabel.text);
 	}
 
 	// Respawn: each deck unit's cool-down and cost follow the cool-time and leadership tactics, a summon in the deck is
