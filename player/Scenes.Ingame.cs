@@ -27,7 +27,7 @@ public static partial class Scenes
 	}
 
 	// A Spine object as prefabs have it: the SpineAnimationManager beside its SkeletonAnimation.
-	public static SpineAnimationManager SpineObject(Transform parent, string name)
+	static SpineAnimationManager SpineObject(Transform parent, string name)
 	{
 		GameObject go = new GameObject(name);
 		go.transform.parent = parent;
