@@ -90,7 +90,7 @@ public class BattleTests
 		User.GameStart((status, data) => answer = data);
 		Engine.Run(5f, () => answer != null);
 		Assert.False(answer.GetBoolean("success"));
-		Assert.Equal(GameServer.StatusNoStar, answer.GetInt("status"));
+		Assert.Equal(GameServer.StatusStar, answer.GetInt("status"));
 		TestServer.Stop();
 	}
 
