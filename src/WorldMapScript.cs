@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 // ワールドマップシーン (ロビーに追加読み込みされる)
 public class WorldMapScript : MonoBehaviour
@@ -8,6 +9,20 @@ public class WorldMapScript : MonoBehaviour
 	public static WorldMapScript Instance
 	{
 		get { return s_instance; }
+	}
+
+	public Camera mapCamera;
+
+	// 流れる雲 (WorldMap/map_cloud_{1..cloudTypeCount})
+	public int cloudTypeCount = 3;
+	public float mapSize = 30f;
+
+	private List<CloudObject> m_clouds = new List<CloudObject>();
+	private Dictionary<int, WorldMapFriendsTable> m_friendTables = new Dictionary<int, WorldMapFriendsTable>();
+
+	public Dictionary<int, WorldMapFriendsTable> friendTables
+	{
+		get { return m_friendTables; }
 	}
 
 	void Awake()
@@ -23,23 +38,54 @@ public class WorldMapScript : MonoBehaviour
 		}
 	}
 
-	// シーン読み込み直後: ステージのオブジェクトを現在の状態に更新する
+	// シーン読み込み直後: ステージのオブジェクトを現在の状態に更新し、フレンドと雲を置く
 	public IEnumerator init()
 	{
 		gameObject.SetActive(true);
 		RefreshStageObjects(transform);
+		SetFriendTables();
+		CreateClouds();
 		yield return null;
 	}
 
 	// 新しくクリアしたステージがあればそこへ移動する演出
 	public void CheckMoveClearStage()
 	{
-		// TODO [worldmap]: MainUI.userClearStage と User.myInfo.stage.clearStageId を比べてカメラ移動・解放演出
+		StageObject target = FindStage(User.myInfo.stage.currentWorldStageId);
+
+		if(MainUI.userClearStage < User.myInfo.stage.clearStageId)
+		{
+			StageObject opened = FindStage(User.myInfo.stage.currentStageId);
+			MainUI.userClearStage = User.myInfo.stage.clearStageId;
+			if(opened != null)
+			{
+				opened.Open();
+				target = opened;
+			}
+		}
+
+		if(target != null)
+		{
+			Vector3 position = mapCamera.transform.position;
+			mapCamera.transform.position = new Vector3(target.transform.position.x, position.y, position.z);
+		}
 	}
 
 	public void HideUI()
 	{
 		gameObject.SetActive(false);
+	}
+
+	public StageObject FindStage(int stageId)
+	{
+		foreach(StageObject stageObject in GetComponentsInChildren<StageObject>(true))
+		{
+			if(stageObject.stageId == stageId)
+			{
+				return stageObject;
+			}
+		}
+		return null;
 	}
 
 	private static void RefreshStageObjects(Transform parent)
@@ -51,7 +97,61 @@ public class WorldMapScript : MonoBehaviour
 			{
 				stageObject.Refresh();
 			}
+			WorldMapMapIcon mapIcon = child.GetComponent<WorldMapMapIcon>();
+			if(mapIcon != null)
+			{
+				mapIcon.Refresh();
+			}
 			RefreshStageObjects(child);
+		}
+	}
+
+	// フレンドを今挑戦中のステージに並べる (ステージごとに一つの表)
+	private void SetFriendTables()
+	{
+		foreach(User.FriendInfo friend in User.myInfo.friends.Values)
+		{
+			int stageId = friend.stage.currentStageId;
+			StageObject stageObject = FindStage(stageId);
+			if(stageObject == null)
+			{
+				continue;
+			}
+
+			WorldMapFriendsTable table;
+			if(!m_friendTables.TryGetValue(stageId, out table))
+			{
+				table = WorldMapFriendsTable.CreateFriendTable(stageId);
+				if(table == null)
+				{
+					continue;
+				}
+				table.transform.parent = stageObject.transform;
+				table.transform.localPosition = Vector3.zero;
+				m_friendTables.Add(stageId, table);
+			}
+			table.AddFriend(friend);
+		}
+
+		foreach(WorldMapFriendsTable table in m_friendTables.Values)
+		{
+			table.SetAlign();
+		}
+	}
+
+	private void CreateClouds()
+	{
+		for(int i = 0; i < cloudTypeCount; i++)
+		{
+			CloudObject cloud = CloudObject.CreateWorldMapCloudObject(i + 1);
+			if(cloud == null)
+			{
+				continue;
+			}
+			cloud.transform.parent = transform;
+			cloud.transform.localPosition = new Vector3(mapSize * i / cloudTypeCount, 0f, 0f);
+			cloud.StartMove(mapSize, 0.2f * (i + 1));
+			m_clouds.Add(cloud);
 		}
 	}
 }
