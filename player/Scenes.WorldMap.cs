@@ -10,7 +10,7 @@ public static partial class Scenes
 		Engine.RegisterScene("WorldMap", () => {
 			WorldMapScript map = new GameObject("WorldMap").AddComponent<WorldMapScript>();
 			map.mapCamera = MapChild(map, "Camera").AddComponent<Camera>();
-			for (int id = 1; id <= 10; id++)
+			for (int id = 1; id <= 40; id++)
 			{
 				StageObject stage = MapChild(map, "Stage" + id).AddComponent<StageObject>();
 				stage.stageId = id;
@@ -23,7 +23,7 @@ public static partial class Scenes
 				MapChild(map, "Cloud" + id).AddComponent<StageCloud>().stageId = id;
 			}
 			WorldMapMapIcon nextArea = MapChild(map, "NextAreaIcon").AddComponent<WorldMapMapIcon>();
-			nextArea.stageIds = new[] { 6, 11 };
+			nextArea.stageIds = new[] { 31, 41 };
 			nextArea.positions = new[] { Vector3.zero, Vector3.zero };
 		});
 

@@ -1,3 +1,5 @@
+extern alias server;
+using GameServer = server::GameServer;
 using System;
 using System.Net;
 using System.Net.Sockets;

@@ -1,3 +1,5 @@
+extern alias server;
+using GameServer = server::GameServer;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -57,5 +59,95 @@ public class WorldMapTests
 		Assert.Equal("linked", popup.userNameLabel.text);
 		popup.OnClickOK();
 		Assert.True(kept);
+	}
+
+	static void Apply(string json)
+	{
+		User.UpdateMyInfo(new JSONObject(json));
+	}
+
+	// J12: the lobby's Map state loads the world map over the lobby: stages past clearStageId + 1 locked, the
+	// stage just opened unlocked by the move, stars, rewards, a friend at the stage he plays, clouds; a locked stage
+	// can't be picked (harmless), an open one is selected for the game; leaving the map unloads it.
+	[Fact]
+	public void WorldMapShowsTheStagesAndPicksOne()
+	{
+		TestEnv.Reset();
+		GameServer server = TestServer.Start();
+		server.user["userStage"] = System.Text.Json.Nodes.JsonNode.Parse("{\"clearStageId\":1,\"stageScores\":[3]}");
+		server.user["friends"] = System.Text.Json.Nodes.JsonNode.Parse("[{\"id\":7,\"fullName\":\"f\",\"level\":5,\"userStage\":{\"clearStageId\":3}}]");
+		AssetManager.LoadTable();
+		TestServer.LogIn();
+		Apply("{\"user\":{\"id\":1,\"userStage\":{\"clearStageId\":2,\"stageScores\":[3,1]}}}");
+		LobbyUIManager.SetLobbyState(LobbyUIManager.LobbyState.Map);
+		UnityEngine.SceneManagement.SceneManager.LoadScene("Lobby");
+		Engine.Run(10f, () => WorldMapScript.Instance != null && MainUI.userClearStage == 2);
+
+		WorldMapScript map = WorldMapScript.Instance;
+		StageObject[] stages = { null, map.FindStage(1), map.FindStage(2), map.FindStage(3), map.FindStage(4) };
+		Assert.False(stages[3].lockObject.activeSelf);
+		Assert.True(stages[4].lockObject.activeSelf);
+		Assert.True(stages[3].currentMark.activeSelf);
+		Assert.Equal(new[] { true, true, true }, System.Array.ConvertAll(stages[1].score.stars, s => s.activeSelf));
+		Assert.Equal(new[] { true, false, false }, System.Array.ConvertAll(stages[2].score.stars, s => s.activeSelf));
+		Assert.True(stages[3].heroReward.gameObject.activeSelf);
+		Assert.False(stages[2].heroReward.gameObject.activeSelf);
+		Assert.True(stages[2].speedReward.gameObject.activeSelf);
+		Assert.Equal(new[] { false, true }, new[] { map.transform.Find("Cloud30").gameObject.activeSelf, map.transform.Find("Cloud31").gameObject.activeSelf });
+		Assert.Equal(3, map.GetComponentsInChildren<CloudObject>().Length);
+
+		WorldMapFriendsTable friends = map.friendTables[4];
+		friends.TouchEnd();
+		Assert.Equal(7, Object.FindObjectOfType<FriendListPopup>().friendList[0].id);
+
+		stages[4].OnClick();
+		Assert.Null(Stage.selectStageData);
+		stages[2].OnClick();
+		Assert.Equal(2, Stage.selectStageData.stageID);
+		Engine.Frame();
+		Assert.Equal(LobbyUIManager.LobbyState.Ready, LobbyUIManager.Instance.currentState);
+		Assert.Null(WorldMapScript.Instance);
+	}
+
+	class RankingsResult : HSPRanking.HSPLoadRankingsCB
+	{
+		public HSPResult result;
+		public void OnRankingsLoad(List<HSPRanking> rankings, int repFactor, HSPRanking.HSPRankingPeriod repPeriod, HSPResult hspResult) { result = hspResult; }
+	}
+
+	// J33: the EFC ranking (best round, then time) and the PVP total ranking (points) listed in a RankingGrid; a
+	// second total ranking within a minute answers from what the game has; HSP's leaderboards are not offered here.
+	[Fact]
+	public void RankingsListThePlayersInOrder()
+	{
+		TestEnv.Reset();
+		GameServer server = TestServer.Start();
+		server.data["users"] = System.Text.Json.Nodes.JsonNode.Parse("[{\"id\":8,\"fullName\":\"top\",\"maximumClearRound\":9,\"maximumClearTime\":50,\"pvpInfo\":{\"pvpPoint\":10}}," +
+			"{\"id\":9,\"fullName\":\"fast\",\"maximumClearRound\":2,\"maximumClearTime\":20,\"pvpInfo\":{\"pvpPoint\":300}}]");
+		server.user["maximumClearRound"] = 2;
+		server.user["maximumClearTime"] = 90;
+		TestServer.LogIn();
+
+		bool efc = false, pvp = false;
+		User.myInfo.UpdateDetailInfo(LobbyUIManager.LobbyState.EFC, ok => efc = ok);
+		PVP.GetTotalRank((status, data) => pvp = status == HttpManager.HttpStatus.Ok);
+		Engine.Run(5f, () => efc && pvp);
+		RankingGrid grid = new GameObject("RankingGrid").AddComponent<RankingGrid>();
+		grid.UpdateList(new List<User.FriendInfo>(EFC.ranking.Values), -1, false);
+		Assert.Equal(new[] { 8, 9, 1 }, grid.datas.ConvertAll(d => ((RankingData)d).friendInfo.id).ToArray());
+		Assert.Equal(3, User.myInfo.rank);
+		grid.UpdateList(new List<User.FriendInfo>(PVP.totalRanking.Values), -1, false);
+		Assert.Equal(new[] { 9, 8, 1 }, grid.datas.ConvertAll(d => ((RankingData)d).friendInfo.id).ToArray());
+
+		server.data["users"] = new System.Text.Json.Nodes.JsonArray();
+		bool again = false;
+		PVP.GetTotalRank((status, data) => again = status == HttpManager.HttpStatus.Ok && data == null);
+		Assert.True(again);
+		Assert.Equal(3, PVP.totalRanking.Count);
+
+		RankingsResult hsp = new RankingsResult();
+		HSPRanking.LoadRankings(HSPCore.GetInstance().GetGameNo(), hsp);
+		Engine.Run(1f, () => hsp.result != null);
+		Assert.False(hsp.result.IsSuccess());
 	}
 }

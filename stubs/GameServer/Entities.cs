@@ -11,6 +11,9 @@ public partial class GameServer
 		return Ok(query);
 	}
 
+	// an entity built from the others when asked for (rankings)
+	partial void BuildComputed(string name);
+
 	// { "name", "id" (-1 = me), "fields" (names; "*" = every plain field), "entities" (sub-entity requests) }
 	private void AddEntity(JsonObject answer, JsonObject request)
 	{
@@ -36,6 +39,7 @@ public partial class GameServer
 	// "users" or the player's friends
 	private JsonNode Find(string name, int id)
 	{
+		BuildComputed(name);
 		if (id == -1 || (name == "user" && id == (int)user["id"]))
 			return data[name];
 		foreach (string list in new string[] { "users", "friends" })
