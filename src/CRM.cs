@@ -71,6 +71,7 @@ public class CRM : Entity
         if (crmData != null && crmData.productId != -1)
         {
             int productCount = ProductTable.itemDataList.Count;
+            crmData.productData = null;
 
             for (int i = 0; i < productCount; ++i)
             {

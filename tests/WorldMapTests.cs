@@ -150,4 +150,42 @@ public class WorldMapTests
 		Engine.Run(1f, () => hsp.result != null);
 		Assert.False(hsp.result.IsSuccess());
 	}
+
+	// J34: the server's events and CRM offer reach the player: a bonus stage in its window is valid, an extra stage
+	// past its window is not, world stages past clearStageId + 1 are locked; the offer's product is found and its
+	// next showing kept; an offer of a product not in the table is not shown (harmless).
+	[Fact]
+	public void EventWindowsOpenStagesAndTheOfferNamesItsProduct()
+	{
+		TestEnv.Reset();
+		GameServer server = TestServer.Start();
+		string day = "yyyyMMddHHmmss";
+		System.DateTime now = System.DateTime.UtcNow;
+		server.user["events"] = System.Text.Json.Nodes.JsonNode.Parse("[{\"id\":1,\"type\":\"bonusStage\",\"datas\":\"1001\",\"startTime\":\"" + now.AddDays(-1).ToString(day) +
+			"\",\"endTime\":\"" + now.AddDays(1).ToString(day) + "\"},{\"id\":2,\"type\":\"extraStage\",\"datas\":\"1001\",\"startTime\":\"" + now.AddDays(-2).ToString(day) +
+			"\",\"endTime\":\"" + now.AddDays(-1).ToString(day) + "\"}]");
+		server.user["crm"] = System.Text.Json.Nodes.JsonNode.Parse("{\"productId\":1001,\"imgUrl\":\"\",\"purchaseStep\":1,\"showDelayTerm\":24}");
+		AssetManager.LoadTable();
+		TestServer.LogIn();
+		bool done = false;
+		User.myInfo.UpdateDetailInfo(ok => done = ok, true);
+		Engine.Run(5f, () => done);
+
+		EventData extra = User.myInfo.GetEventData(EventData.EventType.extraStage)[0];
+		Assert.True(User.myInfo.GetEventData(EventData.EventType.bonusStage)[0].isOnEvent());
+		Assert.False(extra.isOnEvent());
+		Assert.True(Stage.ValidStage(1001, User.myInfo));
+		Assert.False(Stage.ValidStage(1001, extra));
+		Assert.True(Stage.ValidStage(1, User.myInfo));
+		Assert.False(Stage.ValidStage(2, User.myInfo));
+		Assert.Equal(new[] { false, true }, new[] { Stage.isLock(1), Stage.isLock(2) });
+
+		CRM.CRMData offer = User.myInfo.crm.GetCRMData();
+		Assert.Equal(1001, offer.productData.id);
+		PlayerPrefsManager.SetShowTimeForCRM(Timef.time.AddHours(User.myInfo.crm.showDelayTerm));
+		Assert.Equal(now.AddHours(24).ToString(day).Substring(0, 10), PlayerPrefsManager.GetShowTimeForCRM().ToString(day).Substring(0, 10));
+
+		User.UpdateMyInfo(new JSONObject("{\"user\":{\"id\":1,\"crm\":{\"productId\":999}}}"));
+		Assert.Null(User.myInfo.crm.GetCRMData());
+	}
 }
