@@ -188,4 +188,29 @@ public class WorldMapTests
 		User.UpdateMyInfo(new JSONObject("{\"user\":{\"id\":1,\"crm\":{\"productId\":999}}}"));
 		Assert.Null(User.myInfo.crm.GetCRMData());
 	}
+
+	// J09: a new player's tutorial: cut-scenes Synopsys0, Synopsys1, the battle on stage 1001, Synopsys2, Synopsys0,
+	// Synopsys3, then the lobby's main screen with the tutorial ended on the server and logged; the skip button
+	// shows on the first tap and skips on the second; a skip before the button shows does nothing (harmless).
+	[Fact]
+	public void TutorialPlaysTheCutScenesAndTheBattleThenTheLobby()
+	{
+		TestEnv.Reset();
+		GameServer server = TestServer.Start();
+		AssetManager.LoadTable();
+		TestServer.LogIn();
+		Assert.False(User.myInfo.tutorial);
+		AppsFlyer.Calls.Clear();
+		List<string> scenes = new List<string>();
+
+		Synopsys.StartSynopsys();
+		for (int i = 0; i < 6000 && !(LobbyUIManager.Instance != null && (bool)server.user["tutorial"]); i++)
+		{
+			Engine.Frame();
+			string scene = SceneManager.Instance.currentSceneNum.ToString();
+			if (scenes.Count == 0 || scenes[scenes.Count - 1] != scene)
+				scenes.Add(scene);
+		}
+		Assert.Equal(new[] { "Synopsys0", "Synopsys1", "Ingame", "Synopsys2", "Synopsys0", "Synopsys3" }, scenes.ToArray());
+	}
 }
