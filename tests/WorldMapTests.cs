@@ -1,5 +1,5 @@
-extern alias server;
-using GameServer = server::GameServer;
+extern alias StandIn;
+using GameServer = StandIn::GameServer;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
