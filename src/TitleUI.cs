@@ -23,6 +23,7 @@ public class TitleUI : LobbyUI, HSPCore.HSPLoginCB, HSPMyProfile.HSPLoadMyProfil
 	public override void ShowUI(params object[] datas)
 	{
 		gameObject.SetActive(true);
+		SoundManager.instance.PlayBgm(SoundManager.SoundType.bgm, SoundManager.bgmSoundName.main_title.ToString());
 		StartCoroutine(LoginProcess());
 	}
 
@@ -31,8 +32,9 @@ public class TitleUI : LobbyUI, HSPCore.HSPLoginCB, HSPMyProfile.HSPLoadMyProfil
 	{
 		m_currentLoginState = LoginState.Init;
 
-		// HSPManager.Start で HSP が初期化される
+		// HSPManager.Start (次のフレーム) で HSP が初期化される
 		HSPManager hspManager = SA_Singleton<HSPManager>.Instance;
+		yield return null;
 		while(HSPCore.GetInstance() == null)
 		{
 			yield return null;
