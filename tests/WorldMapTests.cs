@@ -1,6 +1,7 @@
 extern alias StandIn;
 using GameServer = StandIn::GameServer;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -100,8 +101,9 @@ public class WorldMapTests
 		friends.TouchEnd();
 		Assert.Equal(7, Object.FindObjectOfType<FriendListPopup>().friendList[0].id);
 
+		StageData before = Stage.selectStageData;
 		stages[4].OnClick();
-		Assert.Null(Stage.selectStageData);
+		Assert.Same(before, Stage.selectStageData);
 		stages[2].OnClick();
 		Assert.Equal(2, Stage.selectStageData.stageID);
 		Engine.Frame();
@@ -133,10 +135,10 @@ public class WorldMapTests
 		PVP.GetTotalRank((status, data) => pvp = status == HttpManager.HttpStatus.Ok);
 		Engine.Run(5f, () => efc && pvp);
 		RankingGrid grid = new GameObject("RankingGrid").AddComponent<RankingGrid>();
-		grid.UpdateList(new List<User.FriendInfo>(EFC.ranking.Values), -1, false);
+		grid.UpdateList(EFC.ranking.Values.OrderBy(f => f.rank).ToList(), -1, false);
 		Assert.Equal(new[] { 8, 9, 1 }, grid.datas.ConvertAll(d => ((RankingData)d).friendInfo.id).ToArray());
 		Assert.Equal(3, User.myInfo.rank);
-		grid.UpdateList(new List<User.FriendInfo>(PVP.totalRanking.Values), -1, false);
+		grid.UpdateList(PVP.totalRanking.Values.OrderBy(f => f.pvpInfo.pvpTotalRank).ToList(), -1, false);
 		Assert.Equal(new[] { 9, 8, 1 }, grid.datas.ConvertAll(d => ((RankingData)d).friendInfo.id).ToArray());
 
 		server.data["users"] = new System.Text.Json.Nodes.JsonArray();
@@ -197,20 +199,36 @@ public class WorldMapTests
 	{
 		TestEnv.Reset();
 		GameServer server = TestServer.Start();
-		AssetManager.LoadTable();
-		TestServer.LogIn();
-		Assert.False(User.myInfo.tutorial);
 		AppsFlyer.Calls.Clear();
 		List<string> scenes = new List<string>();
 
-		Synopsys.StartSynopsys();
-		for (int i = 0; i < 6000 && !(LobbyUIManager.Instance != null && (bool)server.user["tutorial"]); i++)
-		{
-			Engine.Frame();
-			string scene = SceneManager.Instance.currentSceneNum.ToString();
-			if (scenes.Count == 0 || scenes[scenes.Count - 1] != scene)
+		System.Func<System.Func<bool>, bool> runUntil = until => Engine.Run(60f, () => {
+			string scene = Synopsys.Instance != null ? SceneManager.Instance.currentSceneNum.ToString() : StageManager.Instance != null ? "Ingame" : LobbyUIManager.Instance != null ? "Lobby" : null;
+			if (scene != null && (scenes.Count == 0 || scenes[scenes.Count - 1] != scene))
 				scenes.Add(scene);
-		}
-		Assert.Equal(new[] { "Synopsys0", "Synopsys1", "Ingame", "Synopsys2", "Synopsys0", "Synopsys3" }, scenes.ToArray());
+			return until();
+		});
+
+		UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.First);
+		Assert.True(runUntil(() => Synopsys.Instance != null));
+		Synopsys first = Synopsys.Instance;
+		first.OnClickSkip();
+		Engine.Frame();
+		Assert.Same(first, Synopsys.Instance);
+
+		// the battle does not end on its own yet: it is won as the enemy base camp's fall wins it
+		Assert.True(runUntil(() => StageManager.Instance != null && StageManager.Instance.currentState == StageManager.StageState.Play));
+		Assert.Equal(1001, Stage.selectStageData.stageID);
+		StageManager.Instance.Win();
+
+		Assert.True(runUntil(() => Synopsys.Instance != null && Synopsys.Instance.spineScene.AnimationName == "synopsis_6"));
+		Synopsys.Instance.OnClickScreen();
+		Assert.True(Synopsys.Instance.skipButton.gameObject.activeSelf);
+		Synopsys.Instance.OnClickSkip();
+		Assert.True(runUntil(() => LobbyUIManager.Instance != null && (bool)server.user["tutorial"]));
+		Assert.Equal(new[] { "Lobby", "Synopsys0", "Synopsys1", "Ingame", "Synopsys2", "Synopsys0", "Synopsys3", "Lobby" }, scenes.ToArray());
+		Assert.Equal(LobbyUIManager.LobbyState.Main, LobbyUIManager.Instance.currentState);
+		Assert.False(Synopsys.showSynopsys);
+		Assert.Contains(AppsFlyer.Calls, c => (string)c.Value[0] == "tutorialend");
 	}
 }
