@@ -14,7 +14,7 @@ public class WorldMapTests
 		public void OnIdpIDMap(HSPResult hspResult, long prevMemberNo) { result = hspResult; }
 	}
 
-	// J36: the game's logs reach AppsFlyer and Toast; a price that is not a number is logged as 0.
+	// J36: the game's logs reach AppsFlyer, Toast and HSP's log service; a price that is not a number is logged as 0.
 	[Fact]
 	public void LogsReachTheAnalyticsServices()
 	{
@@ -32,6 +32,14 @@ public class WorldMapTests
 		Assert.Equal("42", AppsFlyer.Calls[1].Value[0]);
 		Assert.Equal("Purchase", AppsFlyer.Calls[2].Value[0]);
 		Assert.Equal(new object[] { "stone_100", 0f, 0f, "JPY", 1 }, Toast.Analytics.GameAnalytics.Calls[0].Value);
+
+		// HSP's log service: a game log and a log line; an empty line is not sent
+		HSPBip.ReportGameLogData("login", new Dictionary<string, string> { { "level", "3" } });
+		HSPBip.ReportLog(HSPBip.LogLevel.DEBUG, "test msg");
+		HSPBip.ReportLog(HSPBip.LogLevel.DEBUG, "");
+		Assert.Equal(2, NE.Hsp.HspNativeBridge.Reports.Count);
+		Assert.Equal("login", NE.Hsp.HspNativeBridge.Reports[0][0]);
+		Assert.Equal(new object[] { "DEBUG", "test msg" }, NE.Hsp.HspNativeBridge.Reports[1]);
 	}
 
 	// J03: linking the guest account: Google has no Play Games sign-in here, the HSP service refuses Facebook;

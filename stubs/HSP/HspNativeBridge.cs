@@ -10,10 +10,14 @@ namespace NE.Hsp
 		// Tests only: when true, a purchase answers paid. The service never sets it.
 		public static bool PurchasePaid = false;
 
+		// what the game reported to HSP's log service (HSPBip), oldest first: { type, data } or { level, message }
+		public static readonly List<object[]> Reports = new List<object[]>();
+
 		// Tests only: forgets the session, native objects and settings.
 		public static void Reset()
 		{
 			HspNative.Reset();
+			Reports.Clear();
 			PurchasePaid = false;
 		}
 
@@ -328,9 +332,11 @@ namespace NE.Hsp
 					HspNative.PushEnabled = HspNative.As<bool>(args[0]);
 					HspNative.Reply("onPushNotificationSet", handle, HspReply.Success);
 					break;
-				case 10:	// ReportGameLogData, ReportLog, SendSMS, ReportNeloLog, ReportNeloStabilityIndex: no answer
+				case 10:	// ReportGameLogData(type, data), ReportLog(level, message): kept in Reports, no answer
 				case 11:
-				case 15:
+					Reports.Add(args);
+					break;
+				case 15:	// SendSMS, ReportNeloLog, ReportNeloStabilityIndex: no answer
 				case 24:
 				case 25:
 					break;
