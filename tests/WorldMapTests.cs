@@ -239,4 +239,33 @@ public class WorldMapTests
 		Assert.False(Synopsys.showSynopsys);
 		Assert.Contains(AppsFlyer.Calls, c => (string)c.Value[0] == "tutorialend");
 	}
+
+	// J12's friend photos: FBPhoto shows the friend's picture loaded by ImageLoader (kept by URL); a picture that
+	// can't be loaded leaves the renderer as it was (harmless).
+	[Fact]
+	public void FriendPhotoIsLoadedByItsUrl()
+	{
+		TestEnv.Reset();
+		string path = System.IO.Path.Combine(Engine.DataPath, "photo.png");
+		System.IO.Directory.CreateDirectory(Engine.DataPath);
+		System.IO.File.WriteAllBytes(path, new Texture2D(4, 2).EncodeToPNG());
+		User.FriendInfo friend = new User.FriendInfo(new JSONObject("{\"id\":7,\"profileURL\":\"" + new System.Uri(path).AbsoluteUri + "\"}"));
+		User.FriendInfo nobody = new User.FriendInfo(new JSONObject("{\"id\":8,\"profileURL\":\"file:///nowhere/photo.png\"}"));
+
+		FBPhoto photo = new GameObject("Photo").AddComponent<MeshRenderer>().gameObject.AddComponent<FBPhoto>();
+		FBPhoto missing = new GameObject("Missing").AddComponent<MeshRenderer>().gameObject.AddComponent<FBPhoto>();
+		photo.SetUserInfo(friend);
+		missing.SetUserInfo(nobody);
+		for (int i = 0; i < 300 && photo.m_photoRenderer.material.mainTexture == null; i++)
+		{
+			Engine.Frame();
+			System.Threading.Thread.Sleep(10);	// the file is read on another thread
+		}
+		Assert.Equal(4, photo.m_photoRenderer.material.mainTexture.width);
+		Assert.Null(missing.m_photoRenderer.material.mainTexture);
+
+		FBPhoto again = new GameObject("Again").AddComponent<MeshRenderer>().gameObject.AddComponent<FBPhoto>();
+		again.SetUserInfo(friend);
+		Assert.Same(photo.m_photoRenderer.material.mainTexture, again.m_photoRenderer.material.mainTexture);
+	}
 }
