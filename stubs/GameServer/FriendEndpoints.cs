@@ -5,8 +5,6 @@ using System.Text.Json.Nodes;
 
 public partial class GameServer
 {
-	public const int StatusNoSuchUser = 300;
-
 	private JsonArray List(JsonObject owner, string name)
 	{
 		if (owner[name] == null)
@@ -45,7 +43,7 @@ public partial class GameServer
 	{
 		JsonNode other = ById(List(data, "users"), "id", (int)query["userId"]);
 		if (other == null)
-			return Fail(StatusNoSuchUser, "No such user.");
+			return Fail(StatusNotFound, "No such user.");
 		other["requested"] = true;
 		return Ok(query);
 	}
@@ -56,7 +54,7 @@ public partial class GameServer
 	{
 		JsonNode other = ById(List(data, "users"), "id", (int)query["userId"]);
 		if (other == null)
-			return Fail(StatusNoSuchUser, "No such user.");
+			return Fail(StatusNotFound, "No such user.");
 		JsonArray friends = List(user, "friends");
 		if (ById(friends, "id", (int)other["id"]) == null)
 			friends.Add(other.DeepClone());
@@ -70,7 +68,7 @@ public partial class GameServer
 		JsonArray requests = List(user, "friendRequests");
 		JsonNode request = ById(requests, "requestId", (int)query["requestId"]);
 		if (request == null)
-			return Fail(StatusNoSuchUser, "No such request.");
+			return Fail(StatusNotFound, "No such request.");
 		requests.Remove(request);
 		if ((bool)query["accept"])
 			List(user, "friends").Add(request.DeepClone());
@@ -83,7 +81,7 @@ public partial class GameServer
 		JsonArray friends = List(user, "friends");
 		JsonNode friend = ById(friends, "id", (int)query["userId"]);
 		if (friend == null)
-			return Fail(StatusNoSuchUser, "Not a friend.");
+			return Fail(StatusNotFound, "Not a friend.");
 		friends.Remove(friend);
 		return Ok(query);
 	}
