@@ -10,7 +10,7 @@ public class StageObject : StageObjectBase
 	public StageSpeedReward speedReward;
 
 	// 新しく解放されたステージは、解放演出 (WorldMapScript.CheckMoveClearStage) まで鍵を掛けたまま見せる
-	public bool isOpening
+	private bool isOpening
 	{
 		get { return stageId > MainUI.userClearStage + 1 && !Stage.isLock(stageId); }
 	}

@@ -20,11 +20,6 @@ public class WorldMapScript : MonoBehaviour
 	private List<CloudObject> m_clouds = new List<CloudObject>();
 	private Dictionary<int, WorldMapFriendsTable> m_friendTables = new Dictionary<int, WorldMapFriendsTable>();
 
-	public Dictionary<int, WorldMapFriendsTable> friendTables
-	{
-		get { return m_friendTables; }
-	}
-
 	void Awake()
 	{
 		s_instance = this;

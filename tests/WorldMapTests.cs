@@ -105,7 +105,7 @@ public class WorldMapTests
 		Assert.Equal(new[] { false, true }, new[] { map.transform.Find("Cloud30").gameObject.activeSelf, map.transform.Find("Cloud31").gameObject.activeSelf });
 		Assert.Equal(3, map.GetComponentsInChildren<CloudObject>().Length);
 
-		WorldMapFriendsTable friends = map.friendTables[4];
+		WorldMapFriendsTable friends = stages[4].GetComponentInChildren<WorldMapFriendsTable>();
 		friends.TouchEnd();
 		Assert.Equal(7, Object.FindObjectOfType<FriendListPopup>().friendList[0].id);
 
