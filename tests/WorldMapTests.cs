@@ -42,25 +42,22 @@ public class WorldMapTests
 		Assert.Equal(new object[] { "DEBUG", "test msg" }, NE.Hsp.HspNativeBridge.Reports[1]);
 	}
 
-	// J03: linking the guest account: Google has no Play Games sign-in here, the HSP service refuses Facebook;
+	// J03: linking the guest account: Google has no Play Games sign-in here, Facebook's sign-in is cancelled;
 	// the user type stays guest. The popup that chooses which save to keep runs its OK action.
 	[Fact]
 	public void AccountLinkingIsRefusedAndTheSelectPopupChooses()
 	{
 		TestEnv.Reset();
-		UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.First);
-		Engine.Frame();
-		HSPManager manager = SA_Singleton<HSPManager>.Instance;
-		Engine.Frame();
-		Assert.NotNull(HSPCore.GetInstance());
+		HSPManager manager = TestServer.HspLogIn();
+		Assert.Equal(HSPCore.HSPLoginType.GUEST, PlayerPrefsManager.GetUserType());
 
 		MappingResult google = new MappingResult(), facebook = new MappingResult();
 		manager.RequestMappingToAccount(HSPCore.HSPMappingType.GOOGLE, false, google);
 		manager.RequestMappingToAccount(HSPCore.HSPMappingType.FACEBOOK, false, facebook);
 		Engine.Run(0.5f, () => facebook.result != null);
 		Assert.Equal(1, google.result.GetCode());
-		Assert.False(facebook.result.IsSuccess());
-		Assert.NotEqual(HSPCore.HSPLoginType.FACEBOOK, PlayerPrefsManager.GetUserType());
+		Assert.Equal(HSPResult.HSPResultCode.HSP_RESULT_CODE_USER_CANCELED, facebook.result.GetCode());
+		Assert.Equal(HSPCore.HSPLoginType.GUEST, PlayerPrefsManager.GetUserType());
 
 		bool kept = false;
 		EarthKeeperPopupUI.ShowAccountSelectPopup("guest", "3", "linked", "12", () => kept = true, null, null);
