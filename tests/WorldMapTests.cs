@@ -87,10 +87,13 @@ public class WorldMapTests
 		Apply("{\"user\":{\"id\":1,\"userStage\":{\"clearStageId\":2,\"stageScores\":[3,1]}}}");
 		LobbyUIManager.SetLobbyState(LobbyUIManager.LobbyState.Map);
 		UnityEngine.SceneManagement.SceneManager.LoadScene("Lobby");
-		Engine.Run(10f, () => WorldMapScript.Instance != null && MainUI.userClearStage == 2);
-
+		Engine.Run(10f, () => WorldMapScript.Instance != null);
+		Engine.Frame();
 		WorldMapScript map = WorldMapScript.Instance;
 		StageObject[] stages = { null, map.FindStage(1), map.FindStage(2), map.FindStage(3), map.FindStage(4) };
+		Assert.True(stages[3].lockObject.activeSelf);	// opened by the move after the loading screen
+		Assert.False(map.FindStage(31).gameObject.activeSelf);
+		Engine.Run(10f, () => MainUI.userClearStage == 2);
 		Assert.False(stages[3].lockObject.activeSelf);
 		Assert.True(stages[4].lockObject.activeSelf);
 		Assert.True(stages[3].currentMark.activeSelf);
