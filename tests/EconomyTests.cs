@@ -23,7 +23,6 @@ public class EconomyTests : IDisposable
 	static GameServer LogIn(Action<JsonObject> seed = null)
 	{
 		TestEnv.Reset();
-		Synopsys.showSynopsys = false;	// the tutorial's story, if an earlier test's new player started it
 		GameServer server = TestServer.Start();
 		server.user["tutorial"] = true;
 		if (seed != null)
