@@ -16,6 +16,7 @@ public static partial class Scenes
 				new GameObject("IngameUIManager").AddComponent<IngameUIManager>();
 				new GameObject("TimeScaleButton").AddComponent<TimeScaleButton>();
 				new GameObject("ResultScreen").AddComponent<ResultScreen>();
+				new GameObject("ResultButtons").AddComponent<ResultButtons>();
 			});
 		}
 	}

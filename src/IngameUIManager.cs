@@ -242,9 +242,15 @@ public class IngameUIManager : MonoBehaviour
 		if (status != HttpManager.HttpStatus.Ok || !data.GetBoolean("success"))
 			return;
 
+		ResultScreen.instance.CalcResult(SlotMachinePanel.ReadSlots(data), data.GetInt("targetSlot", -2), data.GetInt("gainUnitId", -1));
+	}
+
+	// 결과 화면은 서버 결과를 반영하기 전에 띄운다 (이전 레벨/별에서 카운트업). 로딩 화면(문)이 닫혔다 열리는 동안 집계를 기다린다.
+	void _OpenResultScreen()
+	{
+		SceneManager.Instance.loadingScreen.CloseScreen();
 		ResultScreen.instance.SetUI();
 		ResultScreen.instance.ShowUI();
-		ResultScreen.instance.CalcResult(null, 0);
 	}
 
 	void OnUIMessage(UIMessageID messageID)
@@ -273,9 +279,11 @@ public class IngameUIManager : MonoBehaviour
 			SceneManager.LoadLobbySceneToWorldMap();
 			break;
 		case UIMessageID.SendResult:
+			_OpenResultScreen();
 			User.GameEnd(StageManager.Instance.isWin, StageManager.Instance.captureCount, StageManager.Instance.useItemId.ToArray(), m_gmSuccess, m_clearTime, _ShowResult);
 			break;
 		case UIMessageID.SendPVPResult:
+			_OpenResultScreen();
 			User.PVPEnd(StageManager.Instance.result, PVP.selectEnemy.id, StageManager.Instance.captureCount, _ShowResult);
 			break;
 		}

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 // 結果画面のスロットマシン
 public class SlotMachinePanel : MonoBehaviour
@@ -72,6 +73,42 @@ public class SlotMachinePanel : MonoBehaviour
 		{
 			feverObject.SetActive(true);
 		}
+	}
+
+	// サーバーの結果: "slots" (種類 + ID の slotId の列)、無ければ null
+	public static List<SlotInfo> ReadSlots(JSONObject data)
+	{
+		if(data.Get("slots") == null)
+		{
+			return null;
+		}
+		List<SlotInfo> slots = new List<SlotInfo>();
+		foreach(int slotId in data.GetIntList("slots"))
+		{
+			slots.Add(new SlotInfo((SlotInfo.SlotType)(slotId / 100000 * 100000), slotId % 100000));
+		}
+		return slots;
+	}
+
+	// もう一度回す (User.RetryResult): 新しい当たりで回し直す
+	public void OnClickRetry()
+	{
+		if(isSpin)
+		{
+			return;
+		}
+		User.RetryResult((HttpManager.HttpStatus status, JSONObject data) => {
+			if(status != HttpManager.HttpStatus.Ok || !data.GetBoolean("success"))
+			{
+				return;
+			}
+			List<SlotInfo> slots = ReadSlots(data);
+			if(slots != null)
+			{
+				SetSlotInfo(slots.ToArray(), data.GetInt("targetSlot", -2));
+			}
+			StartSlot(-2);
+		});
 	}
 
 	private void ShowSlot(int index)

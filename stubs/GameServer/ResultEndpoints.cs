@@ -1,0 +1,241 @@
+// Stands in for the game server's end of a stage and of an EFC round (/stage/end, /stage/redraw, /efc/end, /efc/reset):
+// the stage's rewards from the game's own stages table, the result slot machine drawn from the stage's reward units.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+public partial class GameServer
+{
+	public const int StatusInvalid = 1;
+	public const int StatusNoStage = 6;
+
+	public const int SlotUnit = 100000;
+	public const int SlotHero = 600000;
+
+	private static Dictionary<int, Dictionary<string, string>> s_stages;
+
+	// a row of the game's stages table (Resources/stages.txt beside the program), by column name; null if none
+	public static Dictionary<string, string> StageRow(int stageId)
+	{
+		if (s_stages == null)
+			s_stages = ReadTable("stages");
+		Dictionary<string, string> row;
+		return s_stages.TryGetValue(stageId, out row) ? row : null;
+	}
+
+	public static Dictionary<int, Dictionary<string, string>> ReadTable(string name)
+	{
+		string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", name + ".txt"));
+		string[] columns = lines[0].Split('\t');
+		Dictionary<int, Dictionary<string, string>> rows = new Dictionary<int, Dictionary<string, string>>();
+		foreach (string line in lines.Skip(1).Where(l => l.Trim() != ""))
+		{
+			string[] cells = line.Split('\t');
+			Dictionary<string, string> row = new Dictionary<string, string>();
+			for (int i = 0; i < columns.Length; i++)
+				row[columns[i]] = i < cells.Length ? cells[i] : "";
+			rows[int.Parse(cells[0])] = row;
+		}
+		return rows;
+	}
+
+	private static int Cell(Dictionary<string, string> row, string column)
+	{
+		int value;
+		return int.TryParse(row[column], out value) ? value : 0;
+	}
+
+	[Endpoint("/stage/end")]
+	private JsonObject StageEnd(JsonObject query)
+	{
+		return EndStage(query, false);
+	}
+
+	[Endpoint("/efc/end")]
+	private JsonObject EFCEnd(JsonObject query)
+	{
+		return EndStage(query, true);
+	}
+
+	// the round (EFC) or stage played: rewards and the slot machine on a win, the record either way, used items gone
+	private JsonObject EndStage(JsonObject query, bool isEFC)
+	{
+		int stageId = (int)query["stageId"];
+		Dictionary<string, string> stage = StageRow(stageId);
+		if (stage == null)
+			return Fail(StatusNoStage, "No such stage.");
+		bool success = (bool)query["success"];
+		int captureCount = query["captureCount"] == null ? 0 : (int)query["captureCount"];
+
+		JsonArray usedItems = query["usedItems"] as JsonArray;
+		if (usedItems != null)
+		{
+			foreach (JsonNode itemId in usedItems)
+				UseItem((int)itemId);
+		}
+
+		Count(isEFC ? "efcPlayCount" : "playCount", 1);
+		Count(isEFC ? (success ? "efcWinCount" : "efcLoseCount") : (success ? "winCount" : "loseCount"), 1);
+		Count("captureCount", captureCount);
+
+		JsonObject answer = new JsonObject();
+		if (success)
+		{
+			int gold = Cell(stage, "rewardMoney");
+			AddWealth("freeGold", gold);
+			Count("obtainGold", gold);
+			AddExp(Cell(stage, "rewardExp"));
+
+			if (isEFC)
+			{
+				int round = (int)query["round"];
+				user["clearRound"] = Math.Max((int)user["clearRound"], round);
+				user["clearTime"] = (long)user["clearTime"] + (long)query["clearTime"];
+				if ((int)user["clearRound"] > (int)user["maximumClearRound"])
+				{
+					user["maximumClearRound"] = user["clearRound"].DeepClone();
+					user["maximumClearTime"] = user["clearTime"].DeepClone();
+				}
+			}
+			else
+			{
+				ClearStage(stageId, stage, captureCount, (bool)query["gmSuccess"], answer);
+			}
+			DrawSlot(stage, answer);
+		}
+		return Ok(query, answer);
+	}
+
+	// a normal stage cleared: the next one opens, its stars (the win, every tower captured, the NPC rescued) kept at
+	// their best; a first rescue gives the NPC unit (the bonus mission)
+	private void ClearStage(int stageId, Dictionary<string, string> stage, int captureCount, bool gmSuccess, JsonObject answer)
+	{
+		JsonObject userStage = user["userStage"].AsObject();
+		if (stageId < 1000)
+			userStage["clearStageId"] = Math.Max((int)userStage["clearStageId"], stageId);
+
+		int stars = 1 + (captureCount >= Cell(stage, "towerCount") ? 1 : 0) + (gmSuccess ? 1 : 0);
+		JsonArray scores = userStage["stageScores"].AsArray();
+		while (scores.Count <= stageId)
+			scores.Add(0);
+		scores[stageId] = Math.Max((int)scores[stageId], stars);
+
+		JsonArray rescued = userStage["gmSuccessStageIds"].AsArray();
+		int npcUnit = Cell(stage, "appearNpcUnit");
+		if (gmSuccess && npcUnit > 0 && !rescued.Any(id => (int)id == stageId))
+		{
+			rescued.Add(stageId);
+			GrantUnit("hasUnits", npcUnit);
+			answer["gainUnitId"] = npcUnit;
+		}
+	}
+
+	// the result slot machine: a reel of the stage's reward units (heroes 5001-8000), one of them won
+	private void DrawSlot(Dictionary<string, string> stage, JsonObject answer)
+	{
+		int[] rewards = stage["rewardUnits"].Split('/').Where(s => s != "").Select(int.Parse).ToArray();
+		if (rewards.Length == 0)
+			return;
+		int target = Random.Shared.Next(rewards.Length);
+		answer["slots"] = new JsonArray(rewards.Select(id => (JsonNode)((IsHero(id) ? SlotHero : SlotUnit) + id)).ToArray());
+		answer["targetSlot"] = target;
+		GrantUnit(IsHero(rewards[target]) ? "hasHeros" : "hasUnits", rewards[target]);
+	}
+
+	private static bool IsHero(int id)
+	{
+		return id > 5000 && id <= 8000;
+	}
+
+	// the slot machine spun again for the stage just won
+	[Endpoint("/stage/redraw")]
+	private JsonObject StageRedraw(JsonObject query)
+	{
+		Dictionary<string, string> stage = StageRow((int)query["stageId"]);
+		if (stage == null)
+			return Fail(StatusNoStage, "No such stage.");
+		JsonObject answer = new JsonObject();
+		DrawSlot(stage, answer);
+		return Ok(query, answer);
+	}
+
+	// a new EFC run from round 1
+	[Endpoint("/efc/reset")]
+	private JsonObject EFCReset(JsonObject query)
+	{
+		user["clearRound"] = 0;
+		user["clearTime"] = 0;
+		JsonObject efc = data["efc"].AsObject();
+		efc["resetCount"] = (int)efc["resetCount"] + 1;
+		return Ok(query);
+	}
+
+	#region the stored player
+
+	public JsonObject wealth
+	{
+		get { return user["wealth"].AsObject(); }
+	}
+
+	public void AddWealth(string name, int value)
+	{
+		wealth[name] = (int)wealth[name] + value;
+	}
+
+	// the record's count in every period
+	public void Count(string name, int value)
+	{
+		foreach (KeyValuePair<string, JsonNode> period in user["userRecord"].AsObject())
+		{
+			JsonObject counts = period.Value.AsObject();
+			counts[name] = (counts[name] == null ? 0 : (int)counts[name]) + value;
+		}
+	}
+
+	// exp for the next level: the seed's "levelExp" (index = level - 1; the last one for the levels after)
+	public void AddExp(int exp)
+	{
+		JsonArray levelExp = data["levelExp"].AsArray();
+		int level = (int)user["level"];
+		int total = (int)user["exp"] + exp;
+		int need;
+		while (total >= (need = (int)levelExp[Math.Min(level - 1, levelExp.Count - 1)]))
+		{
+			total -= need;
+			level++;
+		}
+		user["level"] = level;
+		user["exp"] = total;
+	}
+
+	// a new unit (hasUnits) or hero (hasHeros) of that id at level 1, and collected
+	public JsonObject GrantUnit(string list, int unitId)
+	{
+		JsonArray owned = user[list].AsArray();
+		int id = owned.Count == 0 ? 1 : owned.Max(u => (int)u["id"]) + 1;
+		JsonObject unit = new JsonObject { ["id"] = id, ["unitId"] = unitId, ["level"] = 1, ["reinforcement"] = 0, ["exp"] = 0, ["dateCreated"] = Now() };
+		owned.Add(unit);
+		if (list == "hasUnits")
+		{
+			JsonArray collects = user["unitCollects"].AsArray();
+			if (!collects.Any(c => (int)c == unitId))
+				collects.Add(unitId);
+		}
+		return unit;
+	}
+
+	private void UseItem(int itemId)
+	{
+		JsonArray items = user["hasItems"].AsArray();
+		JsonNode item = items.FirstOrDefault(i => (int)i["itemId"] == itemId);
+		if (item == null)
+			return;
+		item["hasCount"] = (int)item["hasCount"] - 1;
+		if ((int)item["hasCount"] <= 0)
+			items.Remove(item);
+	}
+
+	#endregion
+}
