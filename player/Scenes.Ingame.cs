@@ -15,7 +15,7 @@ public static partial class Scenes
 				new GameObject("CameraManObject").AddComponent<CameraManObject>();
 				new GameObject("IngameUIManager").AddComponent<IngameUIManager>();
 				new GameObject("TimeScaleButton").AddComponent<TimeScaleButton>();
-				new GameObject("ResultScreen").AddComponent<ResultScreen>();
+				WireResultScreen(new GameObject("ResultScreen").AddComponent<ResultScreen>());
 				new GameObject("ResultButtons").AddComponent<ResultButtons>();
 			});
 		}

@@ -28,10 +28,18 @@ public class EquipUnitSlotBelt : MonoBehaviour
 		{
 			Unit unit = i < units.Length ? units[i] : null;
 			unitInfos[i].ShowUI_Unit(unit, 0, false);
-			if(i < levelLabels.Length)
-			{
-				levelLabels[i].text = unit != null ? unit.level.ToString() : string.Empty;
-			}
+		}
+		SetLevels();
+	}
+
+	// 出撃したユニットのレベル (結果の反映後に数え終えたら新しいレベル)
+	private void SetLevels()
+	{
+		Unit[] units = User.myInfo.equipSlot.unitSlots;
+		for(int i = 0; i < levelLabels.Length; i++)
+		{
+			Unit unit = i < units.Length ? units[i] : null;
+			levelLabels[i].text = unit != null ? unit.level.ToString() : string.Empty;
 		}
 	}
 
@@ -49,6 +57,7 @@ public class EquipUnitSlotBelt : MonoBehaviour
 	{
 		m_isCalc = true;
 		m_isComplete = true;
+		SetLevels();
 	}
 
 	void Update()
@@ -59,6 +68,7 @@ public class EquipUnitSlotBelt : MonoBehaviour
 			if(m_calcTimer >= calcTime)
 			{
 				m_isComplete = true;
+				SetLevels();
 			}
 		}
 	}

@@ -242,7 +242,7 @@ public class IngameUIManager : MonoBehaviour
 		if (status != HttpManager.HttpStatus.Ok || !data.GetBoolean("success"))
 			return;
 
-		ResultScreen.instance.CalcResult(SlotMachinePanel.ReadSlots(data), data.GetInt("targetSlot", -2), data.GetInt("gainUnitId", -1));
+		ResultScreen.instance.CalcResult(SlotMachinePanel.TakeResult(data), data.GetInt("targetSlot", -2), data.GetInt("gainUnitId", -1));
 	}
 
 	// 결과 화면은 서버 결과를 반영하기 전에 띄운다 (이전 레벨/별에서 카운트업). 로딩 화면(문)이 닫혔다 열리는 동안 집계를 기다린다.

@@ -6,6 +6,7 @@ public class ResultUserInfo : MonoBehaviour
 	public UILabel nameLabel;
 	public UILabel levelLabel;
 	public UILabel expLabel;
+	public UILabel goldLabel;
 
 	public float calcTime = 1.0f;		// 加算演出の長さ
 
@@ -19,6 +20,10 @@ public class ResultUserInfo : MonoBehaviour
 	public int prevUserLevel { get; private set; }
 	public int levelUpCount { get; private set; }
 
+	// 結果を受け取る前の経験値・ゴールド (ここから数え上げる)
+	private int m_prevExp = 0;
+	private int m_prevGold = 0;
+
 	private float m_calcTimer = 0f;
 
 	// 結果の反映前に表示する (表示した時のレベルを覚えておく)
@@ -31,8 +36,10 @@ public class ResultUserInfo : MonoBehaviour
 		m_calcTimer = 0f;
 		levelUpCount = 0;
 		prevUserLevel = User.myInfo != null ? User.myInfo.level : 0;
+		m_prevExp = User.myInfo != null ? User.myInfo.exp : 0;
+		m_prevGold = User.myInfo != null ? User.myInfo.wealth.gold : 0;
 
-		SetLabels();
+		SetLabels(0f);
 	}
 
 	// 結果の反映後: 上がったレベルを数える
@@ -68,16 +75,21 @@ public class ResultUserInfo : MonoBehaviour
 			{
 				Complete();
 			}
+			else
+			{
+				SetLabels(m_calcTimer / calcTime);
+			}
 		}
 	}
 
 	private void Complete()
 	{
 		m_isComplete = true;
-		SetLabels();
+		SetLabels(1f);
 	}
 
-	private void SetLabels()
+	// rate 0: 結果の前の値、1: 結果の値 (レベルが上がった時の経験値は 0 から)
+	private void SetLabels(float rate)
 	{
 		if(User.myInfo == null)
 		{
@@ -87,13 +99,22 @@ public class ResultUserInfo : MonoBehaviour
 		{
 			nameLabel.text = User.myInfo.fullname;
 		}
+		if(!m_isCalc)
+		{
+			rate = 0f;
+		}
 		if(levelLabel != null)
 		{
-			levelLabel.text = User.myInfo.level.ToString();
+			levelLabel.text = (rate < 1f ? prevUserLevel : User.myInfo.level).ToString();
 		}
 		if(expLabel != null)
 		{
-			expLabel.text = User.myInfo.exp.ToString();
+			int fromExp = levelUpCount > 0 ? 0 : m_prevExp;
+			expLabel.text = Mathf.RoundToInt(Mathf.Lerp(fromExp, User.myInfo.exp, rate)).ToString();
+		}
+		if(goldLabel != null)
+		{
+			goldLabel.text = Mathf.RoundToInt(Mathf.Lerp(m_prevGold, User.myInfo.wealth.gold, rate)).ToString();
 		}
 	}
 }

@@ -75,9 +75,13 @@ public class SlotMachinePanel : MonoBehaviour
 		}
 	}
 
-	// サーバーの結果: "slots" (種類 + ID の slotId の列)、無ければ null
-	public static List<SlotInfo> ReadSlots(JSONObject data)
+	// サーバーの結果: 当たったユニット "takeUnit" を受け取り、リール "slots" (種類 + ID の slotId の列) を返す。無ければ null
+	public static List<SlotInfo> TakeResult(JSONObject data)
 	{
+		if(data.Get("takeUnit") != null)
+		{
+			User.myInfo.TakeUnit(data.GetJSONObject("takeUnit"));
+		}
 		if(data.Get("slots") == null)
 		{
 			return null;
@@ -102,7 +106,7 @@ public class SlotMachinePanel : MonoBehaviour
 			{
 				return;
 			}
-			List<SlotInfo> slots = ReadSlots(data);
+			List<SlotInfo> slots = TakeResult(data);
 			if(slots != null)
 			{
 				SetSlotInfo(slots.ToArray(), data.GetInt("targetSlot", -2));

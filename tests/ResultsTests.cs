@@ -6,12 +6,13 @@ using Xunit;
 public class ResultsTests
 {
 	// The stand-in's player with a deck (units 1 and 2), logged in with the game's tables, a stage selected.
-	static GameServer LogInWithDeck(int stageId)
+	static GameServer LogInWithDeck(int stageId, int exp = 0)
 	{
 		TestEnv.Reset();
 		GameServer server = TestServer.Start();
 		AssetManager.LoadTable();
 		server.user["tutorial"] = true;
+		server.user["exp"] = exp;
 		server.user["hasUnits"] = JsonNode.Parse("[{\"id\":11,\"unitId\":1,\"level\":1},{\"id\":12,\"unitId\":2,\"level\":1}]");
 		server.user["unitSlot"] = JsonNode.Parse("{\"id\":1,\"slotNumber\":5,\"slots\":[{\"orderNumber\":0,\"hasUnit\":{\"id\":11,\"unitId\":1,\"level\":1}},{\"orderNumber\":1,\"hasUnit\":{\"id\":12,\"unitId\":2,\"level\":1}}]}");
 		server.user["userAchievements"] = JsonNode.Parse("[{\"id\":1,\"type\":\"Star\",\"grade\":0,\"currentValue\":0}]");
@@ -53,17 +54,49 @@ public class ResultsTests
 	}
 
 	[Fact]
-	public void J15_StageWonCountsUpRewardsSpinsTheSlotAndGoesBackToTheLobby()
+	public void J15_StageWonCountsUpRewardsAndSpinsTheSlotStageLostGoesBackToTheMap()
 	{
-		GameServer server = LogInWithDeck(1);
+		GameServer server = LogInWithDeck(1, exp: 80);
 		Play();
 		StageManager.Instance.Win();
 		ResultScreen result = ResultScreen.instance;
+		ResultScorePanel score = result.resultScorePanel;
+		Engine.Run(30f, () => score.isCalc);
+		Assert.Equal("1", score.userInfo.levelLabel.text);		// counted up from the level before the result
+		// harmless: a tap while counting only skips the count
+		result.OnClickResultPanel();
+		Assert.True(score.isShow);
+		Engine.Run(10f, () => UserLevelupPopup.Instance != null);
+		Assert.Equal("2", UserLevelupPopup.Instance.levelLabel.text);
+		UserLevelupPopup.Instance.OnClickOK();
+		Engine.Run(10f, () => score.isCalcComplete);
+		Assert.Equal("1100", score.userInfo.goldLabel.text);
+		Assert.Equal(new[] { 2, 30, 1, 1 }, new[] { User.myInfo.level, User.myInfo.exp, User.myInfo.stage.clearStageId, User.myInfo.stage.GetScore(1) });
+
+		result.OnClickResultPanel();
+		SlotMachinePanel slot = result.slotMachinePanel;
+		Engine.Run(10f, () => slot.gameObject.activeSelf && !slot.isSpin && slot.slotInfos.Length > 0);
+		Assert.Equal(100001, slot.slotInfos[slot.targetSlot].slotId);
+		Assert.Equal(2, new List<Unit>(User.myInfo.hasUnits.Values).FindAll(u => u.unitID == 1).Count);	// the prize is owned
+
+		Object.FindObjectOfType<ResultButtons>().OnClickMain();
+		Engine.Run(10f, () => LobbyUIManager.Instance != null && !SceneManager.Instance.isLoadLevel);
+		Assert.Equal(LobbyUIManager.LobbyState.Main, LobbyUIManager.Instance.currentState);
+
+		// lost: nothing gained, no slot machine, the buttons instead
+		Stage.SelectStage(StageTable.stageDataList[2]);
+		Play();
+		StageManager.Instance.Lose();
+		result = ResultScreen.instance;
 		Engine.Run(30f, () => result.resultScorePanel.isCalcComplete);
-		var p = result.resultScorePanel; var ls = SceneManager.Instance.loadingScreen;
-		System.Console.WriteLine("DBG " + StageManager.Instance.currentState + " calc " + p.isCalc + " ui " + p.userInfo.isComplete + " star " + p.starInfo.isComplete + " belt " + p.unitSlot.isComplete + " ls " + ls.isShowLoadingScreen + ls.currentStep + " load " + SceneManager.Instance.isLoadLevel + " srv " + server.user["userStage"].ToJsonString() + " popup " + (UserLevelupPopup.Instance != null) + (EffectPopup.Instance != null));
-		Assert.True(result.resultScorePanel.isCalcComplete);
-		Assert.Equal(1, User.myInfo.stage.clearStageId);
-		Assert.Equal(1100, User.myInfo.wealth.gold);
+		result.OnClickResultPanel();
+		Engine.Run(1f);
+		Assert.True(result.resultScorePanel.buttonPanel.gameObject.activeSelf);
+		Assert.False(result.slotMachinePanel.gameObject.activeSelf);
+		Assert.Equal(new[] { 1, 1100 }, new[] { User.myInfo.stage.clearStageId, User.myInfo.wealth.gold });
+		Assert.Equal(1, (int)server.user["userRecord"]["total"]["loseCount"]);
+		Object.FindObjectOfType<ResultButtons>().OnClickWorldMap();
+		Engine.Run(10f, () => LobbyUIManager.Instance != null && !SceneManager.Instance.isLoadLevel);
+		Assert.Equal(LobbyUIManager.LobbyState.Map, LobbyUIManager.Instance.currentState);
 	}
 }

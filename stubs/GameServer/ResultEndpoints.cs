@@ -118,9 +118,9 @@ public partial class GameServer
 
 		int stars = 1 + (captureCount >= Cell(stage, "towerCount") ? 1 : 0) + (gmSuccess ? 1 : 0);
 		JsonArray scores = userStage["stageScores"].AsArray();
-		while (scores.Count <= stageId)
+		while (scores.Count < stageId)
 			scores.Add(0);
-		scores[stageId] = Math.Max((int)scores[stageId], stars);
+		scores[stageId - 1] = Math.Max((int)scores[stageId - 1], stars);	// index stageId - 1 (Stage.GetScore)
 
 		JsonArray rescued = userStage["gmSuccessStageIds"].AsArray();
 		int npcUnit = Cell(stage, "appearNpcUnit");
@@ -132,7 +132,7 @@ public partial class GameServer
 		}
 	}
 
-	// the result slot machine: a reel of the stage's reward units (heroes 5001-8000), one of them won
+	// the result slot machine: a reel of the stage's reward units (heroes 5001-8000), one of them won and owned
 	private void DrawSlot(Dictionary<string, string> stage, JsonObject answer)
 	{
 		int[] rewards = stage["rewardUnits"].Split('/').Where(s => s != "").Select(int.Parse).ToArray();
@@ -141,7 +141,9 @@ public partial class GameServer
 		int target = Random.Shared.Next(rewards.Length);
 		answer["slots"] = new JsonArray(rewards.Select(id => (JsonNode)((IsHero(id) ? SlotHero : SlotUnit) + id)).ToArray());
 		answer["targetSlot"] = target;
-		GrantUnit(IsHero(rewards[target]) ? "hasHeros" : "hasUnits", rewards[target]);
+		JsonObject prize = GrantUnit(IsHero(rewards[target]) ? "hasHeros" : "hasUnits", rewards[target]);
+		if (!IsHero(rewards[target]))
+			answer["takeUnit"] = prize.DeepClone();	// the unit won (the end's entities name hasHeros, not hasUnits)
 	}
 
 	private static bool IsHero(int id)

@@ -1,0 +1,17 @@
+// The result screen (in the Ingame and PVP scenes) as its prefab has it: the score panel's three stars (Spine).
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static void WireResultScreen(ResultScreen screen)
+	{
+		ResultStar starInfo = screen.resultScorePanel.starInfo;
+		starInfo.stars = new Spine.Unity.SkeletonAnimation[3];
+		for (int i = 0; i < starInfo.stars.Length; i++)
+		{
+			GameObject star = new GameObject("Star" + i);
+			star.transform.parent = starInfo.transform;
+			starInfo.stars[i] = star.AddComponent<Spine.Unity.SkeletonAnimation>();
+		}
+	}
+}
