@@ -13,6 +13,7 @@ public class IngameUIManager : MonoBehaviour
 	public UICamera uiCamera;
 	public IngameScreenEffect screenEffect;
 	public PauseScreen pauseScreen;
+	public EFCTime efcTime;		// EFC: 라운드와 경과 시간
 
 	private BaseCampObject m_playerBaseCamp;
 	private HeroObject m_hero;
@@ -49,6 +50,13 @@ public class IngameUIManager : MonoBehaviour
 	{
 		m_playerBaseCamp = playerBaseCamp;
 		ResetUI();
+
+		bool isEFC = Stage.selectStageData.stageType == StageData.StageType.EFC;
+		efcTime.gameObject.SetActive(isEFC);
+		if (isEFC)
+		{
+			efcTime.Init(Stage.selectStageData.stageNumber);
+		}
 	}
 
 	// 대전: 양쪽 모두 AI(PVPRespawnController)가 정해진 순서로 소환하므로 버튼은 쓰지 않는다.

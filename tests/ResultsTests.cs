@@ -6,13 +6,14 @@ using Xunit;
 public class ResultsTests
 {
 	// The stand-in's player with a deck (units 1 and 2), logged in with the game's tables, a stage selected.
-	static GameServer LogInWithDeck(int stageId, int exp = 0)
+	static GameServer LogInWithDeck(int stageId, int exp = 0, int clearStageId = 0)
 	{
 		TestEnv.Reset();
 		GameServer server = TestServer.Start();
 		AssetManager.LoadTable();
 		server.user["tutorial"] = true;
 		server.user["exp"] = exp;
+		server.user["userStage"]["clearStageId"] = clearStageId;
 		server.user["hasUnits"] = JsonNode.Parse("[{\"id\":11,\"unitId\":1,\"level\":1},{\"id\":12,\"unitId\":2,\"level\":1}]");
 		server.user["unitSlot"] = JsonNode.Parse("{\"id\":1,\"slotNumber\":5,\"slots\":[{\"orderNumber\":0,\"hasUnit\":{\"id\":11,\"unitId\":1,\"level\":1}},{\"orderNumber\":1,\"hasUnit\":{\"id\":12,\"unitId\":2,\"level\":1}}]}");
 		server.user["userAchievements"] = JsonNode.Parse("[{\"id\":1,\"type\":\"Star\",\"grade\":0,\"currentValue\":0}]");
@@ -79,9 +80,7 @@ public class ResultsTests
 		Assert.Equal(100001, slot.slotInfos[slot.targetSlot].slotId);
 		Assert.Equal(2, new List<Unit>(User.myInfo.hasUnits.Values).FindAll(u => u.unitID == 1).Count);	// the prize is owned
 
-		Object.FindObjectOfType<ResultButtons>().OnClickMain();
-		Engine.Run(10f, () => LobbyUIManager.Instance != null && !SceneManager.Instance.isLoadLevel);
-		Assert.Equal(LobbyUIManager.LobbyState.Main, LobbyUIManager.Instance.currentState);
+		ToLobby(Object.FindObjectOfType<ResultButtons>().OnClickMain, LobbyUIManager.LobbyState.Main);
 
 		// lost: nothing gained, no slot machine, the buttons instead
 		Stage.SelectStage(StageTable.stageDataList[2]);
@@ -95,8 +94,64 @@ public class ResultsTests
 		Assert.False(result.slotMachinePanel.gameObject.activeSelf);
 		Assert.Equal(new[] { 1, 1100 }, new[] { User.myInfo.stage.clearStageId, User.myInfo.wealth.gold });
 		Assert.Equal(1, (int)server.user["userRecord"]["total"]["loseCount"]);
-		Object.FindObjectOfType<ResultButtons>().OnClickWorldMap();
+		ToLobby(Object.FindObjectOfType<ResultButtons>().OnClickWorldMap, LobbyUIManager.LobbyState.Map);
+	}
+
+	// The lobby entered as the result's buttons do, its state's detail info fetched and its screens shown.
+	static LobbyUIManager ToLobby(System.Action go, LobbyUIManager.LobbyState state)
+	{
+		go();
 		Engine.Run(10f, () => LobbyUIManager.Instance != null && !SceneManager.Instance.isLoadLevel);
-		Assert.Equal(LobbyUIManager.LobbyState.Map, LobbyUIManager.Instance.currentState);
+		Engine.Run(1f);
+		Assert.Equal(state, LobbyUIManager.Instance.currentState);
+		return LobbyUIManager.Instance;
+	}
+
+	[Fact]
+	public void J16_EFCRoundsFromTheSeasonsRankingAndRewardsUntilAReset()
+	{
+		GameServer server = LogInWithDeck(2001, clearStageId: 25);
+		Assert.Equal(2001, User.myInfo.stage.currentEFCStageData.stageID);	// round 1: 2001 + clearRound
+		SceneManager.CreateSceneManager();
+		LobbyUIManager lobby = ToLobby(() => SceneManager.LoadLobbySceneToWorldMap(), LobbyUIManager.LobbyState.EFC);
+
+		// the season, its ranking and rewards (EFC.UpdateEFCData from the lobby's refresh)
+		Assert.Equal(2, EFC.population);
+		Assert.False(EFC.isCalc);
+		Assert.Contains(2, EFC.ranking.Keys);
+		Assert.Equal(new[] { 1, 2, 11 }, EFC.rewards.ConvertAll(r => r.startRank).ToArray());
+		RewardInfos infos = UI_Singleton<RewardInfos>.Instance;
+		infos.rewardInfos = new[] { new GameObject("RewardInfo").AddComponent<RewardInfo>(), new GameObject("RewardInfo").AddComponent<RewardInfo>() };
+		infos.Refresh();
+		Assert.Equal(new[] { "1位", "2位~10位" }, System.Array.ConvertAll(infos.rewardInfos, r => r.rankLabel.text));
+		Assert.Equal("message_icon_godstone", infos.rewardInfos[1].rewardIcon.spriteName);
+		EarthKeeperPopupUI.ShowEFCInfoPopup(lobby.transform);
+		EarthKeeperPopupUI.ShowEFCInfoRewardPopup(lobby.transform);
+		Assert.NotNull(Object.FindObjectOfType<EFCInfoPopup>());
+		Assert.NotNull(Object.FindObjectOfType<EFCRewardPopup>());
+
+		// harmless: a round lost leaves the round where it was
+		Play();
+		Assert.Equal("クリアラウンド : 1".ToUpper(), IngameUIManager.Instance.efcTime.roundLabel.text);
+		StageManager.Instance.Lose();
+		Engine.Run(30f, () => ResultScreen.instance.resultScorePanel.isCalcComplete);
+		Assert.Equal("text_roundfail", ResultScreen.instance.titleObj.spriteName);
+		Assert.Equal(0, User.myInfo.clearRound);
+		ToLobby(Object.FindObjectOfType<ResultButtons>().OnClickRetry, LobbyUIManager.LobbyState.Ready);
+
+		Play();
+		StageManager.Instance.Win();
+		Engine.Run(30f, () => ResultScreen.instance.resultScorePanel.isCalcComplete);
+		Assert.Equal("text_roundclear", ResultScreen.instance.titleObj.spriteName);
+		Assert.Equal(1, User.myInfo.clearRound);
+		Assert.Equal(2002, User.myInfo.stage.currentEFCStageData.stageID);
+		Assert.Equal(1, (int)server.user["maximumClearRound"]);
+		ToLobby(Object.FindObjectOfType<ResultButtons>().OnClickWorldMap, LobbyUIManager.LobbyState.EFC);
+
+		bool reset = false;
+		EFC.EFCReset((status, data) => reset = data.GetBoolean("success"));
+		Engine.Run(5f, () => reset);
+		Assert.Equal(new[] { 0, 1 }, new[] { User.myInfo.clearRound, EFC.resetCount });
+		Assert.Equal(2001, User.myInfo.stage.currentEFCStageData.stageID);
 	}
 }
