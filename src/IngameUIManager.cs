@@ -14,6 +14,7 @@ public class IngameUIManager : MonoBehaviour
 	public IngameScreenEffect screenEffect;
 	public PauseScreen pauseScreen;
 	public EFCTime efcTime;		// EFC: 라운드와 경과 시간
+	public PVPTimer pvpTimer;	// 대전: 남은 시간 (다 되면 점령 수로 승부)
 
 	private BaseCampObject m_playerBaseCamp;
 	private HeroObject m_hero;
@@ -63,6 +64,8 @@ public class IngameUIManager : MonoBehaviour
 	public void InitPVPMap(PVPRespawnController playerAI, PVPRespawnController enemyAI)
 	{
 		m_playerAI = playerAI;
+		pvpTimer.gameObject.SetActive(true);
+		pvpTimer.Init();
 	}
 
 	public void ResetUI()

@@ -154,4 +154,60 @@ public class ResultsTests
 		Assert.Equal(new[] { 0, 1 }, new[] { User.myInfo.clearRound, EFC.resetCount });
 		Assert.Equal(2001, User.myInfo.stage.currentEFCStageData.stageID);
 	}
+
+	[Fact]
+	public void J17_PVPMatchWithATeamOfTheSlotsPlaysToTheTimeLimitAndUpdatesTheClass()
+	{
+		GameServer server = LogInWithDeck(3001);
+		server.user["pvpInfo"]["pvpPoint"] = 450;
+		bool ok = false;
+		User.myInfo.UpdateDetailInfo(LobbyUIManager.LobbyState.PVP, done => ok = done, true);
+		Engine.Run(5f, () => ok);
+		Assert.False(PVP.isCalc);
+		Assert.Contains(2, PVP.ranking.Keys);
+		ok = false;
+		PVP.GetEnemyUser(done => ok = done);
+		Engine.Run(5f, () => ok);
+		PVP.SelectEnemy(PVP.enemyUsers[2]);
+		Assert.Equal(2, PVP.selectEnemy.pvpSlot.Slots.Count);
+
+		// team 2: the two units at 0 s and 10 s, sent to the server and kept on the device
+		PVPSlot slot = User.myInfo.pvpSlot;
+		slot.SelectTeam(1);
+		slot.UpdateSlot(User.myInfo.hasUnits[11], 0f);
+		slot.UpdateSlot(User.myInfo.hasUnits[12], 10f);
+		Assert.True(slot.LocalDataValidCheck() && slot.LocalDataCostCheck());
+		ok = false;
+		slot.ChangeSlots(slot.currentEquipSlot, (status, data) => ok = data.GetBoolean("success"));
+		Engine.Run(5f, () => ok);
+		slot.SaveData();
+		Assert.Equal("0,11,0|0,12,10", PlayerPrefs.GetString("User_1_PvP_1_Team"));
+		Assert.Equal(1, PlayerPrefs.GetInt("User_1_Select_PvP_Team"));
+		Assert.Equal(2, User.myInfo.pvpSlot.Slots.Count);
+		Assert.True(User.myInfo.pvpSlot.CostCheck());
+
+		// harmless: no PVP ticket, no match
+		server.wealth["pvpTicket"] = 0;
+		JSONObject answer = null;
+		User.PVPStart(2, (status, data) => answer = data);
+		Engine.Run(5f, () => answer != null);
+		Assert.Equal(GameServer.StatusPVPTicket, answer.GetInt("status"));
+		Assert.Equal("PVPチケットが足りません。", LangPack.Get("ErrorMessage" + answer.GetInt("status")));
+
+		server.wealth["pvpTicket"] = 5;
+		answer = null;
+		User.PVPStart(2, (status, data) => answer = data);
+		Engine.Run(5f, () => answer != null);
+		Assert.True(answer.GetBoolean("success"));
+		Assert.Equal(4, (int)server.wealth["pvpTicket"]);	// the client learns it from the end (PVPStart asks no wealth)
+		Play(true);
+		Time.timeScale = 10f;		// fast forward to the time limit
+		Engine.Run(300f, () => StageManager.Instance.isEnd);
+		Assert.True(ObjectManager.Instance.playerBaseCamp.activeTimer >= 180f);		// PVPTimer ran out: decided by towers
+		Assert.Equal(StageManager.StageResult.Draw, StageManager.Instance.result);		// none captured on either side
+		Engine.Run(60f, () => ResultScreen.instance.resultScorePanel.isCalcComplete);
+		Assert.Equal(new[] { 450, 0, 0, 4 }, new[] { User.myInfo.pvpInfo.pvpPoint, User.myInfo.pvpInfo.winCount, User.myInfo.pvpInfo.loseCount, User.myInfo.wealth.pvpTicket });
+		Assert.Equal(User.ClassForPVP.Yellow, User.myInfo.pvpInfo.classForPVP);		// 450 points reach the class of 400
+		Assert.Equal(1, (int)server.user["userRecord"]["total"]["pvpPlayCount"]);
+	}
 }
