@@ -210,4 +210,41 @@ public class ResultsTests
 		Assert.Equal(User.ClassForPVP.Yellow, User.myInfo.pvpInfo.classForPVP);		// 450 points reach the class of 400
 		Assert.Equal(1, (int)server.user["userRecord"]["total"]["pvpPlayCount"]);
 	}
+
+	[Fact]
+	public void J18_PVPShopProductsOnceADayBoughtWithPVPPoints()
+	{
+		GameServer server = LogInWithDeck(1);
+		server.wealth["pvpShopPoint"] = 1000;
+		bool ok = false;
+		PVP.GetPVPShopProduct(done => ok = done);
+		Engine.Run(5f, () => ok);
+		Assert.Equal(new[] { 1, 2 }, PVP.shopProducts.ConvertAll(p => p.id).ToArray());
+		// the same day: the list kept, no request; the next day: fetched again
+		server.data["pvpProducts"].AsArray().RemoveAt(0);
+		ok = false;
+		PVP.GetPVPShopProduct(done => ok = done);
+		Assert.True(ok);
+		Assert.Equal(2, PVP.shopProducts.Count);
+		PVP.shopProductUpdated = PVP.shopProductUpdated.AddDays(-1);
+		ok = false;
+		PVP.GetPVPShopProduct(done => ok = done);
+		Engine.Run(5f, () => ok);
+		Assert.Equal(new[] { 2 }, PVP.shopProducts.ConvertAll(p => p.id).ToArray());
+
+		JSONObject answer = null;
+		Wealth.BuyPVPProduct(2, (status, data) => answer = data);
+		Engine.Run(5f, () => answer != null);
+		Assert.True(answer.GetBoolean("success"));
+		Assert.Equal(500, User.myInfo.wealth.pvpShopPoint);
+		Assert.Contains(User.myInfo.hasUnits.Values, u => u.unitID == 41);
+		Assert.Equal(1, User.myInfo.PurchaseCount(2));
+
+		// harmless: the unit package once only; nothing is taken
+		answer = null;
+		Wealth.BuyPVPProduct(2, (status, data) => answer = data);
+		Engine.Run(5f, () => answer != null);
+		Assert.Equal(GameServer.StatusPurchaseLimit, answer.GetInt("status"));
+		Assert.Equal(500, (int)server.wealth["pvpShopPoint"]);
+	}
 }
