@@ -247,4 +247,52 @@ public class ResultsTests
 		Assert.Equal(GameServer.StatusPurchaseLimit, answer.GetInt("status"));
 		Assert.Equal(500, (int)server.wealth["pvpShopPoint"]);
 	}
+
+	// A clear with every tower captured and the NPC rescued: three stars, the NPC unit gained once, the items used gone,
+	// the next stage open; the slot machine re-spun from the result gives another owned prize.
+	[Fact]
+	public void StageEndScoresStarsGivesTheRescuedUnitOnceAndTheSlotRespins()
+	{
+		GameServer server = LogInWithDeck(3, clearStageId: 2);
+		server.user["hasItems"] = JsonNode.Parse("[{\"id\":5,\"itemId\":2,\"hasCount\":2}]");
+		JSONObject answer = null;
+		User.GameEnd(true, 2, new[] { 2 }, true, 60000, (status, data) => answer = data);
+		Engine.Run(5f, () => answer != null);
+		Assert.Equal(3, answer.GetInt("gainUnitId"));
+		Assert.Equal(new[] { 3, 3, 1 }, new[] { User.myInfo.stage.clearStageId, User.myInfo.stage.GetScore(3), (int)server.user["hasItems"][0]["hasCount"] });
+		Assert.Equal(new[] { 3 }, User.myInfo.stage.gmSuccessStageIds.ToArray());
+		int units = User.myInfo.hasUnits.Count;
+		answer = null;
+		User.GameEnd(true, 0, new int[0], true, 60000, (status, data) => answer = data);
+		Engine.Run(5f, () => answer != null);
+		Assert.Null(answer.Get("gainUnitId"));
+		Assert.Equal(3, User.myInfo.stage.GetScore(3));		// the best kept
+
+		SlotMachinePanel slot = new GameObject("SlotMachinePanel").AddComponent<SlotMachinePanel>();
+		slot.OnClickRetry();
+		Engine.Run(10f, () => slot.slotInfos.Length > 0 && !slot.isSpin);
+		Assert.Equal(new[] { 100003, 605001 }, System.Array.ConvertAll(slot.slotInfos, i => i.slotId));
+		Assert.Equal(units + (slot.targetSlot == 0 ? 1 : 0), User.myInfo.hasUnits.Count);	// a unit prize taken (a hero goes to hasHeros)
+	}
+
+	// A team's cost in each period of pvpTime may not pass pvpCost (10/15/20 in 30/60/90 s); one unit at least.
+	[Fact]
+	public void PVPTeamCostIsCheckedPerPeriod()
+	{
+		TestEnv.Reset();
+		AssetManager.LoadTable();
+		System.Text.StringBuilder units = new System.Text.StringBuilder();
+		for (int i = 1; i <= 11; i++)
+			units.Append(i == 1 ? "" : ",").Append("{\"id\":" + i + ",\"unitId\":1}");
+		User.UpdateMyInfo(new JSONObject("{\"user\":{\"id\":1,\"hasUnits\":[" + units + "]}}"));
+		PVPSlot slot = User.myInfo.pvpSlot;
+		Assert.False(slot.LocalDataValidCheck());
+		for (int i = 1; i <= 10; i++)
+			slot.UpdateSlot(User.myInfo.hasUnits[i], 0f);
+		Assert.True(slot.LocalDataValidCheck() && slot.LocalDataCostCheck());		// 10 within the first 30 s
+		slot.UpdateSlot(User.myInfo.hasUnits[11], 29f);
+		Assert.False(slot.LocalDataCostCheck());
+		slot.UpdateSlot(User.myInfo.hasUnits[11], 30f);		// the next period's cost
+		Assert.True(slot.LocalDataCostCheck());
+	}
 }
