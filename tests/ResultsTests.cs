@@ -1,7 +1,9 @@
+extern alias StandIn;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
+using GameServer = StandIn::GameServer;
 
 public class ResultsTests
 {
