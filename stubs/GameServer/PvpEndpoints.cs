@@ -26,7 +26,7 @@ public partial class GameServer
 	private JsonObject PVPStart(JsonObject query)
 	{
 		if (Find("userInfo", (int)query["enemyId"]) == null)
-			return Fail(StatusNoStage, "No such enemy.");
+			return Fail(StatusNotFound, "No such enemy.");
 		if ((int)wealth["pvpTicket"] < 1)
 			return Fail(StatusPVPTicket, "No PVP ticket.");
 		AddWealth("pvpTicket", -1);
@@ -84,7 +84,7 @@ public partial class GameServer
 			string list = slotType == 0 ? "hasUnits" : slotType == 1 ? "hasItems" : "hasSummons";
 			JsonNode owned = user[list].AsArray().FirstOrDefault(o => (int)o["id"] == (int)slot["slot"]);
 			if (owned == null)
-				return Fail(StatusNoStage, "Not the player's.");
+				return Fail(StatusNotFound, "Not the player's.");
 			slotInfos.Add(new JsonObject { ["id"] = slotInfos.Count + 1, ["appearTime"] = slot["appearTime"].DeepClone(), ["slotType"] = slotType, ["slot"] = owned.DeepClone() });
 		}
 		JsonObject pvpSlot = user["pvpSlot"] as JsonObject;
@@ -100,7 +100,7 @@ public partial class GameServer
 		int productId = (int)query["pvpProductId"];
 		JsonNode product = data["pvpProducts"].AsArray().FirstOrDefault(p => (int)p["id"] == productId);
 		if (product == null)
-			return Fail(StatusNoStage, "No such product.");
+			return Fail(StatusNotFound, "No such product.");
 		string[] wealthNames = { "star", "freeGold", "freeStone", "friendPoint", "pvpShopPoint", "pvpTicket" };
 		int[] shortStatus = { 5, 2, 3, 4, StatusInvalid, StatusPVPTicket };
 		int priceType = (int)product["priceType"];

@@ -8,9 +8,6 @@ using System.Text.Json.Nodes;
 
 public partial class GameServer
 {
-	public const int StatusInvalid = 1;
-	public const int StatusNoStage = 6;
-
 	public const int SlotUnit = 100000;
 	public const int SlotHero = 600000;
 
@@ -65,7 +62,7 @@ public partial class GameServer
 		int stageId = (int)query["stageId"];
 		Dictionary<string, string> stage = StageRow(stageId);
 		if (stage == null)
-			return Fail(StatusNoStage, "No such stage.");
+			return Fail(StatusNotFound, "No such stage.");
 		bool success = (bool)query["success"];
 		int captureCount = query["captureCount"] == null ? 0 : (int)query["captureCount"];
 
@@ -157,7 +154,7 @@ public partial class GameServer
 	{
 		Dictionary<string, string> stage = StageRow((int)query["stageId"]);
 		if (stage == null)
-			return Fail(StatusNoStage, "No such stage.");
+			return Fail(StatusNotFound, "No such stage.");
 		JsonObject answer = new JsonObject();
 		DrawSlot(stage, answer);
 		return Ok(query, answer);
