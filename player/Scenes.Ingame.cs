@@ -9,15 +9,30 @@ public static partial class Scenes
 		{
 			Engine.RegisterScene(name, () => {
 				new GameObject("StageManager").AddComponent<StageManager>();
-				new GameObject("ObjectManager").AddComponent<ObjectManager>();
+				ObjectManager objectManager = new GameObject("ObjectManager").AddComponent<ObjectManager>();
+				// the units and heroes ObjectManager follows are found at run time: none in the scene
+				foreach (UnitObject unit in new UnitObject[] { objectManager.m_firstPlayerUnit, objectManager.m_firstEnemyUnit, objectManager.playerHero, objectManager.emenyHero })
+					Object.DestroyImmediate(unit.gameObject);
+				objectManager.m_firstPlayerUnit = objectManager.m_firstEnemyUnit = objectManager.playerHero = objectManager.emenyHero = null;
+				objectManager.bulletGuideLines.Add(new ObjectManager.BulletGuidLineInfo(0, "straight", new AnimationCurve()));
 				new GameObject("MapManager").AddComponent<MapManager>();
 				new GameObject("EffectObjectPool").AddComponent<EffectObjectPool>();
 				new GameObject("CameraManObject").AddComponent<CameraManObject>();
-				new GameObject("IngameUIManager").AddComponent<IngameUIManager>();
+				IngameUIManager ui = new GameObject("IngameUIManager").AddComponent<IngameUIManager>();
+				ui.screenEffect.spineAnimationObject = SpineObject(ui.screenEffect.transform, "spineAnimationObject");
 				new GameObject("TimeScaleButton").AddComponent<TimeScaleButton>();
 				WireResultScreen(new GameObject("ResultScreen").AddComponent<ResultScreen>());
 				new GameObject("ResultButtons").AddComponent<ResultButtons>();
 			});
 		}
+	}
+
+	// A Spine object as prefabs have it: the SpineAnimationManager beside its SkeletonAnimation.
+	public static SpineAnimationManager SpineObject(Transform parent, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent;
+		go.AddComponent<Spine.Unity.SkeletonAnimation>();
+		return go.AddComponent<SpineAnimationManager>();
 	}
 }

@@ -13,12 +13,13 @@ public class IngameUIManager : MonoBehaviour
 	public UICamera uiCamera;
 	public IngameScreenEffect screenEffect;
 	public PauseScreen pauseScreen;
+	public TowerMissionUI towerMissionUI;
+	public UILabel heroHPLabel;
 	public EFCTime efcTime;		// EFC: 라운드와 경과 시간
 	public PVPTimer pvpTimer;	// 대전: 남은 시간 (다 되면 점령 수로 승부)
 
 	private BaseCampObject m_playerBaseCamp;
 	private HeroObject m_hero;
-	private int m_towerCaptureCount = 0;
 	private bool m_isFriendCalled = false;
 	private bool m_isSummoned = false;
 	private PVPRespawnController m_playerAI;
@@ -26,11 +27,6 @@ public class IngameUIManager : MonoBehaviour
 	// 결과 (SetResultData)
 	private long m_clearTime = 0;
 	private bool m_gmSuccess = false;
-
-	public int towerCaptureCount
-	{
-		get { return m_towerCaptureCount; }
-	}
 
 	void Awake()
 	{
@@ -50,6 +46,7 @@ public class IngameUIManager : MonoBehaviour
 	public void InitUI(BaseCampObject playerBaseCamp)
 	{
 		m_playerBaseCamp = playerBaseCamp;
+		towerMissionUI.SetMaxTowerCount(Stage.selectStageData.towerCnt);
 		ResetUI();
 
 		bool isEFC = Stage.selectStageData.stageType == StageData.StageType.EFC;
@@ -70,7 +67,7 @@ public class IngameUIManager : MonoBehaviour
 
 	public void ResetUI()
 	{
-		m_towerCaptureCount = 0;
+		towerMissionUI.SetTowerCaptureCount(0);
 		m_isFriendCalled = false;
 		m_isSummoned = false;
 		StageManager.Instance.useItemId.Clear();
@@ -82,10 +79,18 @@ public class IngameUIManager : MonoBehaviour
 		}
 	}
 
-	// 영웅 체력 표시는 영웅 자신의 게이지(UnitHPGauge)가 한다. 여기서는 조종할 영웅을 잡아 둔다.
+	// 조종하는 영웅의 체력 표시
 	public void SetHeroHPUI(HeroObject hero)
 	{
 		m_hero = hero;
+	}
+
+	void Update()
+	{
+		if (m_hero != null)
+		{
+			heroHPLabel.text = string.Format("{0}/{1}", Mathf.Max(m_hero.objectData.currentHitPoint, 0), m_hero.objectData.currentMaxHitPoint);
+		}
 	}
 
 	/// <summary>
@@ -173,6 +178,14 @@ public class IngameUIManager : MonoBehaviour
 		return true;
 	}
 
+	/// <summary>
+	/// 기지 포격 버튼: 모인 포탄이 있으면 가장 앞의 적을 쏜다.
+	/// </summary>
+	public bool OnClickCannon()
+	{
+		return _IsPlaying() && m_playerBaseCamp.Fire();
+	}
+
 	bool _IsPlaying()
 	{
 		return m_playerAI == null && m_playerBaseCamp != null && m_playerBaseCamp.isLive && StageManager.Instance.currentState == StageManager.StageState.Play && !StageManager.Instance.isEnd;
@@ -180,7 +193,7 @@ public class IngameUIManager : MonoBehaviour
 
 	public void SetTowerCaptureCount(int count)
 	{
-		m_towerCaptureCount = count;
+		towerMissionUI.SetTowerCaptureCount(count);
 	}
 
 	/// <summary>

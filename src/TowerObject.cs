@@ -4,6 +4,10 @@ using UnityEngine;
 public class TowerObject : TObject
 {
     public UnitObject rider { get; private set; }
+
+    // 얼음/독 타워의 상태이상: 3초 동안 50% 느리게, 불태우기
+    private EKSkillDataWrapper.AttributeWrapper m_slow = new EKSkillDataWrapper.AttributeWrapper(new EKSkillData.Attribute("debuff_Slow", 100, 50, 3, EKApplyType.None), 0, 0f);
+    private EKSkillDataWrapper.AttributeWrapper m_burn = new EKSkillDataWrapper.AttributeWrapper(new EKSkillData.Attribute("debuff_Burn", 100, 10, 3, EKApplyType.None), 0, 0f);
     public TargetArea targetArea { get; private set; }
     public MissilePort missilePort { get; private set; }
 
@@ -32,7 +36,7 @@ public class TowerObject : TObject
         return towerObject;
     }
 
-    // TODO [battle] 프리팹 경로는 원본을 모른다 (미사일 포트의 "Tower/missile/missile" 에 맞춤)
+    // 모델: 미사일 포트("Tower/missile/missile")와 같은 자리의 "Tower/tower/tower", 타겟 영역, 미사일 포트
     void LoadModel()
     {
         SetSkeletonModel(ResourcesManager.LoadAsset<GameObject>(AssetManager.AssetBundleType.Prefab_Tower, "Tower/tower/tower"));
@@ -50,6 +54,11 @@ public class TowerObject : TObject
             targetAreaObject.transform.localPosition = Vector3.zero;
             targetAreaObject.transform.localScale = Vector3.one;
             targetArea = targetAreaObject.GetComponent<TargetArea>();
+            // 프리팹에서처럼 애니메이션 관리자는 각 스켈레톤 옆에 있다
+            targetArea.targetSkeletonTransform = targetArea.targetSkeleton.transform;
+            targetArea.targetObjectAnimation = targetArea.targetSkeleton.gameObject.AddComponent<SpineAnimationManager>();
+            targetArea.hitAnimation = targetArea.hitSkeleton.gameObject.AddComponent<SpineAnimationManager>();
+            targetArea.spikeAnimation = targetArea.spikeSkeleton.gameObject.AddComponent<SpineAnimationManager>();
             targetArea.SetTower(this);
         }
 
@@ -189,8 +198,18 @@ public class TowerObject : TObject
             if (target == null || !target.isLive)
                 continue;
 
-            // TODO [battle] Slow(얼음)/Fire(독) 타워의 추가 효과
             target.OnDamage(attackVal);
+
+            // 얼음 타워는 느리게, 독 타워는 불태운다 (이펙트는 CState_Tower_Attack 이 보인다)
+            switch (rider.unitItem.GetAttackType())
+            {
+                case Lorneren.AttackType.Slow:
+                    target.ApplyStatus("tower_slow", m_slow);
+                    break;
+                case Lorneren.AttackType.Fire:
+                    target.ApplyStatus("tower_burn", m_burn);
+                    break;
+            }
         }
     }
 }
