@@ -8,7 +8,7 @@ using GameServer = StandIn::GameServer;
 public class ResultsTests
 {
 	// The stand-in's player with a deck (units 1 and 2), logged in with the game's tables, a stage selected.
-	static GameServer LogInWithDeck(int stageId, int exp = 0, int clearStageId = 0)
+	static GameServer LogInWithDeck(int stageId, int exp = 0, int clearStageId = 0, System.Action<GameServer> setUp = null)
 	{
 		TestEnv.Reset();
 		GameServer server = TestServer.Start();
@@ -18,6 +18,8 @@ public class ResultsTests
 		server.user["userStage"]["clearStageId"] = clearStageId;
 		server.user["hasUnits"] = JsonNode.Parse("[{\"id\":11,\"unitId\":1,\"level\":1},{\"id\":12,\"unitId\":2,\"level\":1}]");
 		server.user["unitSlot"] = JsonNode.Parse("{\"id\":1,\"slotNumber\":5,\"slots\":[{\"orderNumber\":0,\"hasUnit\":{\"id\":11,\"unitId\":1,\"level\":1}},{\"orderNumber\":1,\"hasUnit\":{\"id\":12,\"unitId\":2,\"level\":1}}]}");
+		if (setUp != null)
+			setUp(server);
 		server.user["userAchievements"] = JsonNode.Parse("[{\"id\":1,\"type\":\"Star\",\"grade\":0,\"currentValue\":0}]");
 		TestServer.LogIn();
 		bool detail = false;
@@ -160,8 +162,11 @@ public class ResultsTests
 	[Fact]
 	public void J17_PVPMatchWithATeamOfTheSlotsPlaysToTheTimeLimitAndUpdatesTheClass()
 	{
-		GameServer server = LogInWithDeck(3001);
-		server.user["pvpInfo"]["pvpPoint"] = 450;
+		GameServer server = LogInWithDeck(3001, setUp: s => {
+			s.user["pvpInfo"]["pvpPoint"] = 450;
+			s.user.Remove("heroSlot");		// no hero on either side: the same two units each
+			s.user["hasHeros"] = new JsonArray();
+		});
 		bool ok = false;
 		User.myInfo.UpdateDetailInfo(LobbyUIManager.LobbyState.PVP, done => ok = done, true);
 		Engine.Run(5f, () => ok);
@@ -204,6 +209,8 @@ public class ResultsTests
 		Assert.Equal(4, (int)server.wealth["pvpTicket"]);	// the client learns it from the end (PVPStart asks no wealth)
 		Play(true);
 		Time.timeScale = 10f;		// fast forward to the time limit
+		Engine.Run(1.2f);
+		Assert.Equal(new[] { 2, 2 }, new[] { ObjectManager.Instance.activePlayerUnitList.Count, ObjectManager.Instance.activeEnemyUnitList.Count });	// both decks out by 10 s
 		Engine.Run(300f, () => StageManager.Instance.isEnd);
 		Assert.True(ObjectManager.Instance.playerBaseCamp.activeTimer >= 180f);		// PVPTimer ran out: decided by towers
 		Assert.Equal(StageManager.StageResult.Draw, StageManager.Instance.result);		// none captured on either side
