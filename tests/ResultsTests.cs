@@ -37,25 +37,8 @@ public class ResultsTests
 			SceneManager.LoadPVPScene();
 		else
 			SceneManager.LoadIngameScene();
-		Engine.Run(10f, () => ObjectManager.Instance != null && ObjectManager.Instance.enemyBaseCamp != null);
-		WireSpines();
-		Engine.Run(30f, () => StageManager.Instance.currentState == StageManager.StageState.Play);
-		WireSpines();
+		Engine.Run(30f, () => StageManager.Instance != null && StageManager.Instance.currentState == StageManager.StageState.Play);
 		Assert.Equal(StageManager.StageState.Play, StageManager.Instance.currentState);
-	}
-
-	// Spine objects as their prefabs have them: the scene's blank SpineAnimationManagers (screen effect, towers' target
-	// areas) have no SkeletonAnimation beside them (to be wired by the battle's scene)
-	static void WireSpines()
-	{
-		foreach (SpineAnimationManager spine in Object.FindObjectsOfType<SpineAnimationManager>())
-		{
-			if (spine.skeletonAnimation == null)
-			{
-				spine.gameObject.AddComponent<Spine.Unity.SkeletonAnimation>();
-				spine.SendMessage("Awake");
-			}
-		}
 	}
 
 	[Fact]

@@ -250,7 +250,6 @@ namespace UnityEngine
 							if (ft.IsAbstract || ft.ContainsGenericParameters || chain.Contains(ft) || chain.Count >= 4)
 								continue;
 							GameObject child = new GameObject(f.Name, c.m_gameObject.m_isAsset);
-							child.m_placeholder = true;	// a part of the scene or prefab: it has the components asked for beside it
 							child.m_transform.SetParent(c.m_gameObject.m_transform, false);
 							if (ft == typeof(GameObject))
 								f.SetValue(c, child);
