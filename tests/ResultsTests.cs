@@ -5,8 +5,15 @@ using UnityEngine;
 using Xunit;
 using GameServer = StandIn::GameServer;
 
-public class ResultsTests
+public class ResultsTests : System.IDisposable
 {
+	// the next test (of any area) finds no player of this one and the normal speed
+	public void Dispose()
+	{
+		typeof(User).GetProperty("myInfo").SetValue(null, null);
+		Time.timeScale = 1f;
+	}
+
 	// The stand-in's player with a deck (units 1 and 2), logged in with the game's tables, a stage selected.
 	static GameServer LogInWithDeck(int stageId, int exp = 0, int clearStageId = 0, System.Action<GameServer> setUp = null)
 	{
@@ -154,7 +161,7 @@ public class ResultsTests
 		User.myInfo.UpdateDetailInfo(LobbyUIManager.LobbyState.PVP, done => ok = done, true);
 		Engine.Run(5f, () => ok);
 		Assert.False(PVP.isCalc);
-		Assert.Contains(2, PVP.ranking.Keys);
+		Assert.Contains(User.myInfo.id, PVP.ranking.Keys);
 		ok = false;
 		PVP.GetEnemyUser(done => ok = done);
 		Engine.Run(5f, () => ok);
@@ -177,19 +184,19 @@ public class ResultsTests
 		Assert.True(User.myInfo.pvpSlot.CostCheck());
 
 		// harmless: no PVP ticket, no match
-		server.wealth["pvpTicket"] = 0;
+		server.user["wealth"]["pvpTicket"] = 0;
 		JSONObject answer = null;
 		User.PVPStart(2, (status, data) => answer = data);
 		Engine.Run(5f, () => answer != null);
 		Assert.Equal(GameServer.StatusPVPTicket, answer.GetInt("status"));
 		Assert.Equal("PVPチケットが足りません。", LangPack.Get("ErrorMessage" + answer.GetInt("status")));
 
-		server.wealth["pvpTicket"] = 5;
+		server.user["wealth"]["pvpTicket"] = 5;
 		answer = null;
 		User.PVPStart(2, (status, data) => answer = data);
 		Engine.Run(5f, () => answer != null);
 		Assert.True(answer.GetBoolean("success"));
-		Assert.Equal(4, (int)server.wealth["pvpTicket"]);	// the client learns it from the end (PVPStart asks no wealth)
+		Assert.Equal(4, (int)server.user["wealth"]["pvpTicket"]);	// the client learns it from the end (PVPStart asks no wealth)
 		Play(true);
 		Time.timeScale = 10f;		// fast forward to the time limit
 		Engine.Run(1.2f);
@@ -207,7 +214,7 @@ public class ResultsTests
 	public void J18_PVPShopProductsOnceADayBoughtWithPVPPoints()
 	{
 		GameServer server = LogInWithDeck(1);
-		server.wealth["pvpShopPoint"] = 1000;
+		server.user["wealth"]["pvpShopPoint"] = 1000;
 		bool ok = false;
 		PVP.GetPVPShopProduct(done => ok = done);
 		Engine.Run(5f, () => ok);
@@ -236,8 +243,8 @@ public class ResultsTests
 		answer = null;
 		Wealth.BuyPVPProduct(2, (status, data) => answer = data);
 		Engine.Run(5f, () => answer != null);
-		Assert.Equal(GameServer.StatusPurchaseLimit, answer.GetInt("status"));
-		Assert.Equal(500, (int)server.wealth["pvpShopPoint"]);
+		Assert.Equal(GameServer.StatusLimit, answer.GetInt("status"));
+		Assert.Equal(500, (int)server.user["wealth"]["pvpShopPoint"]);
 	}
 
 	// A clear with every tower captured and the NPC rescued: three stars, the NPC unit gained once, the items used gone,

@@ -8,7 +8,6 @@ using System.Text.Json.Nodes;
 
 public partial class GameServer
 {
-	public const int StatusPurchaseLimit = 10;
 	public const int StatusPVPTicket = 12;
 
 	// the other stored players with a PVP deck
@@ -64,7 +63,7 @@ public partial class GameServer
 	// the best class (1 is the top) whose points are reached and whose rank, if it asks one, too
 	private static int PVPClass(int point, int rank)
 	{
-		foreach (Dictionary<string, string> row in ReadTable("pvpClassSheet").Values.OrderBy(r => Cell(r, "rank")))
+		foreach (Dictionary<string, string> row in Table("pvpClassSheet").OrderBy(r => Cell(r, "rank")))
 		{
 			int needRank = Cell(row, "needRank");
 			if (point >= Cell(row, "needPoint") && (needRank == 0 || (rank > 0 && rank <= needRank)))
@@ -92,8 +91,8 @@ public partial class GameServer
 		return Ok(query);
 	}
 
-	// a product of the stored "pvpProducts", paid in its price type (4 = PVP shop points); a wealth (type 1-5) or a
-	// package "unit/id", "hero/id"
+	// a product of the stored "pvpProducts", paid in its price type (4 = PVP shop points); a wealth (type 0-5) or a
+	// package "unit/id", "hero/id", "rune/id"
 	[Endpoint("/pvpProduct/buy")]
 	private JsonObject PVPProductBuy(JsonObject query)
 	{
@@ -101,31 +100,27 @@ public partial class GameServer
 		JsonNode product = data["pvpProducts"].AsArray().FirstOrDefault(p => (int)p["id"] == productId);
 		if (product == null)
 			return Fail(StatusNotFound, "No such product.");
-		string[] wealthNames = { "star", "freeGold", "freeStone", "friendPoint", "pvpShopPoint", "pvpTicket" };
-		int[] shortStatus = { 5, 2, 3, 4, StatusInvalid, StatusPVPTicket };
 		int priceType = (int)product["priceType"];
 		int price = (int)(double)product["price"];
-		if ((int)wealth[wealthNames[priceType]] < price)
-			return Fail(shortStatus[priceType], "Not enough " + wealthNames[priceType] + ".");
-
 		JsonArray history = user["purchaseHistory"].AsArray();
 		JsonNode bought = history.FirstOrDefault(h => (int)h["id"] == productId);
 		int quantity = (int)product["quantity"];
 		if (quantity > 0 && bought != null && (int)bought["buyCount"] >= quantity)
-			return Fail(StatusPurchaseLimit, "Bought as often as it may be.");
+			return Fail(StatusLimit, "Bought as often as it may be.");
 
-		AddWealth(wealthNames[priceType], -price);
+		JsonObject failed = Pay(priceType, price);
+		if (failed != null)
+			return failed;
 		int type = (int)product["type"];
-		if (type >= 0 && type < wealthNames.Length)
-		{
-			AddWealth(wealthNames[type], (int)product["takePrice"]);
-			if (type == 1)
-				Count("obtainGold", (int)product["takePrice"]);
-		}
+		string[] wealthTakes = { "star", "gold", "stone", "friendPoint" };
+		if (type >= 0 && type < wealthTakes.Length)
+			Give(wealthTakes[type], 0, (int)product["takePrice"]);
+		else if (type == 4 || type == 5)
+			AddWealth(type == 4 ? "pvpShopPoint" : "pvpTicket", (int)product["takePrice"]);
 		else
 		{
 			string[] package = Text(product.AsObject(), "data").Split('/');
-			GrantUnit(package[0] == "hero" ? "hasHeros" : "hasUnits", int.Parse(package[1]));
+			Give(package[0], int.Parse(package[1]), 1);
 		}
 		if (bought == null)
 			history.Add(new JsonObject { ["id"] = productId, ["buyCount"] = 1 });

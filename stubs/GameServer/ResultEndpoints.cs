@@ -2,7 +2,6 @@
 // the stage's rewards from the game's own stages table, the result slot machine drawn from the stage's reward units.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -11,37 +10,10 @@ public partial class GameServer
 	public const int SlotUnit = 100000;
 	public const int SlotHero = 600000;
 
-	private static Dictionary<int, Dictionary<string, string>> s_stages;
-
-	// a row of the game's stages table (Resources/stages.txt beside the program), by column name; null if none
+	// a row of the game's stages table, or null
 	public static Dictionary<string, string> StageRow(int stageId)
 	{
-		if (s_stages == null)
-			s_stages = ReadTable("stages");
-		Dictionary<string, string> row;
-		return s_stages.TryGetValue(stageId, out row) ? row : null;
-	}
-
-	public static Dictionary<int, Dictionary<string, string>> ReadTable(string name)
-	{
-		string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Resources", name + ".txt"));
-		string[] columns = lines[0].Split('\t');
-		Dictionary<int, Dictionary<string, string>> rows = new Dictionary<int, Dictionary<string, string>>();
-		foreach (string line in lines.Skip(1).Where(l => l.Trim() != ""))
-		{
-			string[] cells = line.Split('\t');
-			Dictionary<string, string> row = new Dictionary<string, string>();
-			for (int i = 0; i < columns.Length; i++)
-				row[columns[i]] = i < cells.Length ? cells[i] : "";
-			rows[int.Parse(cells[0])] = row;
-		}
-		return rows;
-	}
-
-	private static int Cell(Dictionary<string, string> row, string column)
-	{
-		int value;
-		return int.TryParse(row[column], out value) ? value : 0;
+		return Row("stages", "id", stageId);
 	}
 
 	[Endpoint("/stage/end")]
@@ -124,7 +96,7 @@ public partial class GameServer
 		if (gmSuccess && npcUnit > 0 && !rescued.Any(id => (int)id == stageId))
 		{
 			rescued.Add(stageId);
-			GrantUnit("hasUnits", npcUnit);
+			AddUnit(npcUnit);
 			answer["gainUnitId"] = npcUnit;
 		}
 	}
@@ -138,7 +110,7 @@ public partial class GameServer
 		int target = Random.Shared.Next(rewards.Length);
 		answer["slots"] = new JsonArray(rewards.Select(id => (JsonNode)((IsHero(id) ? SlotHero : SlotUnit) + id)).ToArray());
 		answer["targetSlot"] = target;
-		JsonObject prize = GrantUnit(IsHero(rewards[target]) ? "hasHeros" : "hasUnits", rewards[target]);
+		JsonObject prize = IsHero(rewards[target]) ? AddHero(rewards[target]) : AddUnit(rewards[target]);
 		if (!IsHero(rewards[target]))
 			answer["takeUnit"] = prize.DeepClone();	// the unit won (the end's entities name hasHeros, not hasUnits)
 	}
@@ -173,24 +145,9 @@ public partial class GameServer
 
 	#region the stored player
 
-	public JsonObject wealth
-	{
-		get { return user["wealth"].AsObject(); }
-	}
-
 	public void AddWealth(string name, int value)
 	{
 		wealth[name] = (int)wealth[name] + value;
-	}
-
-	// the record's count in every period
-	public void Count(string name, int value)
-	{
-		foreach (KeyValuePair<string, JsonNode> period in user["userRecord"].AsObject())
-		{
-			JsonObject counts = period.Value.AsObject();
-			counts[name] = (counts[name] == null ? 0 : (int)counts[name]) + value;
-		}
 	}
 
 	// exp for the next level: the seed's "levelExp" (index = level - 1; the last one for the levels after)
@@ -207,22 +164,6 @@ public partial class GameServer
 		}
 		user["level"] = level;
 		user["exp"] = total;
-	}
-
-	// a new unit (hasUnits) or hero (hasHeros) of that id at level 1, and collected
-	public JsonObject GrantUnit(string list, int unitId)
-	{
-		JsonArray owned = user[list].AsArray();
-		int id = owned.Count == 0 ? 1 : owned.Max(u => (int)u["id"]) + 1;
-		JsonObject unit = new JsonObject { ["id"] = id, ["unitId"] = unitId, ["level"] = 1, ["reinforcement"] = 0, ["exp"] = 0, ["dateCreated"] = Now() };
-		owned.Add(unit);
-		if (list == "hasUnits")
-		{
-			JsonArray collects = user["unitCollects"].AsArray();
-			if (!collects.Any(c => (int)c == unitId))
-				collects.Add(unitId);
-		}
-		return unit;
 	}
 
 	private void UseItem(int itemId)

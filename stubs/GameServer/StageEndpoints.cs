@@ -12,30 +12,6 @@ public partial class GameServer
 	public const int StatusNoStar = 5;		// ErrorMessage5 (stamina)
 	public const int StageStar = 1;
 
-	[Endpoint("/slot/change")]
-	private JsonObject SlotChange(JsonObject query)
-	{
-		JsonObject unitSlot = user["unitSlot"].AsObject();
-		JsonArray slots = unitSlot["slots"] as JsonArray ?? new JsonArray();
-		foreach (JsonNode change in query["slots"].AsArray())
-		{
-			int orderNumber = (int)change["orderNumber"];
-			for (int i = slots.Count - 1; i >= 0; i--)
-			{
-				if ((int)slots[i]["orderNumber"] == orderNumber)
-					slots.RemoveAt(i);
-			}
-			if (change["hasUnitId"] == null)
-				continue;
-			JsonNode hasUnit = FindById(user["hasUnits"].AsArray(), (int)change["hasUnitId"]);
-			if (hasUnit == null)
-				return Fail(StatusNotFound, "The unit is not owned.");
-			slots.Add(new JsonObject { ["orderNumber"] = orderNumber, ["hasUnit"] = hasUnit.DeepClone() });
-		}
-		unitSlot["slots"] = slots;
-		return Ok(query);
-	}
-
 	[Endpoint("/stage/start")]
 	private JsonObject StageStart(JsonObject query)
 	{
