@@ -36,14 +36,14 @@ public class ResultsTests : System.IDisposable
 		return server;
 	}
 
-	// The stage's scene loaded as the lobby's start does, played until the stage manager runs.
+	// The stage started (User.GameStart, then its scene) as the lobby's start does, played until the stage manager runs.
 	static void Play(bool pvp = false)
 	{
 		SceneManager.CreateSceneManager();
 		if (pvp)
 			SceneManager.LoadPVPScene();
 		else
-			SceneManager.LoadIngameScene();
+			User.GameStart((status, data) => SceneManager.LoadIngameScene());
 		Engine.Run(30f, () => StageManager.Instance != null && StageManager.Instance.currentState == StageManager.StageState.Play);
 		Assert.Equal(StageManager.StageState.Play, StageManager.Instance.currentState);
 	}
@@ -247,18 +247,16 @@ public class ResultsTests : System.IDisposable
 		Assert.Equal(500, (int)server.user["wealth"]["pvpShopPoint"]);
 	}
 
-	// A clear with every tower captured and the NPC rescued: three stars, the NPC unit gained once, the items used gone,
-	// the next stage open; the slot machine re-spun from the result gives another owned prize.
+	// A clear with every tower captured and the NPC rescued: three stars, the NPC unit gained once, the next stage open; the slot machine re-spun from the result gives another owned prize.
 	[Fact]
 	public void StageEndScoresStarsGivesTheRescuedUnitOnceAndTheSlotRespins()
 	{
 		GameServer server = LogInWithDeck(3, clearStageId: 2);
-		server.user["hasItems"] = JsonNode.Parse("[{\"id\":5,\"itemId\":2,\"hasCount\":2}]");
 		JSONObject answer = null;
 		User.GameEnd(true, 2, new[] { 2 }, true, 60000, (status, data) => answer = data);
 		Engine.Run(5f, () => answer != null);
 		Assert.Equal(3, answer.GetInt("gainUnitId"));
-		Assert.Equal(new[] { 3, 3, 1 }, new[] { User.myInfo.stage.clearStageId, User.myInfo.stage.GetScore(3), (int)server.user["hasItems"][0]["hasCount"] });
+		Assert.Equal(new[] { 3, 3 }, new[] { User.myInfo.stage.clearStageId, User.myInfo.stage.GetScore(3) });
 		Assert.Equal(new[] { 3 }, User.myInfo.stage.gmSuccessStageIds.ToArray());
 		int units = User.myInfo.hasUnits.Count;
 		answer = null;

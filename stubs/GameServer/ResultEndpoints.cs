@@ -28,7 +28,8 @@ public partial class GameServer
 		return EndStage(query, true);
 	}
 
-	// the round (EFC) or stage played: rewards and the slot machine on a win, the record either way, used items gone
+	// the round (EFC) or stage played: rewards and the slot machine on a win, the record either way (the items were
+	// taken at the start)
 	private JsonObject EndStage(JsonObject query, bool isEFC)
 	{
 		int stageId = (int)query["stageId"];
@@ -37,13 +38,6 @@ public partial class GameServer
 			return Fail(StatusNotFound, "No such stage.");
 		bool success = (bool)query["success"];
 		int captureCount = query["captureCount"] == null ? 0 : (int)query["captureCount"];
-
-		JsonArray usedItems = query["usedItems"] as JsonArray;
-		if (usedItems != null)
-		{
-			foreach (JsonNode itemId in usedItems)
-				UseItem((int)itemId);
-		}
 
 		Count(isEFC ? "efcPlayCount" : "playCount", 1);
 		Count(isEFC ? (success ? "efcWinCount" : "efcLoseCount") : (success ? "winCount" : "loseCount"), 1);
@@ -164,17 +158,6 @@ public partial class GameServer
 		}
 		user["level"] = level;
 		user["exp"] = total;
-	}
-
-	private void UseItem(int itemId)
-	{
-		JsonArray items = user["hasItems"].AsArray();
-		JsonNode item = items.FirstOrDefault(i => (int)i["itemId"] == itemId);
-		if (item == null)
-			return;
-		item["hasCount"] = (int)item["hasCount"] - 1;
-		if ((int)item["hasCount"] <= 0)
-			items.Remove(item);
 	}
 
 	#endregion
