@@ -40,11 +40,13 @@ public class ResultsTests : System.IDisposable
 	static void Play(bool pvp = false)
 	{
 		SceneManager.CreateSceneManager();
+		StageManager before = StageManager.Instance;		// the stage of a scene gone (this test's or an earlier one's)
 		if (pvp)
 			SceneManager.LoadPVPScene();
 		else
 			User.GameStart((status, data) => SceneManager.LoadIngameScene());
-		Engine.Run(30f, () => StageManager.Instance != null && StageManager.Instance.currentState == StageManager.StageState.Play);
+		Engine.Run(30f, () => StageManager.Instance != before && StageManager.Instance.currentState == StageManager.StageState.Play);
+		Assert.NotSame(before, StageManager.Instance);
 		Assert.Equal(StageManager.StageState.Play, StageManager.Instance.currentState);
 	}
 
