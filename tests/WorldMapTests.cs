@@ -42,25 +42,22 @@ public class WorldMapTests
 		Assert.Equal(new object[] { "DEBUG", "test msg" }, NE.Hsp.HspNativeBridge.Reports[1]);
 	}
 
-	// J03: linking the guest account: Google has no Play Games sign-in here, the HSP service refuses Facebook;
+	// J03: linking the guest account: Google has no Play Games sign-in here, Facebook's sign-in is cancelled;
 	// the user type stays guest. The popup that chooses which save to keep runs its OK action.
 	[Fact]
 	public void AccountLinkingIsRefusedAndTheSelectPopupChooses()
 	{
 		TestEnv.Reset();
-		UnityEngine.SceneManagement.SceneManager.LoadScene(Scenes.First);
-		Engine.Frame();
-		HSPManager manager = SA_Singleton<HSPManager>.Instance;
-		Engine.Frame();
-		Assert.NotNull(HSPCore.GetInstance());
+		HSPManager manager = TestServer.HspLogIn();
+		Assert.Equal(HSPCore.HSPLoginType.GUEST, PlayerPrefsManager.GetUserType());
 
 		MappingResult google = new MappingResult(), facebook = new MappingResult();
 		manager.RequestMappingToAccount(HSPCore.HSPMappingType.GOOGLE, false, google);
 		manager.RequestMappingToAccount(HSPCore.HSPMappingType.FACEBOOK, false, facebook);
 		Engine.Run(0.5f, () => facebook.result != null);
 		Assert.Equal(1, google.result.GetCode());
-		Assert.False(facebook.result.IsSuccess());
-		Assert.NotEqual(HSPCore.HSPLoginType.FACEBOOK, PlayerPrefsManager.GetUserType());
+		Assert.Equal(HSPResult.HSPResultCode.HSP_RESULT_CODE_USER_CANCELED, facebook.result.GetCode());
+		Assert.Equal(HSPCore.HSPLoginType.GUEST, PlayerPrefsManager.GetUserType());
 
 		bool kept = false;
 		EarthKeeperPopupUI.ShowAccountSelectPopup("guest", "3", "linked", "12", () => kept = true, null, null);
@@ -90,10 +87,13 @@ public class WorldMapTests
 		Apply("{\"user\":{\"id\":1,\"userStage\":{\"clearStageId\":2,\"stageScores\":[3,1]}}}");
 		LobbyUIManager.SetLobbyState(LobbyUIManager.LobbyState.Map);
 		UnityEngine.SceneManagement.SceneManager.LoadScene("Lobby");
-		Engine.Run(10f, () => WorldMapScript.Instance != null && MainUI.userClearStage == 2);
-
+		Engine.Run(10f, () => WorldMapScript.Instance != null);
+		Engine.Frame();
 		WorldMapScript map = WorldMapScript.Instance;
 		StageObject[] stages = { null, map.FindStage(1), map.FindStage(2), map.FindStage(3), map.FindStage(4) };
+		Assert.True(stages[3].lockObject.activeSelf);	// opened by the move after the loading screen
+		Assert.False(map.FindStage(31).gameObject.activeSelf);
+		Engine.Run(10f, () => MainUI.userClearStage == 2);
 		Assert.False(stages[3].lockObject.activeSelf);
 		Assert.True(stages[4].lockObject.activeSelf);
 		Assert.True(stages[3].currentMark.activeSelf);
@@ -105,7 +105,7 @@ public class WorldMapTests
 		Assert.Equal(new[] { false, true }, new[] { map.transform.Find("Cloud30").gameObject.activeSelf, map.transform.Find("Cloud31").gameObject.activeSelf });
 		Assert.Equal(3, map.GetComponentsInChildren<CloudObject>().Length);
 
-		WorldMapFriendsTable friends = map.friendTables[4];
+		WorldMapFriendsTable friends = stages[4].GetComponentInChildren<WorldMapFriendsTable>();
 		friends.TouchEnd();
 		Assert.Equal(7, Object.FindObjectOfType<FriendListPopup>().friendList[0].id);
 
