@@ -21,7 +21,8 @@ public static partial class Scenes
 				IngameUIManager ui = new GameObject("IngameUIManager").AddComponent<IngameUIManager>();
 				ui.screenEffect.spineAnimationObject = SpineObject(ui.screenEffect.transform, "spineAnimationObject");
 				new GameObject("TimeScaleButton").AddComponent<TimeScaleButton>();
-				new GameObject("ResultScreen").AddComponent<ResultScreen>();
+				WireResultScreen(new GameObject("ResultScreen").AddComponent<ResultScreen>());
+				new GameObject("ResultButtons").AddComponent<ResultButtons>();
 			});
 		}
 	}

@@ -15,6 +15,8 @@ public class IngameUIManager : MonoBehaviour
 	public PauseScreen pauseScreen;
 	public TowerMissionUI towerMissionUI;
 	public UILabel heroHPLabel;
+	public EFCTime efcTime;		// EFC: 라운드와 경과 시간
+	public PVPTimer pvpTimer;	// 대전: 남은 시간 (다 되면 점령 수로 승부)
 
 	private BaseCampObject m_playerBaseCamp;
 	private HeroObject m_hero;
@@ -46,12 +48,21 @@ public class IngameUIManager : MonoBehaviour
 		m_playerBaseCamp = playerBaseCamp;
 		towerMissionUI.SetMaxTowerCount(Stage.selectStageData.towerCnt);
 		ResetUI();
+
+		bool isEFC = Stage.selectStageData.stageType == StageData.StageType.EFC;
+		efcTime.gameObject.SetActive(isEFC);
+		if (isEFC)
+		{
+			efcTime.Init(Stage.selectStageData.stageNumber);
+		}
 	}
 
 	// 대전: 양쪽 모두 AI(PVPRespawnController)가 정해진 순서로 소환하므로 버튼은 쓰지 않는다.
 	public void InitPVPMap(PVPRespawnController playerAI, PVPRespawnController enemyAI)
 	{
 		m_playerAI = playerAI;
+		pvpTimer.gameObject.SetActive(true);
+		pvpTimer.Init();
 	}
 
 	public void ResetUI()
@@ -255,9 +266,15 @@ public class IngameUIManager : MonoBehaviour
 		if (status != HttpManager.HttpStatus.Ok || !data.GetBoolean("success"))
 			return;
 
+		ResultScreen.instance.CalcResult(SlotMachinePanel.TakeResult(data), data.GetInt("targetSlot", -2), data.GetInt("gainUnitId", -1));
+	}
+
+	// 결과 화면은 서버 결과를 반영하기 전에 띄운다 (이전 레벨/별에서 카운트업). 로딩 화면(문)이 닫혔다 열리는 동안 집계를 기다린다.
+	void _OpenResultScreen()
+	{
+		SceneManager.Instance.loadingScreen.CloseScreen();
 		ResultScreen.instance.SetUI();
 		ResultScreen.instance.ShowUI();
-		ResultScreen.instance.CalcResult(null, 0);
 	}
 
 	void OnUIMessage(UIMessageID messageID)
@@ -286,9 +303,11 @@ public class IngameUIManager : MonoBehaviour
 			SceneManager.LoadLobbySceneToWorldMap();
 			break;
 		case UIMessageID.SendResult:
+			_OpenResultScreen();
 			User.GameEnd(StageManager.Instance.isWin, StageManager.Instance.captureCount, StageManager.Instance.useItemId.ToArray(), m_gmSuccess, m_clearTime, _ShowResult);
 			break;
 		case UIMessageID.SendPVPResult:
+			_OpenResultScreen();
 			User.PVPEnd(StageManager.Instance.result, PVP.selectEnemy.id, StageManager.Instance.captureCount, _ShowResult);
 			break;
 		}
