@@ -2765,6 +2765,7 @@ public class User
 		} else {
 			fields.Add(Util.CreateEntityReq("userRecord",	-1,			new object[] {"guildWarPlayCount"}, null));	
 		}
+		entites.Add(Util.CreateEntityReq("user", -1, fields.ToArray(), null));
 
 		query.Add("entities", entites);
 

@@ -198,7 +198,7 @@ public class ResultsTests : System.IDisposable
 		User.PVPStart(2, (status, data) => answer = data);
 		Engine.Run(5f, () => answer != null);
 		Assert.True(answer.GetBoolean("success"));
-		Assert.Equal(4, (int)server.user["wealth"]["pvpTicket"]);	// the client learns it from the end (PVPStart asks no wealth)
+		Assert.Equal(4, User.myInfo.wealth.pvpTicket);
 		Play(true);
 		Time.timeScale = 10f;		// fast forward to the time limit
 		Engine.Run(1.2f);
