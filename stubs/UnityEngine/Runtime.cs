@@ -247,7 +247,7 @@ namespace UnityEngine
 					{
 						if (IsWirable(ft))
 						{
-							if (ft.IsAbstract || ft.ContainsGenericParameters || chain.Contains(ft) || chain.Count >= 4)
+							if (ft.IsAbstract || ft.ContainsGenericParameters || chain.Contains(ft) || chain.Count >= 6)
 								continue;
 							GameObject child = new GameObject(f.Name, c.m_gameObject.m_isAsset);
 							child.m_transform.SetParent(c.m_gameObject.m_transform, false);
