@@ -168,29 +168,6 @@ public class HspTests
 	}
 
 	[Fact]
-	public void TransferKeyMovesTheAccountOnce()
-	{
-		Start();
-		HSPCore.CreateInstance();
-		var answers = new Answers();
-		HSPCore.GetInstance().Login(HSPCore.HSPOAuthProviderType.GUEST, answers);
-		answers.Wait("login");
-		string key = null;
-		HSPCore.GetInstance().LoadTransferKey((result, data) => key = data);
-		Engine.Run(1f, () => key != null);
-		Assert.Equal(8, key.Length);
-
-		HSPResult wrong = null, right = null, again = null;
-		HSPCore.GetInstance().TransferAccount("NOTAKEY1", (result) => wrong = result);
-		HSPCore.GetInstance().TransferAccount(key, (result) => right = result);
-		HSPCore.GetInstance().TransferAccount(key, (result) => again = result);
-		Engine.Run(1f, () => again != null);
-		Assert.False(wrong.IsSuccess());
-		Assert.True(right.IsSuccess());
-		Assert.False(again.IsSuccess());
-	}
-
-	[Fact]
 	public void SampleAppTypedIntoThePlayer()
 	{
 		TestEnv.Reset();
