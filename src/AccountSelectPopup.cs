@@ -1,7 +1,7 @@
 using UnityEngine;
 using System;
 
-// アカウント連携時に残すデータ (今のデータ / 連携先のデータ) を選ぶポップアップ
+// 계정 연동 시 남길 데이터 (지금 데이터 / 연동 대상 데이터) 를 고르는 팝업
 public class AccountSelectPopup : EarthKeeperPopupUI
 {
 	public UILabel prevUserNameLabel;

@@ -2,12 +2,12 @@ using System;
 using System.Security.Cryptography;
 using System.Text;
 
-// AES (CBC, PKCS7) で暗号化 / 復号する。
-// 鍵と IV は種類ごとの合言葉から決まる (毎回同じ):
-//   key = SHA-256(合言葉)            (32 バイト, AES-256)
-//   iv  = MD5("iv:" + 合言葉)         (16 バイト)
-// Simple はデータテーブルのキャッシュ ({temporaryCachePath}/Assets/{name}: base64 の暗号文)、
-// Default はサーバーとの通信に使う。
+// AES (CBC, PKCS7) 로 암호화 / 복호화한다.
+// 키와 IV 는 종류별 암호 문구로 정해진다 (매번 같음):
+//   key = SHA-256(암호 문구)            (32 바이트, AES-256)
+//   iv  = MD5("iv:" + 암호 문구)         (16 바이트)
+// Simple 은 데이터 테이블 캐시 ({temporaryCachePath}/Assets/{name}: base64 암호문),
+// Default 는 서버 통신에 쓴다.
 public static class Aes
 {
 	public enum Type
@@ -50,7 +50,7 @@ public static class Aes
 		return true;
 	}
 
-	// 鍵が合わない・壊れたデータの時は false (output は null)
+	// 키가 안 맞거나 깨진 데이터일 때는 false (output 은 null)
 	public static bool Decrypt(byte[] input, Type type, out byte[] output)
 	{
 		output = null;

@@ -1,11 +1,11 @@
 using UnityEngine;
 
-// AlignTools で並べる項目
+// AlignTools 로 정렬하는 항목
 public class AlignItem : MonoBehaviour
 {
 	public AlignTools alignTools;
 
-	// 0 以下ならこのオブジェクトの UIWidget の幅を使う
+	// 0 이하면 이 오브젝트의 UIWidget 너비를 쓴다
 	public float width = 0f;
 
 	private Transform m_cachedTransform;

@@ -1,10 +1,10 @@
 using UnityEngine;
 using System;
 
-// 出席報酬のポップアップ
+// 출석 보상 팝업
 public class AttendancePopup : EarthKeeperPopupUI
 {
-	public AttendanceItem[] attendanceItems;	// 一日目から順
+	public AttendanceItem[] attendanceItems;	// 1일째부터 순서대로
 
 	public int attendanceCount { get; private set; }
 
@@ -14,7 +14,7 @@ public class AttendancePopup : EarthKeeperPopupUI
 
 		this.attendanceCount = attendanceCount;
 
-		// 出席した日まで受け取り済み
+		// 출석한 날까지 수령 완료
 		for(int i = 0; i < attendanceItems.Length; i++)
 		{
 			attendanceItems[i].Show(i < attendanceCount, null);

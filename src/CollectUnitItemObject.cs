@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// コレクション・星報酬で表示するユニットのアイコン
+// 컬렉션·별 보상에 표시하는 유닛 아이콘
 public class CollectUnitItemObject : inventoryItemObjectBase
 {
 	public UILabel nameLabel;
@@ -10,7 +10,7 @@ public class CollectUnitItemObject : inventoryItemObjectBase
 	{
 		if(inventoryScrollWindow == null)
 		{
-			// スクロール画面なしで使う (選択・ドラッグなし)
+			// 스크롤 화면 없이 쓴다 (선택·드래그 없음)
 			m_inventoryScrollWindow = null;
 			m_inventoryItem = inventoryItem;
 			_ApplyData();

@@ -1,8 +1,8 @@
 using System;
 
-// サーバーの設定。BASE_URL は環境変数 GAME_SERVER_URL (既定 http://127.0.0.1:5080)。
-// URL_* = BASE_URL + 名前から作ったパス: URL_<GROUP>_<ACTION> → /<group>/<action> (2 語目以降は camelCase、
-// 名前の綴りの誤り LOOUT / REINFOCE はパスでは logout / reinforce)。
+// 서버 설정. BASE_URL 은 환경 변수 GAME_SERVER_URL (기본값 http://127.0.0.1:5080).
+// URL_* = BASE_URL + 이름으로 만든 경로: URL_<GROUP>_<ACTION> → /<group>/<action> (두 번째 단어부터는 camelCase,
+// 이름의 철자 오류 LOOUT / REINFOCE 는 경로에서는 logout / reinforce).
 public static class Config
 {
 	public static readonly string BASE_URL = ReadBaseUrl();

@@ -1,4 +1,4 @@
-// クレジット表示のポップアップ
+// 크레딧 표시 팝업
 public class CreditPopup : EarthKeeperPopupUI
 {
 }

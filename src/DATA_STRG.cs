@@ -1,4 +1,4 @@
-// CSecureVar のストレージ 1 区画 (配列で確保してすぐ中身を入れるので struct)
+// CSecureVar 저장소 1칸 (배열로 잡고 바로 내용을 넣으므로 struct)
 public struct DATA_STRG
 {
 	public byte[] acStorage;

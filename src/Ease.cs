@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// イージング (t = 0..1)
+// 이징 (t = 0..1)
 public static class Ease
 {
 	public static float sineIn(float t)

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// イージング (t = 0..1)。前半は加速、後半は減速。
+// 이징 (t = 0..1). 앞 절반은 가속, 뒤 절반은 감속.
 public static class Easing
 {
 	public static float EaseInOut(float linearStep, EasingType type)

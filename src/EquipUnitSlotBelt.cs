@@ -1,11 +1,11 @@
 using UnityEngine;
 
-// 結果画面: 出撃したユニットの列 (経験値の加算演出)
+// 결과 화면: 출격한 유닛 줄 (경험치 가산 연출)
 public class EquipUnitSlotBelt : MonoBehaviour
 {
-	public UnitInfoUI[] unitInfos;		// 出撃スロットのユニット
-	public UILabel[] levelLabels;		// そのレベル
-	public float calcTime = 1.0f;		// 加算演出の長さ
+	public UnitInfoUI[] unitInfos;		// 출격 슬롯의 유닛
+	public UILabel[] levelLabels;		// 그 레벨
+	public float calcTime = 1.0f;		// 가산 연출 길이
 
 	private bool m_isCalc = false;
 	public bool isCalc { get { return m_isCalc; } }
@@ -15,7 +15,7 @@ public class EquipUnitSlotBelt : MonoBehaviour
 
 	private float m_calcTimer = 0f;
 
-	// インゲームの結果画面として表示する
+	// 인게임 결과 화면으로 표시한다
 	public void ShowIngameUI()
 	{
 		gameObject.SetActive(true);
@@ -32,7 +32,7 @@ public class EquipUnitSlotBelt : MonoBehaviour
 		SetLevels();
 	}
 
-	// 出撃したユニットのレベル (結果の反映後に数え終えたら新しいレベル)
+	// 출격한 유닛의 레벨 (결과 반영 후 다 세고 나면 새 레벨)
 	private void SetLevels()
 	{
 		Unit[] units = User.myInfo.equipSlot.unitSlots;

@@ -1,13 +1,13 @@
 using UnityEngine;
 
-// フレンドの情報ポップアップ
+// 친구 정보 팝업
 public class FriendInfoPopup : EarthKeeperPopupUI
 {
 	public UILabel nameLabel;
 	public UILabel levelLabel;
 	public FBPhoto photo;
-	public UnitInfoUI[] slotUnits;		// 出撃スロットのユニット
-	public UnitInfoUI heroUnit;			// 装備中の英雄
+	public UnitInfoUI[] slotUnits;		// 출격 슬롯의 유닛
+	public UnitInfoUI heroUnit;			// 장착 중인 영웅
 
 	protected User.FriendInfo m_friendInfo;
 	public User.FriendInfo friendInfo { get { return m_friendInfo; } }
@@ -19,7 +19,7 @@ public class FriendInfoPopup : EarthKeeperPopupUI
 		m_friendInfo = param as User.FriendInfo;
 		Refresh();
 
-		// 出撃スロットと英雄はサーバーから取ってから表示する
+		// 출격 슬롯과 영웅은 서버에서 받아온 뒤 표시한다
 		if(m_friendInfo != null)
 		{
 			m_friendInfo.UpdateDetailInfo((bool success) => {

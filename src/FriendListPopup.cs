@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-// ワールドマップの同じステージにいるフレンドの一覧ポップアップ
+// 월드맵의 같은 스테이지에 있는 친구 목록 팝업
 public class FriendListPopup : EarthKeeperPopupUI
 {
 	public FriendGrid friendGrid;

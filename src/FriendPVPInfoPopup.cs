@@ -1,14 +1,14 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-// フレンドの PVP 情報ポップアップ
+// 친구 PVP 정보 팝업
 public class FriendPVPInfoPopup : EarthKeeperPopupUI
 {
 	public UILabel nameLabel;
 	public UILabel levelLabel;
 	public UILabel pvpPointLabel;
 	public UILabel pvpRankLabel;
-	public UnitInfoUI[] slotUnits;		// PVP スロットのユニット (登場時間順)
+	public UnitInfoUI[] slotUnits;		// PVP 슬롯의 유닛 (등장 시간 순)
 
 	protected User.FriendInfo m_friendInfo;
 	public User.FriendInfo friendInfo { get { return m_friendInfo; } }
@@ -20,7 +20,7 @@ public class FriendPVPInfoPopup : EarthKeeperPopupUI
 		m_friendInfo = param as User.FriendInfo;
 		Refresh();
 
-		// PVP スロットはサーバーから取ってから表示する
+		// PVP 슬롯은 서버에서 받아온 뒤 표시한다
 		if(m_friendInfo != null)
 		{
 			m_friendInfo.UpdateDetailInfo((bool success) => {

@@ -1,4 +1,4 @@
-// フレンドポイント (友情) の説明ポップアップ
+// 친구 포인트 (우정) 설명 팝업
 public class FriendShipInfoPopup : EarthKeeperPopupUI
 {
 }

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// 英雄一覧の一個のセル
+// 영웅 목록의 셀 하나
 public class HeroListItem : inventoryItemObjectBase
 {
 	public UILabel nameLabel;

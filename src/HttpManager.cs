@@ -7,12 +7,12 @@ using System.Threading;
 using System.Threading.Tasks;
 using UnityEngine;
 
-// サーバーとの HTTP 通信。POST は別スレッドで送り、応答はメインスレッド (Update) でコールバックに渡す。
-// ここのフレームは実時間で進まないので、Update は送信中の応答が届くまで待つ (応答は送った次のフレームで渡る)。
-// セッションの Cookie は PlayerPrefsManager に保存して次のリクエストに付ける。
-// 暗号化する時は本文を Aes で暗号化した base64 で送り、種類をヘッダー X-Aes-Type に書く (応答も同じ形で返る)。
-// 成功した応答は、サーバー時刻 (serverTime) を Timef に合わせ、エンティティを User / EFC / PVP に反映してからコールバックに渡す。
-// ログイン中にセッションが切れていれば (status 14) User.RetryAuth で認証し直して 1 度だけ送り直す。
+// 서버와의 HTTP 통신. POST 는 별도 스레드로 보내고, 응답은 메인 스레드 (Update) 에서 콜백에 넘긴다.
+// 여기 프레임은 실시간으로 진행되지 않으므로, Update 는 보내는 중인 응답이 올 때까지 기다린다 (응답은 보낸 다음 프레임에 넘어감).
+// 세션 Cookie 는 PlayerPrefsManager 에 저장해서 다음 요청에 붙인다.
+// 암호화할 때는 본문을 Aes 로 암호화한 base64 로 보내고, 종류를 헤더 X-Aes-Type 에 쓴다 (응답도 같은 형태로 옴).
+// 성공한 응답은 서버 시각 (serverTime) 을 Timef 에 맞추고, 엔티티를 User / EFC / PVP 에 반영한 뒤 콜백에 넘긴다.
+// 로그인 중에 세션이 끊겼으면 (status 14) User.RetryAuth 로 다시 인증하고 1번만 다시 보낸다.
 public class HttpManager : MonoBehaviour
 {
 	public enum HttpStatus
@@ -58,8 +58,8 @@ public class HttpManager : MonoBehaviour
 		}
 	}
 
-	// body (JSON テキスト) を url に POST する。callback はメインスレッドで呼ばれる:
-	// 2xx で応答が JSON なら (Ok, 応答)、それ以外の HTTP 応答は (BadRequest, 応答の JSON か null)、通信できない時は (BadRequest, null)
+	// body (JSON 텍스트) 를 url 에 POST 한다. callback 은 메인 스레드에서 불린다:
+	// 2xx 이고 응답이 JSON 이면 (Ok, 응답), 그 밖의 HTTP 응답은 (BadRequest, 응답 JSON 또는 null), 통신이 안 될 때는 (BadRequest, null)
 	public void Post(string url, string body, Aes.Type? type, Action<HttpStatus, JSONObject> callback)
 	{
 		Post(url, body, type, callback, false);
@@ -129,7 +129,7 @@ public class HttpManager : MonoBehaviour
 
 	private void Update()
 	{
-		// このフレームの前に送ったものだけ (コールバックの中で送ったものは次のフレーム)
+		// 이 프레임 전에 보낸 것만 (콜백 안에서 보낸 것은 다음 프레임)
 		for (int count = m_pending; count > 0; count--)
 		{
 			if (!m_arrived.Wait(s_client.Timeout + TimeSpan.FromSeconds(5)))
@@ -174,7 +174,7 @@ public class HttpManager : MonoBehaviour
 		}
 	}
 
-	// 認証し直せたら同じリクエストを送り直す。できなければ最初の応答をそのまま渡す。
+	// 다시 인증되면 같은 요청을 다시 보낸다. 안 되면 처음 응답을 그대로 넘긴다.
 	private void RetryAuth(Response response, JSONObject data)
 	{
 		User.RetryAuth((status, result) =>

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-// URL の画像を読み込んでレンダラーに貼る (読み込んだテクスチャは URL ごとに使い回す)
+// URL 의 이미지를 읽어서 렌더러에 붙인다 (읽은 텍스처는 URL 별로 재사용)
 public class ImageLoader : MonoBehaviour
 {
 	private static ImageLoader s_instance = null;
@@ -22,7 +22,7 @@ public class ImageLoader : MonoBehaviour
 		}
 	}
 
-	// delay: 読み込み開始までの待ち時間 (秒)
+	// delay: 읽기 시작까지 기다리는 시간 (초)
 	public static void DisplayImage(Renderer renderer, string url, float delay)
 	{
 		if(renderer == null || string.IsNullOrEmpty(url))

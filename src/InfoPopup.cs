@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// 文字だけのお知らせ/警告ポップアップ
+// 글자만 있는 알림/경고 팝업
 public class InfoPopup : MonoBehaviour
 {
 	private static InfoPopup m_instance = null;
@@ -9,7 +9,7 @@ public class InfoPopup : MonoBehaviour
 	public UILabel descLabel;
 	public GameObject warningIcon;
 
-	public float showTime = 2.0f;		// 警告はこの時間で自動的に閉じる
+	public float showTime = 2.0f;		// 경고는 이 시간이 지나면 자동으로 닫힌다
 
 	private bool m_autoHide = false;
 	private float m_timer = 0f;
@@ -61,7 +61,7 @@ public class InfoPopup : MonoBehaviour
 		p.gameObject.SetActive(true);
 	}
 
-	// flag: 呼び出し側はサーバーの応答エラーなどで true を渡す (同じ文言でも渡さない所があり、表示は変えない)
+	// flag: 호출하는 쪽은 서버 응답 에러 등에서 true 를 넘긴다 (같은 문구인데 안 넘기는 곳도 있어서, 표시는 바꾸지 않는다)
 	public static void ShowWarningPopup(string desc, bool flag = false)
 	{
 		Debug.LogWarning("InfoPopup: " + desc);

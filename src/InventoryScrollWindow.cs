@@ -1,8 +1,8 @@
 using UnityEngine;
 
-// インベントリのスクロール画面 (セルに選択表示とドラッグ対象を渡す)
+// 인벤토리 스크롤 화면 (셀에 선택 표시와 드래그 대상을 넘긴다)
 public class InventoryScrollWindow : MonoBehaviour
 {
-	public Spine.Unity.SkeletonAnimation selectObject;	// 選択中のセルに付ける選択演出
-	public GameObject dragObject;						// ドラッグ中に指に付いて動くオブジェクト
+	public Spine.Unity.SkeletonAnimation selectObject;	// 선택 중인 셀에 붙이는 선택 연출
+	public GameObject dragObject;						// 드래그 중에 손가락을 따라 움직이는 오브젝트
 }

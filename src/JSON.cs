@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-// サーバー API の呼び出し: query を JSON にして url に POST し、応答を callback に渡す。
+// 서버 API 호출: query 를 JSON 으로 만들어 url 에 POST 하고, 응답을 callback 에 넘긴다.
 public static class JSON
 {
 	public delegate void CallbackJSON(HttpManager.HttpStatus status, JSONObject data);
@@ -10,13 +10,13 @@ public static class JSON
 		send(url, query, callback, null, false);
 	}
 
-	// type: 本文の暗号化の種類 (応答も同じ種類で暗号化されて返る)。showLoading: 応答が届くまでローディングを表示する。
+	// type: 본문 암호화 종류 (응답도 같은 종류로 암호화되어 옴). showLoading: 응답이 올 때까지 로딩을 표시한다.
 	public static void post(string url, Dictionary<string, object> query, CallbackJSON callback, Aes.Type type, bool showLoading = false)
 	{
 		send(url, query, callback, type, showLoading);
 	}
 
-	// 応答が届くと HttpManager が応答のエンティティを User / EFC / PVP に反映してから callback を呼ぶ。
+	// 응답이 오면 HttpManager 가 응답의 엔티티를 User / EFC / PVP 에 반영한 뒤 callback 을 부른다.
 	private static void send(string url, Dictionary<string, object> query, CallbackJSON callback, Aes.Type? type, bool showLoading)
 	{
 		string body = JSONObject.ToJson(query != null ? query : new Dictionary<string, object>());

@@ -6,9 +6,9 @@ using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
 
-// JSON オブジェクト: サーバーの応答とデータテーブルの行を読む。
-// 値は null / string / long / double / bool / JSONObject / List<object> で持つ。
-// ゲッターは寛容: 数値の文字列は数値として、数値は文字列として読める。キーがない・null・読めない時は既定値。
+// JSON 오브젝트: 서버 응답과 데이터 테이블의 행을 읽는다.
+// 값은 null / string / long / double / bool / JSONObject / List<object> 로 가진다.
+// 게터는 관대함: 숫자 문자열은 숫자로, 숫자는 문자열로 읽을 수 있다. 키가 없거나 null 이거나 못 읽을 때는 기본값.
 public class JSONObject
 {
 	private Dictionary<string, object> m_fields = new Dictionary<string, object>();
@@ -17,7 +17,7 @@ public class JSONObject
 	{
 	}
 
-	// 空文字列は空のオブジェクト (DataTable はテーブルがない時に "" を渡す)
+	// 빈 문자열은 빈 오브젝트 (DataTable 은 테이블이 없을 때 "" 를 넘긴다)
 	public JSONObject(string text)
 	{
 		if (string.IsNullOrWhiteSpace(text))
@@ -89,7 +89,7 @@ public class JSONObject
 		return ScalarToString(value);
 	}
 
-	// true / false, 0 以外の数値, 文字列 "true" / "false" / 数値
+	// true / false, 0 이 아닌 숫자, 문자열 "true" / "false" / 숫자
 	public bool GetBoolean(string key, bool defaultValue = false)
 	{
 		object value = Get(key);
@@ -114,7 +114,7 @@ public class JSONObject
 		return Get(key) as JSONObject;
 	}
 
-	// 配列の中のオブジェクト (オブジェクトでない要素は飛ばす)。配列でない時は null。
+	// 배열 안의 오브젝트 (오브젝트가 아닌 요소는 건너뜀). 배열이 아니면 null.
 	public List<JSONObject> GetJSONList(string key)
 	{
 		List<object> list = Get(key) as List<object>;
@@ -159,7 +159,7 @@ public class JSONObject
 		return ToJson(this);
 	}
 
-	// 配列、または "1,2,3" / "1/2/3" の文字列、または数値ひとつ
+	// 배열, 또는 "1,2,3" / "1/2/3" 문자열, 또는 숫자 하나
 	private List<object> GetScalarList(string key)
 	{
 		object value = Get(key);
@@ -216,7 +216,7 @@ public class JSONObject
 		return Convert.ToString(value, CultureInfo.InvariantCulture);
 	}
 
-	// 辞書・リスト・配列・数値型を JSONObject の値の形に揃える
+	// 딕셔너리·리스트·배열·숫자형을 JSONObject 값의 형태로 맞춘다
 	private static object Normalize(object value)
 	{
 		if (value == null || value is string || value is bool || value is long || value is double || value is JSONObject)
@@ -250,7 +250,7 @@ public class JSONObject
 
 	#region 書き出し
 
-	// 値 (Dictionary / List / 配列 / JSONObject / スカラー) を JSON テキストにする。リクエストの本文にも使う。
+	// 값 (Dictionary / List / 배열 / JSONObject / 스칼라) 을 JSON 텍스트로 만든다. 요청 본문에도 쓴다.
 	internal static string ToJson(object value)
 	{
 		StringBuilder sb = new StringBuilder();
@@ -315,15 +315,15 @@ public class JSONObject
 
 	#region TSV
 
-	// タブ区切りのテキスト (1 行目 = 列名) を行オブジェクトの JSON 配列にする。
-	// セルの書式:
-	//   空          → その列のキーを書かない (Get は null、GetXxx(key, def) は def)
-	//   数値        → 数値 (JSON の数値の書式のものだけ。"007" などは文字列のまま)
-	//   true/false  → 真偽値 (大文字小文字は問わない)
-	//   "[1,2,3]" か "1,2,3" (カンマを含む) → 配列 (GetIntList / GetFloatList で読む)。要素の数値は数値。
-	//     説明文のカンマはデータでは "[.]" と書く約束 (読む側が "," に戻す) なので、カンマは配列だけに使われる。
-	//   それ以外    → 文字列 ("a/b/c" のスラッシュ区切りは文字列のまま、読む側が分ける)
-	// 行末の \r は取る。空行と、全セルが空の行は飛ばす。
+	// 탭 구분 텍스트 (1번째 줄 = 열 이름) 를 행 오브젝트의 JSON 배열로 만든다.
+	// 셀 서식:
+	//   빈칸        → 그 열의 키를 쓰지 않음 (Get 은 null, GetXxx(key, def) 는 def)
+	//   숫자        → 숫자 (JSON 숫자 서식인 것만. "007" 같은 건 문자열 그대로)
+	//   true/false  → 불리언 (대소문자 구분 없음)
+	//   "[1,2,3]" 또는 "1,2,3" (쉼표 포함) → 배열 (GetIntList / GetFloatList 로 읽음). 요소의 숫자는 숫자.
+	//     설명문의 쉼표는 데이터에서 "[.]" 로 쓰기로 약속 (읽는 쪽이 "," 로 되돌림) 했으므로, 쉼표는 배열에만 쓰인다.
+	//   그 외        → 문자열 ("a/b/c" 의 슬래시 구분은 문자열 그대로, 읽는 쪽이 나눈다)
+	// 줄 끝의 \r 은 뗀다. 빈 줄과 모든 셀이 빈 줄은 건너뛴다.
 	public static string TsvToJson(string tsv)
 	{
 		List<object> rows = new List<object>();
@@ -437,7 +437,7 @@ public class JSONObject
 
 	#region 読み込み
 
-	// System.Text.Json で読み、値を JSONObject の値の形 (long / double / string / bool / null / JSONObject / List<object>) にする
+	// System.Text.Json 으로 읽고, 값을 JSONObject 값의 형태 (long / double / string / bool / null / JSONObject / List<object>) 로 만든다
 	private static object ReadValue(JsonElement element)
 	{
 		switch (element.ValueKind)

@@ -1,12 +1,12 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-// スクロールリストの基底クラス
-// データ (ListDataBase) を一行ずつ ListObjectBase のセルに割り当てる。
-// セルは画面に入る行数 + 1 だけ作り、スクロール位置に合わせて使い回す。
+// 스크롤 리스트의 기본 클래스
+// 데이터 (ListDataBase) 를 한 줄씩 ListObjectBase 셀에 할당한다.
+// 셀은 화면에 들어가는 줄 수 + 1 개만 만들고, 스크롤 위치에 맞춰 재사용한다.
 public class ListGridBase : MonoBehaviour
 {
-	public GameObject itemPrefab;		// ListObjectBase を持つセルの Prefab
+	public GameObject itemPrefab;		// ListObjectBase 를 가진 셀 Prefab
 	public float cellHeight = 100f;
 
 	protected List<ListDataBase> m_datas = new List<ListDataBase>();
@@ -57,13 +57,13 @@ public class ListGridBase : MonoBehaviour
 		get { return m_items; }
 	}
 
-	// 現在一番上に表示している行
+	// 현재 맨 위에 표시 중인 줄
 	public int firstIndex
 	{
 		get { return Mathf.Max(0, m_firstIndex); }
 	}
 
-	// 一画面に入る行数
+	// 한 화면에 들어가는 줄 수
 	protected int visibleCount
 	{
 		get
@@ -76,7 +76,7 @@ public class ListGridBase : MonoBehaviour
 		}
 	}
 
-	// リストを設定し、index の行が一番上に来るように表示する
+	// 리스트를 설정하고, index 줄이 맨 위에 오도록 표시한다
 	public void setData(List<ListDataBase> datas, int index)
 	{
 		m_datas = datas != null ? new List<ListDataBase>(datas) : new List<ListDataBase>();
@@ -86,7 +86,7 @@ public class ListGridBase : MonoBehaviour
 		setAllItemImgLoad();
 	}
 
-	// スクロール位置を保ったままデータだけ差し替える (index >= 0 ならその行へ移動)
+	// 스크롤 위치는 그대로 두고 데이터만 바꾼다 (index >= 0 이면 그 줄로 이동)
 	public virtual void UpdateData(List<ListDataBase> inventoryList, int index = 0)
 	{
 		m_datas = inventoryList != null ? new List<ListDataBase>(inventoryList) : new List<ListDataBase>();
@@ -97,7 +97,7 @@ public class ListGridBase : MonoBehaviour
 		setAllItemImgLoad();
 	}
 
-	// index の行が一番上に来るようにパネルを移動する
+	// index 줄이 맨 위에 오도록 패널을 이동한다
 	public void SetSelectedIndex(int index, int offset, float strength)
 	{
 		int maxFirst = Mathf.Max(0, m_datas.Count - (visibleCount - 1));
@@ -109,7 +109,7 @@ public class ListGridBase : MonoBehaviour
 		UpdateItems(first);
 	}
 
-	// 表示中のセルを全部読み直す
+	// 표시 중인 셀을 전부 다시 읽는다
 	public void setAllItemImgLoad()
 	{
 		for(int i = 0; i < m_items.Count; i++)

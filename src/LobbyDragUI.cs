@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// インベントリのアイテムをドラッグするための UI
+// 인벤토리 아이템을 드래그하기 위한 UI
 public class LobbyDragUI : MonoBehaviour
 {
 	private GameObject m_dragTarget;
@@ -19,7 +19,7 @@ public class LobbyDragUI : MonoBehaviour
 		m_inventoryItem = inventoryItem;
 	}
 
-	// 押している間は dragTarget をこのアイテムの位置に出し、指に合わせて動かす (NGUI の OnPress / OnDrag)
+	// 누르고 있는 동안 dragTarget 을 이 아이템 위치에 띄우고, 손가락을 따라 움직인다 (NGUI 의 OnPress / OnDrag)
 	void OnPress(bool isPressed)
 	{
 		if(m_dragTarget == null)

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// ロビー画面の基底クラス (UI_Singleton<T> と同じ UI インターフェース、非シングルトン)
+// 로비 화면의 기본 클래스 (UI_Singleton<T> 와 같은 UI 인터페이스, 싱글톤 아님)
 public class LobbyUI : MonoBehaviour
 {
 	protected Transform m_cachedTransform;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-// ロビーシーンの UI 管理
+// 로비 씬 UI 관리
 public class LobbyUIManager : MonoBehaviour
 {
 	public enum LobbyState
@@ -31,7 +31,7 @@ public class LobbyUIManager : MonoBehaviour
 		get { return s_instance; }
 	}
 
-	// ロビーシーンに入った時の状態 (SceneManager がシーン読み込み前に設定する)
+	// 로비 씬에 들어왔을 때의 상태 (SceneManager 가 씬 로드 전에 설정한다)
 	private static LobbyState s_nextState = LobbyState.None;
 
 	public UICamera uiCamera;
@@ -45,7 +45,7 @@ public class LobbyUIManager : MonoBehaviour
 
 	private bool m_isStarted = false;
 
-	// 今の状態で表示している画面
+	// 지금 상태로 표시 중인 화면
 	private List<LobbyUI> m_shownUIs = new List<LobbyUI>();
 
 	void Awake()
@@ -81,7 +81,7 @@ public class LobbyUIManager : MonoBehaviour
 
 	private void ChangeState(LobbyState state)
 	{
-		// 状態なしで入った時はタイトルから
+		// 상태 없이 들어왔을 때는 타이틀부터
 		if(state == LobbyState.None)
 		{
 			state = LobbyState.Login;
@@ -104,7 +104,7 @@ public class LobbyUIManager : MonoBehaviour
 			}
 		}
 
-		// ワールドマップはロビーに重ねて読み込むシーン
+		// 월드맵은 로비 위에 겹쳐서 로드하는 씬
 		if(prevState == LobbyState.Map && state != LobbyState.Map)
 		{
 			SceneManager.UnloadWorldMap();
@@ -116,7 +116,7 @@ public class LobbyUIManager : MonoBehaviour
 			return;
 		}
 
-		// 画面ごとの情報をサーバーから更新してから表示する (更新が断られても手元の情報で表示する)
+		// 화면별 정보를 서버에서 갱신한 뒤 표시한다 (갱신이 거절돼도 가진 정보로 표시한다)
 		if(User.myInfo != null)
 		{
 			User.myInfo.UpdateDetailInfo(state, (bool success) => {
@@ -152,7 +152,7 @@ public class LobbyUIManager : MonoBehaviour
 		ShowScreens(GetScreens(state));
 	}
 
-	// 状態ごとの画面 (src にある画面だけ)
+	// 상태별 화면 (src 에 있는 화면만)
 	private List<LobbyUI> GetScreens(LobbyState state)
 	{
 		List<LobbyUI> screens = new List<LobbyUI>();
@@ -184,7 +184,7 @@ public class LobbyUIManager : MonoBehaviour
 		return screens;
 	}
 
-	// 新しい画面を表示し、それ以外の画面を隠す
+	// 새 화면을 표시하고, 나머지 화면은 숨긴다
 	private void ShowScreens(List<LobbyUI> screens)
 	{
 		for(int i = 0; i < m_shownUIs.Count; i++)
@@ -201,7 +201,7 @@ public class LobbyUIManager : MonoBehaviour
 		}
 	}
 
-	// ロビーのボタンから届くメッセージ (EFCButton)
+	// 로비 버튼에서 오는 메시지 (EFCButton)
 	private void OnUIMessage(UIMessageID messageID)
 	{
 		if(messageID == UIMessageID.ShowEFC)
@@ -210,7 +210,7 @@ public class LobbyUIManager : MonoBehaviour
 		}
 	}
 
-	// 表示中の画面とポップアップを最新の情報に更新する
+	// 표시 중인 화면과 팝업을 최신 정보로 갱신한다
 	public void Refresh()
 	{
 		RefreshChildren(transform);

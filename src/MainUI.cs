@@ -1,12 +1,12 @@
 using UnityEngine;
 
-// ロビーのメイン画面
+// 로비 메인 화면
 public class MainUI : LobbyUI
 {
-	// ログイン時のクリアステージ (ワールドマップの新規クリア演出の比較用)
+	// 로그인 때의 클리어 스테이지 (월드맵 신규 클리어 연출 비교용)
 	public static int userClearStage;
 
-	public EFCButton efcButton;		// EFC モードのボタン (クリアステージ 25 から解放)
+	public EFCButton efcButton;		// EFC 모드 버튼 (클리어 스테이지 25 부터 해금)
 
 	public override void ShowUI(params object[] datas)
 	{

@@ -1,4 +1,4 @@
-// ゲームモード (ステージ / EFC / PVP) の選択ポップアップ
+// 게임 모드 (스테이지 / EFC / PVP) 선택 팝업
 public class ModeSelectPopup : EarthKeeperPopupUI
 {
 	public void OnClickStage()

@@ -1,8 +1,8 @@
-// PVP の階級のポップアップ
+// PVP 계급 팝업
 public class PVPClassPopup : EarthKeeperPopupUI
 {
-	public UILabel myClassLabel;		// 自分の階級
-	public UILabel[] classLabels;		// 階級の一覧 (Gold から順に)
+	public UILabel myClassLabel;		// 내 계급
+	public UILabel[] classLabels;		// 계급 목록 (Gold 부터 순서대로)
 
 	public override void SetPopupInfo(PopupType popupType, string titleText = "", string descText = "", string iconSpriteName = "", string IconText = "", System.Action okAction = null, System.Action cancelAction = null)
 	{

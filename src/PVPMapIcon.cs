@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// PVP のミニマップ上のユニットアイコン
+// PVP 미니맵 위의 유닛 아이콘
 public class PVPMapIcon : MonoBehaviour
 {
 	public UISprite icon;
@@ -20,7 +20,7 @@ public class PVPMapIcon : MonoBehaviour
 		}
 	}
 
-	// 攻撃を受けた: しばらく色を変える
+	// 공격받음: 잠시 색을 바꾼다
 	public void Hit()
 	{
 		if(isDead)

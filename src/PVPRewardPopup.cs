@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-// PVP ランキング報酬のポップアップ
+// PVP 랭킹 보상 팝업
 public class PVPRewardPopup : EarthKeeperPopupUI
 {
 	public PVPRewardGrid rewardGrid;
@@ -9,7 +9,7 @@ public class PVPRewardPopup : EarthKeeperPopupUI
 	{
 		base.SetPopupInfo(popupType, titleText, descText, iconSpriteName, IconText, okAction, cancelAction);
 
-		// 自分の階級の日間・週間の順位報酬
+		// 내 계급의 일간·주간 순위 보상
 		List<RewardData> rewards = new List<RewardData>();
 		User.ClassForPVP classType = User.myInfo.pvpInfo.classForPVP;
 		if(RewardForPVPTable.dailyRewards.ContainsKey(classType))

@@ -1,5 +1,5 @@
-// 商品データ (products テーブルの一行、サーバーの商品)
-// type は数値: ショップのタブは Wealth.WealthType と同じ値 (gold = 1, stone = 2 ...)、その他は下の値
+// 상품 데이터 (products 테이블의 한 행, 서버 상품)
+// type 은 숫자: 상점 탭은 Wealth.WealthType 과 같은 값 (gold = 1, stone = 2 ...), 그 외는 아래 값
 public class ProductData : Entity
 {
 	public enum ProductType
@@ -9,13 +9,13 @@ public class ProductData : Entity
 	}
 
 	public ProductType productType { get; protected set; }
-	public string data { get; protected set; }				// ストアの SKU / "unit/..." / NPC 助っ人のユニット ID "a/b/c"
+	public string data { get; protected set; }				// 스토어 SKU / "unit/..." / NPC 용병 유닛 ID "a/b/c"
 	public string description { get; protected set; }
 	public Wealth.WealthType priceType { get; protected set; }
 	public float price { get; protected set; }
 	public string imgName { get; protected set; }
-	public int takePrice { get; protected set; }			// 手に入る数量
-	public int quantity { get; protected set; }			// 購入制限回数 (0 以下は無制限)
+	public int takePrice { get; protected set; }			// 받는 수량
+	public int quantity { get; protected set; }			// 구매 제한 횟수 (0 이하는 무제한)
 
 	public ProductData(JSONObject data) : base(data) {}
 

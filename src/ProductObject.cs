@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// ショップの商品一個
+// 상점 상품 하나
 public class ProductObject : ListObjectBase
 {
 	public UISprite productIcon;
@@ -38,7 +38,7 @@ public class ProductObject : ListObjectBase
 		}
 	}
 
-	// 購入ボタン: ストア課金はストアで支払ってから配送、それ以外はゲーム内通貨で購入
+	// 구매 버튼: 스토어 결제는 스토어에서 지불한 뒤 지급, 그 외는 게임 내 재화로 구매
 	public void OnClickBuy()
 	{
 		ProductData product = productData;

@@ -1,11 +1,11 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-// ショップのポップアップ (種類ごとの商品一覧)
+// 상점 팝업 (종류별 상품 목록)
 public class ProductPopup : EarthKeeperPopupUI
 {
 	public ProductGrid productGrid;
-	public int productCountPerLine = 3;		// 一行 (ProductObjects) あたりの商品数
+	public int productCountPerLine = 3;		// 한 줄 (ProductObjects) 당 상품 수
 
 	protected ProductData.ProductType m_productType;
 	public ProductData.ProductType productType { get { return m_productType; } }
@@ -23,7 +23,7 @@ public class ProductPopup : EarthKeeperPopupUI
 		productGrid.Refresh();
 	}
 
-	// 種類の商品を一行ずつにまとめる
+	// 종류의 상품을 한 줄씩 묶는다
 	public List<ListDataBase> GetProductLines()
 	{
 		List<ListDataBase> lines = new List<ListDataBase>();

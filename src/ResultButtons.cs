@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// 結果画面のボタン: ロビーのメイン、ワールドマップ (EFC はランキング)、もう一度 (準備画面)
+// 결과 화면 버튼: 로비 메인, 월드맵 (EFC 는 랭킹), 한 번 더 (준비 화면)
 public class ResultButtons : MonoBehaviour
 {
 	public void OnClickMain()

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// 結果画面: ユーザーのレベル・経験値
+// 결과 화면: 유저 레벨·경험치
 public class ResultUserInfo : MonoBehaviour
 {
 	public UILabel nameLabel;
@@ -8,7 +8,7 @@ public class ResultUserInfo : MonoBehaviour
 	public UILabel expLabel;
 	public UILabel goldLabel;
 
-	public float calcTime = 1.0f;		// 加算演出の長さ
+	public float calcTime = 1.0f;		// 가산 연출 길이
 
 	private bool m_isCalc = false;
 	public bool isCalc { get { return m_isCalc; } }
@@ -16,17 +16,17 @@ public class ResultUserInfo : MonoBehaviour
 	private bool m_isComplete = false;
 	public bool isComplete { get { return m_isComplete; } }
 
-	// 結果を受け取る前のレベル
+	// 결과를 받기 전의 레벨
 	public int prevUserLevel { get; private set; }
 	public int levelUpCount { get; private set; }
 
-	// 結果を受け取る前の経験値・ゴールド (ここから数え上げる)
+	// 결과를 받기 전의 경험치·골드 (여기서부터 세어 올린다)
 	private int m_prevExp = 0;
 	private int m_prevGold = 0;
 
 	private float m_calcTimer = 0f;
 
-	// 結果の反映前に表示する (表示した時のレベルを覚えておく)
+	// 결과 반영 전에 표시한다 (표시했을 때의 레벨을 기억해 둔다)
 	public void ShowUI()
 	{
 		gameObject.SetActive(true);
@@ -42,7 +42,7 @@ public class ResultUserInfo : MonoBehaviour
 		SetLabels(0f);
 	}
 
-	// 結果の反映後: 上がったレベルを数える
+	// 결과 반영 후: 오른 레벨을 센다
 	public void Calc()
 	{
 		if(m_isCalc == false)
@@ -88,7 +88,7 @@ public class ResultUserInfo : MonoBehaviour
 		SetLabels(1f);
 	}
 
-	// rate 0: 結果の前の値、1: 結果の値 (レベルが上がった時の経験値は 0 から)
+	// rate 0: 결과 전의 값, 1: 결과 값 (레벨이 올랐을 때 경험치는 0 부터)
 	private void SetLabels(float rate)
 	{
 		if(User.myInfo == null)

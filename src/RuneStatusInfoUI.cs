@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// ルーンのステータス表示
+// 룬 스테이터스 표시
 public class RuneStatusInfoUI : MonoBehaviour
 {
 	public UILabel nameLabel;

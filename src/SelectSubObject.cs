@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// 選択画面の一行の中の一個 (一行に三個)
+// 선택 화면 한 줄 안의 하나 (한 줄에 세 개)
 public class SelectSubObject : MonoBehaviour
 {
 	public UILabel nameLabel;
@@ -16,7 +16,7 @@ public class SelectSubObject : MonoBehaviour
 		m_selectWindow = selectWindow;
 		m_item = item;
 
-		// 空のマスは表示しない
+		// 빈 칸은 표시하지 않는다
 		gameObject.SetActive(item != null);
 
 		if(item is Unit)
@@ -33,7 +33,7 @@ public class SelectSubObject : MonoBehaviour
 		}
 	}
 
-	// 押されたら選択画面に知らせる
+	// 눌리면 선택 화면에 알린다
 	public void OnClick()
 	{
 		if(m_selectWindow != null && m_item != null)

@@ -1,12 +1,12 @@
 using UnityEngine;
 
-// 選択画面 (SelectGrid / SelectObject が参照する)
+// 선택 화면 (SelectGrid / SelectObject 가 참조한다)
 public class SelectWindow : MonoBehaviour
 {
 	private ListDataBase m_selectedItem;
 	public ListDataBase selectedItem { get { return m_selectedItem; } }
 
-	// 一行の中の一個 (SelectSubObject) が押された
+	// 한 줄 안의 하나 (SelectSubObject) 가 눌렸다
 	public void SelectItem(ListDataBase item)
 	{
 		m_selectedItem = item;

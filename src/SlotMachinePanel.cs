@@ -1,20 +1,20 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-// 結果画面のスロットマシン
+// 결과 화면의 슬롯머신
 public class SlotMachinePanel : MonoBehaviour
 {
-	public UITexture slotTexture;		// リールの絵
-	public GameObject feverObject;		// 当たりなし (-2) のフィーバー表示
-	public float spinTime = 2.0f;		// リールが回る時間
-	public float spinInterval = 0.1f;	// 絵を切り替える間隔
+	public UITexture slotTexture;		// 릴 그림
+	public GameObject feverObject;		// 당첨 없음 (-2) 의 피버 표시
+	public float spinTime = 2.0f;		// 릴이 도는 시간
+	public float spinInterval = 0.1f;	// 그림을 바꾸는 간격
 
 	private float m_spinTimer = 0f;
 
 	private SlotInfo[] m_slotInfos = new SlotInfo[0];
 	public SlotInfo[] slotInfos { get { return m_slotInfos; } }
 
-	// 当たりのスロット (SetSlotInfo / StartSlot で決まる; -2 は何もない時のフィーバー)
+	// 당첨 슬롯 (SetSlotInfo / StartSlot 에서 정해짐; -2 는 아무것도 없을 때의 피버)
 	public int targetSlot { get; private set; }
 
 	public bool isSpin { get; private set; }
@@ -47,7 +47,7 @@ public class SlotMachinePanel : MonoBehaviour
 		feverObject.SetActive(false);
 	}
 
-	// リールを回し、spinTime の後に当たりのスロットで止める
+	// 릴을 돌리고, spinTime 뒤에 당첨 슬롯에서 멈춘다
 	void Update()
 	{
 		if(!isSpin)
@@ -75,7 +75,7 @@ public class SlotMachinePanel : MonoBehaviour
 		}
 	}
 
-	// サーバーの結果: 当たったユニット "takeUnit" を受け取り、リール "slots" (種類 + ID の slotId の列) を返す。無ければ null
+	// 서버 결과: 당첨된 유닛 "takeUnit" 을 받고, 릴 "slots" (종류 + ID 의 slotId 열) 를 돌려준다. 없으면 null
 	public static List<SlotInfo> TakeResult(JSONObject data)
 	{
 		if(data.Get("takeUnit") != null)
@@ -94,7 +94,7 @@ public class SlotMachinePanel : MonoBehaviour
 		return slots;
 	}
 
-	// もう一度回す (User.RetryResult): 新しい当たりで回し直す
+	// 한 번 더 돌린다 (User.RetryResult): 새 당첨으로 다시 돌린다
 	public void OnClickRetry()
 	{
 		if(isSpin)

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// ワールドマップ上のステージ (ボタン): ロック、星の数、英雄・スピード報酬を表示し、押すと出撃準備へ
+// 월드맵 위의 스테이지 (버튼): 잠금, 별 개수, 영웅·스피드 보상을 표시하고, 누르면 출격 준비로
 public class StageObject : StageObjectBase
 {
 	public GameObject lockObject;
@@ -9,7 +9,7 @@ public class StageObject : StageObjectBase
 	public StageHeroReward heroReward;
 	public StageSpeedReward speedReward;
 
-	// 新しく解放されたステージは、解放演出 (WorldMapScript.CheckMoveClearStage) まで鍵を掛けたまま見せる
+	// 새로 해금된 스테이지는 해금 연출 (WorldMapScript.CheckMoveClearStage) 까지 잠근 채로 보인다
 	private bool isOpening
 	{
 		get { return stageId > MainUI.userClearStage + 1 && !Stage.isLock(stageId); }
@@ -35,7 +35,7 @@ public class StageObject : StageObjectBase
 		speedReward.SetStageData(stageData);
 	}
 
-	// 解放演出: 鍵を外す
+	// 해금 연출: 잠금을 푼다
 	public void Open()
 	{
 		lockObject.SetActive(false);

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// ワールドマップ上のステージに付くオブジェクトの基底クラス
+// 월드맵 위의 스테이지에 붙는 오브젝트의 기본 클래스
 public class StageObjectBase : MonoBehaviour
 {
 	public int stageId;
@@ -10,7 +10,7 @@ public class StageObjectBase : MonoBehaviour
 		Refresh();
 	}
 
-	// ステージの状態に合わせて表示を更新する
+	// 스테이지 상태에 맞춰 표시를 갱신한다
 	public virtual void Refresh()
 	{
 

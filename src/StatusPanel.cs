@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// ユニット・英雄のステータス表示パネル
+// 유닛·영웅 스테이터스 표시 패널
 public class StatusPanel : MonoBehaviour
 {
 	public UILabel nameLabel;

@@ -1,16 +1,16 @@
 using UnityEngine;
 using System.Collections;
 
-// タイトル画面 (ログイン処理の状態を持つ)
+// 타이틀 화면 (로그인 처리 상태를 가진다)
 public class TitleUI : LobbyUI, HSPCore.HSPLoginCB, HSPMyProfile.HSPLoadMyProfileCB
 {
 	public enum LoginState
 	{
-		Init,			// HSP の初期化待ち
-		Permission,		// 端末の権限の確認
-		LoadTable,		// テーブル読み込み
-		HSPLogin,		// HSP ログイン
-		GameLogin,		// ゲームサーバーへのログイン (新規は登録から)
+		Init,			// HSP 초기화 대기
+		Permission,		// 단말 권한 확인
+		LoadTable,		// 테이블 로드
+		HSPLogin,		// HSP 로그인
+		GameLogin,		// 게임 서버 로그인 (신규는 등록부터)
 		StartGame,
 	}
 
@@ -27,12 +27,12 @@ public class TitleUI : LobbyUI, HSPCore.HSPLoginCB, HSPMyProfile.HSPLoadMyProfil
 		StartCoroutine(LoginProcess());
 	}
 
-	// ログインの流れ: HSP 初期化 → 権限 → テーブル読み込み → HSP ログイン → User.Login (新規は User.Register から) → チュートリアル or メイン画面
+	// 로그인 흐름: HSP 초기화 → 권한 → 테이블 로드 → HSP 로그인 → User.Login (신규는 User.Register 부터) → 튜토리얼 or 메인 화면
 	private IEnumerator LoginProcess()
 	{
 		m_currentLoginState = LoginState.Init;
 
-		// HSPManager.Start (次のフレーム) で HSP が初期化される
+		// HSPManager.Start (다음 프레임) 에서 HSP 가 초기화된다
 		HSPManager hspManager = SA_Singleton<HSPManager>.Instance;
 		yield return null;
 		while(HSPCore.GetInstance() == null)
@@ -107,7 +107,7 @@ public class TitleUI : LobbyUI, HSPCore.HSPLoginCB, HSPMyProfile.HSPLoadMyProfil
 		}
 		else
 		{
-			// 新規ユーザーは登録してからログイン (登録済みなら登録は断られ、そのままログインする)
+			// 신규 유저는 등록한 뒤 로그인 (이미 등록돼 있으면 등록은 거절되고, 그대로 로그인한다)
 			User.Register((HttpManager.HttpStatus status, JSONObject data) => {
 				User.Login(OnGameLogin);
 			});

@@ -1,10 +1,10 @@
 using UnityEngine;
 
-// 数字テクスチャで数値を表示するラベル
-// 桁ごとのレンダラーのテクスチャオフセットを offsets[数字] にする (offsets は 0～9 の位置)
+// 숫자 텍스처로 수치를 표시하는 라벨
+// 자릿수별 렌더러의 텍스처 오프셋을 offsets[숫자] 로 한다 (offsets 는 0～9 의 위치)
 public class UINumberLabel : MonoBehaviour
 {
-	public Renderer[] digitRenderers;	// 左から順の桁
+	public Renderer[] digitRenderers;	// 왼쪽부터 순서대로의 자릿수
 	public Vector2[] offsets;
 
 	private int m_value;

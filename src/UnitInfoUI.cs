@@ -1,11 +1,11 @@
 using UnityEngine;
 
-// ユニットの情報 (モデル・名前) 表示
+// 유닛 정보 (모델·이름) 표시
 public class UnitInfoUI : MonoBehaviour
 {
-	public Transform modelParent;		// ユニットのモデルを置く場所
+	public Transform modelParent;		// 유닛 모델을 두는 곳
 	public UILabel nameLabel;
-	public GameObject lockObject;		// 未収集のユニット
+	public GameObject lockObject;		// 미수집 유닛
 
 	private Spine.Unity.SkeletonAnimation m_model;
 	public Spine.Unity.SkeletonAnimation model { get { return m_model; } }
@@ -58,7 +58,7 @@ public class UnitInfoUI : MonoBehaviour
 			modelParent.gameObject.SetActive(unitData != null);
 		}
 
-		// ユニットの Spine モデル (未収集はグレーのシルエット)
+		// 유닛의 Spine 모델 (미수집은 회색 실루엣)
 		if(m_model != null)
 		{
 			Destroy(m_model.gameObject);
@@ -70,7 +70,7 @@ public class UnitInfoUI : MonoBehaviour
 		}
 	}
 
-	// 所持ユニットを表示する (null なら空欄)
+	// 보유 유닛을 표시한다 (null 이면 빈칸)
 	public void ShowUI_Unit(Unit unit, int depth, bool isLock)
 	{
 		ShowUI(unit != null ? unit.unitData : null, depth, isLock);

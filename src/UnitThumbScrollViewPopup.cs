@@ -1,13 +1,13 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-// 募集 (スロットマシン) で出るユニットの一覧ポップアップ
+// 모집 (슬롯머신) 에서 나오는 유닛 목록 팝업
 public class UnitThumbScrollViewPopup : EarthKeeperPopupUI
 {
 	public UILabel titleNameLabel;
-	public Transform thumbParent;		// サムネイルを並べる場所
+	public Transform thumbParent;		// 썸네일을 늘어놓는 곳
 	public float thumbWidth = 100f;
-	public GameObject rateUpObject;		// 確率アップのイベント中の表示
+	public GameObject rateUpObject;		// 확률 업 이벤트 중 표시
 
 	protected List<UnitData> m_units = new List<UnitData>();
 	public List<UnitData> units { get { return m_units; } }
@@ -27,7 +27,7 @@ public class UnitThumbScrollViewPopup : EarthKeeperPopupUI
 
 		titleNameLabel.text = slotData.name;
 
-		// 排出されるユニットのサムネイル一覧
+		// 나오는 유닛의 썸네일 목록
 		m_units.Clear();
 		foreach(UnitData unitData in UnitTable.playerUnitDataList.Values)
 		{

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// ユーザーのレベルアップ通知ポップアップ
+// 유저 레벨업 알림 팝업
 public class UserLevelupPopup : MonoBehaviour
 {
 	private static UserLevelupPopup m_instance = null;

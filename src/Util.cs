@@ -13,7 +13,7 @@ public static class Util
 
 	#region Enum
 
-	// 大文字小文字を区別しない (テーブルの EK 系の列は小文字にしてから読む)。定義にない名前は例外。
+	// 대소문자를 구분하지 않는다 (테이블의 EK 계열 열은 소문자로 바꾼 뒤 읽는다). 정의에 없는 이름은 예외.
 	public static T Parse<T>(string value) where T : struct, Enum
 	{
 		return (T)Enum.Parse(typeof(T), value.Trim(), true);
@@ -39,7 +39,7 @@ public static class Util
 			return s_random.Next();
 	}
 
-	// min 以上 max 以下
+	// min 이상 max 이하
 	public static int Rand(int min, int max)
 	{
 		if (max < min)
@@ -48,14 +48,14 @@ public static class Util
 			return s_random.Next(min, max + 1);
 	}
 
-	// min 以上 max 未満
+	// min 이상 max 미만
 	public static float RandFloat(float min, float max)
 	{
 		lock (s_random)
 			return min + (float)s_random.NextDouble() * (max - min);
 	}
 
-	// その場で並べ替えて同じ配列を返す (Fisher-Yates)
+	// 제자리에서 섞고 같은 배열을 돌려준다 (Fisher-Yates)
 	public static T[] Shuffle<T>(T[] array)
 	{
 		lock (s_random)
@@ -83,7 +83,7 @@ public static class Util
 
 	#region String / File
 
-	// 文字列を UTF-16 / UTF-8 のバイト列を通して作り直す (表示用の正規化)
+	// 문자열을 UTF-16 / UTF-8 바이트열을 거쳐 다시 만든다 (표시용 정규화)
 	public static string GetUTF16Encoding(string text)
 	{
 		if (text == null)
@@ -98,7 +98,7 @@ public static class Util
 		return Encoding.UTF8.GetString(Encoding.UTF8.GetBytes(text));
 	}
 
-	// ファイルの MD5 (小文字の 16 進)。アセットの version と比べる。
+	// 파일의 MD5 (소문자 16진). 에셋의 version 과 비교한다.
 	public static string MD5File(string path)
 	{
 		using (FileStream stream = File.OpenRead(path))
@@ -108,7 +108,7 @@ public static class Util
 		}
 	}
 
-	// zip を targetDirectory に展開する
+	// zip 을 targetDirectory 에 푼다
 	public static void Unzip(string zipPath, string targetDirectory)
 	{
 		Directory.CreateDirectory(targetDirectory);
@@ -120,7 +120,7 @@ public static class Util
 
 	#region Unity
 
-	// アトラスのマテリアル (materialPath) にテクスチャ (texturePath) を読み込んで付ける
+	// 아틀라스 머티리얼 (materialPath) 에 텍스처 (texturePath) 를 읽어서 붙인다
 	public static Material LoadTexture(string materialPath, string texturePath)
 	{
 		Material material = Resources.Load(materialPath, typeof(Material)) as Material;
@@ -142,7 +142,7 @@ public static class Util
 		}
 	}
 
-	// 画面のうち rect (0..1 の割合) の部分だけに描く
+	// 화면 중 rect (0..1 비율) 부분에만 그린다
 	public static void SetScissorRect(Camera camera, Rect rect)
 	{
 		if (camera == null)
@@ -154,7 +154,7 @@ public static class Util
 		camera.rect = new Rect(x, y, width, height);
 	}
 
-	// ラベルの幅の ratio 倍に収まらない文字列は、収まるところで切って ".." を付ける
+	// 라벨 너비의 ratio 배에 안 들어가는 문자열은, 들어가는 곳에서 자르고 ".." 를 붙인다
 	public static void ClampContentForNGUILabel(UILabel label, string content, float ratio)
 	{
 		if (label == null)
@@ -190,10 +190,10 @@ public static class Util
 
 	#region Server
 
-	// リクエストの "entities" の 1 件: 応答に載せてほしいエンティティ。
-	//   { "name": 名前, "id": id (-1 = 自分), "fields": [列名, ... ("*" = 全部)], "entities": [サブエンティティ, ...], "query": {...} }
-	// fields の中の Dictionary (CreateEntityReq の結果) はサブエンティティとして "entities" に入れる。
-	// fields が null の時は "fields" を書かない (全部)。query は null でない時だけ書く。
+	// 요청의 "entities" 한 건: 응답에 실어 줬으면 하는 엔티티.
+	//   { "name": 이름, "id": id (-1 = 자신), "fields": [열 이름, ... ("*" = 전부)], "entities": [서브 엔티티, ...], "query": {...} }
+	// fields 안의 Dictionary (CreateEntityReq 결과) 는 서브 엔티티로 "entities" 에 넣는다.
+	// fields 가 null 일 때는 "fields" 를 쓰지 않는다 (전부). query 는 null 이 아닐 때만 쓴다.
 	public static Dictionary<string, object> CreateEntityReq(string name, int id, params object[] fields)
 	{
 		return CreateEntityReq(name, id, fields, null);

@@ -1,8 +1,8 @@
 using UnityEngine;
 using System;
 
-// URL を表示するウェブビューのポップアップ
-// SetPopupInfo の titleText = タイトル画像名, descText = URL
+// URL 을 표시하는 웹뷰 팝업
+// SetPopupInfo 의 titleText = 타이틀 이미지 이름, descText = URL
 public class WebViewPopup : EarthKeeperPopupUI
 {
 	public UISprite titleImg;

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-// ワールドマップシーン (ロビーに追加読み込みされる)
+// 월드맵 씬 (로비에 추가 로드된다)
 public class WorldMapScript : MonoBehaviour
 {
 	private static WorldMapScript s_instance = null;
@@ -13,7 +13,7 @@ public class WorldMapScript : MonoBehaviour
 
 	public Camera mapCamera;
 
-	// 流れる雲 (WorldMap/map_cloud_{1..cloudTypeCount})
+	// 흐르는 구름 (WorldMap/map_cloud_{1..cloudTypeCount})
 	public int cloudTypeCount = 3;
 	public float mapSize = 30f;
 
@@ -33,7 +33,7 @@ public class WorldMapScript : MonoBehaviour
 		}
 	}
 
-	// シーン読み込み直後: ステージのオブジェクトを現在の状態に更新し、フレンドと雲を置く
+	// 씬 로드 직후: 스테이지 오브젝트를 현재 상태로 갱신하고, 친구와 구름을 배치한다
 	public IEnumerator init()
 	{
 		gameObject.SetActive(true);
@@ -43,7 +43,7 @@ public class WorldMapScript : MonoBehaviour
 		yield return null;
 	}
 
-	// 新しくクリアしたステージがあればそこへ移動する演出
+	// 새로 클리어한 스테이지가 있으면 그곳으로 이동하는 연출
 	public void CheckMoveClearStage()
 	{
 		StageObject target = FindStage(User.myInfo.stage.currentWorldStageId);
@@ -101,7 +101,7 @@ public class WorldMapScript : MonoBehaviour
 		}
 	}
 
-	// フレンドを今挑戦中のステージに並べる (ステージごとに一つの表)
+	// 친구를 지금 도전 중인 스테이지에 늘어놓는다 (스테이지별로 표 하나)
 	private void SetFriendTables()
 	{
 		foreach(User.FriendInfo friend in User.myInfo.friends.Values)

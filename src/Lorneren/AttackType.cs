@@ -1,6 +1,6 @@
 namespace Lorneren
 {
-	// テーブルの attackType / specialAttackType 列 (Util.Parse)
+	// 테이블의 attackType / specialAttackType 열 (Util.Parse)
 	public enum AttackType
 	{
 		Nomal,

@@ -1,6 +1,6 @@
 namespace Lorneren
 {
-	// テーブルの growthType / unitGrowths.type 列 (Util.Parse)
+	// 테이블의 growthType / unitGrowths.type 열 (Util.Parse)
 	public enum GrowthType
 	{
 		Attack_L,

@@ -1,7 +1,7 @@
 namespace Lorneren
 {
-	// Google Play Games の実績。User.UnlockAchievementForLevel は Level10 から Level50 まで ++ で 10 レベルずつ進むので、
-	// Level20 / Level30 / Level40 もその間に並ぶ。
+	// Google Play Games 업적. User.UnlockAchievementForLevel 은 Level10 부터 Level50 까지 ++ 로 10 레벨씩 진행하므로,
+	// Level20 / Level30 / Level40 도 그 사이에 둔다.
 	public enum NativeAchievementType
 	{
 		Level10,

@@ -1,7 +1,7 @@
 namespace Lorneren
 {
-	// ビットフラグ: SupportL_Xxx = SupportL | Xxx (呼び出し側は unitType & SupportL / SupportM で支援ユニットを見分ける)。
-	// テーブルの type 列は名前で書く (Util.Parse)。
+	// 비트 플래그: SupportL_Xxx = SupportL | Xxx (호출하는 쪽은 unitType & SupportL / SupportM 으로 지원 유닛을 구분한다).
+	// 테이블의 type 열은 이름으로 쓴다 (Util.Parse).
 	public enum UnitType
 	{
 		None = 0,
