@@ -248,7 +248,7 @@ public class JSONObject
 		return value.ToString();
 	}
 
-	#region 書き出し
+	#region 쓰기
 
 	// 값 (Dictionary / List / 배열 / JSONObject / 스칼라) 을 JSON 텍스트로 만든다. 요청 본문에도 쓴다.
 	internal static string ToJson(object value)
@@ -435,7 +435,7 @@ public class JSONObject
 
 	#endregion
 
-	#region 読み込み
+	#region 읽기
 
 	// System.Text.Json 으로 읽고, 값을 JSONObject 값의 형태 (long / double / string / bool / null / JSONObject / List<object>) 로 만든다
 	private static object ReadValue(JsonElement element)
