@@ -2,35 +2,11 @@ using UnityEngine;
 using System.Collections.Generic;
 
 // 친구 PVP 정보 팝업
-public class FriendPVPInfoPopup : EarthKeeperPopupUI
+// (친구 정보를 받아 서버에서 다시 읽는 흐름은 FriendInfoPopup 의 것을 쓴다)
+public class FriendPVPInfoPopup : FriendInfoPopup
 {
-	public UILabel nameLabel;
-	public UILabel levelLabel;
 	public UILabel pvpPointLabel;
 	public UILabel pvpRankLabel;
-	public UnitInfoUI[] slotUnits;		// PVP 슬롯의 유닛 (등장 시간 순)
-
-	protected User.FriendInfo m_friendInfo;
-	public User.FriendInfo friendInfo { get { return m_friendInfo; } }
-
-	public override void SetPopupInfo(PopupType popupType, object param)
-	{
-		base.SetPopupInfo(popupType, param);
-
-		m_friendInfo = param as User.FriendInfo;
-		Refresh();
-
-		// PVP 슬롯은 서버에서 받아온 뒤 표시한다
-		if(m_friendInfo != null)
-		{
-			m_friendInfo.UpdateDetailInfo((bool success) => {
-				if(this != null)
-				{
-					Refresh();
-				}
-			});
-		}
-	}
 
 	protected override void Refresh()
 	{
@@ -43,6 +19,7 @@ public class FriendPVPInfoPopup : EarthKeeperPopupUI
 		pvpPointLabel.text = m_friendInfo.pvpInfo.pvpPoint.ToString();
 		pvpRankLabel.text = m_friendInfo.pvpInfo.pvpRank.ToString();
 
+		// PVP 슬롯의 유닛 (등장 시간 순)
 		List<PVPSlotInfo> slots = m_friendInfo.pvpSlot.GetSlotList();
 		for(int i = 0; i < slotUnits.Length; i++)
 		{
