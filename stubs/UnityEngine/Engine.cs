@@ -24,6 +24,15 @@ namespace UnityEngine
 			Builders[name] = build;
 		}
 
+		internal static readonly Dictionary<string, Action<GameObject>> Prefabs = new Dictionary<string, Action<GameObject>>();
+
+		// The prefab that Resources.Load answers for that path: build adds its components and children to its root (the
+		// objects made while it runs are parts of the prefab, not of the scene).
+		public static void RegisterPrefab(string path, Action<GameObject> build)
+		{
+			Prefabs[path] = build;
+		}
+
 		public static void UnitySendMessage(string objectName, string method, string message)
 		{
 			lock (s_messages)

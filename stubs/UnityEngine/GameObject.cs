@@ -20,13 +20,14 @@ namespace UnityEngine
 		internal bool m_placeholder;       // answers GetComponent<T>() by adding a blank T
 		internal string m_scene;
 		internal bool m_destroyQueued;
+		internal static bool s_inPrefab;   // a registered prefab is being built (Resources.Load): new objects are its parts
 
 		public int layer;
 		public string tag = "Untagged";
 
 		public GameObject() : this("New Game Object") { }
 
-		public GameObject(string name) : this(name, false) { }
+		public GameObject(string name) : this(name, s_inPrefab) { }
 
 		internal GameObject(string name, bool isAsset)
 		{

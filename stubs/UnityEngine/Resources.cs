@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Resources (Unity engine): TextAssets from files under Engine.ResourcesPath; any other asset is a blank placeholder (a prefab answers GetComponent<T>() by adding a blank T).
+// Stand-in for UnityEngine.Resources (Unity engine): TextAssets from files under Engine.ResourcesPath; the prefabs the player registered (Engine.RegisterPrefab); any other asset is a blank placeholder (a prefab answers GetComponent<T>() by adding a blank T).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -40,7 +40,16 @@ namespace UnityEngine
 				if (!s_assets.TryGetValue("prefab|" + path, out asset))
 				{
 					GameObject prefab = new GameObject(name, true);
-					prefab.m_placeholder = true;
+					Action<GameObject> build;
+					if (Engine.Prefabs.TryGetValue(path, out build))
+					{
+						bool outer = GameObject.s_inPrefab;
+						GameObject.s_inPrefab = true;
+						try { build(prefab); }
+						finally { GameObject.s_inPrefab = outer; }
+					}
+					else
+						prefab.m_placeholder = true;
 					s_assets["prefab|" + path] = asset = prefab;
 				}
 				if (type == typeof(Object) || type == typeof(GameObject))
