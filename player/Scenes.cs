@@ -17,10 +17,12 @@ public static partial class Scenes
 		RegisterLobby();
 		RegisterIngame();
 		RegisterWorldMap();
+		RegisterPrefabs();
 	}
 
 	static partial void RegisterHsp();
 	static partial void RegisterLobby();
 	static partial void RegisterIngame();
 	static partial void RegisterWorldMap();
+	static partial void RegisterPrefabs();
 }

@@ -66,20 +66,35 @@ public class LobbyTests
 		Assert.Null(Object.FindObjectOfType<FriendViewUI>());
 	}
 
-	// A list row as its prefab would be: the row script with n children of the given component.
-	static GameObject Row<TRow, TChild>(int n, System.Action<TRow, TChild[]> wire) where TRow : Component where TChild : Component
+	// J25 then J14 from the start: a shop row's buy button buys its gold with stones; a fire ball taken into the first
+	// stage hurts the enemy it falls on
+	[Fact]
+	public void AShopRowBuysItsProductAndAFireBallHurtsAnEnemy()
 	{
-		GameObject row = new GameObject(typeof(TRow).Name);
-		TRow script = row.AddComponent<TRow>();
-		TChild[] children = new TChild[n];
-		for (int i = 0; i < n; i++)
-		{
-			GameObject child = new GameObject(typeof(TChild).Name + i);
-			child.transform.parent = row.transform;
-			children[i] = child.AddComponent<TChild>();
-		}
-		wire(script, children);
-		return row;
+		TestEnv.Reset();
+		Server().user["wealth"]["freeGold"] = 0;
+		LobbyUIManager lobby = Launch();
+		User.UserInfo me = User.myInfo;
+		EarthKeeperPopupUI.ShowProductPopup(lobby.uiCamera.transform, (ProductData.ProductType)Wealth.WealthType.gold);
+		ProductObject gold = ((ProductObjects)Object.FindObjectOfType<ProductPopup>().productGrid.items[0]).productObjs[0];
+		gold.OnClickBuy();
+		Engine.Run(5f, () => me.wealth.stone == 0);
+		Assert.Equal(1000, me.wealth.gold);
+
+		// the fire ball (not owned) is bought with that gold at the stage's start
+		LobbyUIManager.SetLobbyState(LobbyUIManager.LobbyState.Ready);
+		Engine.Run(5f, () => me.hasItems.ContainsKey(2));
+		me.equipSlot.EquipItem(0, me.hasItems[2]);
+		Stage.SelectStage(StageTable.stageDataList[1]);
+		User.GameStart((status, data) => SceneManager.LoadIngameScene());
+		Engine.Run(60f, () => StageManager.Instance != null && StageManager.Instance.currentState == StageManager.StageState.Play
+			&& ObjectManager.Instance.activeEnemyUnitList.Count > 0);
+		Assert.Equal(850, me.wealth.gold);
+		UnitObject enemy = ObjectManager.Instance.activeEnemyUnitList[0];
+		int hitPoint = enemy.unitObjData.currentHitPoint;
+		Assert.True(IngameUIManager.Instance.OnClickItem(0));
+		Engine.Run(1f);
+		Assert.True(enemy.unitObjData.currentHitPoint < hitPoint);
 	}
 
 	[Fact]
@@ -92,10 +107,7 @@ public class LobbyTests
 
 		CollectionPageGrid grid = new GameObject("CollectionPageGrid").AddComponent<CollectionPageGrid>();
 		grid.transform.parent = lobby.transform;
-		grid.itemPrefab = Row<CollectionPageObject, UnitInfoUI>(4, (page, infos) => {
-			page.unitInfoUIs = infos;
-			page.lockIcon = System.Array.ConvertAll(infos, info => info.gameObject.AddComponent<UISprite>());
-		});
+		grid.itemPrefab = Resources.Load<GameObject>("UI/List/CollectionPageObject");
 		grid.UpdateList(CollectTable.itemDataList, 0, false);
 
 		// group 1: units 23/24/41/47, two of them collected; the fourth cell of group 2 (two units) is blank
@@ -142,9 +154,6 @@ public class LobbyTests
 		StarRewardPopup popup = (StarRewardPopup)EarthKeeperPopupUI.GetPopupUI(EarthKeeperPopupUI.PopupType.StarRewardPopup);
 		StarRewardGrid grid = popup.starRewardGrid;
 		Assert.Equal(new[] { 3, 9, 15 }, grid.datas.ConvertAll(d => ((StarAchievementData)d).targetValue).ToArray());
-
-		grid.itemPrefab = Row<StarRewardObject, Transform>(0, (o, none) => { });
-		grid.UpdateList(grid.datas.ConvertAll(d => (StarAchievementData)d), 0, false);
 		StarRewardObject[] rows = grid.items.ConvertAll(i => (StarRewardObject)i).ToArray();
 		// 8 stars: grade 0 taken, grade 1 (9 stars) not reached yet: nothing to accept (harmless)
 		Assert.Equal(new[] { true, false, false }, System.Array.ConvertAll(rows, r => r.completeIcon.activeSelf));
@@ -225,7 +234,7 @@ public class LobbyTests
 
 		InventoryGrid grid = new GameObject("InventoryGrid").AddComponent<InventoryGrid>();
 		grid.transform.parent = lobby.transform;
-		grid.itemPrefab = Row<InventoryObject, CollectUnitItemObject>(3, (row, cells) => row.inventoryItemObject = cells);
+		grid.itemPrefab = Resources.Load<GameObject>("UI/List/InventoryObject");
 		List<ListDataBase> units = new List<ListDataBase>(User.myInfo.hasUnits.Values);
 		grid.UpdateList(units, 0, false);
 
