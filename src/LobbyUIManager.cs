@@ -73,7 +73,8 @@ public class LobbyUIManager : MonoBehaviour
 	{
 		s_nextState = state;
 
-		if(s_instance != null && s_instance.m_isStarted)
+		// None 은 다시 로드할 로비의 타이틀: 지금 로비에는 적용하지 않는다 (로그인은 새 로비에서 한 번)
+		if(s_instance != null && s_instance.m_isStarted && state != LobbyState.None)
 		{
 			s_instance.ChangeState(state);
 		}
@@ -145,7 +146,8 @@ public class LobbyUIManager : MonoBehaviour
 		}
 		SoundManager.instance.PlayBgm(SoundManager.SoundType.bgm, bgm.ToString());
 
-		if(state == LobbyState.Map)
+		// 월드맵이 이미 있으면 다시 로드하지 않는다
+		if(state == LobbyState.Map && WorldMapScript.Instance == null)
 		{
 			SceneManager.LoadWorldMapAdditive();
 		}
@@ -178,6 +180,8 @@ public class LobbyUIManager : MonoBehaviour
 			screens.Add(UI_Singleton<inventoryItemObjectBase>.Instance);
 			break;
 		case LobbyState.EFC:
+			// RewardInfos 의 ShowUI 는 보상 정보만 채우고 화면을 켜지 않는다
+			UI_Singleton<RewardInfos>.Instance.gameObject.SetActive(true);
 			screens.Add(UI_Singleton<RewardInfos>.Instance);
 			break;
 		}

@@ -283,6 +283,20 @@ public class LobbyTests
 		Assert.Equal(LangPack.Get("ConnectError"), ConnectErrorPopup.Instance.descLabel.text);
 	}
 
+	// J04: the logout reloads the lobby on its title, which logs in once (the lobby left behind does not)
+	[Fact]
+	public void LogoutLogsInOnceOnTheReloadedLobby()
+	{
+		TestEnv.Reset();
+		Server();
+		LobbyUIManager lobby = Launch();
+		AppsFlyer.Calls.Clear();
+		User.Logout();
+		Engine.Run(30f, () => LobbyUIManager.Instance != lobby && Object.FindObjectOfType<MainUI>() != null);
+		Assert.Equal(LobbyUIManager.LobbyState.Main, LobbyUIManager.Instance.currentState);
+		Assert.Single(AppsFlyer.Calls, c => c.Key == "setCustomerUserID");
+	}
+
 	[Fact]
 	public void ANewPlayerGoesFromTheTitleToTheTutorialsFirstScene()
 	{

@@ -117,6 +117,7 @@ public class ResultsTests : System.IDisposable
 		Assert.Contains(2, EFC.ranking.Keys);
 		Assert.Equal(new[] { 1, 2, 11 }, EFC.rewards.ConvertAll(r => r.startRank).ToArray());
 		RewardInfos infos = UI_Singleton<RewardInfos>.Instance;
+		Assert.True(infos.gameObject.activeSelf);
 		infos.rewardInfos = new[] { new GameObject("RewardInfo").AddComponent<RewardInfo>(), new GameObject("RewardInfo").AddComponent<RewardInfo>() };
 		infos.Refresh();
 		Assert.Equal(new[] { "1位", "2位~10位" }, System.Array.ConvertAll(infos.rewardInfos, r => r.rankLabel.text));

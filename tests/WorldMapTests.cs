@@ -104,6 +104,10 @@ public class WorldMapTests
 		Assert.True(stages[2].speedReward.gameObject.activeSelf);
 		Assert.Equal(new[] { false, true }, new[] { map.transform.Find("Cloud30").gameObject.activeSelf, map.transform.Find("Cloud31").gameObject.activeSelf });
 		Assert.Equal(3, map.GetComponentsInChildren<CloudObject>().Length);
+		// the map state entered again keeps the one map
+		LobbyUIManager.SetLobbyState(LobbyUIManager.LobbyState.Map);
+		Engine.Run(5f);
+		Assert.Same(map, Assert.Single(Object.FindObjectsOfType<WorldMapScript>()));
 
 		WorldMapFriendsTable friends = stages[4].GetComponentInChildren<WorldMapFriendsTable>();
 		friends.TouchEnd();
