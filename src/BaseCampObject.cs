@@ -128,6 +128,9 @@ public class BaseCampObject : TObject
     public void SetStart(bool isStart)
     {
         m_isStart = isStart;
+        // 전투 시간은 시작할 때 0 부터 (끝난 뒤의 리셋에서는 결과의 클리어 시간으로 남는다)
+        if (isStart)
+            m_activeTimer = 0f;
     }
 
     public void SetEndureInfo(bool isEndure, int endureTime)
@@ -162,7 +165,6 @@ public class BaseCampObject : TObject
             baseCampData.ResetData();
         }
 
-        m_activeTimer = 0f;
         m_flagManTimer = 0f;
         m_isNpcAppear = false;
         m_energy = 0f;

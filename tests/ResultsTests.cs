@@ -143,6 +143,7 @@ public class ResultsTests : System.IDisposable
 		Assert.Equal(1, User.myInfo.clearRound);
 		Assert.Equal(2002, User.myInfo.stage.currentEFCStageData.stageID);
 		Assert.Equal(1, (int)server.user["maximumClearRound"]);
+		Assert.True((long)server.user["clearTime"] > 0);		// the time the round was played
 		ToLobby(Object.FindObjectOfType<ResultButtons>().OnClickWorldMap, LobbyUIManager.LobbyState.EFC);
 
 		bool reset = false;
