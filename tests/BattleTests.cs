@@ -141,6 +141,9 @@ public class BattleTests
 			StageManager stage = PlayScene(1001);
 			RespawnInfo[] deck = ObjectManager.Instance.playerBaseCamp.respawnInfos;
 			Assert.Equal(new[] { 47, 23, 24, 48, 46, 41 }, System.Array.ConvertAll(deck, info => info.unitID));
+			// at the last leadership level (20): each unit's energy less the leadership rate
+			float leadership = 1f - CommanderTable.baseCommanderData.TaticLeaderShipRate;
+			Assert.All(deck, info => Assert.Equal(Mathf.RoundToInt(info.unitItem.GetSpendResource() * leadership), info.price));
 			Engine.Run(300f, () => {
 				for (int i = 0; i < deck.Length; i++)
 					IngameUIManager.Instance.OnClickRespawnUnit(i);

@@ -22,7 +22,7 @@ public class DataTests
 		Assert.NotNull(UnitTable.GetUnitData(4001));
 		Assert.Equal(47, StageTable.stageDataList[1001].GetRewardUnit(0));
 		Assert.True(StageTable.stageDataList[4].vConditionType == StageData.VConditionType.Capture);
-		Assert.Equal(6, CommanderTable.baseCommanderData.TaticAttackPrice.Length);
+		Assert.Equal(20, CommanderTable.baseCommanderData.TaticAttackPrice.Length);
 		Assert.Equal(2, UnitGrowthTable.itemDataList.Count);
 		Assert.Equal(new[] { 23, 24, 41, 47 }, CollectTable.itemDataList[1].unitList);
 		Assert.Contains(ProductTable.itemDataList, p => p.productType == ProductData.ProductType.Slot);
@@ -121,17 +121,17 @@ public class DataTests
 		CommanderData c = CommanderTable.baseCommanderData;
 
 		Assert.Equal(15000, c.GetHitPointForLevel(1));
-		Assert.Equal(21000, c.GetHitPointForLevel(3));
-		Assert.Equal(30000, c.GetHitPointForLevel(6));
-		Assert.Equal(200, c.GetAttackForLevel(6));
-		Assert.Equal(600, c.GetSpecialAttackForLevel(6));
-		Assert.Equal(480, c.GetMaxEnergyForLevel(2));
-		Assert.Equal(60, c.GetChargeEnergyForTickForLevel(6));
+		Assert.Equal(16579, c.GetHitPointForLevel(3));
+		Assert.Equal(30000, c.GetHitPointForLevel(20));
+		Assert.Equal(200, c.GetAttackForLevel(20));
+		Assert.Equal(600, c.GetSpecialAttackForLevel(20));
+		Assert.Equal(420, c.GetMaxEnergyForLevel(2));
+		Assert.Equal(60, c.GetChargeEnergyForTickForLevel(20));
 		Assert.Equal(1f, c.GetCoolTimeForLevel(1), 3);
-		Assert.Equal(0.5f, c.GetCoolTimeForLevel(6), 3);
-		Assert.Equal(70, c.GetCalcUnitSpendEnergyForLeadershipLv(6, 100));
-		Assert.Equal(150, c.GetCalcStageClearGoldFor(6, 100));
-		Assert.Equal(130, c.GetCalcStageClearExpFor(4, 100));
+		Assert.Equal(0.5f, c.GetCoolTimeForLevel(20), 3);
+		Assert.Equal(70, c.GetCalcUnitSpendEnergyForLeadershipLv(20, 100));
+		Assert.Equal(150, c.GetCalcStageClearGoldFor(20, 100));
+		Assert.Equal(107, c.GetCalcStageClearExpFor(4, 100));
 	}
 
 	// expUnit_N rows replace the compiled-in tables; the unit's grade picks the row, the level is clamped into it
