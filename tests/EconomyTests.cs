@@ -110,21 +110,21 @@ public class EconomyTests : IDisposable
 		return new JsonArray(unitIds.Select((unitId, i) => Json("{\"id\":" + (i + 1) + ",\"unitId\":" + unitId + ",\"level\":1,\"reinforcement\":0,\"exp\":" + (i == 1 ? 500 : 0) + "}")).ToArray());
 	}
 
-	// J22: feeding, combining, selling and placing units, as the client's previews say; buying a team slot in the lobby
-	// with free then paid stones; a unit no longer owned is not sold again
+	// J22: feeding, combining, selling and placing units, as the client's previews say; buying the team's sixth slot in the
+	// lobby with free then paid stones, once; a unit no longer owned is not sold again
 	[Fact]
 	public void UnitsAreFedCombinedSoldAndPlaced()
 	{
 		GameServer server = LogIn(user => {
 			user["hasUnits"] = Units(1, 1, 1, 2, 3, 23);
-			user["unitSlot"] = Json("{\"id\":1,\"slotNumber\":6,\"slots\":[]}");
+			user["unitSlot"] = Json("{\"id\":1,\"slotNumber\":5,\"slots\":[]}");
 			user["wealth"]["freeGold"] = 100;
 			user["wealth"]["freeStone"] = 10;
-			user["wealth"]["stone"] = 25;
+			user["wealth"]["stone"] = 55;
 		});
 		User.UserInfo me = User.myInfo;
 		Unit target = me.hasUnits[1], material = me.hasUnits[2];
-		Assert.Equal(6, me.equipSlot.slotNumber);
+		Assert.Equal(5, me.equipSlot.slotNumber);
 
 		Unit preview = target.GetLevelUPResult(material);
 		Assert.Equal(1450, material.GetMixExp(target));
@@ -165,11 +165,14 @@ public class EconomyTests : IDisposable
 		UnityEngine.SceneManagement.SceneManager.LoadScene("Lobby");
 		Engine.Run(0.5f);
 		EquipSlot.BuySlot();
-		Engine.Run(5f, () => me.equipSlot.slotNumber == 7);
-		Assert.Equal(7, me.equipSlot.slotNumber);
+		Engine.Run(5f, () => me.equipSlot.slotNumber == 6);
+		Assert.Equal(6, me.equipSlot.slotNumber);
 		Assert.Equal(0, me.wealth.freeStone);
-		Assert.Equal(5, me.wealth.paidStone);
-		Assert.Equal(7, (int)server.user["unitSlot"]["slotNumber"]);
+		Assert.Equal(35, me.wealth.paidStone);
+		// the slot's purchase limit keeps the team within the six slots the game holds
+		EquipSlot.BuySlot();
+		Engine.Run(5f, () => InfoPopup.Instance != null);
+		Assert.Equal(new[] { 6, 35 }, new[] { (int)server.user["unitSlot"]["slotNumber"], me.wealth.paidStone });
 	}
 
 	// J23: the leading hero, a rune equipped on it, runes reinforced, mixed into a higher grade and sold; a reinforcement
