@@ -132,6 +132,8 @@ public class TitleUI : LobbyUI, HSPCore.HSPLoginCB, HSPMyProfile.HSPLoadMyProfil
 		else
 		{
 			LobbyUIManager.SetLobbyState(LobbyUIManager.LobbyState.Main);
+			// 로그인 후 한 번: 로그인 응답의 출석 일수
+			EarthKeeperPopupUI.ShowAttendancePopup(User.myInfo.attendance, null, null, LobbyUIManager.Instance.uiCamera.transform);
 		}
 	}
 }

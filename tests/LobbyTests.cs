@@ -254,6 +254,8 @@ public class LobbyTests
 		Assert.True(Object.FindObjectOfType<MainUI>().gameObject.activeSelf);
 		Assert.False(lobby.titleUI.gameObject.activeSelf);
 		Assert.Equal(SA_Singleton<HSPManager>.Instance.id, (string)server.user["username"]);
+		// J32: the login's attendance count in its popup, opened once
+		Assert.Equal((int)server.user["attendance"], Assert.Single(Object.FindObjectsOfType<AttendancePopup>()).attendanceCount);
 
 		// harmless: the app reinstalled (nothing remembered on the device): the server refuses to register the
 		// account again and the login goes on to the main screen
