@@ -263,6 +263,8 @@ public class LobbyTests
 		Assert.True(Object.FindObjectOfType<MainUI>().gameObject.activeSelf);
 		Assert.False(lobby.titleUI.gameObject.activeSelf);
 		Assert.Equal(SA_Singleton<HSPManager>.Instance.id, (string)server.user["username"]);
+		// J32: the login's attendance count in its popup, opened once
+		Assert.Equal((int)server.user["attendance"], Assert.Single(Object.FindObjectsOfType<AttendancePopup>()).attendanceCount);
 
 		// harmless: the app reinstalled (nothing remembered on the device): the server refuses to register the
 		// account again and the login goes on to the main screen
@@ -290,6 +292,20 @@ public class LobbyTests
 		Assert.Equal(LobbyUIManager.LobbyState.Login, lobby.currentState);
 		Assert.Equal(TitleUI.LoginState.GameLogin, lobby.titleUI.currentLoginState);
 		Assert.Equal(LangPack.Get("ConnectError"), ConnectErrorPopup.Instance.descLabel.text);
+	}
+
+	// J04: the logout reloads the lobby on its title, which logs in once (the lobby left behind does not)
+	[Fact]
+	public void LogoutLogsInOnceOnTheReloadedLobby()
+	{
+		TestEnv.Reset();
+		Server();
+		LobbyUIManager lobby = Launch();
+		AppsFlyer.Calls.Clear();
+		User.Logout();
+		Engine.Run(30f, () => LobbyUIManager.Instance != lobby && Object.FindObjectOfType<MainUI>() != null);
+		Assert.Equal(LobbyUIManager.LobbyState.Main, LobbyUIManager.Instance.currentState);
+		Assert.Single(AppsFlyer.Calls, c => c.Key == "setCustomerUserID");
 	}
 
 	[Fact]

@@ -117,6 +117,7 @@ public class ResultsTests : System.IDisposable
 		Assert.Contains(2, EFC.ranking.Keys);
 		Assert.Equal(new[] { 1, 2, 11 }, EFC.rewards.ConvertAll(r => r.startRank).ToArray());
 		RewardInfos infos = UI_Singleton<RewardInfos>.Instance;
+		Assert.True(infos.gameObject.activeSelf);
 		infos.rewardInfos = new[] { new GameObject("RewardInfo").AddComponent<RewardInfo>(), new GameObject("RewardInfo").AddComponent<RewardInfo>() };
 		infos.Refresh();
 		Assert.Equal(new[] { "1位", "2位~10位" }, System.Array.ConvertAll(infos.rewardInfos, r => r.rankLabel.text));
@@ -142,6 +143,7 @@ public class ResultsTests : System.IDisposable
 		Assert.Equal(1, User.myInfo.clearRound);
 		Assert.Equal(2002, User.myInfo.stage.currentEFCStageData.stageID);
 		Assert.Equal(1, (int)server.user["maximumClearRound"]);
+		Assert.True((long)server.user["clearTime"] > 0);		// the time the round was played
 		ToLobby(Object.FindObjectOfType<ResultButtons>().OnClickWorldMap, LobbyUIManager.LobbyState.EFC);
 
 		bool reset = false;
