@@ -297,19 +297,29 @@ public class EconomyTests : IDisposable
 		Assert.Equal(105, me.wealth.paidStone);
 	}
 
-	// J26: stars come back one per charge time up to five; gold and stones are free plus paid. J27: an ad's reward once.
+	// J26: stars come back one per charge time (15 minutes) up to five, on the server from the wallet's last change (a
+	// refresh goes on counting) and on the device between answers; gold and stones are free plus paid. J27: an ad's
+	// reward once.
 	[Fact]
 	public void StarsRegenerateUpToFiveAndAnAdRewardsOnce()
 	{
-		LogIn(user => {
-			JsonNode wealth = user["wealth"];
-			wealth["star"] = 2;
-			wealth["remainTimeStar"] = -46 * 60 * 1000;
-			wealth["freeGold"] = 100;
-			wealth["gold"] = 50;
+		GameServer server = LogIn(user => {
+			user["wealth"]["freeGold"] = 100;
+			user["wealth"]["gold"] = 50;
 		});
 		Wealth wallet = User.myInfo.wealth;
-		Assert.Equal(new[] { 3, 4, 5, 5 }, new[] { wallet.star, wallet.star, wallet.star, wallet.star });
+		Assert.Equal(4, wallet.star);		// the seed's: the fifth in 15 minutes
+		Assert.InRange(wallet.RemainTime(), 14 * 60000, 15 * 60000);
+		// two stars spent 20 minutes ago: one is back, the next in 10 minutes
+		server.user["wealth"]["star"] = 2;
+		server.user["wealth"]["lastUpdated"] = DateTime.UtcNow.AddMinutes(-20).ToString("yyyyMMddHHmmss");
+		Refresh(LobbyUIManager.LobbyState.Main);
+		Assert.Equal(3, wallet.star);
+		Assert.InRange(wallet.RemainTime(), 9 * 60000, 10 * 60000);
+		Timef.timestamp += 10 * 60000;
+		Assert.Equal(new[] { 4, 4 }, new[] { wallet.star, wallet.star });
+		Timef.timestamp += 15 * 60000;
+		Assert.Equal(new[] { 5, 5 }, new[] { wallet.star, wallet.star });
 		Assert.Equal(0L, wallet.RemainTime());
 		Assert.Equal(150, wallet.gold);
 		Assert.Equal(10, wallet.stone);
@@ -352,14 +362,12 @@ public class EconomyTests : IDisposable
 		Assert.True((Timef.time - me.friends[7].lastFriendShip).TotalMinutes < 1);
 	}
 
-	// J30: a daily mission clears when today's record reaches its target and gives its reward once; before, nothing
+	// J30: the seed's daily mission (a stage played today) clears when today's record reaches its target and gives its
+	// reward once; before, nothing
 	[Fact]
 	public void MissionClearsOnTodaysRecordAndGivesItsRewardOnce()
 	{
-		GameServer server = LogIn(user => {
-			user["hasMissions"] = Json("[{\"id\":1,\"type\":\"playCount\",\"term\":0,\"target\":2,\"takeType\":\"stone\",\"takeValue\":5,\"acceptReward\":false}]");
-			user["userRecord"]["today"]["playCount"] = 1;
-		});
+		GameServer server = LogIn();
 		User.UserInfo me = User.myInfo;
 		Refresh(LobbyUIManager.LobbyState.Main);
 		Mission mission = me.hasmissions[1];
@@ -368,7 +376,7 @@ public class EconomyTests : IDisposable
 		Assert.Equal(10, me.wealth.stone);
 
 		// a stage played today
-		server.user["userRecord"]["today"]["playCount"] = 2;
+		server.user["userRecord"]["today"]["playCount"] = 1;
 		Refresh(LobbyUIManager.LobbyState.Main);
 		Assert.True(mission.clear);
 		Assert.True(me.isRewardMission(true));
@@ -385,7 +393,6 @@ public class EconomyTests : IDisposable
 	public void AchievementGradesAndStarRewardsAreAccepted()
 	{
 		LogIn(user => {
-			user["userAchievements"] = Json("[{\"id\":1,\"type\":\"UnitMix\",\"grade\":0},{\"id\":2,\"type\":\"Star\",\"grade\":0}]");
 			user["userRecord"]["total"]["reinforceCount"] = 3;
 			user["userStage"]["stageScores"] = Json("[3,1]");
 		});
@@ -409,15 +416,18 @@ public class EconomyTests : IDisposable
 		Assert.Equal(20, me.wealth.stone);
 	}
 
-	// J32: the attendance count from the login and the main screen's refresh; a day attended shows as complete
+	// J32: the attendance count: the first login is day 1, a login on a new day counts one more, another the same day
+	// nothing; a day attended shows as complete
 	[Fact]
-	public void AttendanceComesWithTheLoginAndTheMainRefresh()
+	public void AttendanceCountsTheDaysOfLogin()
 	{
-		GameServer server = LogIn(user => user["attendance"] = 3);
-		Assert.Equal(3, User.myInfo.attendance);
-		server.user["attendance"] = 4;
-		Refresh(LobbyUIManager.LobbyState.Main);
-		Assert.Equal(4, User.myInfo.attendance);
+		GameServer server = LogIn();
+		Assert.Equal(1, User.myInfo.attendance);
+		server.account["lastLogin"] = DateTime.UtcNow.AddDays(-1).ToString("yyyyMMdd");
+		Call(cb => User.Login(cb));
+		Assert.Equal(2, User.myInfo.attendance);
+		Call(cb => User.Login(cb));
+		Assert.Equal(2, User.myInfo.attendance);
 
 		AttendanceItem day = new GameObject("AttendanceItem").AddComponent<AttendanceItem>();
 		day.completeIcon = new GameObject("complete");

@@ -108,11 +108,12 @@ public class LobbyTests
 		Assert.False(page2.lockIcon[3].gameObject.activeSelf);
 	}
 
+	// the seed's missions: today's 1 and 2, this week's 3
 	[Fact]
 	public void MissionListShowsTodayThenWeeklyMissions()
 	{
 		TestEnv.Reset();
-		Seed(Server().user, "hasMissions", "[{\"id\":1,\"type\":\"playCount\",\"term\":0,\"target\":3},{\"id\":2,\"type\":\"winCount\",\"term\":0,\"target\":1},{\"id\":3,\"type\":\"captureCount\",\"term\":1,\"target\":20}]");
+		Server();
 		LobbyUIManager lobby = Launch();
 
 		EarthKeeperPopupUI.ShowMissionListPopup(lobby.uiCamera.transform);
@@ -134,8 +135,6 @@ public class LobbyTests
 	{
 		TestEnv.Reset();
 		GameServer server = Server();
-		Seed(server.user, "userStage", "{\"clearStageId\":3,\"stageScores\":[3,2,3],\"gmSuccessStageIds\":[]}");
-		Seed(server.user, "userAchievements", "[{\"id\":11,\"type\":\"Star\",\"grade\":1}]");
 		LobbyUIManager lobby = Launch();
 
 		EarthKeeperPopupUI.ShowStarRewardPopup(lobby.uiCamera.transform);
@@ -146,14 +145,14 @@ public class LobbyTests
 		grid.itemPrefab = Row<StarRewardObject, Transform>(0, (o, none) => { });
 		grid.UpdateList(grid.datas.ConvertAll(d => (StarAchievementData)d), 0, false);
 		StarRewardObject[] rows = grid.items.ConvertAll(i => (StarRewardObject)i).ToArray();
-		// 8 stars: grade 0 taken, grade 1 (9 stars) not reached yet: nothing to accept (harmless)
-		Assert.Equal(new[] { true, false, false }, System.Array.ConvertAll(rows, r => r.completeIcon.activeSelf));
+		// the seed's star achievement at grade 0, no star yet: nothing taken, nothing to accept (harmless)
+		Assert.Equal(new[] { false, false, false }, System.Array.ConvertAll(rows, r => r.completeIcon.activeSelf));
 		Assert.Equal(new[] { false, false, false }, System.Array.ConvertAll(rows, r => r.acceptBtn.activeSelf));
 
-		Seed(server.user, "userStage", "{\"clearStageId\":4,\"stageScores\":[3,2,3,1],\"gmSuccessStageIds\":[]}");
+		Seed(server.user, "userStage", "{\"clearStageId\":1,\"stageScores\":[3],\"gmSuccessStageIds\":[]}");
 		UpdateMain();
 		lobby.Refresh();
-		Assert.True(rows[1].acceptBtn.activeSelf);
+		Assert.Equal(new[] { true, false, false }, System.Array.ConvertAll(rows, r => r.acceptBtn.activeSelf));
 		popup.OnClickCancel();
 		Engine.Run(1f, () => EarthKeeperPopupUI.popupStack.Count == 0);
 	}
@@ -325,49 +324,62 @@ public class LobbyTests
 		return grid.datas.ConvertAll(d => ((FriendData)d).friendItem.id).ToArray();
 	}
 
+	// The seed: no friend yet, a request from the other stored player (2), who is also suggested and found by name.
 	[Fact]
 	public void FriendsAreListedSearchedRequestedAcceptedAndDeleted()
 	{
 		TestEnv.Reset();
 		GameServer server = Server();
-		Seed(server.user, "friends", "[{\"id\":5,\"fullName\":\"Eve\",\"level\":9,\"lastUpdated\":\"20261210000000\"},{\"id\":6,\"fullName\":\"Dan\",\"level\":3,\"lastUpdated\":\"20261201000000\"}]");
-		Seed(server.user, "friendRequests", "[{\"id\":9,\"requestId\":31,\"fullName\":\"Ivy\",\"level\":2}]");
-		Seed(server.data, "users", "[{\"id\":7,\"fullName\":\"Alice\",\"level\":4},{\"id\":8,\"fullName\":\"Bob\",\"level\":5},{\"id\":5,\"fullName\":\"Eve\",\"level\":9}]");
 		LobbyUIManager lobby = Launch();
 
 		LobbyUIManager.SetLobbyState(LobbyUIManager.LobbyState.Friends);
 		Engine.Run(5f, () => Object.FindObjectOfType<FriendFindUI>() != null);
 		FriendViewUI view = Object.FindObjectOfType<FriendViewUI>();
 		FriendFindUI find = Object.FindObjectOfType<FriendFindUI>();
-		Assert.Equal(new[] { 6, 5 }, Ids(view.friendGrid));
-		Assert.Equal(string.Format(LangPack.Get("FriendCount"), "[00fd11]2[-]"), view.friendCountText.text);
-		Assert.Equal(new[] { 9 }, Ids(find.AcceptGrid));
-		Assert.Equal(new[] { 7, 8 }, Ids(find.SearchGrid));
+		Assert.Empty(view.friendGrid.datas);
+		Assert.Equal(new[] { 2 }, Ids(find.AcceptGrid));
+		Assert.Equal(new[] { 2 }, Ids(find.SearchGrid));
 
 		// harmless: a one-letter name is refused before asking the server
-		find.searchText.value = "A";
+		find.searchText.value = "R";
 		find.SearchUser();
 		Assert.Equal(LangPack.Get("InvalidNickName"), InfoPopup.Instance.descLabel.text);
 		Assert.Empty(OtherUserManager.findUsers);
 
-		find.searchText.value = "Ali";
+		find.searchText.value = "Riv";
 		find.SearchUser();
-		Engine.Run(5f, () => find.SearchGrid.datas.Count == 1);
-		Assert.Equal(new[] { 7 }, Ids(find.SearchGrid));
+		Engine.Run(5f, () => find.SearchGrid.datas.Count == 1 && OtherUserManager.findUsers.Count == 1);
+		Assert.Equal(new[] { 2 }, Ids(find.SearchGrid));
 
 		bool done = false;
-		User.RequestFriend(OtherUserManager.findUsers[7], (s, d) => done = true);
+		User.RequestFriend(OtherUserManager.findUsers[2], (s, d) => done = true);
 		Engine.Run(5f, () => done);
 		Assert.True((bool)server.data["users"][0]["requested"]);
 
 		done = false;
-		User.AcceptFriendRequest(User.myInfo.friendRequests[9], true, (s, d) => done = true);
-		Engine.Run(5f, () => done);
-		done = false;
-		User.DeleteFriend(User.myInfo.friends[6], (s, d) => done = true);
+		User.AcceptFriendRequest(User.myInfo.friendRequests[2], true, (s, d) => done = true);
 		Engine.Run(5f, () => done);
 		lobby.Refresh();
-		Assert.Equal(new[] { 5, 9 }, Ids(view.friendGrid).OrderBy(id => id).ToArray());
+		Assert.Equal(new[] { 2 }, Ids(view.friendGrid));
+		Assert.Equal(string.Format(LangPack.Get("FriendCount"), "[00fd11]1[-]"), view.friendCountText.text);
 		Assert.Empty(find.AcceptGrid.datas);
+		// the friend as a helper: his deck and hero (the stored player's)
+		done = false;
+		User.myInfo.friends[2].UpdateDetailInfo(ok => done = ok, true);
+		Engine.Run(5f, () => done);
+		Assert.Equal(new[] { 1, 2 }, System.Array.FindAll(User.myInfo.friends[2].equipSlot.unitSlots, u => u != null).Select(u => u.unitID).ToArray());
+		Assert.NotNull(User.myInfo.friends[2].heroSlot);
+
+		// a friend point sent: the answer's friend is the friend's record (its lastFriendShip), no second one today
+		done = false;
+		Message.SendFP(User.myInfo.friends[2], (s, d) => done = true);
+		Engine.Run(5f, () => done);
+		Assert.True(User.myInfo.friends[2].RemainFriendPointTime() > 0);
+
+		done = false;
+		User.DeleteFriend(User.myInfo.friends[2], (s, d) => done = true);
+		Engine.Run(5f, () => done);
+		lobby.Refresh();
+		Assert.Empty(view.friendGrid.datas);
 	}
 }

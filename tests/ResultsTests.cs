@@ -27,7 +27,6 @@ public class ResultsTests : System.IDisposable
 		server.user["unitSlot"] = JsonNode.Parse("{\"id\":1,\"slotNumber\":5,\"slots\":[{\"orderNumber\":0,\"hasUnit\":{\"id\":11,\"unitId\":1,\"level\":1}},{\"orderNumber\":1,\"hasUnit\":{\"id\":12,\"unitId\":2,\"level\":1}}]}");
 		if (setUp != null)
 			setUp(server);
-		server.user["userAchievements"] = JsonNode.Parse("[{\"id\":1,\"type\":\"Star\",\"grade\":0,\"currentValue\":0}]");
 		TestServer.LogIn();
 		bool detail = false;
 		User.myInfo.UpdateDetailInfo(ok => detail = ok, true);	// the lobby's refresh (achievements, items, ...)
@@ -154,11 +153,7 @@ public class ResultsTests : System.IDisposable
 	[Fact]
 	public void J17_PVPMatchWithATeamOfTheSlotsPlaysToTheTimeLimitAndUpdatesTheClass()
 	{
-		GameServer server = LogInWithDeck(3001, setUp: s => {
-			s.user["pvpInfo"]["pvpPoint"] = 450;
-			s.user.Remove("heroSlot");		// no hero on either side: the same two units each
-			s.user["hasHeros"] = new JsonArray();
-		});
+		GameServer server = LogInWithDeck(3001, setUp: s => s.user["pvpInfo"]["pvpPoint"] = 450);
 		bool ok = false;
 		User.myInfo.UpdateDetailInfo(LobbyUIManager.LobbyState.PVP, done => ok = done, true);
 		Engine.Run(5f, () => ok);
@@ -202,7 +197,7 @@ public class ResultsTests : System.IDisposable
 		Play(true);
 		Time.timeScale = 10f;		// fast forward to the time limit
 		Engine.Run(1.2f);
-		Assert.Equal(new[] { 2, 2 }, new[] { ObjectManager.Instance.activePlayerUnitList.Count, ObjectManager.Instance.activeEnemyUnitList.Count });	// both decks out by 10 s
+		Assert.Equal(new[] { 3, 3 }, new[] { ObjectManager.Instance.activePlayerUnitList.Count, ObjectManager.Instance.activeEnemyUnitList.Count });	// both decks out by 10 s, with the same hero (5001) each
 		Engine.Run(300f, () => StageManager.Instance.isEnd);
 		Assert.True(ObjectManager.Instance.playerBaseCamp.activeTimer >= 180f);		// PVPTimer ran out: decided by towers
 		Assert.Equal(StageManager.StageResult.Draw, StageManager.Instance.result);		// none captured on either side
@@ -216,7 +211,6 @@ public class ResultsTests : System.IDisposable
 	public void J18_PVPShopProductsOnceADayBoughtWithPVPPoints()
 	{
 		GameServer server = LogInWithDeck(1);
-		server.user["wealth"]["pvpShopPoint"] = 1000;
 		bool ok = false;
 		PVP.GetPVPShopProduct(done => ok = done);
 		Engine.Run(5f, () => ok);
@@ -237,7 +231,7 @@ public class ResultsTests : System.IDisposable
 		Wealth.BuyPVPProduct(2, (status, data) => answer = data);
 		Engine.Run(5f, () => answer != null);
 		Assert.True(answer.GetBoolean("success"));
-		Assert.Equal(500, User.myInfo.wealth.pvpShopPoint);
+		Assert.Equal(0, User.myInfo.wealth.pvpShopPoint);		// the seed's points: one product of 500
 		Assert.Contains(User.myInfo.hasUnits.Values, u => u.unitID == 41);
 		Assert.Equal(1, User.myInfo.PurchaseCount(2));
 
@@ -246,7 +240,7 @@ public class ResultsTests : System.IDisposable
 		Wealth.BuyPVPProduct(2, (status, data) => answer = data);
 		Engine.Run(5f, () => answer != null);
 		Assert.Equal(GameServer.StatusLimit, answer.GetInt("status"));
-		Assert.Equal(500, (int)server.user["wealth"]["pvpShopPoint"]);
+		Assert.Single(server.user["hasUnits"].AsArray(), u => (int)u["unitId"] == 41);
 	}
 
 	// A clear with every tower captured and the NPC rescued: three stars, the NPC unit gained once, the next stage open; the slot machine re-spun from the result gives another owned prize.

@@ -125,35 +125,43 @@ public class WorldMapTests
 		public void OnRankingsLoad(List<HSPRanking> rankings, int repFactor, HSPRanking.HSPRankingPeriod repPeriod, HSPResult hspResult) { result = hspResult; }
 	}
 
-	// J33: the EFC ranking (best round, then time) and the PVP total ranking (points) listed in a RankingGrid; a
-	// second total ranking within a minute answers from what the game has; HSP's leaderboards are not offered here.
+	// J33: the EFC ranking (best round, then time) and the PVP total ranking (points, each player's place in his
+	// pvpInfo) listed in a RankingGrid, each player once (the seed's other player, a friend once his request is
+	// accepted); a second total ranking within a minute answers from what the game has; HSP's leaderboards are not
+	// offered here.
 	[Fact]
 	public void RankingsListThePlayersInOrder()
 	{
 		TestEnv.Reset();
 		GameServer server = TestServer.Start();
-		server.data["users"] = System.Text.Json.Nodes.JsonNode.Parse("[{\"id\":8,\"fullName\":\"top\",\"maximumClearRound\":9,\"maximumClearTime\":50,\"pvpInfo\":{\"pvpPoint\":10}}," +
-			"{\"id\":9,\"fullName\":\"fast\",\"maximumClearRound\":2,\"maximumClearTime\":20,\"pvpInfo\":{\"pvpPoint\":300}}]");
-		server.user["maximumClearRound"] = 2;
-		server.user["maximumClearTime"] = 90;
+		server.user["maximumClearRound"] = 3;
+		server.user["maximumClearTime"] = 80000;
 		TestServer.LogIn();
-
 		bool efc = false, pvp = false;
+		User.myInfo.UpdateDetailInfo(LobbyUIManager.LobbyState.Main, ok => pvp = ok);		// the request comes with the main screen
+		Engine.Run(5f, () => pvp);
+		pvp = false;
+		User.AcceptFriendRequest(User.myInfo.friendRequests[2], true, (status, data) => pvp = true);
+		Engine.Run(5f, () => pvp);
+
+		pvp = false;
 		User.myInfo.UpdateDetailInfo(LobbyUIManager.LobbyState.EFC, ok => efc = ok);
 		PVP.GetTotalRank((status, data) => pvp = status == HttpManager.HttpStatus.Ok);
 		Engine.Run(5f, () => efc && pvp);
 		RankingGrid grid = new GameObject("RankingGrid").AddComponent<RankingGrid>();
 		grid.UpdateList(EFC.ranking.Values.OrderBy(f => f.rank).ToList(), -1, false);
-		Assert.Equal(new[] { 8, 9, 1 }, grid.datas.ConvertAll(d => ((RankingData)d).friendInfo.id).ToArray());
-		Assert.Equal(3, User.myInfo.rank);
+		Assert.Equal(new[] { 1, 2 }, grid.datas.ConvertAll(d => ((RankingData)d).friendInfo.id).ToArray());	// the same round, the shorter time
+		Assert.Equal(new[] { 1, 2 }, grid.datas.ConvertAll(d => ((RankingData)d).friendInfo.rank).ToArray());
+		Assert.Equal(1, User.myInfo.rank);
 		grid.UpdateList(PVP.totalRanking.Values.OrderBy(f => f.pvpInfo.pvpTotalRank).ToList(), -1, false);
-		Assert.Equal(new[] { 9, 8, 1 }, grid.datas.ConvertAll(d => ((RankingData)d).friendInfo.id).ToArray());
+		Assert.Equal(new[] { 2, 1 }, grid.datas.ConvertAll(d => ((RankingData)d).friendInfo.id).ToArray());
+		Assert.Equal(new[] { 1, 2 }, grid.datas.ConvertAll(d => ((RankingData)d).friendInfo.pvpInfo.pvpTotalRank).ToArray());
 
 		server.data["users"] = new System.Text.Json.Nodes.JsonArray();
 		bool again = false;
 		PVP.GetTotalRank((status, data) => again = status == HttpManager.HttpStatus.Ok && data == null);
 		Assert.True(again);
-		Assert.Equal(3, PVP.totalRanking.Count);
+		Assert.Equal(2, PVP.totalRanking.Count);
 
 		RankingsResult hsp = new RankingsResult();
 		HSPRanking.LoadRankings(HSPCore.GetInstance().GetGameNo(), hsp);
@@ -161,20 +169,16 @@ public class WorldMapTests
 		Assert.False(hsp.result.IsSuccess());
 	}
 
-	// J34: the server's events and CRM offer reach the player: a bonus stage in its window is valid, an extra stage
+	// J34: the seed's events and CRM offer reach the player: a bonus stage in its window is valid, an extra stage
 	// past its window is not, world stages past clearStageId + 1 are locked; the offer's product is found and its
 	// next showing kept; an offer of a product not in the table is not shown (harmless).
 	[Fact]
 	public void EventWindowsOpenStagesAndTheOfferNamesItsProduct()
 	{
 		TestEnv.Reset();
-		GameServer server = TestServer.Start();
+		TestServer.Start();
 		string day = "yyyyMMddHHmmss";
 		System.DateTime now = System.DateTime.UtcNow;
-		server.user["events"] = System.Text.Json.Nodes.JsonNode.Parse("[{\"id\":1,\"type\":\"bonusStage\",\"datas\":\"1001\",\"startTime\":\"" + now.AddDays(-1).ToString(day) +
-			"\",\"endTime\":\"" + now.AddDays(1).ToString(day) + "\"},{\"id\":2,\"type\":\"extraStage\",\"datas\":\"1001\",\"startTime\":\"" + now.AddDays(-2).ToString(day) +
-			"\",\"endTime\":\"" + now.AddDays(-1).ToString(day) + "\"}]");
-		server.user["crm"] = System.Text.Json.Nodes.JsonNode.Parse("{\"productId\":1001,\"imgUrl\":\"\",\"purchaseStep\":1,\"showDelayTerm\":24}");
 		AssetManager.LoadTable();
 		TestServer.LogIn();
 		bool done = false;
@@ -191,9 +195,9 @@ public class WorldMapTests
 		Assert.Equal(new[] { false, true }, new[] { Stage.isLock(1), Stage.isLock(2) });
 
 		CRM.CRMData offer = User.myInfo.crm.GetCRMData();
-		Assert.Equal(1001, offer.productData.id);
+		Assert.Equal(1101, offer.productData.id);
 		PlayerPrefsManager.SetShowTimeForCRM(Timef.time.AddHours(User.myInfo.crm.showDelayTerm));
-		Assert.Equal(now.AddHours(24).ToString(day).Substring(0, 10), PlayerPrefsManager.GetShowTimeForCRM().ToString(day).Substring(0, 10));
+		Assert.Equal(now.AddHours(48).ToString(day).Substring(0, 10), PlayerPrefsManager.GetShowTimeForCRM().ToString(day).Substring(0, 10));
 
 		User.UpdateMyInfo(new JSONObject("{\"user\":{\"id\":1,\"crm\":{\"productId\":999}}}"));
 		Assert.Null(User.myInfo.crm.GetCRMData());

@@ -2,6 +2,7 @@
 // client ships), paying a price from the wallet (free first, then paid) and granting a reward to the stored player.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -57,6 +58,33 @@ public partial class GameServer
 	protected JsonObject wealth
 	{
 		get { return user["wealth"].AsObject(); }
+	}
+
+	// Wealth.star's maximum: the stars the wallet regenerates up to
+	public const int MaxStar = 5;
+
+	// the wallet's stars as of now: one more each chargeTime minutes from its lastUpdated, up to MaxStar (a full
+	// wallet's count starts now); remainTimeStar is the time left to the next one. No account yet: no wallet yet
+	// (register starts its count)
+	protected void ChargeStars()
+	{
+		if (Text(user, "username", "") == "")
+			return;
+		long charge = (long)wealth["chargeTime"] * 60000;
+		DateTime now = DateTime.UtcNow;
+		DateTime last = DateTime.ParseExact(Text(wealth, "lastUpdated"), "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
+		int star = (int)wealth["star"];
+		if (star < MaxStar)
+		{
+			int charged = (int)Math.Min(MaxStar - star, (long)(now - last).TotalMilliseconds / charge);
+			star += charged;
+			last = last.AddMilliseconds(charged * charge);
+		}
+		if (star >= MaxStar)
+			last = now;
+		wealth["star"] = star;
+		wealth["lastUpdated"] = last.ToString("yyyyMMddHHmmss");
+		wealth["remainTimeStar"] = charge - (long)(now - last).TotalMilliseconds;
 	}
 
 	protected JsonArray List(string name)

@@ -35,14 +35,14 @@ public partial class GameServer
 		}
 	}
 
-	// me: the stored entity of that name (the player for "user"); someone else: the player with that id among
-	// "users" or the player's friends
+	// me: the stored entity of that name (the player for "user"); someone else: the player with that id among the
+	// player's friends (his record as a friend: lastFriendShip, lastCall) or "users"
 	private JsonNode Find(string name, int id)
 	{
 		BuildComputed(name);
 		if (id == -1 || (name == "user" && id == (int)user["id"]))
 			return data[name];
-		foreach (string list in new string[] { "users", "friends" })
+		foreach (string list in new string[] { "friends", "users" })
 		{
 			JsonArray others = (list == "users" ? data[list] : user[list]) as JsonArray;
 			if (others == null)
@@ -75,11 +75,13 @@ public partial class GameServer
 			return periods;
 		}
 
+		// "*": the plain fields; of another player's record (friends, requests, rankings, ...) also his heroSlot and
+		// pvpInfo, which FriendInfo.Init reads with it (his PVP places are there)
 		HashSet<string> names = new HashSet<string>(fields.Select(field => field.ToString()));
 		JsonObject result = new JsonObject();
 		foreach (KeyValuePair<string, JsonNode> field in obj)
 		{
-			if (names.Contains(field.Key) || (names.Contains("*") && IsPlain(field.Value)))
+			if (names.Contains(field.Key) || (names.Contains("*") && (IsPlain(field.Value) || (name != "user" && (field.Key == "heroSlot" || field.Key == "pvpInfo")))))
 				result[field.Key] = field.Value == null ? null : field.Value.DeepClone();
 		}
 		JsonArray subs = request["entities"] as JsonArray;

@@ -61,7 +61,8 @@ public partial class GameServer
 		return Ok(query);
 	}
 
-	// a received request (by requestId) accepted (the sender becomes a friend) or refused; it is gone either way
+	// a received request (by requestId) accepted (the sender becomes a friend: his stored record among "users", with his
+	// decks, else the request's) or refused; it is gone either way
 	[Endpoint("/friend/accept")]
 	private JsonObject FriendAccept(JsonObject query)
 	{
@@ -71,7 +72,7 @@ public partial class GameServer
 			return Fail(StatusNotFound, "No such request.");
 		requests.Remove(request);
 		if ((bool)query["accept"])
-			List(user, "friends").Add(request.DeepClone());
+			List(user, "friends").Add((ById(List(data, "users"), "id", (int)request["id"]) ?? request).DeepClone());
 		return Ok(query);
 	}
 

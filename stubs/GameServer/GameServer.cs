@@ -135,7 +135,10 @@ public partial class GameServer : IDisposable
 			if (route.Key.session && (m_session == null || cookie == null || cookie.Value != m_session))
 				answer = Fail(StatusNotLoggedIn, "Not logged in.");
 			else
+			{
+				ChargeStars();
 				answer = (JsonObject)route.Value.Invoke(this, new object[] { query });
+			}
 			answer["serverTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 			if (m_session != null)
 				response.AppendHeader("Set-Cookie", CookieName + "=" + m_session + "; Path=/");
@@ -170,9 +173,10 @@ public partial class GameServer : IDisposable
 
 	#region answers
 
-	// success, with the entities that the request's "entities" names (read after the change was made)
+	// success, with the entities that the request's "entities" names (read after the change was made, the stars as of now)
 	protected JsonObject Ok(JsonObject query, JsonObject answer = null)
 	{
+		ChargeStars();
 		if (answer == null)
 			answer = new JsonObject();
 		answer["success"] = true;

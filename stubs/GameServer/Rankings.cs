@@ -1,6 +1,6 @@
 // Stands in for the game server's rankings: "ranking" (EFC: best round, then the shorter time), "pvpRanking" (the
 // player and his friends by PVP points) and "pvpTotalRanking" (every player by PVP points), built from the stored
-// players each time they are asked for; each player's place is kept in his "rank" / pvpInfo.
+// players each time they are asked for, one entry per player; each player's place is kept in his "rank" / pvpInfo.
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -10,26 +10,28 @@ public partial class GameServer
 	partial void BuildComputed(string name)
 	{
 		List<JsonObject> players = new List<JsonObject> { user };
-		players.AddRange(Players(user["friends"]));
+		AddPlayers(players, user["friends"]);
 		switch (name)
 		{
 			case "ranking":
-				players.AddRange(Players(data["users"]));
+				AddPlayers(players, data["users"]);
 				data[name] = Ranked(players.OrderByDescending(p => Number(p, "maximumClearRound")).ThenBy(p => Number(p, "maximumClearTime")), null, "rank");
 				break;
 			case "pvpRanking":
 				data[name] = Ranked(players.OrderByDescending(PvpPoint), "pvpInfo", "pvpRank");
 				break;
 			case "pvpTotalRanking":
-				players.AddRange(Players(data["users"]));
+				AddPlayers(players, data["users"]);
 				data[name] = Ranked(players.OrderByDescending(PvpPoint), "pvpInfo", "pvpTotalRank");
 				break;
 		}
 	}
 
-	private static IEnumerable<JsonObject> Players(JsonNode list)
+	// the list's players not among the players yet (a friend is also among "users": his record as a friend is kept)
+	private static void AddPlayers(List<JsonObject> players, JsonNode list)
 	{
-		return list is JsonArray ? list.AsArray().OfType<JsonObject>() : Enumerable.Empty<JsonObject>();
+		if (list is JsonArray)
+			players.AddRange(list.AsArray().OfType<JsonObject>().Where(p => !players.Any(known => Number(known, "id") == Number(p, "id"))).ToList());
 	}
 
 	private static long Number(JsonObject player, string key)

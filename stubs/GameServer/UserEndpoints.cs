@@ -9,7 +9,7 @@ public partial class GameServer
 	public const int StatusNotFound = 6;
 	public const int StatusNotLoggedIn = 14;
 
-	// what the account keeps besides the player: password, osType, lang, push
+	// what the account keeps besides the player: password, osType, lang, push, lastLogin (the day, yyyyMMdd)
 	public JsonObject account
 	{
 		get
@@ -41,6 +41,7 @@ public partial class GameServer
 		account["password"] = Text(query, "password");
 		account["osType"] = Text(query, "osType");
 		account["lang"] = Text(query, "lang");
+		user["wealth"]["lastUpdated"] = Now();	// the new account's wallet: its stars count from now
 		return Ok(query);
 	}
 
@@ -62,6 +63,11 @@ public partial class GameServer
 			if (query[key] != null)
 				account[key] = Text(query, key);
 		}
+		// a login on a day not logged in yet counts one more day of attendance
+		string today = Now().Substring(0, 8);
+		if (Text(account, "lastLogin") != today)
+			user["attendance"] = (int)user["attendance"] + 1;
+		account["lastLogin"] = today;
 		m_session = Guid.NewGuid().ToString("N");
 		return Ok(query);
 	}
