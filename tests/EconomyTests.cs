@@ -420,7 +420,7 @@ public class EconomyTests : IDisposable
 	}
 
 	// J32: the attendance count: the first login is day 1, a login on a new day counts one more, another the same day
-	// nothing; a day attended shows as complete
+	// nothing
 	[Fact]
 	public void AttendanceCountsTheDaysOfLogin()
 	{
@@ -431,12 +431,5 @@ public class EconomyTests : IDisposable
 		Assert.Equal(2, User.myInfo.attendance);
 		Call(cb => User.Login(cb));
 		Assert.Equal(2, User.myInfo.attendance);
-
-		AttendanceItem day = new GameObject("AttendanceItem").AddComponent<AttendanceItem>();
-		day.completeIcon = new GameObject("complete");
-		day.Show(true, null);
-		Assert.True(day.completeIcon.activeSelf);
-		day.Show(false, null);
-		Assert.False(day.completeIcon.activeSelf);
 	}
 }

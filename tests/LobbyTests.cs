@@ -262,8 +262,10 @@ public class LobbyTests
 		Assert.True(Object.FindObjectOfType<MainUI>().gameObject.activeSelf);
 		Assert.False(lobby.titleUI.gameObject.activeSelf);
 		Assert.Equal(SA_Singleton<HSPManager>.Instance.id, (string)server.user["username"]);
-		// J32: the login's attendance count in its popup, opened once
-		Assert.Equal((int)server.user["attendance"], Assert.Single(Object.FindObjectsOfType<AttendancePopup>()).attendanceCount);
+		// J32: the login's attendance count in its popup, opened once: the days attended show as complete
+		AttendancePopup attendance = Assert.Single(Object.FindObjectsOfType<AttendancePopup>());
+		Assert.Equal((int)server.user["attendance"], attendance.attendanceCount);
+		Assert.Equal(new[] { true, false }, new[] { attendance.attendanceItems[0].completeIcon.activeSelf, attendance.attendanceItems[1].completeIcon.activeSelf });
 
 		// harmless: the app reinstalled (nothing remembered on the device): the server refuses to register the
 		// account again and the login goes on to the main screen
