@@ -1,5 +1,5 @@
-// The lobby scene: the UI root with the lobby's manager (its camera and title screen are wired as its fields);
-// the tutorial's story scenes that the title starts for a new player: the Synopsys cut-scene player.
+// The lobby scene: the UI root with the lobby's manager (its camera and title screen are wired as its fields).
+// The tutorial's story scenes that the title starts for a new player are in Scenes.WorldMap.cs.
 using UnityEngine;
 
 public static partial class Scenes
@@ -11,7 +11,5 @@ public static partial class Scenes
 			root.AddComponent<UIRoot>();
 			root.AddComponent<LobbyUIManager>();
 		});
-		foreach (string name in new[] { "Synopsys0", "Synopsys1", "Synopsys2", "Synopsys3" })
-			Engine.RegisterScene(name, () => new GameObject("Synopsys").AddComponent<Synopsys>());
 	}
 }
