@@ -137,6 +137,7 @@ public partial class GameServer : IDisposable
 			else
 				answer = (JsonObject)route.Value.Invoke(this, new object[] { query });
 			answer["serverTime"] = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+			Console.WriteLine("GameServer: " + path + " status " + answer["status"]);
 			if (m_session != null)
 				response.AppendHeader("Set-Cookie", CookieName + "=" + m_session + "; Path=/");
 		}
