@@ -1,7 +1,5 @@
 // The HSP sample app's scene: one object with the menu, the seven sample screens and the plug-in's controller
-// (HSPExample.LoadExample finds each screen on its own object), and a clock that runs its frames in real time so
-// that labels typed on standard input reach the screens while they are shown.
-using System.Threading;
+// (HSPExample.LoadExample finds each screen on its own object).
 using UnityEngine;
 
 public static partial class Scenes
@@ -19,16 +17,6 @@ public static partial class Scenes
 			example.AddComponent<UtilExample>();
 			example.AddComponent<HSPUiExample>();
 			example.AddComponent<SocialExample>();
-			new GameObject("RealTimeClock").AddComponent<RealTimeClock>();
 		});
-	}
-
-	// One frame per Engine.FrameTime of wall-clock time.
-	public class RealTimeClock : MonoBehaviour
-	{
-		void Update()
-		{
-			Thread.Sleep((int)(Engine.FrameTime * 1000f));
-		}
 	}
 }

@@ -178,7 +178,6 @@ public class HspTests
 		{
 			UnityEngine.SceneManagement.SceneManager.LoadScene("HSPExample");
 			Engine.Frame();
-			UnityEngine.Object.FindObjectOfType<Scenes.RealTimeClock>().enabled = false;
 			foreach (string label in new[] { "HSP example for Onebuild", "Util", "System Language Code", "Back to main",
 				"Profile", "Load MyProfile", "Back to main", "Core", "GUEST", "Login", "Back to main",
 				"Profile", "Load MyProfile", "Back to main", "Purchase", "Purchase", "Back to main", "Core", "Logout" })

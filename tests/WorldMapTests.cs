@@ -224,10 +224,13 @@ public class WorldMapTests
 		Engine.Frame();
 		Assert.Same(first, Synopsys.Instance);
 
-		// the battle does not end on its own yet: it is won as the enemy base camp's fall wins it
-		Assert.True(runUntil(() => StageManager.Instance != null && StageManager.Instance.currentState == StageManager.StageState.Play));
+		// the battle is played as the player's user does: lines typed on its standard input send two units (the first
+		// waits for the battle to start), which take the enemy base camp
+		Assert.True(runUntil(() => StageManager.Instance != null));
 		Assert.Equal(1001, Stage.selectStageData.stageID);
-		StageManager.Instance.Win();
+		Engine.Call = Program.Call;
+		Engine.Press("IngameUIManager.OnClickRespawnUnit 0");
+		Engine.Press("IngameUIManager.OnClickRespawnUnit 1");
 
 		Assert.True(runUntil(() => Synopsys.Instance != null && Synopsys.Instance.spineScene.AnimationName == "synopsis_6"));
 		Synopsys.Instance.OnClickScreen();

@@ -2,7 +2,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Text.RegularExpressions;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -36,6 +39,42 @@ namespace UnityEngine
 				Presses.Add(label);
 		}
 
+		// Typed lines (Press) are taken one at a time in the order given, each waiting up to LineWait seconds for its
+		// object or button: a line `Type.Method [arg ...]` (or `Type[n].Method ...`) goes to Call between frames, which
+		// answers null once done or why it can't be done yet; any other line presses the GUI button of that label.
+		public static Func<string, string> Call;
+		public static float LineWait = 60f;
+		// true: frames keep the wall clock's pace, so that typed lines land while their screen is up (the player)
+		public static bool RealTime;
+		static readonly Regex s_callForm = new Regex(@"^\w+(\[\d+\])?\.\w+(\s|$)");
+		static float s_lineSince;
+
+		static void TakeLine()
+		{
+			string line;
+			lock (Presses)
+			{
+				if (Presses.Count == 0)
+				{
+					s_lineSince = Time.unscaledTime;
+					return;
+				}
+				line = Presses[0];
+			}
+			string why = Call != null && s_callForm.IsMatch(line) ? Call(line) : "no button " + line;
+			if (why == null || Time.unscaledTime - s_lineSince > LineWait)
+				LineTaken(why);
+		}
+
+		internal static void LineTaken(string why)
+		{
+			if (why != null)
+				Console.Out.WriteLine(why);
+			lock (Presses)
+				Presses.RemoveAt(0);
+			s_lineSince = Time.unscaledTime;
+		}
+
 		// Sends OnApplicationPause(paused) to every active behaviour, as when the app goes to / comes back from the background.
 		public static void Pause(bool paused)
 		{
@@ -46,6 +85,7 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
+			TakeLine();
 			// native messages
 			while (true)
 			{
@@ -110,11 +150,15 @@ namespace UnityEngine
 		public static bool Run(float seconds, Func<bool> until = null)
 		{
 			int frames = (int)Math.Ceiling(seconds / FrameTime - 1e-4);
+			Stopwatch clock = Stopwatch.StartNew();
 			for (int i = 0; i < frames; i++)
 			{
 				if (s_quit || (until != null && until()))
 					return true;
 				Frame();
+				int ahead = (int)((i + 1) * FrameTime * 1000f - clock.ElapsedMilliseconds);
+				if (RealTime && ahead > 0)
+					Thread.Sleep(ahead);
 			}
 			return s_quit || (until != null && until());
 		}
@@ -133,6 +177,8 @@ namespace UnityEngine
 				s_messages.Clear();
 			lock (Presses)
 				Presses.Clear();
+			s_lineSince = 0f;
+			Call = null;
 			GUI.Forget();
 			Resources.Forget();
 			PlayerPrefs.Forget();

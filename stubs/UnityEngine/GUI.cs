@@ -1,4 +1,4 @@
-// Stand-in for Unity's immediate-mode GUI (Unity engine): nothing is laid out or drawn; a button returns true when Engine.Press queued its label, text fields keep their text, a text area prints its text when it changes.
+// Stand-in for Unity's immediate-mode GUI (Unity engine): nothing is laid out or drawn; a button returns true when its label is the first line queued by Engine.Press, text fields keep their text, a text area prints its text when it changes.
 using System;
 using System.Collections.Generic;
 
@@ -76,11 +76,15 @@ namespace UnityEngine
 			s_current = null;
 		}
 
-		// True once for each Engine.Press(label) queued; a label on two lines is typed on one ("Load service properties").
+		// True when the first of the Engine.Press lines is this label (the lines are pressed in the order given); a label
+		// on two lines is typed on one ("Load service properties").
 		internal static bool Pressed(string label)
 		{
 			lock (Engine.Presses)
-				return label != null && Engine.Presses.Remove(string.Join(" ", label.Split(new char[] { ' ', '\n' }, StringSplitOptions.RemoveEmptyEntries)));
+				if (label == null || Engine.Presses.Count == 0 || Engine.Presses[0] != string.Join(" ", label.Split(new char[] { ' ', '\n' }, StringSplitOptions.RemoveEmptyEntries)))
+					return false;
+			Engine.LineTaken(null);
+			return true;
 		}
 
 		public static bool Button(Rect position, string text) { return Pressed(text); }
