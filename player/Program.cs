@@ -33,9 +33,10 @@ public static class Program
 
 	// `Type.Method [arg ...]` or `Type[n].Method [arg ...]`: the public method of that game class on its n-th active
 	// object in the loaded scenes (the first without [n]), or the static one; the arguments read as its parameters
-	// (numbers, true/false, enum names, text), the overload by their count. Prints what it returns and answers null,
-	// or answers why it can't be done yet: a scene is loading (its loading screen covers the buttons), no such object,
-	// or the method answered null/false (it did nothing: no energy yet, ...); it is tried again at the next frame.
+	// (numbers, true/false, enum names, text; an optional one left out takes its default), the overload by their count.
+	// Prints what it returns and answers null, or answers why it can't be done yet: a scene is loading (its loading
+	// screen covers the buttons), no such object, or the method answered null/false (it did nothing: no energy yet,
+	// ...); it is tried again at the next frame.
 	// A line that can never be done is printed with the reason.
 	public static string Call(string line)
 	{
@@ -53,12 +54,12 @@ public static class Program
 				continue;
 			ParameterInfo[] parameters = m.GetParameters();
 			why = line + ": " + m.Name + " takes " + parameters.Length + " argument(s)";
-			if (parameters.Length != words.Length - 1)
+			if (parameters.Length < words.Length - 1 || (parameters.Length > words.Length - 1 && !parameters[words.Length - 1].IsOptional))
 				continue;
-			values = new object[parameters.Length];
+			values = Array.ConvertAll(parameters, p => p.DefaultValue);
 			try
 			{
-				for (int i = 0; i < parameters.Length; i++)
+				for (int i = 0; i < words.Length - 1; i++)
 				{
 					Type p = parameters[i].ParameterType;
 					why = line + ": '" + words[i + 1] + "' is not a " + p.Name;

@@ -21,8 +21,11 @@ public static partial class Scenes
 				IngameUIManager ui = new GameObject("IngameUIManager").AddComponent<IngameUIManager>();
 				ui.screenEffect.spineAnimationObject = SpineObject(ui.screenEffect.transform, "spineAnimationObject");
 				new GameObject("TimeScaleButton").AddComponent<TimeScaleButton>();
-				WireResultScreen(new GameObject("ResultScreen").AddComponent<ResultScreen>());
-				new GameObject("ResultButtons").AddComponent<ResultButtons>();
+				// the result screen with its buttons, hidden until the stage ends (IngameUIManager shows it)
+				ResultScreen result = new GameObject("ResultScreen").AddComponent<ResultScreen>();
+				WireResultScreen(result);
+				MapChild(result, "ResultButtons").AddComponent<ResultButtons>();
+				result.HideUI();
 			});
 		}
 	}
