@@ -33,7 +33,8 @@ public static class Program
 
 	// `Type.Method [arg ...]` or `Type[n].Method [arg ...]`: the public method of that game class on its n-th active
 	// object in the loaded scenes (the first without [n]), or the static one; the arguments read as its parameters
-	// (numbers, true/false, enum names, text; an optional one left out takes its default), the overload by their count.
+	// (numbers, true/false, enum names, text, a game class for a component: that of its first active object, e.g. a
+	// popup's parent; an optional one left out takes its default), the overload by their count.
 	// Prints what it returns and answers null, or answers why it can't be done yet: a scene is loading (its loading
 	// screen covers the buttons), no such object, or the method answered null/false (it did nothing: no energy yet,
 	// ...); it is tried again at the next frame.
@@ -42,7 +43,7 @@ public static class Program
 	{
 		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		Match name = Regex.Match(words[0], @"^(\w+)(?:\[(\d+)\])?\.(\w+)$");
-		Type type = Array.Find(typeof(StageManager).Assembly.GetTypes(), t => t.Name == name.Groups[1].Value);
+		Type type = GameType(name.Groups[1].Value);
 		if (!name.Success || type == null)
 			return Done(line + ": no class " + name.Groups[1].Value);
 		MethodInfo method = null;
@@ -63,7 +64,9 @@ public static class Program
 				{
 					Type p = parameters[i].ParameterType;
 					why = line + ": '" + words[i + 1] + "' is not a " + p.Name;
-					values[i] = p.IsEnum ? Enum.Parse(p, words[i + 1], true) : Convert.ChangeType(words[i + 1], p, CultureInfo.InvariantCulture);
+					values[i] = p.IsEnum ? Enum.Parse(p, words[i + 1], true)
+						: typeof(Component).IsAssignableFrom(p) ? ((Component)UnityEngine.Object.FindObjectsOfType(GameType(words[i + 1]))[0]).GetComponent(p) ?? throw new ArgumentException()
+						: Convert.ChangeType(words[i + 1], p, CultureInfo.InvariantCulture);
 				}
 				method = m;
 			}
@@ -99,6 +102,11 @@ public static class Program
 		if (result == null || false.Equals(result))
 			return line + ": " + (result ?? "null");
 		return Done(line + ": " + result);
+	}
+
+	static Type GameType(string name)
+	{
+		return Array.Find(typeof(StageManager).Assembly.GetTypes(), t => t.Name == name);
 	}
 
 	static string Done(string printed)
