@@ -41,10 +41,12 @@ public static class Program
 	// A line that can never be done is printed with the reason.
 	public static string Call(string line)
 	{
+		Match name = Regex.Match(line, @"^(\w+)(?:\[(\d+)\])?\.(\w+)(?:\s|$)");
+		if (!name.Success)
+			return "no button " + line;	// a GUI button's label: pressed when the button is drawn
 		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-		Match name = Regex.Match(words[0], @"^(\w+)(?:\[(\d+)\])?\.(\w+)$");
 		Type type = GameType(name.Groups[1].Value);
-		if (!name.Success || type == null)
+		if (type == null)
 			return Done(line + ": no class " + name.Groups[1].Value);
 		MethodInfo method = null;
 		object[] values = null;

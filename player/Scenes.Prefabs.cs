@@ -34,11 +34,7 @@ public static partial class Scenes
 	{
 		T[] cells = new T[n];
 		for (int i = 0; i < n; i++)
-		{
-			GameObject child = new GameObject(typeof(T).Name + i);
-			child.transform.parent = row.transform;
-			cells[i] = (T)child.AddComponent(cell ?? typeof(T));
-		}
+			cells[i] = (T)MapChild(row, typeof(T).Name + i).AddComponent(cell ?? typeof(T));
 		return cells;
 	}
 }

@@ -151,6 +151,11 @@ public class LobbyUIManager : MonoBehaviour
 		{
 			SceneManager.LoadWorldMapAdditive();
 		}
+		// RewardInfos 의 ShowUI 는 보상 정보만 채우고 화면을 켜지 않는다
+		if(state == LobbyState.EFC)
+		{
+			UI_Singleton<RewardInfos>.Instance.gameObject.SetActive(true);
+		}
 		ShowScreens(GetScreens(state));
 	}
 
@@ -180,8 +185,6 @@ public class LobbyUIManager : MonoBehaviour
 			screens.Add(UI_Singleton<inventoryItemObjectBase>.Instance);
 			break;
 		case LobbyState.EFC:
-			// RewardInfos 의 ShowUI 는 보상 정보만 채우고 화면을 켜지 않는다
-			UI_Singleton<RewardInfos>.Instance.gameObject.SetActive(true);
 			screens.Add(UI_Singleton<RewardInfos>.Instance);
 			break;
 		}

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Text.RegularExpressions;
 using System.Threading;
 
 namespace UnityEngine
@@ -49,13 +48,13 @@ namespace UnityEngine
 		}
 
 		// Typed lines (Press) are taken one at a time in the order given, each waiting up to LineWait seconds for its
-		// object or button: a line `Type.Method [arg ...]` (or `Type[n].Method ...`) goes to Call between frames, which
-		// answers null once done or why it can't be done yet; any other line presses the GUI button of that label.
+		// object or button: each goes to Call between frames (the player's: a line `Type.Method [arg ...]` calls a
+		// handler), which answers null once done or why it can't be done yet; a line that is no call, or any line with
+		// no Call, presses the GUI button of that label (GUI.Pressed takes it).
 		public static Func<string, string> Call;
 		public static float LineWait = 60f;
 		// true: frames keep the wall clock's pace, so that typed lines land while their screen is up (the player)
 		public static bool RealTime;
-		static readonly Regex s_callForm = new Regex(@"^\w+(\[\d+\])?\.\w+(\s|$)");
 		static float s_lineSince;
 
 		static void TakeLine()
@@ -70,7 +69,7 @@ namespace UnityEngine
 				}
 				line = Presses[0];
 			}
-			string why = Call != null && s_callForm.IsMatch(line) ? Call(line) : "no button " + line;
+			string why = Call != null ? Call(line) : "no button " + line;
 			if (why == null || Time.unscaledTime - s_lineSince > LineWait)
 				LineTaken(why);
 		}
