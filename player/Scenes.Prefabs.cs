@@ -1,7 +1,8 @@
 // The prefabs that the game instantiates at run time (Resources.Load), built like the scenes: each with its script and
 // the cells its code reads that the engine's wiring does not make (a row's cells, a popup's list rows); no layout, no art.
 // Battle items: ItemObject.CreateItemObject loads Item/<ItemType>, ObjectManager casts it to the item's script.
-// List rows (UI/List/<row script>): a grid's itemPrefab; the popups that hold a grid carry its row.
+// List rows (UI/List/<row script>): a grid's itemPrefab; the popups that hold a grid carry its row, the popups and lobby
+// screens with a fixed set of cells carry those (a friend's six team slots, the eight PVP classes, the EFC's reward lines).
 using UnityEngine;
 
 public static partial class Scenes
@@ -27,6 +28,11 @@ public static partial class Scenes
 		Engine.RegisterPrefab("UI/Popup/ShopPopup", popup => popup.AddComponent<ProductPopup>().productGrid.itemPrefab = Resources.Load<GameObject>("UI/List/ProductObjects"));
 		Engine.RegisterPrefab("UI/Popup/StarRewardPopup", popup => popup.AddComponent<StarRewardPopup>().starRewardGrid.itemPrefab = Resources.Load<GameObject>("UI/List/StarRewardObject"));
 		Engine.RegisterPrefab("UI/Popup/AttendancePopup", popup => popup.AddComponent<AttendancePopup>().attendanceItems = Cells<AttendanceItem>(popup, 7));
+		Engine.RegisterPrefab("UI/Popup/FriendInfoPopup", popup => popup.AddComponent<FriendInfoPopup>().slotUnits = Cells<UnitInfoUI>(popup, 6));
+		Engine.RegisterPrefab("UI/Popup/FriendPVPInfoPopup", popup => popup.AddComponent<FriendPVPInfoPopup>().slotUnits = Cells<UnitInfoUI>(popup, 6));
+		Engine.RegisterPrefab("UI/Popup/PVPClassPopup", popup => popup.AddComponent<PVPClassPopup>().classLabels = Cells<UILabel>(popup, 8));
+		// the EFC screen's reward lines: as many as the stand-in's seed gives the season (three)
+		Engine.RegisterPrefab("UI/Lobby/RewardInfos", screen => screen.AddComponent<RewardInfos>().rewardInfos = Cells<RewardInfo>(screen, 3));
 	}
 
 	// n children of the row, each with the cell script (T, or the given subclass of T)

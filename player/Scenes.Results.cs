@@ -1,4 +1,5 @@
-// The result screen (in the Ingame and PVP scenes) as its prefab has it: the score panel's three stars (Spine).
+// The result screen (in the Ingame and PVP scenes) as its prefab has it: the score panel's three stars (Spine) and its
+// unit belt (a unit and its level per team slot, EquipSlot's six).
 using UnityEngine;
 
 public static partial class Scenes
@@ -13,5 +14,8 @@ public static partial class Scenes
 			star.transform.parent = starInfo.transform;
 			starInfo.stars[i] = star.AddComponent<Spine.Unity.SkeletonAnimation>();
 		}
+		EquipUnitSlotBelt belt = screen.resultScorePanel.unitSlot;
+		belt.unitInfos = Cells<UnitInfoUI>(belt.gameObject, 6);
+		belt.levelLabels = Cells<UILabel>(belt.gameObject, 6);
 	}
 }

@@ -396,6 +396,12 @@ public class LobbyTests
 		Engine.Run(5f, () => done);
 		Assert.Equal(new[] { 1, 2 }, System.Array.FindAll(User.myInfo.friends[2].equipSlot.unitSlots, u => u != null).Select(u => u.unitID).ToArray());
 		Assert.NotNull(User.myInfo.friends[2].heroSlot);
+		// his info popups: his team in their slots (the PVP one: his PVP deck)
+		EarthKeeperPopupUI.ShowFriendInfoPopup(lobby.transform, User.myInfo.friends[2]);
+		EarthKeeperPopupUI.ShowFriendPVPInfoPopup(lobby.transform, User.myInfo.friends[2]);
+		Engine.Run(2f);
+		foreach (FriendInfoPopup info in new FriendInfoPopup[] { Object.FindObjectOfType<FriendInfoPopup>(), Object.FindObjectOfType<FriendPVPInfoPopup>() })
+			Assert.Equal(new[] { 1, 2, 0, 0, 0, 0 }, System.Array.ConvertAll(info.slotUnits, u => u.unit != null ? u.unit.unitID : 0));
 
 		// a friend point sent: the answer's friend is the friend's record (its lastFriendShip), no second one today
 		done = false;

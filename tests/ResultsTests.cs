@@ -67,6 +67,7 @@ public class ResultsTests : System.IDisposable
 		UserLevelupPopup.Instance.OnClickOK();
 		Engine.Run(10f, () => score.isCalcComplete);
 		Assert.Equal("1100", score.userInfo.goldLabel.text);
+		Assert.Equal(new[] { "1", "1", "", "", "", "" }, System.Array.ConvertAll(score.unitSlot.levelLabels, l => l.text));	// the team's units on the belt
 		Assert.Equal(new[] { 2, 30, 1, 1 }, new[] { User.myInfo.level, User.myInfo.exp, User.myInfo.stage.clearStageId, User.myInfo.stage.GetScore(1) });
 
 		result.OnClickResultPanel();
@@ -117,10 +118,8 @@ public class ResultsTests : System.IDisposable
 		Assert.Equal(new[] { 1, 2, 11 }, EFC.rewards.ConvertAll(r => r.startRank).ToArray());
 		RewardInfos infos = UI_Singleton<RewardInfos>.Instance;
 		Assert.True(infos.gameObject.activeSelf);
-		infos.rewardInfos = new[] { new GameObject("RewardInfo").AddComponent<RewardInfo>(), new GameObject("RewardInfo").AddComponent<RewardInfo>() };
-		infos.Refresh();
-		Assert.Equal(new[] { "1位", "2位~10位" }, System.Array.ConvertAll(infos.rewardInfos, r => r.rankLabel.text));
-		Assert.Equal("message_icon_godstone", infos.rewardInfos[1].rewardIcon.spriteName);
+		Assert.Equal(new[] { "1位", "2位~10位", "11位~100位" }, System.Array.ConvertAll(infos.rewardInfos, r => r.rankLabel.text));	// the screen's reward lines
+		Assert.Equal(new[] { "message_icon_godstone", "5000" }, new[] { infos.rewardInfos[1].rewardIcon.spriteName, infos.rewardInfos[2].rewardValue.text });
 		EarthKeeperPopupUI.ShowEFCInfoPopup(lobby.transform);
 		EarthKeeperPopupUI.ShowEFCInfoRewardPopup(lobby.transform);
 		Assert.NotNull(Object.FindObjectOfType<EFCInfoPopup>());
@@ -206,6 +205,9 @@ public class ResultsTests : System.IDisposable
 		Engine.Run(60f, () => ResultScreen.instance.resultScorePanel.isCalcComplete);
 		Assert.Equal(new[] { 450, 0, 0, 4 }, new[] { User.myInfo.pvpInfo.pvpPoint, User.myInfo.pvpInfo.winCount, User.myInfo.pvpInfo.loseCount, User.myInfo.wealth.pvpTicket });
 		Assert.Equal(User.ClassForPVP.Yellow, User.myInfo.pvpInfo.classForPVP);		// 450 points reach the class of 400
+		EarthKeeperPopupUI.ShowPVPClassPopup(null);
+		PVPClassPopup classes = Object.FindObjectOfType<PVPClassPopup>();
+		Assert.Equal(new[] { "ゴールド", "イエロー", "ホワイト", "イエロー" }, new[] { classes.classLabels[0].text, classes.classLabels[6].text, classes.classLabels[7].text, classes.myClassLabel.text });
 		Assert.Equal(1, (int)server.user["userRecord"]["total"]["pvpPlayCount"]);
 	}
 
