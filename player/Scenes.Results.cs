@@ -7,13 +7,7 @@ public static partial class Scenes
 	static void WireResultScreen(ResultScreen screen)
 	{
 		ResultStar starInfo = screen.resultScorePanel.starInfo;
-		starInfo.stars = new Spine.Unity.SkeletonAnimation[3];
-		for (int i = 0; i < starInfo.stars.Length; i++)
-		{
-			GameObject star = new GameObject("Star" + i);
-			star.transform.parent = starInfo.transform;
-			starInfo.stars[i] = star.AddComponent<Spine.Unity.SkeletonAnimation>();
-		}
+		starInfo.stars = Cells<Spine.Unity.SkeletonAnimation>(starInfo.gameObject, 3);
 		EquipUnitSlotBelt belt = screen.resultScorePanel.unitSlot;
 		belt.unitInfos = Cells<UnitInfoUI>(belt.gameObject, 6);
 		belt.levelLabels = Cells<UILabel>(belt.gameObject, 6);
