@@ -157,7 +157,7 @@ public class CState_Hero_SpecialAttack : CState_Hero_Base
 				
 				hitCount ++;
 				
-				Vector3 effectPos = targetObject.cachedTransform.position;
+				Vector3 effectPos = targetObject != null ? targetObject.cachedTransform.position : targetPosition;
 				
 				effectPos.z += -100f;
 				
