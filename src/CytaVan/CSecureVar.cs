@@ -59,18 +59,30 @@ namespace CytaVan
 					{
 						return ConvertBool(acBuff);
 					}
+					else if (typeof (T).Equals(typeof (sbyte)))
+					{
+						return (T) Convert.ChangeType(unchecked((sbyte) acBuff[0]), typeof (T));
+					}
 					else
 					{
 						return ConvertInt16(acBuff);
 					}
 
 				case 2:
+					if (typeof (T).Equals(typeof (ushort)))
+					{
+						return (T) Convert.ChangeType(BitConverter.ToUInt16(acBuff, 0), typeof (T));
+					}
 					return ConvertInt16(acBuff);
 
 				case 4:
 					if (typeof (T).Equals(typeof (float)))
 					{
 						return ConvertFloat(acBuff);
+					}
+					else if (typeof (T).Equals(typeof (uint)))
+					{
+						return (T) Convert.ChangeType(BitConverter.ToUInt32(acBuff, 0), typeof (T));
 					}
 					else
 					{
@@ -315,10 +327,7 @@ namespace CytaVan
 				m_pstStrg[nOldStrgIndex].bActive = false;
 			}
 
-			if (NotifyEvent.bEnable)
-			{
-				SetIntegrityCheckValue(nNewStrgIndex);
-			}
+			SetIntegrityCheckValue(nNewStrgIndex);
 
 			return true;
 		}
