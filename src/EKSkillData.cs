@@ -17,6 +17,7 @@ public class EKSkillData : Entity
 
         public Attribute(string actionKey, int successRate, int power, int applyPower, EKApplyType applyType, EKTargetGroup targetGroup = EKTargetGroup.Enemy, EKTargetType targetType = EKTargetType.Foward, float range = 1, float area = 1, EffectType hitEffect = EffectType.None, SoundManager.characterSoundName hitSound = SoundManager.characterSoundName.none) : base(null)
         {
+            m_desc = new string[(int)LangPack.LangType.MAX];
             this.actionKey = actionKey;
             this.successRate = successRate;
             this.power = power;
@@ -443,7 +444,8 @@ public class EKSkillData : Entity
     {
         if(data != null)
         {
-            key = data.GetString("key");
+            if (mAttributes.Count < 1)
+                key = data.GetString("key");
 
             if (mAttributes.Count < 1)
             {
