@@ -250,7 +250,7 @@ public class EquipSlot : global::Entity
     public override void Init(JSONObject data)
     {
         id = data.GetInt("id", -1);
-        slotNumber = data.GetInt("slotNumber ", 5);
+        slotNumber = data.GetInt("slotNumber", 5);
         if (data.Get("slots") != null)
         {
             for (int i = 0; i < unitSlots.Length; i++)
@@ -303,7 +303,7 @@ public class EquipSlot : global::Entity
     public void Init(JSONObject data, Dictionary<int, Unit> hasUnits)
     {
         id = data.GetInt("id", -1);
-        slotNumber = data.GetInt("slotNumber ", 5);
+        slotNumber = data.GetInt("slotNumber", 5);
         if (data.Get("slots") != null)
         {
             for (int i = 0; i < unitSlots.Length; i++)
