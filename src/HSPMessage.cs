@@ -186,7 +186,7 @@ public class HSPMessage: IDisposable
     [Obsolete("SendTextMessage is deprecated.")]
     public static void SendTextMessage(long memberNo, string text, HSPSendTextMessageCB callback)
     {
-        HspNativeBridge.MsgCall(3, memberNo, text);
+        HspNativeBridge.MsgCall(3, callback, memberNo, text);
     }
 
     /*
