@@ -15,6 +15,7 @@ public class HSPUiExample : MonoBehaviour {
 	// Text view
 	private StringBuilder textString = new StringBuilder();
 	private string showAdPush = "Y";
+	private string urlText = "http://www.naver.com";
 
 	void Awake() {
 		//        Disable component and wait for initialization process
@@ -81,7 +82,6 @@ public class HSPUiExample : MonoBehaviour {
 		GUILayout.EndVertical();
 
 		GUILayout.BeginVertical("Box");
-		string urlText = "http://www.naver.com";
 		HSPGUI.LabelAndTextField("URL", ref urlText);
 		if (HSPGUI.Button("Launch web view")) {
 			if (!String.IsNullOrEmpty(urlText)) {
