@@ -7,7 +7,8 @@ public class Hero : Unit
 
     public Hero(JSONObject data = null)
     {
-        Init(data);
+        if (data != null)
+            Init(data);
     }
 
     public Hero(JSONObject data, Dictionary<int, Rune> hasRunes)
