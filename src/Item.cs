@@ -13,7 +13,8 @@ public class Item : Entity
 
     public Item(JSONObject data = null) : base()
     {
-        Init(data);
+        if (data != null)
+            Init(data);
     }
 
     public Item(int id, int itemId, int hasCount) : base()
