@@ -87,7 +87,7 @@ public class ListGridBase : MonoBehaviour
 	}
 
 	// 스크롤 위치는 그대로 두고 데이터만 바꾼다 (index >= 0 이면 그 줄로 이동)
-	public virtual void UpdateData(List<ListDataBase> inventoryList, int index = 0)
+	public virtual void UpdateData(List<ListDataBase> inventoryList, int index = -1)
 	{
 		m_datas = inventoryList != null ? new List<ListDataBase>(inventoryList) : new List<ListDataBase>();
 		CreateItems();
