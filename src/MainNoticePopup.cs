@@ -42,7 +42,9 @@ public class MainNoticePopup : EarthKeeperPopupUI
     /// </summary>
     public override void HideUI()
     {
-        webViewObject.SetVisibility(false);
+        EventDelegate.Remove(movePosition.onFinished, WebViewInit);
+        if (webViewObject != null)
+            webViewObject.SetVisibility(false);
         base.HideUI();
     }
 }
