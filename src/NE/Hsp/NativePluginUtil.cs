@@ -81,7 +81,7 @@ namespace NE.Hsp
 					return ret;
 				}
 
-				ret = double.Parse (source.Substring (0, delimiter));
+				ret = double.Parse (source.Substring (0, delimiter), System.Globalization.CultureInfo.InvariantCulture);
 
 				source = source.Remove (0, delimiter + 1);
 
