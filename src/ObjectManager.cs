@@ -1079,7 +1079,7 @@ public class ObjectManager : MonoBehaviour
 		{
 			m_activePlayerUnitList.Remove(unit);
 		}
-		else if (m_activeFlagUnitList.Contains(unit))
+		if (m_activeFlagUnitList.Contains(unit))
 		{
 			m_activeFlagUnitList.Remove(unit);
 		}
