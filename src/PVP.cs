@@ -294,6 +294,7 @@ public class PVP
                     if (data.GetJSONObject("error") != null) { errorMessage = data.GetJSONObject("error").GetString("message"); }
                     else if (data.GetJSONList("error") != null) { List<JSONObject> list = data.GetJSONList("error"); if (list.Count > 0) { errorMessage = list[0].GetString("message"); } }
                     InfoPopup.ShowWarningPopup(errorMessage, true);
+                    if (callBack != null) { callBack(HttpManager.HttpStatus.BadRequest, data); }
                 }
             }
             else
@@ -304,6 +305,10 @@ public class PVP
                     {
                         GetTotalRank(callBack);
                     });
+                }
+                else
+                {
+                    if (callBack != null) { callBack(httpStatus, data); }
                 }
             }
         });
@@ -374,6 +379,10 @@ public class PVP
                     {
                         if (callBack != null) { callBack(false); }
                     });
+                }
+                else
+                {
+                    if (callBack != null) { callBack(false); }
                 }
             }
         });
