@@ -91,7 +91,7 @@ public class PVPSlot : Entity {
 		
 		for(int i = 0; i < pvpSlotList.Count; ++i) {
 			// 한 싸이클에 사용할 수 있는 코스트를 넘겼는지 체크
-			if(pvpSlotList[i].appearTime >= GameStatusTable.pvpTime[index]) {
+			while(index < GameStatusTable.pvpTime.Length && pvpSlotList[i].appearTime >= GameStatusTable.pvpTime[index]) {
 				index++;
 			}
 			
@@ -501,7 +501,7 @@ public class PVPSlot : Entity {
 		
 		for(int i = 0; i < pvpSlotList.Count; ++i) {
 			// 한 싸이클에 사용할 수 있는 코스트를 넘겼는지 체크
-			if(pvpSlotList[i].appearTime >= GameStatusTable.pvpTime[index]) {
+			while(index < GameStatusTable.pvpTime.Length && pvpSlotList[i].appearTime >= GameStatusTable.pvpTime[index]) {
 				index++;
 			}
 			
@@ -692,9 +692,9 @@ public class PVPSlot : Entity {
 							}
 							
 							if(slotData != null) {
-								int count = mEquipTemplate[i].Count;
+								int count = mEquipTemplate[i - slotMinNum].Count;
 								
-								mEquipTemplate[i].Add(slotData, new PVPSlotInfo(count, appearTime, slotData));
+								mEquipTemplate[i - slotMinNum].Add(slotData, new PVPSlotInfo(count, appearTime, slotData));
 							}
 						}
 					}
