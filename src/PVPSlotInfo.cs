@@ -216,7 +216,7 @@ public class PVPSlotInfo : Entity {
 						
 					break;
 				case PVPSlotType.Item:
-					int itemId = data.GetInt("itemId");
+					int itemId = jsonObj.GetInt("itemId");
 					if(user == null) {
 						slot = new Item(jsonObj);
 					} else {
