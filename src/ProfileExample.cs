@@ -190,6 +190,12 @@ public class ProfileExample : MonoBehaviour, HSPProfile.HSPLoadProfilesCB, HSPPr
 		this.textString = new StringBuilder(HSPExampleUtil.GetDisplayHSPResult(result));
 		if (result.IsSuccess()) {
 			this.textString.Append(HSPExampleUtil.GetDisplayCallbackResult("Total count",    profiles.Count));
+			//				Dispose previously stored profiles if needed
+			if (this.profileList != null) {
+				foreach (HSPProfile oldProfile in this.profileList) {
+					oldProfile.Dispose();
+				}
+			}
 			//				Store the profile list
 			this.profileList = profiles;
 
@@ -207,9 +213,6 @@ public class ProfileExample : MonoBehaviour, HSPProfile.HSPLoadProfilesCB, HSPPr
 				//					Thumbnail image url
 				this.textString.Append(HSPExampleUtil.GetDisplayCallbackResult("Thumbnail URL", profile.GetProfileImageURL(true)));
 				this.textString.Append("\n");
-
-				//				Dispose profile if needed
-				profile.Dispose();
 			}
 		}
 	}
