@@ -264,8 +264,10 @@ public class SceneManager : MonoBehaviour {
 			break;
 		}
 
-		process = false;
-		m_isLoadLevel = false;
+		if ( screenEffect != ScreenEffectType.None ) {
+			process = false;
+			m_isLoadLevel = false;
+		}
 		m_isLoadAdditiveLevel = false;
 	}
 
