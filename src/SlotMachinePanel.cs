@@ -111,6 +111,10 @@ public class SlotMachinePanel : MonoBehaviour
 			{
 				SetSlotInfo(slots.ToArray(), data.GetInt("targetSlot", -2));
 			}
+			else
+			{
+				SetSlotInfo(null, -2);
+			}
 			StartSlot(-2);
 		});
 	}
