@@ -498,7 +498,7 @@ public class SoundManager : MonoBehaviour
 				ActiveSoundInfo soundInfo = m_activeSoundInfo[soundClip];
 				
 				if(soundInfo.activeSoundObjList.Count > 0)
-					soundInfo.activeSoundObjList[soundInfo.index].StopSound();
+					soundInfo.activeSoundObjList[Mathf.Min(soundInfo.index, soundInfo.activeSoundObjList.Count - 1)].StopSound();
 			}
 		}
 	}
