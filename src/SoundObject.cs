@@ -51,8 +51,9 @@ public class SoundObject : MonoBehaviour
 
 		if (skipCallback == false && m_endAction != null)
 		{
-			m_endAction();
+			Action endAction = m_endAction;
 			m_endAction = null;
+			endAction();
 		}
 	}
 }
