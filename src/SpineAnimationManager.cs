@@ -206,6 +206,7 @@ public class SpineAnimationManager : baseObject
 			Play(speed);
 
 		m_currentTrack = m_animationState.SetAnimation(track, animationName, loop);
+		m_skeletonAnimation.timeScale = speed * currentTimeScale;
 		return true;
 	}
 
