@@ -158,7 +158,7 @@ public class Stage : Entity {
 			{
 				List<EventData> eventStageEventData = User.myInfo.GetEventData(EventData.EventType.bonusStage);
 
-				return eventStageEventData.Count > 0 && eventStageEventData[0].isOnEvent() && eventStageEventData[0].datas.Contains(stageId);
+				return !(eventStageEventData.Count > 0 && eventStageEventData[0].isOnEvent() && eventStageEventData[0].datas.Contains(stageId));
 			}
 			return false;
 		}
