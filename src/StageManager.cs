@@ -69,6 +69,8 @@ public class StageManager : MonoBehaviour
 
     public List<int> useItemId = new List<int>();
 
+    private List<Coroutine> m_subStateRoutines = new List<Coroutine>();
+
     /// <summary>
     /// 현재 스테이지 상태
     /// </summary>
@@ -530,7 +532,7 @@ public class StageManager : MonoBehaviour
                 break;
         }
 
-        StartCoroutine(delayEndSubState(nextState, time));
+        m_subStateRoutines.Add(StartCoroutine(delayEndSubState(nextState, time)));
     }
 
     IEnumerator delayEndSubState(StageSubState subState, float time)
@@ -581,7 +583,12 @@ public class StageManager : MonoBehaviour
     //특수기술 의 blizzadr 버프 효과 다른 스테이지가 왔을때 리셋하는 처리 함수
     public void ResetSubState()
     {
-        StopCoroutine("delayEndSubState");
+        foreach (Coroutine routine in m_subStateRoutines)
+        {
+            if (routine != null)
+                StopCoroutine(routine);
+        }
+        m_subStateRoutines.Clear();
         currentSubState = StageSubState.None;
         IngameUIManager.Instance.StopScreenEffect();
     }
