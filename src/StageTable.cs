@@ -74,7 +74,10 @@ public class StageData
                 this.se_rewardUnit[rewardUnitIter] = new CytaVan.CSecureVar<int>();
                 this.se_rewardUnit[rewardUnitIter].Set(rewardUnit[rewardUnitIter]);
             }
+        }
 
+        if (appearUnit != null)
+        {
             this.se_appearUnit = new CytaVan.CSecureVar<int>[appearUnit.Length];
             this.se_appearUnitLv = new CytaVan.CSecureVar<int>[appearUnit.Length];
             this.se_appearUnitRatio = new CytaVan.CSecureVar<int>[appearUnit.Length];
@@ -89,7 +92,10 @@ public class StageData
                 this.se_appearUnitRatio[appearUnitIter] = new CytaVan.CSecureVar<int>();
                 this.se_appearUnitRatio[appearUnitIter].Set(appearUnitRatio[appearUnitIter]);
             }
+        }
 
+        if (appearUnitCount != null)
+        {
             this.se_appearUnitCount = new CytaVan.CSecureVar<int>[appearUnitCount.Length];
             this.se_warning = new CytaVan.CSecureVar<bool>[appearUnitCount.Length];
             this.se_appearUnitTime = new CytaVan.CSecureVar<int>[appearUnitCount.Length];
@@ -117,6 +123,7 @@ public class StageData
                 this.se_appearUnitTime[appearUnitIter] = new CytaVan.CSecureVar<int>();
                 this.se_appearUnitTime[appearUnitIter].Set(appearUnitTime[appearUnitIter]);
             }
+        }
 
             if (semiBoss != null)
             {
@@ -161,7 +168,6 @@ public class StageData
                     this.se_bossAppearTime[bossIter].Set(bossAppearTime[bossIter]);
                 }
             }
-        }
     }
 
     public enum StageType
