@@ -738,7 +738,7 @@ public class TObject : baseObject
 
     public virtual bool AvailableAction(TObject targetObject, EKTargetInfo targetInfo, float panaltyRange = 0f)
     {
-        if (m_currentCamp == CampType.None)
+        if (m_currentCamp == CampType.None || !targetObject)
         {
             return false;
         }
