@@ -1380,12 +1380,13 @@ public class UnitObject : TObject {
 						if( ispercent ){
 							damage = Mathf.FloorToInt(targets[j].objectData.currentMaxHitPoint * (skill.attributes[i].power / 100.0f));// 위와 이유 같음
 						}
+						int hitDamage = damage;
 						if (maxHitCount > 1)// 독,화염 등의 스킬을 쓴 경우에는 
 						{
-							damage = damage / maxHitCount;
+							hitDamage = damage / maxHitCount;
 						}
 
-						int result = targets[j].OnDamage(damage, isKnockback, isDirect, isCritical);
+						int result = targets[j].OnDamage(hitDamage, isKnockback, isDirect, isCritical);
 						if (drainPer > 0 )
 						{
 							OnRecovery(Mathf.RoundToInt(result * drainPer));
@@ -1456,11 +1457,12 @@ public class UnitObject : TObject {
 						if( isper ){
 							healamount = Mathf.FloorToInt(targets[j].objectData.currentMaxHitPoint * (skill.attributes[i].power / 100.0f));
 						}
+						int hitHeal = healamount;
 						if (maxHitCount > 1)
 						{
-							healamount = healamount / maxHitCount;
+							hitHeal = healamount / maxHitCount;
 						}
-						targets[j].OnRecovery(healamount);
+						targets[j].OnRecovery(hitHeal);
 					}
 				}
 				
