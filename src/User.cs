@@ -314,7 +314,7 @@ public class User
 
 			if (data.Get("pvpInfo") != null) {
 
-				if (pvpInfo != null) {
+				if (pvpInfo == null) {
 					pvpInfo = new PVPInfo();
 				}
 				var jPvpInfo = data.GetJSONObject("pvpInfo");
@@ -1712,7 +1712,7 @@ public class User
 
 			if (data.Get("pvpInfo") != null)
 			{
-				if (pvpInfo != null) {
+				if (pvpInfo == null) {
 					pvpInfo = new PVPInfo();
 				}
 				var jPvpInfo = data.GetJSONObject("pvpInfo");
@@ -2318,7 +2318,7 @@ public class User
 
 		entites.Add(Util.CreateEntityReq("user", -1, new object[] { "*" }, null));
 
-		JSON.post(Config.URL_USER_SETUP, new Dictionary<string, object>() { { "lang ", lang }, { "entities", entites } }, (HttpManager.HttpStatus httpStatus, JSONObject result) => {
+		JSON.post(Config.URL_USER_SETUP, new Dictionary<string, object>() { { "lang", lang }, { "entities", entites } }, (HttpManager.HttpStatus httpStatus, JSONObject result) => {
 			if (callBack != null) {
 				callBack(httpStatus, result);
 			}

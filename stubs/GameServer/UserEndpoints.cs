@@ -87,13 +87,13 @@ public partial class GameServer
 		return Ok(query);
 	}
 
-	// push on/off, or the language (the game names it "lang ")
+	// push on/off, or the language
 	[Endpoint("/user/setup")]
 	private JsonObject UserSetup(JsonObject query)
 	{
 		if (query["push"] != null)
 			account["push"] = (bool)query["push"];
-		string lang = Text(query, "lang ", Text(query, "lang"));
+		string lang = Text(query, "lang");
 		if (lang != null)
 			account["lang"] = lang;
 		return Ok(query);
