@@ -127,6 +127,8 @@ public class BattleTests
 		Assert.Subset(seen, new HashSet<string> { "player FSM_STATE_ID_MOVE", "player FSM_STATE_ID_ATTACK", "player FSM_STATE_ID_CLIMB", "enemy FSM_STATE_ID_DIE" });
 		Assert.Equal(new List<int> { 2 }, stage.useItemId);
 		Assert.False(IngameUIManager.Instance.OnClickItem(0));
+		// the carriers that climbed a tower went back to the pool and left the flag list
+		Assert.All(ObjectManager.Instance.activeFlagUnitList, unit => Assert.True(unit.enabled));
 	}
 
 	// J14, the tutorial stage 1001: the fixed deck of the synopsis, played to its end.
@@ -187,6 +189,13 @@ public class BattleTests
 		Assert.DoesNotContain(far, inArea);
 		Assert.Contains(objects.enemyBaseCamp, objects.GetAreaInUnits(TObject.CampType.Enemy, 4f, objects.enemyBaseCamp.cachedTransform.position.x));
 		Assert.Empty(objects.GetAreaInUnits(TObject.CampType.Player, 4f, 30f));
+
+		// an area skill of two hits (a fire ball's) deals each unit in its area the same half
+		UnitObject second = Place(objects.enemyBaseCamp, 1001, 13.5f);
+		int nearHitPoint = near.unitObjData.currentHitPoint, secondHitPoint = second.unitObjData.currentHitPoint;
+		player.HitSkill(new EKSkillDataWrapper(EKSkillTable.GetSkillData("fireball")), null, near.cachedTransform.position, 1, 2);
+		Assert.True(nearHitPoint > near.unitObjData.currentHitPoint);
+		Assert.Equal(nearHitPoint - near.unitObjData.currentHitPoint, secondHitPoint - second.unitObjData.currentHitPoint);
 	}
 
 	// Damage and skills: the attack aura doubles a unit's attack for its time, the defence aura takes 80% off the damage,
@@ -221,6 +230,13 @@ public class BattleTests
 		Assert.True(IngameUIManager.Instance.OnClickCannon());
 		Engine.Run(3f, () => enemy.unitObjData.currentHitPoint < hitPoint);
 		Assert.Equal(hitPoint - baseCamp.baseCampData.attack, enemy.unitObjData.currentHitPoint);
+
+		// an aura used again after the stage's reset lasts its own time, not the time left of the one before
+		stage.ChangeSubState(StageManager.StageSubState.PlayerAttackAura, 5f);
+		stage.ResetSubState();
+		stage.ChangeSubState(StageManager.StageSubState.PlayerAttackAura, 10f);
+		Engine.Run(5.5f);
+		Assert.True(stage.CheckSubState(StageManager.StageSubState.PlayerAttackAura));
 	}
 
 	// Capture: a capture stage is won when every tower is the player's (not before); other stages are not; in PVP at

@@ -205,6 +205,8 @@ public class ResultsTests : System.IDisposable
 		Engine.Run(60f, () => ResultScreen.instance.resultScorePanel.isCalcComplete);
 		Assert.Equal(new[] { 450, 0, 0, 4 }, new[] { User.myInfo.pvpInfo.pvpPoint, User.myInfo.pvpInfo.winCount, User.myInfo.pvpInfo.loseCount, User.myInfo.wealth.pvpTicket });
 		Assert.Equal(User.ClassForPVP.Yellow, User.myInfo.pvpInfo.classForPVP);		// 450 points reach the class of 400
+		User.UpdateMyInfo(new JSONObject("{\"user\":{\"pvpInfo\":{\"pvpRank\":1}}}"));	// an answer with a part of the PVP record keeps the rest
+		Assert.Equal(new[] { 450, 1 }, new[] { User.myInfo.pvpInfo.pvpPoint, User.myInfo.pvpInfo.pvpRank });
 		EarthKeeperPopupUI.ShowPVPClassPopup(null);
 		PVPClassPopup classes = Object.FindObjectOfType<PVPClassPopup>();
 		Assert.Equal(new[] { "ゴールド", "イエロー", "ホワイト", "イエロー" }, new[] { classes.classLabels[0].text, classes.classLabels[6].text, classes.classLabels[7].text, classes.myClassLabel.text });
@@ -279,7 +281,7 @@ public class ResultsTests : System.IDisposable
 		TestEnv.Reset();
 		AssetManager.LoadTable();
 		System.Text.StringBuilder units = new System.Text.StringBuilder();
-		for (int i = 1; i <= 11; i++)
+		for (int i = 1; i <= 21; i++)
 			units.Append(i == 1 ? "" : ",").Append("{\"id\":" + i + ",\"unitId\":1}");
 		User.UpdateMyInfo(new JSONObject("{\"user\":{\"id\":1,\"hasUnits\":[" + units + "]}}"));
 		PVPSlot slot = User.myInfo.pvpSlot;
@@ -291,5 +293,8 @@ public class ResultsTests : System.IDisposable
 		Assert.False(slot.LocalDataCostCheck());
 		slot.UpdateSlot(User.myInfo.hasUnits[11], 30f);		// the next period's cost
 		Assert.True(slot.LocalDataCostCheck());
+		for (int i = 1; i <= 21; i++)
+			slot.UpdateSlot(User.myInfo.hasUnits[i], 65f);		// all in the third period, past the two before: 21 > 20
+		Assert.False(slot.LocalDataCostCheck());
 	}
 }
