@@ -314,7 +314,7 @@ public class User
 
 			if (data.Get("pvpInfo") != null) {
 
-				if (pvpInfo != null) {
+				if (pvpInfo == null) {
 					pvpInfo = new PVPInfo();
 				}
 				var jPvpInfo = data.GetJSONObject("pvpInfo");
@@ -896,7 +896,7 @@ public class User
 
 					var isAchieved = true;
 
-					for (var i = 0; i < collectTable.unitList.Length; i++) {
+					for (var i = 0; collectTable.unitList != null && i < collectTable.unitList.Length; i++) {
 						var unitId = collectTable.unitList[i];
 						if (!User.myInfo.unitCollectIds.ContainsKey(unitId)) {
 							isAchieved = false;
@@ -917,7 +917,7 @@ public class User
 		{
 			if (0 <= collectId && collectId < CollectTable.itemDataList.Count)
 			{
-				for (var i = 0; i < CollectTable.itemDataList[collectId].unitList.Length; i++)
+				for (var i = 0; CollectTable.itemDataList[collectId].unitList != null && i < CollectTable.itemDataList[collectId].unitList.Length; i++)
 				{
 					var unitId = CollectTable.itemDataList[collectId].unitList[i];
 
@@ -1712,7 +1712,7 @@ public class User
 
 			if (data.Get("pvpInfo") != null)
 			{
-				if (pvpInfo != null) {
+				if (pvpInfo == null) {
 					pvpInfo = new PVPInfo();
 				}
 				var jPvpInfo = data.GetJSONObject("pvpInfo");
@@ -2318,7 +2318,7 @@ public class User
 
 		entites.Add(Util.CreateEntityReq("user", -1, new object[] { "*" }, null));
 
-		JSON.post(Config.URL_USER_SETUP, new Dictionary<string, object>() { { "lang ", lang }, { "entities", entites } }, (HttpManager.HttpStatus httpStatus, JSONObject result) => {
+		JSON.post(Config.URL_USER_SETUP, new Dictionary<string, object>() { { "lang", lang }, { "entities", entites } }, (HttpManager.HttpStatus httpStatus, JSONObject result) => {
 			if (callBack != null) {
 				callBack(httpStatus, result);
 			}
