@@ -1,4 +1,4 @@
-// 2016/12/09: 컬렉션 페이지 목록 표시용 데이터
+// 컬렉션 페이지 목록 표시용 데이터
 public class CollectionPageData : ListDataBase
 {
 	public CollectData CollectionPageItem;

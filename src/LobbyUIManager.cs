@@ -159,7 +159,7 @@ public class LobbyUIManager : MonoBehaviour
 		ShowScreens(GetScreens(state));
 	}
 
-	// 상태별 화면 (src 에 있는 화면만)
+	// 상태별 화면 (화면 클래스가 있는 상태만)
 	private List<LobbyUI> GetScreens(LobbyState state)
 	{
 		List<LobbyUI> screens = new List<LobbyUI>();

@@ -40,7 +40,7 @@ public class BattleTests
 		return stage;
 	}
 
-	// J13: the team, an item, a friend and a summon chosen, the stage started on the server and the Ingame scene entered;
+	// The team, an item, a friend and a summon chosen, the stage started on the server and the Ingame scene entered;
 	// with no star left the start is refused.
 	[Fact]
 	public void AStageIsPreparedAndStarted()
@@ -94,7 +94,7 @@ public class BattleTests
 		TestServer.Stop();
 	}
 
-	// J14: stage 4 (capture, two towers): the flag carrier (46) takes the towers while the others walk and fight, a fire
+	// Stage 4 (capture, two towers): the flag carrier (46) takes the towers while the others walk and fight, a fire
 	// ball is used (a second use refused), and the stage ends on its own in a win by capture.
 	[Fact]
 	public void AStageIsPlayedToItsResult()
@@ -131,7 +131,7 @@ public class BattleTests
 		Assert.All(ObjectManager.Instance.activeFlagUnitList, unit => Assert.True(unit.enabled));
 	}
 
-	// J14, the tutorial stage 1001: the fixed deck of the synopsis, played to its end.
+	// The tutorial stage 1001: the fixed deck of the synopsis, played to its end.
 	[Fact]
 	public void TheTutorialStageIsPlayedWithItsFixedDeck()
 	{

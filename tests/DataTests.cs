@@ -6,7 +6,7 @@ using Xunit;
 
 public class DataTests
 {
-	// J10: every table from src/Resources; a cached, encrypted table file is preferred; a file with the wrong key leaves the table empty
+	// Every table from src/Resources; a cached, encrypted table file is preferred; a file with the wrong key leaves the table empty
 	[Fact]
 	public void LoadTableFillsEveryTableAndPrefersTheEncryptedCache()
 	{
@@ -55,7 +55,7 @@ public class DataTests
 		AssetManager.LoadTable();
 	}
 
-	// J08: both languages, the key itself when missing; ChangeLangType saves LangType and LangPackUI relabels through UIRoot.Broadcast
+	// Both languages, the key itself when missing; ChangeLangType saves LangType and LangPackUI relabels through UIRoot.Broadcast
 	[Fact]
 	public void LangPackSpeaksBothLanguagesAndRelabelsTheUI()
 	{
@@ -80,7 +80,7 @@ public class DataTests
 		Assert.Equal("Stage {0}", LangPack.Get("StageTitle_1"));
 	}
 
-	// J11: a LoadingTipN text and a player unit (never the flag bearer 901 and up); a cached lang without tips leaves the label alone
+	// A LoadingTipN text and a player unit (never the flag bearer 901 and up); a cached lang without tips leaves the label alone
 	[Fact]
 	public void LoadingTipScreenShowsATipAndAPlayerUnit()
 	{

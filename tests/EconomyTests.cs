@@ -54,7 +54,7 @@ public class EconomyTests : IDisposable
 		return JsonNode.Parse(text);
 	}
 
-	// J19: a tactic one level up for its price; the base camp's figures follow; the next level's price is not affordable
+	// A tactic one level up for its price; the base camp's figures follow; the next level's price is not affordable
 	[Fact]
 	public void TacticLevelUpRaisesTheBaseCampHitPoint()
 	{
@@ -74,7 +74,7 @@ public class EconomyTests : IDisposable
 		Assert.Equal(150, me.wealth.gold);
 	}
 
-	// J20, J21: a drawn unit and rune are owned, collected and marked new; a draw not affordable gives nothing
+	// A drawn unit and rune are owned, collected and marked new; a draw not affordable gives nothing
 	[Fact]
 	public void DrawnUnitAndRuneAreOwnedAndCollected()
 	{
@@ -110,7 +110,7 @@ public class EconomyTests : IDisposable
 		return new JsonArray(unitIds.Select((unitId, i) => Json("{\"id\":" + (i + 1) + ",\"unitId\":" + unitId + ",\"level\":1,\"reinforcement\":0,\"exp\":" + (i == 1 ? 500 : 0) + "}")).ToArray());
 	}
 
-	// J22: feeding, combining, selling and placing units, as the client's previews say; buying the team's sixth slot in the
+	// Feeding, combining, selling and placing units, as the client's previews say; buying the team's sixth slot in the
 	// lobby with free then paid stones, once; a unit no longer owned is not sold again
 	[Fact]
 	public void UnitsAreFedCombinedSoldAndPlaced()
@@ -175,7 +175,7 @@ public class EconomyTests : IDisposable
 		Assert.Equal(new[] { 6, 35 }, new[] { (int)server.user["unitSlot"]["slotNumber"], me.wealth.paidStone });
 	}
 
-	// J23: the leading hero, a rune equipped on it, runes reinforced, mixed into a higher grade and sold; a reinforcement
+	// The leading hero, a rune equipped on it, runes reinforced, mixed into a higher grade and sold; a reinforcement
 	// not affordable changes nothing
 	[Fact]
 	public void HeroLeadsWearsRunesAndRunesAreReinforcedMixedAndSold()
@@ -216,7 +216,7 @@ public class EconomyTests : IDisposable
 		Assert.Null(me.heroSlot.equipRune[1]);
 	}
 
-	// J24: a complete collection's reward once, with the new marks of units, enemies and runes newly collected; an
+	// A complete collection's reward once, with the new marks of units, enemies and runes newly collected; an
 	// incomplete collection gives nothing
 	[Fact]
 	public void CompleteCollectionGivesItsRewardOnceAndMarksNewCollects()
@@ -244,7 +244,7 @@ public class EconomyTests : IDisposable
 		Assert.Equal(20, me.wealth.stone);
 	}
 
-	// J25: products bought with free then paid stones within their limits, the wallet shown free and paid; a store
+	// Products bought with free then paid stones within their limits, the wallet shown free and paid; a store
 	// product is delivered only when the store's purchase is paid
 	[Fact]
 	public void ProductsAreBoughtWithinLimitsAndStoreProductsOnlyWhenPaid()
@@ -300,8 +300,8 @@ public class EconomyTests : IDisposable
 		Assert.Equal(105, me.wealth.paidStone);
 	}
 
-	// J26: stars come back one per charge time (15 minutes) up to five, on the server from the wallet's last change (a
-	// refresh goes on counting) and on the device between answers; gold and stones are free plus paid. J27: an ad's
+	// Stars come back one per charge time (15 minutes) up to five, on the server from the wallet's last change (a
+	// refresh goes on counting) and on the device between answers; gold and stones are free plus paid. An ad's
 	// reward once.
 	[Fact]
 	public void StarsRegenerateUpToFiveAndAnAdRewardsOnce()
@@ -333,7 +333,7 @@ public class EconomyTests : IDisposable
 		Assert.Equal(15, wallet.stone);
 	}
 
-	// J29: a message accepted is gone with its reward (then the entities of the kind granted), all the rest at once, a
+	// A message accepted is gone with its reward (then the entities of the kind granted), all the rest at once, a
 	// friend point sent to a friend; a message already taken is not found
 	[Fact]
 	public void MessagesAreAcceptedWithTheirRewardsAndFriendPointsSent()
@@ -365,7 +365,7 @@ public class EconomyTests : IDisposable
 		Assert.True((Timef.time - me.friends[7].lastFriendShip).TotalMinutes < 1);
 	}
 
-	// J30: the seed's daily mission (a stage played today) clears when today's record reaches its target and gives its
+	// The seed's daily mission (a stage played today) clears when today's record reaches its target and gives its
 	// reward once; before, nothing
 	[Fact]
 	public void MissionClearsOnTodaysRecordAndGivesItsRewardOnce()
@@ -390,7 +390,7 @@ public class EconomyTests : IDisposable
 		Assert.False(me.isRewardMission());
 	}
 
-	// J31: an achievement's grade reached gives its reward and moves on; the star reward's button accepts the star
+	// An achievement's grade reached gives its reward and moves on; the star reward's button accepts the star
 	// achievement; a grade not reached gives nothing
 	[Fact]
 	public void AchievementGradesAndStarRewardsAreAccepted()
@@ -419,7 +419,7 @@ public class EconomyTests : IDisposable
 		Assert.Equal(20, me.wealth.stone);
 	}
 
-	// J32: the attendance count: the first login is day 1, a login on a new day counts one more, another the same day
+	// The attendance count: the first login is day 1, a login on a new day counts one more, another the same day
 	// nothing
 	[Fact]
 	public void AttendanceCountsTheDaysOfLogin()

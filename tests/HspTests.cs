@@ -5,7 +5,7 @@ using NE.Hsp;
 using UnityEngine;
 using Xunit;
 
-// J37 HSPManager, J38 the SDK API through the native plug-in's stand-in, J39 the sample app.
+// HSPManager, the SDK API through the native plug-in's stand-in, the sample app.
 public class HspTests
 {
 	// Records what each callback was given.

@@ -66,7 +66,7 @@ public class LobbyTests
 		Assert.Null(Object.FindObjectOfType<FriendViewUI>());
 	}
 
-	// J25 then J14 from the start: a shop row's buy button buys its gold with stones; a fire ball taken into the first
+	// From the start: a shop row's buy button buys its gold with stones; a fire ball taken into the first
 	// stage hurts the enemy it falls on
 	[Fact]
 	public void AShopRowBuysItsProductAndAFireBallHurtsAnEnemy()
@@ -262,7 +262,7 @@ public class LobbyTests
 		Assert.True(Object.FindObjectOfType<MainUI>().gameObject.activeSelf);
 		Assert.False(lobby.titleUI.gameObject.activeSelf);
 		Assert.Equal(SA_Singleton<HSPManager>.Instance.id, (string)server.user["username"]);
-		// J32: the login's attendance count in its popup, opened once: the days attended show as complete
+		// The login's attendance count in its popup, opened once: the days attended show as complete
 		AttendancePopup attendance = Assert.Single(Object.FindObjectsOfType<AttendancePopup>());
 		Assert.Equal((int)server.user["attendance"], attendance.attendanceCount);
 		Assert.Equal(new[] { true, false }, new[] { attendance.attendanceItems[0].completeIcon.activeSelf, attendance.attendanceItems[1].completeIcon.activeSelf });
@@ -295,7 +295,7 @@ public class LobbyTests
 		Assert.Equal(LangPack.Get("ConnectError"), ConnectErrorPopup.Instance.descLabel.text);
 	}
 
-	// J04: the logout reloads the lobby on its title, which logs in once (the lobby left behind does not)
+	// The logout reloads the lobby on its title, which logs in once (the lobby left behind does not)
 	[Fact]
 	public void LogoutLogsInOnceOnTheReloadedLobby()
 	{

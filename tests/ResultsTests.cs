@@ -50,7 +50,7 @@ public class ResultsTests : System.IDisposable
 	}
 
 	[Fact]
-	public void J15_StageWonCountsUpRewardsAndSpinsTheSlotStageLostGoesBackToTheMap()
+	public void StageWonCountsUpRewardsAndSpinsTheSlotStageLostGoesBackToTheMap()
 	{
 		GameServer server = LogInWithDeck(1, exp: 80);
 		Play();
@@ -104,7 +104,7 @@ public class ResultsTests : System.IDisposable
 	}
 
 	[Fact]
-	public void J16_EFCRoundsFromTheSeasonsRankingAndRewardsUntilAReset()
+	public void EFCRoundsFromTheSeasonsRankingAndRewardsUntilAReset()
 	{
 		GameServer server = LogInWithDeck(2001, clearStageId: 25);
 		Assert.Equal(2001, User.myInfo.stage.currentEFCStageData.stageID);	// round 1: 2001 + clearRound
@@ -152,7 +152,7 @@ public class ResultsTests : System.IDisposable
 	}
 
 	[Fact]
-	public void J17_PVPMatchWithATeamOfTheSlotsPlaysToTheTimeLimitAndUpdatesTheClass()
+	public void PVPMatchWithATeamOfTheSlotsPlaysToTheTimeLimitAndUpdatesTheClass()
 	{
 		GameServer server = LogInWithDeck(3001, setUp: s => s.user["pvpInfo"]["pvpPoint"] = 450);
 		bool ok = false;
@@ -214,7 +214,7 @@ public class ResultsTests : System.IDisposable
 	}
 
 	[Fact]
-	public void J18_PVPShopProductsOnceADayBoughtWithPVPPoints()
+	public void PVPShopProductsOnceADayBoughtWithPVPPoints()
 	{
 		GameServer server = LogInWithDeck(1);
 		bool ok = false;

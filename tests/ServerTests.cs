@@ -88,7 +88,7 @@ public static class TestServer
 
 public class ServerTests
 {
-	// J02: a new player is refused, registers with the HSP member number and logs in; the callback sees myInfo filled
+	// A new player is refused, registers with the HSP member number and logs in; the callback sees myInfo filled
 	[Fact]
 	public void NewPlayerRegistersWithTheMemberNumberAndLogsIn()
 	{
@@ -115,7 +115,7 @@ public class ServerTests
 		Assert.False(User.myInfo.tutorial);
 	}
 
-	// J02 RetryAuth: a lost session is authenticated again and the call sent once more; when that fails the caller
+	// RetryAuth: a lost session is authenticated again and the call sent once more; when that fails the caller
 	// gets the server's "please log in"
 	[Fact]
 	public void LostSessionIsAuthenticatedAgainOnce()
@@ -139,7 +139,7 @@ public class ServerTests
 		Assert.Equal("Keeper", User.myInfo.fullname);
 	}
 
-	// J04: logging out clears the player and the login flags and asks for the title (Lobby); with no connection it
+	// Logging out clears the player and the login flags and asks for the title (Lobby); with no connection it
 	// shows the connection error and keeps the player
 	[Fact]
 	public void LogoutClearsThePlayerAndReturnsToTheTitle()
@@ -167,7 +167,7 @@ public class ServerTests
 		Assert.Equal(0, PlayerPrefs.GetInt("AlreadyLogin", -1));
 	}
 
-	// J05: the nickname popup refuses one letter and a forbidden word, and stores a good name on the server
+	// The nickname popup refuses one letter and a forbidden word, and stores a good name on the server
 	[Fact]
 	public void NicknamePopupRefusesOneLetterAndStoresAGoodName()
 	{
@@ -197,7 +197,7 @@ public class ServerTests
 		Assert.Equal("Keeper", (string)server.user["fullName"]);
 	}
 
-	// J06: a coupon's reward arrives as a mailbox message; an unknown number shows the server's text, a used one the
+	// A coupon's reward arrives as a mailbox message; an unknown number shows the server's text, a used one the
 	// game's own text
 	[Fact]
 	public void CouponRewardArrivesAsAMessage()
@@ -231,7 +231,7 @@ public class ServerTests
 		Assert.Single(User.myInfo.messages);
 	}
 
-	// J07: push and language go to the server, the language also to PlayerPrefs and the texts; sound switches off
+	// Push and language go to the server, the language also to PlayerPrefs and the texts; sound switches off
 	// and on; with no connection the setting's callback gets the failure
 	[Fact]
 	public void SettingsReachTheServerAndTheSound()
@@ -271,7 +271,7 @@ public class ServerTests
 		Assert.False((bool)server.account["push"]);
 	}
 
-	// J35: each lobby screen asks for its data once a period (unless forced) and the answer is applied; UpdateInfo
+	// Each lobby screen asks for its data once a period (unless forced) and the answer is applied; UpdateInfo
 	// asks once a minute; the option screen asks nothing
 	[Fact]
 	public void LobbyRefreshAsksOncePerPeriodAndAppliesTheAnswer()

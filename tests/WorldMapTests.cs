@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// World map, the tutorial's cut-scenes, account linking, rankings, events and logs (J03, J09, J12, J33, J34, J36).
+// World map, the tutorial's cut-scenes, account linking, rankings, events and logs.
 public class WorldMapTests
 {
 	class MappingResult : HSPCore.HSPReMappingAndMemberNoCB
@@ -14,7 +14,7 @@ public class WorldMapTests
 		public void OnIdpIDMap(HSPResult hspResult, long prevMemberNo) { result = hspResult; }
 	}
 
-	// J36: the game's logs reach AppsFlyer, Toast and HSP's log service; a price that is not a number is logged as 0.
+	// The game's logs reach AppsFlyer, Toast and HSP's log service; a price that is not a number is logged as 0.
 	[Fact]
 	public void LogsReachTheAnalyticsServices()
 	{
@@ -42,7 +42,7 @@ public class WorldMapTests
 		Assert.Equal(new object[] { "DEBUG", "test msg" }, NE.Hsp.HspNativeBridge.Reports[1]);
 	}
 
-	// J03: linking the guest account: Google has no Play Games sign-in here, Facebook's sign-in is cancelled;
+	// Linking the guest account: Google has no Play Games sign-in here, Facebook's sign-in is cancelled;
 	// the user type stays guest. The popup that chooses which save to keep runs its OK action.
 	[Fact]
 	public void AccountLinkingIsRefusedAndTheSelectPopupChooses()
@@ -72,7 +72,7 @@ public class WorldMapTests
 		User.UpdateMyInfo(new JSONObject(json));
 	}
 
-	// J12: the lobby's Map state loads the world map over the lobby: stages past clearStageId + 1 locked, the
+	// The lobby's Map state loads the world map over the lobby: stages past clearStageId + 1 locked, the
 	// stage just opened unlocked by the move, stars, rewards, a friend at the stage he plays, clouds; a locked stage
 	// can't be picked (harmless), an open one is selected for the game; leaving the map unloads it.
 	[Fact]
@@ -129,7 +129,7 @@ public class WorldMapTests
 		public void OnRankingsLoad(List<HSPRanking> rankings, int repFactor, HSPRanking.HSPRankingPeriod repPeriod, HSPResult hspResult) { result = hspResult; }
 	}
 
-	// J33: the EFC ranking (best round, then time) and the PVP total ranking (points, each player's place in his
+	// The EFC ranking (best round, then time) and the PVP total ranking (points, each player's place in his
 	// pvpInfo) listed in a RankingGrid, each player once (the seed's other player, a friend once his request is
 	// accepted); a second total ranking within a minute answers from what the game has; HSP's leaderboards are not
 	// offered here.
@@ -173,7 +173,7 @@ public class WorldMapTests
 		Assert.False(hsp.result.IsSuccess());
 	}
 
-	// J34: the seed's events and CRM offer reach the player: a bonus stage in its window is valid, an extra stage
+	// The seed's events and CRM offer reach the player: a bonus stage in its window is valid, an extra stage
 	// past its window is not, world stages past clearStageId + 1 are locked; the offer's product is found and its
 	// next showing kept; an offer of a product not in the table is not shown (harmless).
 	[Fact]
@@ -207,7 +207,7 @@ public class WorldMapTests
 		Assert.Null(User.myInfo.crm.GetCRMData());
 	}
 
-	// J09: a new player's tutorial: cut-scenes Synopsys0, Synopsys1, the battle on stage 1001, Synopsys2, Synopsys0,
+	// A new player's tutorial: cut-scenes Synopsys0, Synopsys1, the battle on stage 1001, Synopsys2, Synopsys0,
 	// Synopsys3, then the lobby's main screen with the tutorial ended on the server and logged; the skip button
 	// shows on the first tap and skips on the second; a skip before the button shows does nothing (harmless).
 	[Fact]
@@ -251,7 +251,7 @@ public class WorldMapTests
 		Assert.Contains(AppsFlyer.Calls, c => (string)c.Value[0] == "tutorialend");
 	}
 
-	// J12's friend photos: FBPhoto shows the friend's picture loaded by ImageLoader (kept by URL); a picture that
+	// The world map's friend photos: FBPhoto shows the friend's picture loaded by ImageLoader (kept by URL); a picture that
 	// can't be loaded leaves the renderer as it was (harmless).
 	[Fact]
 	public void FriendPhotoIsLoadedByItsUrl()

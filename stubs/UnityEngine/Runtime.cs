@@ -233,7 +233,7 @@ namespace UnityEngine
 			return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t);
 		}
 
-		// The fields a scene or prefab would have filled in: blank objects for what is still null (see PLAN.md).
+		// The fields a scene or prefab would have filled in: blank objects for what is still null.
 		static void Wire(Component c, List<Type> chain)
 		{
 			for (Type t = c.GetType(); t != null && t.Assembly != s_stubs; t = t.BaseType)
