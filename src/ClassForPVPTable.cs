@@ -86,9 +86,9 @@ public class ClassForPVPTable : Lorneren.DataTable
 
 	public override void InsertData( List<JSONObject> datas )
 	{
-		for(int data = 0 ; data < datas.Count ; ++data )
+		for(int i = 0 ; i < datas.Count ; ++i )
 		{
-			ClassForPVPData classTable = new ClassForPVPData( datas[data] );
+			ClassForPVPData classTable = new ClassForPVPData( datas[i] );
             if (!s_data.ContainsKey(classTable.classType))
                 s_data.Add(classTable.classType, classTable);
             else

@@ -54,7 +54,7 @@ public class CommanderData
 	public float TaticCoolTime					{ get { return se_taticCoolTime.Get(); } private set { se_taticCoolTime.Set(value); } }
 
 	public CommanderData(int hitPoint, float maxEnergy, float chargeEnergyForTick, int attack, float attackAreaRange, int specialAttack, float specialAttackAreaRange, int attackMaxCnt, float attackChargeTime, 
-		float	hitPointRate,	int[] hitPointPrice,	float	attackRate,		int[] attackPrice,					float	energyChargeRate,	int[] energyChargePrice,		float 	taticmaxEnergy,	int[] maxEnergyPrice,	float	gatherGoldRate,	int[] gatherGoldPrice,	float	gatherExpRate,	int[] gatherExpPrice,	float	leaderShipRate,	int[] leaderShipPrice,	float taticCoolTime,	int[] taticCoolTimePrice
+		float	hitPointRate,	int[] hitPointPrice,	float	attackRate,		int[] attackPrice,					float	energyChargeRate,	int[] energyChargePrice,		float 	maxEnergyRate,	int[] maxEnergyPrice,	float	gatherGoldRate,	int[] gatherGoldPrice,	float	gatherExpRate,	int[] gatherExpPrice,	float	leaderShipRate,	int[] leaderShipPrice,	float taticCoolTime,	int[] taticCoolTimePrice
 		)
     {
 		this.hitPoint = hitPoint;
@@ -78,7 +78,7 @@ public class CommanderData
 		TaticEnergyChargeRate = energyChargeRate;
 		TaticEnergyChargePrice = energyChargePrice;
 
-		TaticMaxEnergyRate = taticmaxEnergy;
+		TaticMaxEnergyRate = maxEnergyRate;
 		TaticMaxEnergyPrice = maxEnergyPrice;
 
 		TaticGatherGoldRate = gatherGoldRate;
@@ -229,7 +229,7 @@ public class CommanderTable : Lorneren.DataTable
 			int[] taticAttackPriceGroup = null;
 			float taticEnergyChargeRate = 0f;
 			int[] taticEnergyChargePriceGroup = null;
-			float taticmaxEnergy = 0f;
+			float taticMaxEnergyRate = 0f;
 			int[] taticMaxEnergyPriceGroup = null;
 			float taticGatherGoldRate = 0f;
 			int[] TaticGatherGoldPriceGroup = null;			
@@ -303,7 +303,7 @@ public class CommanderTable : Lorneren.DataTable
 							}
 						} break;
 					
-					case "tacticMaxEnergyRate":			taticmaxEnergy = data.GetFloat(keyName); break;
+					case "tacticMaxEnergyRate":			taticMaxEnergyRate = data.GetFloat(keyName); break;
 					case "tacticMaxEnergyPrice": 
 						{
 							if(data.GetString(keyName) != string.Empty)
@@ -382,7 +382,7 @@ public class CommanderTable : Lorneren.DataTable
 			}
 
 			s_baseCommanderData = new CommanderData( hitPoint, maxEnergy, chargeEnergyForTick, attack, attackAreaRange, specialAttack, specialAttackAreaRange, attackMaxCnt, attackChargeTime,
-				taticHitPointRate,		taticHitPointPrice,		taticAttackRate,	taticAttackPriceGroup,	taticEnergyChargeRate,	taticEnergyChargePriceGroup,	taticmaxEnergy,	taticMaxEnergyPriceGroup,	taticGatherGoldRate,	TaticGatherGoldPriceGroup,	taticGatherExpRate,	TaticGatherExpPriceGroup,	taticLeaderShipRate,	taticLeaderShipPriceGroup,		taticCool,	taticCoolTimePriceGroup
+				taticHitPointRate,		taticHitPointPrice,		taticAttackRate,	taticAttackPriceGroup,	taticEnergyChargeRate,	taticEnergyChargePriceGroup,	taticMaxEnergyRate,	taticMaxEnergyPriceGroup,	taticGatherGoldRate,	TaticGatherGoldPriceGroup,	taticGatherExpRate,	TaticGatherExpPriceGroup,	taticLeaderShipRate,	taticLeaderShipPriceGroup,		taticCool,	taticCoolTimePriceGroup
 			);
 		}
 	}

@@ -24,14 +24,14 @@ public class EKRuneSlotTable : Lorneren.DataTable
 
 	public override void InsertData( List<JSONObject> datas )
 	{
-		for( int data = 0 ; data < datas.Count ; ++data )
-		if( datas[data].Get( "id" ) != null )
+		for( int i = 0 ; i < datas.Count ; ++i )
+		if( datas[i].Get( "id" ) != null )
 		{
-			EKRuneSlotData runeSlotData = new EKRuneSlotData( datas[data] );
+			EKRuneSlotData runeSlotData = new EKRuneSlotData( datas[i] );
 			if( !s_slotDatas.ContainsKey( runeSlotData.id ) )
 				s_slotDatas.Add( runeSlotData.id, runeSlotData );
 			else
-				s_slotDatas[runeSlotData.id].Update( datas[data] );
+				s_slotDatas[runeSlotData.id].Update( datas[i] );
 		}
 	}
 }

@@ -24,15 +24,15 @@ public class EKRuneTable : Lorneren.DataTable
 
 	public override void InsertData( List<JSONObject> datas )
 	{
-		for( int data = 0 ; data < datas.Count ; ++data )
-		if( datas[data].Get( "id" ) != null )
-		if( datas[data].GetInt( "id" ) != -1 )
+		for( int i = 0 ; i < datas.Count ; ++i )
+		if( datas[i].Get( "id" ) != null )
+		if( datas[i].GetInt( "id" ) != -1 )
 		{
-			EKRuneData runeData = new EKRuneData( datas[data] );
+			EKRuneData runeData = new EKRuneData( datas[i] );
 			if( !s_runeDatas.ContainsKey( runeData.id ) )
 				s_runeDatas.Add( runeData.id, runeData );
 			else
-				s_runeDatas[runeData.id].Update( datas[data] );
+				s_runeDatas[runeData.id].Update( datas[i] );
 		}
 	}
 }

@@ -25,11 +25,11 @@ public class LangPackSpineUI : MonoBehaviour
         {
             if (!string.IsNullOrEmpty(value))
             {
-                SkeletonAnimation texture = base.GetComponent<SkeletonAnimation>();
+                SkeletonAnimation skeletonAnimation = base.GetComponent<SkeletonAnimation>();
 
-                if (texture != null)
+                if (skeletonAnimation != null)
                 {
-                    texture.skeleton.SetSkin(value);
+                    skeletonAnimation.skeleton.SetSkin(value);
                 }
             }
         }

@@ -48,13 +48,13 @@ public class MissilePort : TObject
     public static MissilePort CreateMissilePort()
     {
         GameObject gameObject = new GameObject("MissilePort");
-        MissilePort unitObject = gameObject.AddComponent<MissilePort>();
-        unitObject.skeletonRenderSize = gameObject.AddComponent<SkeletonRenderSize>();
-        unitObject.skeletonRenderSize.modelHalfSize = 3f;
-        unitObject.LoadModel();
-        unitObject.SetCampType(CampType.None);
+        MissilePort missilePort = gameObject.AddComponent<MissilePort>();
+        missilePort.skeletonRenderSize = gameObject.AddComponent<SkeletonRenderSize>();
+        missilePort.skeletonRenderSize.modelHalfSize = 3f;
+        missilePort.LoadModel();
+        missilePort.SetCampType(CampType.None);
         
-        return unitObject;
+        return missilePort;
     }
 
     /// <summary>

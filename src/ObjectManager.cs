@@ -757,17 +757,17 @@ public class ObjectManager : MonoBehaviour
 		{
 			if (Stage.selectStageData.vConditionType != StageData.VConditionType.Capture)
 				return;
-			int tC = 0;
+			int capturedTowerCount = 0;
 			for (int v = 0; v < m_towerObjects.Length; v++)
 			{
 				if (m_towerObjects[v].currentCamp == TObject.CampType.Player)
 				{
-					tC++;
+					capturedTowerCount++;
 				}
 			}
 
-			IngameUIManager.Instance.SetTowerCaptureCount(tC);
-			if (IngameUIManager.Instance.CheckTowerCaptureCount(tC))
+			IngameUIManager.Instance.SetTowerCaptureCount(capturedTowerCount);
+			if (IngameUIManager.Instance.CheckTowerCaptureCount(capturedTowerCount))
 			{
 				StageManager.Instance.Win();
 			}
@@ -1193,17 +1193,17 @@ public class ObjectManager : MonoBehaviour
 		bool checkHostile = targetInfo.targetGroup == EKTargetGroup.Enemy;
 
 		List<UnitObject> targetField = new List<UnitObject>();
-		TObject tbutton;
+		TObject baseCamp;
 
 		if (campType == TObject.CampType.Player)
 		{
 			targetField = activePlayerUnitList;
-			tbutton = playerBaseCamp;
+			baseCamp = playerBaseCamp;
 		}
 		else
 		{
 			targetField = activeEnemyUnitList;
-			tbutton = enemyBaseCamp;
+			baseCamp = enemyBaseCamp;
 		}
 
 		switch (targetInfo.targetType)
@@ -1341,9 +1341,9 @@ public class ObjectManager : MonoBehaviour
 		}
 
 		// 타겟이 없으면 최종 거점으로
-		if (target == null && ownerObject.AvailableAction(tbutton, targetInfo))
+		if (target == null && ownerObject.AvailableAction(baseCamp, targetInfo))
 		{
-			target = tbutton;
+			target = baseCamp;
 		}
 		return target;
 	}
@@ -1399,7 +1399,7 @@ public class ObjectManager : MonoBehaviour
 
 		List<TObject> targetList = new List<TObject>();
 		List<UnitObject> targetField = new List<UnitObject>();
-		TObject tbutton;
+		TObject baseCamp;
 		bool isEnemey = targetInfo.targetGroup == EKTargetGroup.Enemy;
 		bool foundCub = false;
 		float checkXPos = targetPosition.x;
@@ -1407,12 +1407,12 @@ public class ObjectManager : MonoBehaviour
 		if (campType == TObject.CampType.Player)
 		{
 			targetField = activePlayerUnitList;
-			tbutton = playerBaseCamp;
+			baseCamp = playerBaseCamp;
 		}
 		else
 		{
 			targetField = activeEnemyUnitList;
-			tbutton = enemyBaseCamp;
+			baseCamp = enemyBaseCamp;
 		}
 
 		if (targetInfo.targetType != EKTargetType.All)
@@ -1431,9 +1431,9 @@ public class ObjectManager : MonoBehaviour
 				}
 			}
 
-			if (foundCub == false && tbutton.isLive && CheckAreaInUnit(tbutton, targetInfo.area, checkXPos))
+			if (foundCub == false && baseCamp.isLive && CheckAreaInUnit(baseCamp, targetInfo.area, checkXPos))
 			{
-				targetList.Add(tbutton);
+				targetList.Add(baseCamp);
 			}
 		}
 		else
@@ -1443,9 +1443,9 @@ public class ObjectManager : MonoBehaviour
 				targetList.Add(targetField[p]);
 			}
 
-			if (isEnemey && tbutton.isLive && CheckAreaInUnit(tbutton, targetInfo.area, checkXPos))
+			if (isEnemey && baseCamp.isLive && CheckAreaInUnit(baseCamp, targetInfo.area, checkXPos))
 			{
-				targetList.Add(tbutton);
+				targetList.Add(baseCamp);
 			}
 		}
 		return targetList;
@@ -1457,7 +1457,7 @@ public class ObjectManager : MonoBehaviour
 	{
 		List<TObject> targetList = new List<TObject>();
 		List<UnitObject> targetField = campType == TObject.CampType.Player ? m_activePlayerUnitList : m_activeEnemyUnitList;
-		TObject tbutton = campType == TObject.CampType.Player ? m_playerBaseCamp : m_enemyBaseCamp;
+		TObject baseCamp = campType == TObject.CampType.Player ? m_playerBaseCamp : m_enemyBaseCamp;
 		bool summonLock = false;
 		for (int p = 0; p < targetField.Count; p++)
 		{
@@ -1474,9 +1474,9 @@ public class ObjectManager : MonoBehaviour
 			}
 		}
 
-		if (summonLock == false && tbutton.isLive && CheckAreaInUnit(tbutton, areaRange, hitXPos))
+		if (summonLock == false && baseCamp.isLive && CheckAreaInUnit(baseCamp, areaRange, hitXPos))
 		{
-			targetList.Add(tbutton);
+			targetList.Add(baseCamp);
 		}
 		return targetList;
 	}

@@ -3,31 +3,31 @@ using UnityEngine;
 
 public class PVPRewardGrid : ListGridBase
 {
-    private List<ListDataBase> rankingItems;
+    private List<ListDataBase> rewardItems;
 
     public GameObject scrollItem;
     public int lineCount = 5;
 
     public void UpdateList(List<RewardData> rewardDatas, int index, bool refresh)
     {
-        if (rankingItems == null)
+        if (rewardItems == null)
         {
-            rankingItems = new List<ListDataBase>();
+            rewardItems = new List<ListDataBase>();
         }
         if (!refresh)
         {
             if (rewardDatas != null)
             {
-                rankingItems.Clear();
+                rewardItems.Clear();
 
                 for (int i = 0; i < rewardDatas.Count; i++)
                 {
-                    rankingItems.Add(rewardDatas[i]);
+                    rewardItems.Add(rewardDatas[i]);
                 }
             }
             else
             {
-                rankingItems.Clear();
+                rewardItems.Clear();
             }
             if (index == -1)
             {
@@ -39,10 +39,10 @@ public class PVPRewardGrid : ListGridBase
             }
             if (scrollItem)
             {
-                scrollItem.transform.localScale = (rankingItems.Count > lineCount) ? Vector3.one : Vector3.zero;
+                scrollItem.transform.localScale = (rewardItems.Count > lineCount) ? Vector3.one : Vector3.zero;
             }
             SpringPanel spring = mPanelTrans.GetComponent<SpringPanel>();
-            setData(rankingItems, index);
+            setData(rewardItems, index);
         }
         else
         {

@@ -74,9 +74,9 @@ public class RewardForPVPTable : Lorneren.DataTable
 
 	public void InsertWeeklyData( List<JSONObject> datas )
 	{
-		for( int data = 0 ; data < datas.Count ; ++data )
+		for( int i = 0 ; i < datas.Count ; ++i )
 		{
-			RewardData item = new RewardData( datas[data] );
+			RewardData item = new RewardData( datas[i] );
 			item.groupType = RewardData.RewardGroup.Weekly;
 			if( !s_weeklyRewards.ContainsKey( item.classType ) )
 				s_weeklyRewards.Add( item.classType, new List<RewardData>() );
@@ -86,9 +86,9 @@ public class RewardForPVPTable : Lorneren.DataTable
 
 	public void InsertDailyData( List<JSONObject> datas )
 	{
-		for( int data = 0 ; data < datas.Count ; ++data )
+		for( int i = 0 ; i < datas.Count ; ++i )
 		{
-			RewardData item = new RewardData( datas[data] );
+			RewardData item = new RewardData( datas[i] );
 			item.groupType = RewardData.RewardGroup.Daily;
 			if( !s_dailyRewards.ContainsKey( item.classType ) )
 				s_dailyRewards.Add( item.classType, new List<RewardData>() );

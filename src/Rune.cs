@@ -472,10 +472,10 @@ public class Rune : Entity
     //룬판매
     public static void SellRunes(List<Rune> sellRunes, JSON.CallbackJSON callBack)
     {
-        var sellUnitids = new List<int>();
+        var sellRuneIds = new List<int>();
         for(int i = 0; i < sellRunes.Count; i++)
         {
-            sellUnitids.Add(sellRunes[i].id);
+            sellRuneIds.Add(sellRunes[i].id);
         }
 
         var reqEntities = new List<Dictionary<string, object>>();
@@ -485,7 +485,7 @@ public class Rune : Entity
         
         string urlPart = Config.URL_RUNE_SELL;
         var param = new Dictionary<string, object> {
-            { "hasRuneId", sellUnitids.ToArray() },
+            { "hasRuneId", sellRuneIds.ToArray() },
             { "entities", reqEntities },
         };
         
@@ -501,10 +501,10 @@ public class Rune : Entity
                           {
                               // 서버에서 플레이어 이용 로그.
                               System.Text.StringBuilder strBuilder = new System.Text.StringBuilder();
-                              for (int i = 0; i < sellUnitids.Count; i++)
+                              for (int i = 0; i < sellRuneIds.Count; i++)
                               {
                                   if (i != 0) strBuilder.Append(",");
-                                  strBuilder.Append(sellUnitids[i]);
+                                  strBuilder.Append(sellRuneIds[i]);
                               }
                               
                               SendLog.LogType logType = SendLog.LogType.Rune_Sell;

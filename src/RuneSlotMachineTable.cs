@@ -60,7 +60,7 @@ public class RuneSlotMachineTable : Lorneren.DataTable
             List<int> pool = null;
             float[] ratios = null;
 
-            EKRuneType unitType = EKRuneType.None;
+            EKRuneType runeType = EKRuneType.None;
 
             foreach (string key in keyNames)
             {
@@ -125,7 +125,7 @@ public class RuneSlotMachineTable : Lorneren.DataTable
                         minGrade, maxGrade,
                         slotCount,
                         unitPriceType, unitPrice, 
-                        ratios, pool, unitType
+                        ratios, pool, runeType
                     );
 
             s_itemDataList.Add(id, itemData);

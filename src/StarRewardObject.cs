@@ -17,12 +17,12 @@ public class StarRewardObject : ListObjectBase
 
     public override void setLoad()
     {
-        Achievement slayerAchievement = User.myInfo.achievements[AchievementData.AchievementType.Star];
+        Achievement starAchievement = User.myInfo.achievements[AchievementData.AchievementType.Star];
 
 		progressLabel.text = string.Format(LangPack.Get("StarScoreText"), Mathf.Min(User.myInfo.stage.GetStarScore(), starAchievementData.targetValue), starAchievementData.targetValue);
 		unitIcon.SetUnitItem(null, UnitTable.GetUnitData(starAchievementData.rewardValue));
-        acceptBtn.SetActive(starAchievementData.index == slayerAchievement.grade && !(User.myInfo.stage.GetStarScore() < starAchievementData.targetValue));
-        completeIcon.SetActive(starAchievementData.index < slayerAchievement.grade);
+        acceptBtn.SetActive(starAchievementData.index == starAchievement.grade && !(User.myInfo.stage.GetStarScore() < starAchievementData.targetValue));
+        completeIcon.SetActive(starAchievementData.index < starAchievement.grade);
     }
 
     public void OnClickAccept()

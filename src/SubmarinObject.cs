@@ -29,15 +29,15 @@ public class SubmarinObject : MonoBehaviour
     public static SubmarinObject CreateSubmarinObject()
     {
         GameObject prefab = ResourcesManager.LoadAsset<GameObject>(AssetManager.AssetBundleType.Prefab_Stage, "Stage/SubMarin");
-        SubmarinObject busObj = null;
+        SubmarinObject submarinObj = null;
 
         if (prefab)
         {
             GameObject spawn = (GameObject)GameObject.Instantiate(prefab);
-            busObj = spawn.GetComponent<SubmarinObject>();
+            submarinObj = spawn.GetComponent<SubmarinObject>();
         }
 
-        return busObj;
+        return submarinObj;
     }
 
     public void StartMove(float mapSize)

@@ -585,15 +585,15 @@ public class Unit : Entity
 	
 	public Unit GetLevelUPResult( Unit subUnit )
 	{
-		Unit AP = new Unit( this );
+		Unit resultUnit = new Unit( this );
 		
 		int standardExp = subUnit.GetMixExp( this );
 		
 		float assimilatedNum = GetLevelUpResult( standardExp );
 		
-		AP.level = Mathf.Min( AP.level + Mathf.FloorToInt( assimilatedNum ), AP.GetMaxLevel() );
-		AP.exp += standardExp;
-		return AP;
+		resultUnit.level = Mathf.Min( resultUnit.level + Mathf.FloorToInt( assimilatedNum ), resultUnit.GetMaxLevel() );
+		resultUnit.exp += standardExp;
+		return resultUnit;
 	}
 	
 	public int GetReinforcementRate( Unit subUnit )

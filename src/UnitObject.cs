@@ -145,11 +145,11 @@ public class UnitObject : TObject {
 			GameObject statusMessagePrefab = ResourcesManager.LoadAsset<GameObject>(AssetManager.AssetBundleType.None, "UI/StatusMessage");
 			if( statusMessagePrefab )
 			{
-				GameObject gauge = GameObject.Instantiate(statusMessagePrefab) as GameObject;
-				gauge.transform.parent = cachedTransform;
-				gauge.transform.localPosition = Vector3.zero;
-				gauge.transform.localScale = Vector3.one;
-				statusMessage = gauge.GetComponent<EKUnitStatusMessage>();
+				GameObject statusMessageObject = GameObject.Instantiate(statusMessagePrefab) as GameObject;
+				statusMessageObject.transform.parent = cachedTransform;
+				statusMessageObject.transform.localPosition = Vector3.zero;
+				statusMessageObject.transform.localScale = Vector3.one;
+				statusMessage = statusMessageObject.GetComponent<EKUnitStatusMessage>();
 				statusMessage.init(this);
 			}
 		}

@@ -738,28 +738,28 @@ public class User
 			if (data.Get("type") == null) {
 				return ;
 			}
-			var function = Util.Parse<AchievementData.AchievementType>(data.GetString("type"));
-			if (!m_achievements.ContainsKey(function)) {
-				m_achievements.Add(function, new Achievement(data));
+			var achievementType = Util.Parse<AchievementData.AchievementType>(data.GetString("type"));
+			if (!m_achievements.ContainsKey(achievementType)) {
+				m_achievements.Add(achievementType, new Achievement(data));
 			} else {
-				m_achievements[function].Update(data);
+				m_achievements[achievementType].Update(data);
 			}
-			CheckAchievementClear(m_achievements[function]);
+			CheckAchievementClear(m_achievements[achievementType]);
 		}
 
 		public virtual void UpdateAchievements(List<JSONObject> datas)
 		{
-			var functions = new List<AchievementData.AchievementType>(m_achievements.Keys);
+			var achievementTypes = new List<AchievementData.AchievementType>(m_achievements.Keys);
 			foreach (var data in datas) {
 				if (data == null || data.Get("type") == null) {
 					continue ;
 				}
-				var function = Util.Parse<AchievementData.AchievementType>(data.GetString("type"));
-				functions.Remove(function);
+				var achievementType = Util.Parse<AchievementData.AchievementType>(data.GetString("type"));
+				achievementTypes.Remove(achievementType);
 				UpdateAchievement(data);
 			}
-			foreach (var function in functions) {
-				m_achievements.Remove(function);
+			foreach (var achievementType in achievementTypes) {
+				m_achievements.Remove(achievementType);
 			}
 		}
 
@@ -817,17 +817,17 @@ public class User
 
 		public virtual void UpdateEvents(List<JSONObject> datas)
 		{
-			var functions = new List<int>(m_events.Keys);
+			var ids = new List<int>(m_events.Keys);
 			foreach (var data in datas) {
 				if (data == null || data.Get("id") == null) {
 					continue ;
 				}
-				var function = data.GetInt("id");
-				functions.Remove(function);
+				var id = data.GetInt("id");
+				ids.Remove(id);
 				UpdateEvent(data);
 			}
-			foreach (var function in functions) {
-				m_events.Remove(function);
+			foreach (var id in ids) {
+				m_events.Remove(id);
 			}
 
 		}

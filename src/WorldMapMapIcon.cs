@@ -7,18 +7,18 @@ public class WorldMapMapIcon : MonoBehaviour
 
 	public void Refresh()
 	{
-		bool not_exist = true;
+		bool allStagesExist = true;
 		
 		for(int i = 0; i < stageIds.Length; i ++)
 		{
 			if(!StageTable.stageDataList.ContainsKey(stageIds[i]))
 			{
-				not_exist = false;
+				allStagesExist = false;
 				transform.localPosition = positions[i];
 				break;
 			}
 		}
 
-		gameObject.SetActive(!not_exist);
+		gameObject.SetActive(!allStagesExist);
 	}
 }
