@@ -24,7 +24,7 @@ public static partial class Scenes
 				// the result screen with its buttons, hidden until the stage ends (IngameUIManager shows it)
 				ResultScreen result = new GameObject("ResultScreen").AddComponent<ResultScreen>();
 				WireResultScreen(result);
-				MapChild(result, "ResultButtons").AddComponent<ResultButtons>();
+				Child(result, "ResultButtons").AddComponent<ResultButtons>();
 				result.HideUI();
 			});
 		}

@@ -40,7 +40,7 @@ public static partial class Scenes
 	{
 		T[] cells = new T[n];
 		for (int i = 0; i < n; i++)
-			cells[i] = (T)MapChild(row, typeof(T).Name + i).AddComponent(cell ?? typeof(T));
+			cells[i] = (T)Child(row, typeof(T).Name + i).AddComponent(cell ?? typeof(T));
 		return cells;
 	}
 }

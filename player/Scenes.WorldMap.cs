@@ -9,20 +9,20 @@ public static partial class Scenes
 	{
 		Engine.RegisterScene("WorldMap", () => {
 			WorldMapScript map = new GameObject("WorldMap").AddComponent<WorldMapScript>();
-			map.mapCamera = MapChild(map, "Camera").AddComponent<Camera>();
+			map.mapCamera = Child(map, "Camera").AddComponent<Camera>();
 			for (int id = 1; id <= 40; id++)
 			{
-				StageObject stage = MapChild(map, "Stage" + id).AddComponent<StageObject>();
+				StageObject stage = Child(map, "Stage" + id).AddComponent<StageObject>();
 				stage.stageId = id;
-				stage.lockObject = MapChild(stage, "Lock");
-				stage.currentMark = MapChild(stage, "CurrentMark");
-				stage.score = MapChild(stage, "Score").AddComponent<StageScore>();
-				stage.score.stars = new[] { MapChild(stage.score, "Star1"), MapChild(stage.score, "Star2"), MapChild(stage.score, "Star3") };
-				stage.heroReward = MapChild(stage, "HeroReward").AddComponent<StageHeroReward>();
-				stage.speedReward = MapChild(stage, "SpeedReward").AddComponent<StageSpeedReward>();
-				MapChild(map, "Cloud" + id).AddComponent<StageCloud>().stageId = id;
+				stage.lockObject = Child(stage, "Lock");
+				stage.currentMark = Child(stage, "CurrentMark");
+				stage.score = Child(stage, "Score").AddComponent<StageScore>();
+				stage.score.stars = new[] { Child(stage.score, "Star1"), Child(stage.score, "Star2"), Child(stage.score, "Star3") };
+				stage.heroReward = Child(stage, "HeroReward").AddComponent<StageHeroReward>();
+				stage.speedReward = Child(stage, "SpeedReward").AddComponent<StageSpeedReward>();
+				Child(map, "Cloud" + id).AddComponent<StageCloud>().stageId = id;
 			}
-			WorldMapMapIcon nextArea = MapChild(map, "NextAreaIcon").AddComponent<WorldMapMapIcon>();
+			WorldMapMapIcon nextArea = Child(map, "NextAreaIcon").AddComponent<WorldMapMapIcon>();
 			nextArea.stageIds = new[] { 31, 41 };
 			nextArea.positions = new[] { Vector3.zero, Vector3.zero };
 		});
@@ -31,24 +31,24 @@ public static partial class Scenes
 		{
 			Engine.RegisterScene(name, () => {
 				GameObject root = new GameObject("Synopsys");
-				GameObject skip = MapChild(root, "SkipButton");
+				GameObject skip = Child(root, "SkipButton");
 				skip.AddComponent<UISprite>();
 				skip.AddComponent<AutoAlpaAnimte>();
 				skip.SetActive(false);
 				Synopsys synopsys = root.AddComponent<Synopsys>();
 				synopsys.skipButton = skip.AddComponent<UIButton>();
-				synopsys.synopsysScene = MapChild(root, "SynopsysScene").AddComponent<Spine.Unity.SkeletonAnimation>();
-				synopsys.spineScene = MapChild(root, "SpineScene").AddComponent<Spine.Unity.SkeletonAnimation>();
+				synopsys.synopsysScene = Child(root, "SynopsysScene").AddComponent<Spine.Unity.SkeletonAnimation>();
+				synopsys.spineScene = Child(root, "SpineScene").AddComponent<Spine.Unity.SkeletonAnimation>();
 			});
 		}
 	}
 
-	static GameObject MapChild(Component parent, string name)
+	static GameObject Child(Component parent, string name)
 	{
-		return MapChild(parent.gameObject, name);
+		return Child(parent.gameObject, name);
 	}
 
-	static GameObject MapChild(GameObject parent, string name)
+	static GameObject Child(GameObject parent, string name)
 	{
 		GameObject child = new GameObject(name);
 		child.transform.parent = parent.transform;

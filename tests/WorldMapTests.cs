@@ -181,7 +181,7 @@ public class WorldMapTests
 	{
 		TestEnv.Reset();
 		TestServer.Start();
-		string day = "yyyyMMddHHmmss";
+		string timeFormat = "yyyyMMddHHmmss";
 		System.DateTime now = System.DateTime.UtcNow;
 		AssetManager.LoadTable();
 		TestServer.LogIn();
@@ -201,7 +201,7 @@ public class WorldMapTests
 		CRM.CRMData offer = User.myInfo.crm.GetCRMData();
 		Assert.Equal(1101, offer.productData.id);
 		PlayerPrefsManager.SetShowTimeForCRM(Timef.time.AddHours(User.myInfo.crm.showDelayTerm));
-		Assert.Equal(now.AddHours(48).ToString(day).Substring(0, 10), PlayerPrefsManager.GetShowTimeForCRM().ToString(day).Substring(0, 10));
+		Assert.Equal(now.AddHours(48).ToString(timeFormat).Substring(0, 10), PlayerPrefsManager.GetShowTimeForCRM().ToString(timeFormat).Substring(0, 10));
 
 		User.UpdateMyInfo(new JSONObject("{\"user\":{\"id\":1,\"crm\":{\"productId\":999}}}"));
 		Assert.Null(User.myInfo.crm.GetCRMData());

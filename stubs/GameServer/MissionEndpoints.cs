@@ -45,17 +45,17 @@ public partial class GameServer
 	private JsonObject AchievementAccept(JsonObject query)
 	{
 		string type = Text(query, "type", "");
-		Dictionary<string, string> data = Row("achievements", "type", type);
+		Dictionary<string, string> achievementRow = Row("achievements", "type", type);
 		JsonObject achievement = List("userAchievements").FirstOrDefault(a => Text(a.AsObject(), "type") == type) as JsonObject;
-		if (data == null || achievement == null)
+		if (achievementRow == null || achievement == null)
 			return Fail(StatusNotFound, "No achievement " + type + ".");
 		int grade = (int)achievement["grade"];
-		string[] goals = data["goal"].Split('/');
+		string[] goals = achievementRow["goal"].Split('/');
 		if ((int)query["grade"] != grade || grade >= goals.Length)
 			return Fail(StatusReceived, "The grade's reward is already received.");
 		if (AchievementValue(type) < int.Parse(goals[grade]))
 			return Fail(StatusInvalid, "The achievement is not reached.");
-		Reward(data["rewardType"].Split('/')[grade], int.Parse(data["rewardVal"].Split('/')[grade]));
+		Reward(achievementRow["rewardType"].Split('/')[grade], int.Parse(achievementRow["rewardVal"].Split('/')[grade]));
 		achievement["grade"] = grade + 1;
 		return Ok(query);
 	}

@@ -48,9 +48,9 @@ public partial class GameServer
 		JsonObject second = FindIn("hasRunes", (int)query["hasRuneId2"]);
 		if (first == null || second == null || first == second)
 			return Fail(StatusNotFound, "The runes are not owned.");
-		Dictionary<string, string> data = Row("runes", "id", first["runeId"]);
-		List<Dictionary<string, string>> next = Table("runes").Where(row => Cell(row, "grade") == Cell(data, "grade") + 1).ToList();
-		Dictionary<string, string> made = next.FirstOrDefault(row => row["type"] == data["type"]) ?? next.FirstOrDefault();
+		Dictionary<string, string> baseRune = Row("runes", "id", first["runeId"]);
+		List<Dictionary<string, string>> next = Table("runes").Where(row => Cell(row, "grade") == Cell(baseRune, "grade") + 1).ToList();
+		Dictionary<string, string> made = next.FirstOrDefault(row => row["type"] == baseRune["type"]) ?? next.FirstOrDefault();
 		if (made == null)
 			return Fail(StatusInvalid, "No rune of a higher grade.");
 		RemoveRunes(new List<int> { (int)first["id"], (int)second["id"] });
