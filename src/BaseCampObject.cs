@@ -94,7 +94,7 @@ public class BaseCampObject : TObject
         GameObject weaponPrefab = ResourcesManager.LoadAsset<GameObject>(AssetManager.AssetBundleType.None, string.Format("BaseCamp/{0}/{0}_weapon", campName));
         if (weaponPrefab != null)
         {
-            WeaponObject weapon = ((GameObject)Instantiate(weaponPrefab)).GetComponent<WeaponObject>();
+            WeaponObject weapon = Instantiate(weaponPrefab).GetComponent<WeaponObject>();
             weapon.transform.parent = modelTransform != null ? modelTransform : cachedTransform;
             weapon.transform.localPosition = Vector3.zero;
             weapon.weaponType = WeaponObject.WeaponType.Throw;

@@ -129,8 +129,7 @@ public class EKRuneData : Entity
 
 	public EKSkillData GetSkills()
 	{
-		EKSkillData runeSkillData = EKSkillTable.GetSkillData( mSkill_Id );
-		return runeSkillData;
+		return EKSkillTable.GetSkillData( mSkill_Id );
 	}
 
 	public override void Init( JSONObject data )
@@ -144,7 +143,7 @@ public class EKRuneData : Entity
 			string type = data.GetString( "type" );
 			if( type == string.Empty || type == " " )
 				type = "None";
-			runeType = (EKRuneType) Util.Parse<EKRuneType>( type );
+			runeType = Util.Parse<EKRuneType>( type );
 
 			for( LangPack.LangType i = LangPack.LangType.JPN ; i < LangPack.LangType.OutOfIndex ; ++i )
 			{

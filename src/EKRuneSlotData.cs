@@ -61,7 +61,7 @@ public class EKRuneSlotData : Entity
 					string type = data.GetString( string.Format( "slot{0}", slotIndex ) );
 					if( type == string.Empty || type == " " )
 						type = "None";
-					this.slotTypes.Add( (EKRuneType) Util.Parse<EKRuneType>( type ) );
+					this.slotTypes.Add( Util.Parse<EKRuneType>( type ) );
 				}
 				else
 					this.slotTypes.Add( EKRuneType.None );

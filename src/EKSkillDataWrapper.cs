@@ -330,12 +330,12 @@ public class EKSkillDataWrapper : Nullable
 
     public float GetGlobalCoolTimePercent()
     {
-        return Mathf.Clamp01((float)globalCoolTime / (float)defaultGlobalCoolTime);
+        return Mathf.Clamp01(globalCoolTime / defaultGlobalCoolTime);
     }
 
     public float GetCoolTimePercent()
     {
-        return Mathf.Clamp01((float)localCoolTime / (float)coolTime);
+        return Mathf.Clamp01(localCoolTime / (float)coolTime);
     }
 
     public void SetData(EKSkillData skillData, int reinforcement = 0)

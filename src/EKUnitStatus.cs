@@ -46,7 +46,7 @@ public abstract class EKUnitStatus
 		StatusInfo info = new StatusInfo();
 		info.power = attribute.power;
 		info.value = attribute.value;
-		info.remainTime = attribute.applyPower > 0 ? (float)attribute.applyPower : -1f;
+		info.remainTime = attribute.applyPower > 0 ? attribute.applyPower : -1f;
 		m_infos[skillId] = info;
 
 		if (!m_isStarted)

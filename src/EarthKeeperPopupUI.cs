@@ -213,11 +213,10 @@ public class EarthKeeperPopupUI : MonoBehaviour
 
         if(popupUI != null)
         {
-            string tempName = string.Empty;
             popupUI.SetPopupInfo(PopupType.YesNoPopup,
                                  string.Empty,
                                  desc,
-                                 tempName,
+                                 string.Empty,
                                  string.Empty,
                                  okAction,
                                  cancelAction);

@@ -26,7 +26,7 @@ public class ItemData
 		float[] colors = new float[3];
 		for( int i = 0 ; i < colorString.Length && i < colors.Length ; ++i )
 		{
-			colors[i] = (float)float.Parse( colorString[i] ) / (float)255;
+			colors[i] = float.Parse( colorString[i] ) / (float)255;
 		}
 		itemColor = new Color( colors[0], colors[1], colors[2], 1 );
 	}

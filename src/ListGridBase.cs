@@ -146,7 +146,7 @@ public class ListGridBase : MonoBehaviour
 
 		while(m_items.Count < count)
 		{
-			GameObject obj = Instantiate(itemPrefab) as GameObject;
+			GameObject obj = Instantiate(itemPrefab);
 			obj.transform.parent = transform;
 			obj.transform.localScale = Vector3.one;
 			ListObjectBase item = obj.GetComponent<ListObjectBase>();

@@ -218,7 +218,7 @@ public class ObjectManager : MonoBehaviour
 		RespawnInfo[] playerUnitRespawnInfos = User.GetRespawnInfos();
 
 		m_playerBaseCamp = BaseCampObject.CreateBaseCampObject(User.myInfo.GetBaseCampObjectData(), playerUnitRespawnInfos, TObject.CampType.Player);
-		m_playerBaseCamp.SetPosition(new Vector3((float)stageData.startXPos + 2.5f, 2.5f, 139f));
+		m_playerBaseCamp.SetPosition(new Vector3(stageData.startXPos + 2.5f, 2.5f, 139f));
 
 		limitMinXPos = stageData.startXPos + 1f;
 		limitMaxXPos = stageData.endXPos - 1f;
@@ -227,7 +227,7 @@ public class ObjectManager : MonoBehaviour
 		enemyBaseCampData.SetBaseData(stageData.commandCenterHP, 10, 10, 1f, 1f, 5000, 10f, 10, 10f);
 
 		m_enemyBaseCamp = BaseCampObject.CreateBaseCampObject(enemyBaseCampData, null, TObject.CampType.Enemy);
-		m_enemyBaseCamp.SetPosition(new Vector3((float)stageData.endXPos - 2.5f, 2.5f, 139f));
+		m_enemyBaseCamp.SetPosition(new Vector3(stageData.endXPos - 2.5f, 2.5f, 139f));
 		m_enemyBaseCamp.gameObject.AddComponent<AutoRespawnControler>().SetStageData(stageData);
 		m_towerObjects = new TowerObject[stageData.towerCnt];
 		for (int l = 0; l < m_towerObjects.Length; l++)
@@ -280,7 +280,7 @@ public class ObjectManager : MonoBehaviour
 		playerBaseCamp.SetFlagManNpcInfo(-1, 1, 0);
 		playerBaseCamp.SetEndureInfo(false, 0);
 
-		switch ((StageData.VConditionType)stageData.vConditionType)
+		switch (stageData.vConditionType)
 		{
 			case StageData.VConditionType.Capture:
 				{
@@ -314,7 +314,7 @@ public class ObjectManager : MonoBehaviour
 			{
 				Unit unitItem = new Unit(-1, npcUnitId, npcUnitLv, 0, 0);
 				UnitObject npcUnit = _CreateUnitObject(npcUnitId, unitItem, 1);
-				playerBaseCamp.SetNpcInfo(npcUnitId, npcUnitLv, (int)stageData.appearNpcUnitHP, npcUnitTime);
+				playerBaseCamp.SetNpcInfo(npcUnitId, npcUnitLv, stageData.appearNpcUnitHP, npcUnitTime);
 			}
 		}
 		else
@@ -444,7 +444,7 @@ public class ObjectManager : MonoBehaviour
 
 		BaseCampObjectData playerBaseCampData = User.myInfo.GetBaseCampObjectData();
 		m_playerBaseCamp = BaseCampObject.CreateBaseCampObject(playerBaseCampData, null, TObject.CampType.Player);
-		m_playerBaseCamp.SetPosition(new Vector3((float)stageData.startXPos + 2.5f, 2.5f, 139f));
+		m_playerBaseCamp.SetPosition(new Vector3(stageData.startXPos + 2.5f, 2.5f, 139f));
 
 		var playerAI = m_playerBaseCamp.gameObject.AddComponent<PVPRespawnController>();
 		playerAI.SetAppearEntityInfo(User.myInfo);
@@ -452,7 +452,7 @@ public class ObjectManager : MonoBehaviour
 		BaseCampObjectData enemyBaseCampData = enemy.GetBaseCampObjectData();
 
 		m_enemyBaseCamp = BaseCampObject.CreateBaseCampObject(enemyBaseCampData, null, TObject.CampType.Enemy);
-		m_enemyBaseCamp.SetPosition(new Vector3((float)stageData.endXPos - 2.5f, 2.5f, 139f));
+		m_enemyBaseCamp.SetPosition(new Vector3(stageData.endXPos - 2.5f, 2.5f, 139f));
 
 		var enemyAI = m_enemyBaseCamp.gameObject.AddComponent<PVPRespawnController>();
 		enemyAI.SetAppearEntityInfo(enemy);

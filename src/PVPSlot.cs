@@ -254,10 +254,10 @@ public class PVPSlot : Entity {
 						continue;
 					}
 
-					if(mSlots.ContainsKey((Entity)info.slot)) {
+					if(mSlots.ContainsKey(info.slot)) {
 						Debug.LogError("PVPSlot Data Error");
 					} else { 
-						mSlots.Add((Entity)info.slot, info);
+						mSlots.Add(info.slot, info);
 					}
 				}
 			}
@@ -292,10 +292,10 @@ public class PVPSlot : Entity {
 					PVPSlotInfo info = new PVPSlotInfo(jsonList[i], user);
 
 					if(info.slot != null) {
-						if(mSlots.ContainsKey((Entity)info.slot)) {
+						if(mSlots.ContainsKey(info.slot)) {
 							Debug.LogError("PVPSlot Data Error : " + info.slot);
 						} else { 
-							mSlots.Add((Entity)info.slot, info);
+							mSlots.Add(info.slot, info);
 						}	
 					}
 				}

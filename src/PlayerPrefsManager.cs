@@ -105,7 +105,7 @@ public class PlayerPrefsManager
 	public static int GetLang()
 	{
 		if(isGetData == false) {
-			return PlayerPrefs.GetInt("LangType", (int)0);
+			return PlayerPrefs.GetInt("LangType", 0);
 		} else { 
 			return langType;
 		}
@@ -114,7 +114,7 @@ public class PlayerPrefsManager
 	public static bool IsLangDefault()
 	{
 		if(isGetData == false) {
-			return PlayerPrefs.GetInt("LangType", (int)0) == 0;
+			return PlayerPrefs.GetInt("LangType", 0) == 0;
 		} else { 
 			return langType == 0;
 		}

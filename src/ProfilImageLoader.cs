@@ -28,7 +28,7 @@ public class ProfilImageLoader
     {
         if (defaultPhoto == null)
         {
-            defaultPhoto = (Texture2D)ResourcesManager.LoadAsset<Texture2D>(AssetManager.AssetBundleType.None, "UITexture/photo_default");
+            defaultPhoto = ResourcesManager.LoadAsset<Texture2D>(AssetManager.AssetBundleType.None, "UITexture/photo_default");
         }
 
         return defaultPhoto;

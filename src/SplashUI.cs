@@ -109,7 +109,7 @@ public class SplashUI : MonoBehaviour {
 
 	void SetNextStep()
 	{
-		SetStep((animationStep)(int)mStep + 1);
+		SetStep(mStep + 1);
 	}
 
 	public void GoToLobby()

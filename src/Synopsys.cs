@@ -73,7 +73,7 @@ public class Synopsys : MonoBehaviour
     {
         if (currentScene == SynopsysScene.OutOfIndex) return;
 
-        SynopsysScene nextScene = (SynopsysScene)(currentScene + 1);
+        SynopsysScene nextScene = currentScene + 1;
 
         if (Instance != null)
         {

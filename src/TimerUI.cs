@@ -154,23 +154,23 @@ public class TimerUI : MonoBehaviour
 		int hour = 0;
 		int minute = 0;
 		int second = 0;
-		int ms = (int)(Mathf.FloorToInt(currentValue * 100)) % 100;
+		int ms = Mathf.FloorToInt(currentValue * 100) % 100;
 
 		if (hourLabel != null)
 		{
-			hour = (int)Mathf.FloorToInt(Mathf.FloorToInt(totalSeconds / 60) / 60);
+			hour = Mathf.FloorToInt(Mathf.FloorToInt(totalSeconds / 60) / 60);
 			hourLabel.text = string.Format("{0:d2}", hour);
 		}
 
 		if (minuteLabel != null)
 		{
-			minute = (int)Mathf.FloorToInt((totalSeconds - hour * 60 * 60) / 60);
+			minute = Mathf.FloorToInt((totalSeconds - hour * 60 * 60) / 60);
 			minuteLabel.text = string.Format("{0:d2}", minute);
 		}
 
 		if (secondLabel != null)
 		{
-			second = (int)Mathf.FloorToInt(totalSeconds - hour * 60 * 60 - minute * 60);
+			second = Mathf.FloorToInt(totalSeconds - hour * 60 * 60 - minute * 60);
 			secondLabel.text = string.Format("{0:d2}", second);
 		}
 

@@ -27,7 +27,7 @@ public class UnitInfoUI : MonoBehaviour
 			return null;
 		}
 
-		GameObject obj = Instantiate(prefab) as GameObject;
+		GameObject obj = Instantiate(prefab);
 		obj.transform.parent = parent;
 		obj.transform.localPosition = localPosition;
 		obj.transform.localScale = Vector3.one;

@@ -61,7 +61,7 @@ public class UnitObject : TObject {
 
 	public void ReleaseStatus(EKUnitStatusType status)
 	{
-		currentStatus = (EKUnitStatusType)currentStatus & (~status);
+		currentStatus = currentStatus & (~status);
 	}
 
 	public bool isBoss
@@ -766,7 +766,7 @@ public class UnitObject : TObject {
 			targetPoint.y += yPos;
 			targetPoint.z += - 100f;
 			
-			EffectObjectPool.Instance.ShowObject((EffectType)unitItem.unitData.attackHitEffect, targetPoint, this);
+			EffectObjectPool.Instance.ShowObject(unitItem.unitData.attackHitEffect, targetPoint, this);
 			if (isCritical)
 			{
 				targetPoint.z -= 0.01f;
@@ -825,7 +825,7 @@ public class UnitObject : TObject {
 			targetPoint.y += yPos;
 			targetPoint.z += - 100f;
 			
-			EffectObjectPool.Instance.ShowObject((EffectType)unitItem.unitData.attackHitEffect, targetPoint, this);
+			EffectObjectPool.Instance.ShowObject(unitItem.unitData.attackHitEffect, targetPoint, this);
 			if (isCritical)
 			{
 				targetPoint.z -= 0.01f;
@@ -881,7 +881,7 @@ public class UnitObject : TObject {
 		targetPoint.y += yPos;
 		targetPoint.z += - 100f;
 
-		EffectObjectPool.Instance.ShowObject((EffectType)unitItem.unitData.attackHitEffect, targetPoint, this);
+		EffectObjectPool.Instance.ShowObject(unitItem.unitData.attackHitEffect, targetPoint, this);
 		if (isCritical)
 		{
 			targetPoint.z -= 0.01f;
@@ -1046,7 +1046,7 @@ public class UnitObject : TObject {
 			targetPoint.x += (targetObject.currentCamp == CampType.Player ? xPos :- xPos);
 			targetPoint.y += yPos;
 			targetPoint.z += - 100f;
-			EffectObjectPool.Instance.ShowObject((EffectType)unitItem.unitData.specialAttackHitEffect, targetPoint, this);
+			EffectObjectPool.Instance.ShowObject(unitItem.unitData.specialAttackHitEffect, targetPoint, this);
 			
 			if (isCritical)
 			{
@@ -1089,7 +1089,7 @@ public class UnitObject : TObject {
 			targetPoint.x += (targetObject.currentCamp == CampType.Player ? xPos :- xPos);
 			targetPoint.y += yPos;
 			targetPoint.z += - 100f;
-			EffectObjectPool.Instance.ShowObject((EffectType)unitItem.unitData.specialAttackHitEffect, targetPoint, this);
+			EffectObjectPool.Instance.ShowObject(unitItem.unitData.specialAttackHitEffect, targetPoint, this);
 			if (isCritical)
 			{
 				targetPoint.z -= 0.01f;
@@ -1149,7 +1149,7 @@ public class UnitObject : TObject {
 		targetPoint.x += (target.currentCamp == CampType.Player ? xPos :- xPos);
 		targetPoint.y += yPos;
 		targetPoint.z += - 100f;
-		EffectObjectPool.Instance.ShowObject((EffectType)unitItem.unitData.specialAttackHitEffect, targetPoint, this);
+		EffectObjectPool.Instance.ShowObject(unitItem.unitData.specialAttackHitEffect, targetPoint, this);
 		if (isCritical)
 		{
 			targetPoint.z -= 0.01f;

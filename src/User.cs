@@ -217,8 +217,7 @@ public class User
 		public string GetImgURL(int size = 0)
 		{
 			if (profileURL.Contains("http://graph.facebook.com/")) {
-				var str = profileURL;
-				return str.Replace("picture?type=large", "picture?&height=128&type=normal&width=128");
+				return profileURL.Replace("picture?type=large", "picture?&height=128&type=normal&width=128");
 			}
 			return profileURL;
 		}
@@ -1469,9 +1468,8 @@ public class User
 
 		public void UnlockAchievementForVS()
 		{
-			var p = pvpInfo.classForPVP;
 			var type = Lorneren.NativeAchievementType.PVP_Gold;
-			switch (p) {
+			switch (pvpInfo.classForPVP) {
 				case ClassForPVP.Black:		type = Lorneren.NativeAchievementType.PVP_Black;			break;
 				case ClassForPVP.Red:		type = Lorneren.NativeAchievementType.PVP_Red;			break;
 				case ClassForPVP.Brown:		type = Lorneren.NativeAchievementType.PVP_Brown;			break;
@@ -2424,8 +2422,7 @@ public class User
 	public static void Login(JSON.CallbackJSON callBack)
 	{
 		var deviceId = PlayerPrefsManager.GetUniqueID();
-		var tempUserType = SA_Singleton<HSPManager>.Instance.GetUserType;
-		var userType = tempUserType;
+		var userType = SA_Singleton<HSPManager>.Instance.GetUserType;
 		var username = SA_Singleton<HSPManager>.Instance.id;
 		var osType = string.Empty;
 		osType = "android";

@@ -253,7 +253,7 @@ public class ResultsTests : System.IDisposable
 	[Fact]
 	public void StageEndScoresStarsGivesTheRescuedUnitOnceAndTheSlotRespins()
 	{
-		GameServer server = LogInWithDeck(3, clearStageId: 2);
+		LogInWithDeck(3, clearStageId: 2);
 		JSONObject answer = null;
 		User.GameEnd(true, 2, new[] { 2 }, true, 60000, (status, data) => answer = data);
 		Engine.Run(5f, () => answer != null);

@@ -193,8 +193,7 @@ namespace CytaVan
 		protected int GetRandom(int nMin, int nMax)
 		{
 			uint rnd = WellRng.WELLRNG512();
-			int nRet = (int) (rnd % (nMax - nMin + 1)) + nMin;
-			return nRet;
+			return (int) (rnd % (nMax - nMin + 1)) + nMin;
 		}
 
 		protected void GetStrgIndexToSave(out int nIndex, out int nOldIndex)
@@ -221,8 +220,7 @@ namespace CytaVan
 
 		protected int GetTickTime()
 		{
-			int tick = Environment.TickCount;
-			return tick;
+			return Environment.TickCount;
 		}
 
 		protected void GetValue(byte[] pBuff, int nBuffSize)
