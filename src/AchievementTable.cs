@@ -78,7 +78,7 @@ public class AchievementData : ListDataBase
     {
         if (data != null)
         {
-            m_desc = new string[2];
+            m_desc = new string[(int)LangPack.LangType.MAX];
 
             foreach (string key in keyNames)
             {

@@ -72,7 +72,7 @@ public class CollectTable : DataTable
         foreach (JSONObject data in datas)
         {
             int groupId = -1;
-            string[] desc = new string[2];
+            string[] desc = new string[(int)LangPack.LangType.MAX];
             int[] unitList = null;
             int reward = 10;
             int rewartType = 1;

@@ -24,14 +24,14 @@ public class GoodsInfo
     public void SetCurrentGoods(int gameMoney, int cash, int friendPoint)
     {
         bool change = false;
-        change = goods[0] != gameMoney || goods[1] != cash || goods[2] != friendPoint;
+        change = goods[(int)GoodsType.GameMoney] != gameMoney || goods[(int)GoodsType.Cash] != cash || goods[(int)GoodsType.FriendPoint] != friendPoint;
 
-        goods[0] = gameMoney;
-        goods[1] = cash;
-        goods[2] = friendPoint;
+        goods[(int)GoodsType.GameMoney] = gameMoney;
+        goods[(int)GoodsType.Cash] = cash;
+        goods[(int)GoodsType.FriendPoint] = friendPoint;
 
         if (change && On_ChangeGoods != null)
-            On_ChangeGoods(goods[0], goods[1], goods[2]);
+            On_ChangeGoods(goods[(int)GoodsType.GameMoney], goods[(int)GoodsType.Cash], goods[(int)GoodsType.FriendPoint]);
     }
 
     public delegate void GoodsChange(int gameMoney, int cash, int trophyPoint);

@@ -483,7 +483,7 @@ public class HSPCoreExample : MonoBehaviour, HSPLoginCB, HSPLogoutCB, HSPReMappi
             textString.Append(HSPExampleUtil.GetDisplayCallbackResult("Ticket", HSPCore.GetInstance().GetTicket()));
             textString.Append(HSPExampleUtil.GetDisplayCallbackResult("Login type", HSPCore.GetInstance().GetLoginType()));
         }
-        else if (result.GetCode() == 1310829)
+        else if (result.GetCode() == HSPResult.HSPResultCode.HSP_RESULT_CODE_ALREADY_MAPPED_ACCOUNT_TO_SNO)
         {
             textString.Append(HSPExampleUtil.GetDisplayCallbackResult("Previous Member No", prevMemberNo));
         }

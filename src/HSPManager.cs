@@ -220,11 +220,11 @@ public class HSPManager : SA_Singleton<HSPManager>, HSPCore.HSPLoginCB, HSPCore.
 					{
 						if(authCode != "cancel")
 						{
-							callback.OnLogin(new HSPResult("LOGINSERVICE", 1, 0, null), false);
+							callback.OnLogin(new HSPResult("LOGINSERVICE", HSPResult.HSPResultCode.HSP_RESULT_CODE_ERROR, 0, null), false);
 						}
 						else
 						{
-							callback.OnLogin(new HSPResult("LOGINSERVICE", 16389, 0, null), false);
+							callback.OnLogin(new HSPResult("LOGINSERVICE", HSPResult.HSPResultCode.HSP_RESULT_CODE_USER_CANCELED, 0, null), false);
 						}
 					}	
 				}
@@ -282,11 +282,11 @@ public class HSPManager : SA_Singleton<HSPManager>, HSPCore.HSPLoginCB, HSPCore.
 				{
 					if(authCode != "cancel")
 					{
-						OnIdpIDMap(new HSPResult("HSPSERVICE", 1, 0, null), -1);
+						OnIdpIDMap(new HSPResult("HSPSERVICE", HSPResult.HSPResultCode.HSP_RESULT_CODE_ERROR, 0, null), -1);
 					}
 					else
 					{
-						OnIdpIDMap(new HSPResult("HSPSERVICE", 16389, 0, null), -1);
+						OnIdpIDMap(new HSPResult("HSPSERVICE", HSPResult.HSPResultCode.HSP_RESULT_CODE_USER_CANCELED, 0, null), -1);
 					}
 				}
 			});
@@ -395,7 +395,7 @@ public class HSPManager : SA_Singleton<HSPManager>, HSPCore.HSPLoginCB, HSPCore.
 	{
 		Loading.Disable("RequestMappingToAccount");
 
-		if(hspResult != null && hspResult.GetCode() == 0)
+		if(hspResult != null && hspResult.GetCode() == HSPResult.HSPResultCode.HSP_RESULT_CODE_SUCCESS)
 		{
 			PlayerPrefsManager.SetUserType(HSPCore.GetInstance().GetLoginType());
 		}

@@ -36,7 +36,7 @@ public class HSPMessage: IDisposable
     {
         if (memberNo < 1 || string.IsNullOrEmpty(message))
         {
-            HSPResult result = new HSPResult("HSPSERVICE", 4099, 0, "Failed to send push notification. Invalid parameter.");
+            HSPResult result = new HSPResult("HSPSERVICE", HSPResult.HSPResultCode.HSP_RESULT_CODE_INVALID_PARAMETER, 0, "Failed to send push notification. Invalid parameter.");
             callback.OnPushNotificationSend(result);
             return;
         }

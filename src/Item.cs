@@ -143,7 +143,7 @@ public class Message : Entity
 
     public long RemainMessageTime()
     {
-        return dateEnd.Ticks / 10000 - Timef.time.Ticks / 10000;
+        return dateEnd.Ticks / System.TimeSpan.TicksPerMillisecond - Timef.time.Ticks / System.TimeSpan.TicksPerMillisecond;
     }
     #region API Method
     public static void AsseptMessage(int messageId, JSON.CallbackJSON callBack = null)

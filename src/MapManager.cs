@@ -280,7 +280,7 @@ public class MapManager : MonoBehaviour
 
             for (int i = 0; i < 10; i++)
             {
-                Texture2D texture2d = ResourcesManager.LoadAsset<Texture2D>((AssetManager.AssetBundleType)(14 + mapType), string.Format("Stage{0}/stage{1}", mapType, i));
+                Texture2D texture2d = ResourcesManager.LoadAsset<Texture2D>(AssetManager.AssetBundleType.Texture_Stage0 + mapType, string.Format("Stage{0}/stage{1}", mapType, i));
                 if (texture2d == null)
                 {
                     break;

@@ -1907,7 +1907,7 @@ public class ObjectManager : MonoBehaviour
 		}
 	}
 
-	public void ShowFireBall(TObject.CampType targetType = 0)
+	public void ShowFireBall(TObject.CampType targetType = TObject.CampType.Player)
 	{
 		TObject target = GetFirstEnemyUnit(targetType);
 		if (target)

@@ -212,7 +212,7 @@ public class PVP
     public static bool GetEnemyUser(Action<bool> callBack)
     {
         // 적 대상을 갱신하는 조건: (1) 적유저가 1명도 없을 때, (2) 10초가 지났을 때.
-        if (mEnemyUsers.Count < 1 || (Timef.time.Ticks / 10000 - refreshEnemyTime.Ticks / 10000) > 10000)
+        if (mEnemyUsers.Count < 1 || (Timef.time.Ticks / TimeSpan.TicksPerMillisecond - refreshEnemyTime.Ticks / TimeSpan.TicksPerMillisecond) > 10000)
         {
             JSON.post(Config.URL_PVP_ENEMY, new Dictionary<string, object>() { }, (HttpManager.HttpStatus httpStatus, JSONObject data) =>
             {

@@ -591,7 +591,7 @@ public class StageTable : Lorneren.DataTable
             int farMapType = -1;
 
             string stageName = string.Empty;
-            string[] stageDesc = new string[2];
+            string[] stageDesc = new string[(int)LangPack.LangType.MAX];
             SoundManager.bgmSoundName bgm = SoundManager.bgmSoundName.ingame_basic;
 
             StageData.VConditionType vConditionType = StageData.VConditionType.Nomal;

@@ -11,17 +11,17 @@ public class Timef
 
 	public static long ToTimestamp(DateTime time)
 	{
-		return time.Ticks / 10000 + timeSyncPrefix;
+		return time.Ticks / TimeSpan.TicksPerMillisecond + timeSyncPrefix;
 	}
 
 	public static DateTime time
 	{
-		get { return ToDateTime((DateTime.Now.Ticks / 10000 + timeSyncPrefix) / 1000d); }
+		get { return ToDateTime((DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond + timeSyncPrefix) / 1000d); }
 	}
 
 	public static long timestamp
 	{
-		get { return DateTime.Now.Ticks / 10000 + timeSyncPrefix; }
-		set { timeSyncPrefix = -DateTime.Now.Ticks / 10000 + value; }
+		get { return DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond + timeSyncPrefix; }
+		set { timeSyncPrefix = -DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond + value; }
 	}
 }

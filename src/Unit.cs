@@ -194,7 +194,7 @@ public class Unit : Entity
 	
 	public long RemainTime()
 	{
-		return lastUsed.AddHours(1).Ticks/10000 - Timef.time.Ticks/10000;
+		return lastUsed.AddHours(1).Ticks/TimeSpan.TicksPerMillisecond - Timef.time.Ticks/TimeSpan.TicksPerMillisecond;
 	}
 	
 	public void SetLevel( int level, int exp )

@@ -229,8 +229,8 @@ public class UnitData : Entity
     public UnitData(JSONObject data = null)
         : base(null)
     {
-        this.m_name = new string[2];
-        this.m_desc = new string[2];
+        this.m_name = new string[(int)LangPack.LangType.MAX];
+        this.m_desc = new string[(int)LangPack.LangType.MAX];
         
         // 初期設定
         this.Init(data);

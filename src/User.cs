@@ -265,7 +265,7 @@ public class User
 				pvpInfo.loseCount			= jPvpInfo.GetInt("loseCount");
 				pvpInfo.winningStreak		= jPvpInfo.GetInt("winningStreak");
 				pvpInfo.pvpRankPercent		= jPvpInfo.GetInt("pvpRankPercent");
-				pvpInfo.classForPVP			= (ClassForPVP)Mathf.Clamp(jPvpInfo.GetInt("classForPVP"), 1, 8);
+				pvpInfo.classForPVP			= (ClassForPVP)Mathf.Clamp(jPvpInfo.GetInt("classForPVP"), (int)ClassForPVP.Gold, (int)ClassForPVP.White);
 			}
 
 			requestId			= data.GetInt(		"requestId"			, -1			);
@@ -326,7 +326,7 @@ public class User
 				if (jPvpInfo.Get("loseCount")		!= null)		pvpInfo.loseCount			= jPvpInfo.GetInt("loseCount");
 				if (jPvpInfo.Get("winningStreak")	!= null)		pvpInfo.winningStreak		= jPvpInfo.GetInt("winningStreak");
 				if (jPvpInfo.Get("pvpRankPercent")	!= null)		pvpInfo.pvpRankPercent		= jPvpInfo.GetInt("pvpRankPercent");
-				if (jPvpInfo.Get("classForPVP")		!= null)		pvpInfo.classForPVP			= (ClassForPVP)Mathf.Clamp(jPvpInfo.GetInt("classForPVP"), 1, 8);
+				if (jPvpInfo.Get("classForPVP")		!= null)		pvpInfo.classForPVP			= (ClassForPVP)Mathf.Clamp(jPvpInfo.GetInt("classForPVP"), (int)ClassForPVP.Gold, (int)ClassForPVP.White);
 			}
 
 			if (data.Get("requestId")		!= null)			requestId			= data.GetInt(		"requestId"			, -1			);
@@ -413,7 +413,7 @@ public class User
 
 		public virtual void UpdateDetailInfo(System.Action<bool> callBack = null, bool isforced = false)
 		{
-			if (isforced || m_unitSlot.isUnitSlotEmpty() || (Timef.time.Ticks / 10000 - lastDetailInfoUpdated.Ticks / 10000 > 300000 ) ) {
+			if (isforced || m_unitSlot.isUnitSlotEmpty() || (Timef.time.Ticks / System.TimeSpan.TicksPerMillisecond - lastDetailInfoUpdated.Ticks / System.TimeSpan.TicksPerMillisecond > 300000 ) ) {
 
 				var target	= (User.myInfo != null && User.myInfo.friends.ContainsKey(id) ? "friend" : "userInfo");
 
@@ -442,12 +442,12 @@ public class User
 
 		public long RemainCallTime()
 		{
-			return lastCall.AddHours(1).Ticks / 10000 - Timef.time.Ticks / 10000;
+			return lastCall.AddHours(1).Ticks / System.TimeSpan.TicksPerMillisecond - Timef.time.Ticks / System.TimeSpan.TicksPerMillisecond;
 		}
 
 		public long RemainFriendPointTime()
 		{
-			return lastFriendShip.AddHours(24).Ticks / 10000 - Timef.time.Ticks / 10000;
+			return lastFriendShip.AddHours(24).Ticks / System.TimeSpan.TicksPerMillisecond - Timef.time.Ticks / System.TimeSpan.TicksPerMillisecond;
 		}
 
 		public float GetCurrentExpPercent()
@@ -1592,7 +1592,7 @@ public class User
 				pvpInfo.loseCount			= jPvpInfo.GetInt("loseCount");
 				pvpInfo.winningStreak		= jPvpInfo.GetInt("winningStreak");
 				pvpInfo.pvpRankPercent		= jPvpInfo.GetInt("pvpRankPercent");
-				pvpInfo.classForPVP			= (ClassForPVP)Mathf.Clamp(jPvpInfo.GetInt("classForPVP"), 1, 8);
+				pvpInfo.classForPVP			= (ClassForPVP)Mathf.Clamp(jPvpInfo.GetInt("classForPVP"), (int)ClassForPVP.Gold, (int)ClassForPVP.White);
 			}
 
 			requestId			= data.GetInt(		"requestId"			, -1);
@@ -1723,7 +1723,7 @@ public class User
 				if (jPvpInfo.Get("loseCount") != null)			pvpInfo.loseCount			= jPvpInfo.GetInt("loseCount");
 				if (jPvpInfo.Get("winningStreak") != null)		pvpInfo.winningStreak		= jPvpInfo.GetInt("winningStreak");
 				if (jPvpInfo.Get("pvpRankPercent") != null)		pvpInfo.pvpRankPercent		= jPvpInfo.GetInt("pvpRankPercent");
-				if (jPvpInfo.Get("classForPVP") != null)		pvpInfo.classForPVP			= (ClassForPVP)Mathf.Clamp(jPvpInfo.GetInt("classForPVP"), 1, 8);
+				if (jPvpInfo.Get("classForPVP") != null)		pvpInfo.classForPVP			= (ClassForPVP)Mathf.Clamp(jPvpInfo.GetInt("classForPVP"), (int)ClassForPVP.Gold, (int)ClassForPVP.White);
 			}
 
 			if (data.Get("requestId")		!= null)			requestId			= data.GetInt(		"requestId"			, -1);
@@ -1854,7 +1854,7 @@ public class User
 		public override void UpdateDetailInfo(System.Action<bool> callBack = null, bool isforced = false)
 		{
 			if (isforced
-				|| (Timef.time.Ticks / 10000 - lastDetailInfoUpdated.Ticks / 10000 > 300000)
+				|| (Timef.time.Ticks / System.TimeSpan.TicksPerMillisecond - lastDetailInfoUpdated.Ticks / System.TimeSpan.TicksPerMillisecond > 300000)
 				|| (Timef.time.DayOfYear != lastDetailInfoUpdated.DayOfYear)) {
 
 				var entities = new List<Dictionary<string, object>>();
@@ -1953,7 +1953,7 @@ public class User
 
 			if (!mUpdateInfoTimes.ContainsKey(lobbyState)
 				|| isforced
-				|| (Timef.time.Ticks / 10000 - mUpdateInfoTimes[lobbyState].Ticks / 10000 > 60000)
+				|| (Timef.time.Ticks / System.TimeSpan.TicksPerMillisecond - mUpdateInfoTimes[lobbyState].Ticks / System.TimeSpan.TicksPerMillisecond > 60000)
 				|| (Timef.time.DayOfYear != mUpdateInfoTimes[lobbyState].DayOfYear)) {
 
 				var entities = new List<Dictionary<string, object>>();
@@ -2086,7 +2086,7 @@ public class User
 
         public void UpdateInfo(System.Action<bool> callBack = null)
 		{
-			if (Timef.time.Ticks / 10000 - lastInfoUpdateTime.Ticks / 10000 > 60000 || Timef.time.DayOfYear != lastDetailInfoUpdated.DayOfYear) {
+			if (Timef.time.Ticks / System.TimeSpan.TicksPerMillisecond - lastInfoUpdateTime.Ticks / System.TimeSpan.TicksPerMillisecond > 60000 || Timef.time.DayOfYear != lastDetailInfoUpdated.DayOfYear) {
 
 				User.RequestEntity(new List<Dictionary<string, object>>() {
 					Util.CreateEntityReq("user",		-1,					new object[] { "*", "messages", "wealth", "events" }, null),

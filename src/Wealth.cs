@@ -179,14 +179,13 @@ public class Wealth : Entity {
 					bool success = data.GetBoolean("success");
 					int responseStatus = data.GetInt("status");
 
-					int logType = 4;
 					Dictionary<string, string> logData = new Dictionary<string, string>();
 					logData.Add("productID", product.id.ToString());
 					logData.Add("productType", product.productType.ToString());
 					logData.Add("productTake", product.takePrice.ToString());
 					logData.Add("priceType", product.priceType.ToString());
 					logData.Add("price", product.price.ToString());
-					SendLog.Send((SendLog.LogType)logType, logData);
+					SendLog.Send(SendLog.LogType.BuyProduct, logData);
 
 					if (callBack != null) {
 						callBack(status, data);
@@ -245,14 +244,13 @@ public class Wealth : Entity {
 				int responseStatus = data.GetInt("status");
 				
 
-				int logType = 4;
 				Dictionary<string, string> logData = new Dictionary<string, string>();
 				logData.Add("productID", product.id.ToString());
 				logData.Add("productType", product.productType.ToString());
 				logData.Add("productTake", product.takePrice.ToString());
 				logData.Add("priceType", product.priceType.ToString());
 				logData.Add("price", product.price.ToString());
-				SendLog.Send((SendLog.LogType)logType, logData);
+				SendLog.Send(SendLog.LogType.BuyProduct, logData);
 
 				if (callBack != null) {
 					callBack(status, data);
@@ -291,7 +289,6 @@ public class Wealth : Entity {
 					if (product.priceType == Wealth.WealthType.market) {
 						HSPPaymentProductInfo info = SA_Singleton<BillingManager>.Instance.GetProductDetailInfo(product.data);
 						if (product != null && info != null) {
-							int logType2 = 3;
 							Dictionary<string, string> logData2 = new Dictionary<string, string>();
 							logData2.Add("productID", product.id.ToString());
 							logData2.Add("productType", product.productType.ToString());
@@ -303,18 +300,17 @@ public class Wealth : Entity {
 							logData2.Add(AppsFlyer.AFInAppEvents.PRICE, info.GetPrice().ToString());
 							logData2.Add(AppsFlyer.AFInAppEvents.QUANTITY, "1");
 							logData2.Add(AppsFlyer.AFInAppEvents.REVENUE, info.GetPrice().ToString());
-							SendLog.Send((SendLog.LogType)logType2, logData2);
+							SendLog.Send(SendLog.LogType.Purchase, logData2);
 						}
 					} else {
 						if (product != null) {
-							int logType2 = 4;
 							Dictionary<string, string> logData2 = new Dictionary<string, string>();
 							logData2.Add("productID", product.id.ToString());
 							logData2.Add("productType", product.productType.ToString());
 							logData2.Add("productTake", product.takePrice.ToString());
 							logData2.Add("priceType", product.priceType.ToString());
 							logData2.Add("price", product.price.ToString());
-							SendLog.Send((SendLog.LogType)logType2, logData2);
+							SendLog.Send(SendLog.LogType.BuyProduct, logData2);
 						}
 					}
 

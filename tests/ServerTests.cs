@@ -163,7 +163,7 @@ public class ServerTests
 		Engine.Run(10f, () => lobbyAsked);
 		Assert.True(lobbyAsked);
 		Assert.Null(User.myInfo);
-		Assert.Equal(0, PlayerPrefs.GetInt("userType", -1));
+		Assert.Equal((int)HSPCore.HSPLoginType.UNKNOWN, PlayerPrefs.GetInt("userType", -1));
 		Assert.Equal(0, PlayerPrefs.GetInt("AlreadyLogin", -1));
 	}
 
@@ -248,7 +248,7 @@ public class ServerTests
 		Assert.Equal(new[] { HttpManager.HttpStatus.Ok, HttpManager.HttpStatus.Ok }, answers);
 		Assert.False((bool)server.account["push"]);
 		Assert.Equal("en", (string)server.account["lang"]);
-		Assert.Equal(1, PlayerPrefs.GetInt("LangType", 0));
+		Assert.Equal((int)LangPack.LangType.ENG, PlayerPrefs.GetInt("LangType", 0));
 		Assert.Equal("Enter a coupon number", LangPack.Get("InputCoupon"));
 
 		var sound = SoundManager.instance;

@@ -55,7 +55,7 @@ public class WorldMapTests
 		manager.RequestMappingToAccount(HSPCore.HSPMappingType.GOOGLE, false, google);
 		manager.RequestMappingToAccount(HSPCore.HSPMappingType.FACEBOOK, false, facebook);
 		Engine.Run(0.5f, () => facebook.result != null);
-		Assert.Equal(1, google.result.GetCode());
+		Assert.Equal(HSPResult.HSPResultCode.HSP_RESULT_CODE_ERROR, google.result.GetCode());
 		Assert.Equal(HSPResult.HSPResultCode.HSP_RESULT_CODE_USER_CANCELED, facebook.result.GetCode());
 		Assert.Equal(HSPCore.HSPLoginType.GUEST, PlayerPrefsManager.GetUserType());
 

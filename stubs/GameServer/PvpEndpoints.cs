@@ -69,7 +69,7 @@ public partial class GameServer
 			if (point >= Cell(row, "needPoint") && (needRank == 0 || (rank > 0 && rank <= needRank)))
 				return Cell(row, "rank");
 		}
-		return 8;
+		return (int)User.ClassForPVP.White;
 	}
 
 	// the deck for PVP: each slot the player's own unit, summon or item with its appear time

@@ -49,12 +49,12 @@ public partial class GameServer
 	{
 		int type = Cell(product, "type");
 		int number = Cell(product, "takePrice");
-		if (type == 10)
+		if (type == (int)ProductData.ProductType.Slot)
 		{
 			JsonObject team = user["unitSlot"].AsObject();
 			team["slotNumber"] = (int)team["slotNumber"] + number;
 		}
-		else if (type == 11)
+		else if (type == (int)ProductData.ProductType.Package)
 		{
 			string[] contents = product["data"].Split('/');
 			Give(contents[0], int.Parse(contents[1]), number);
