@@ -89,9 +89,7 @@ public partial class GameServer
 
 	protected JsonArray List(string name)
 	{
-		if (user[name] == null)
-			user[name] = new JsonArray();
-		return user[name].AsArray();
+		return List(user, name);
 	}
 
 	// the stored entity with that id in the list, or null

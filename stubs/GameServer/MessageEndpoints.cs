@@ -40,7 +40,7 @@ public partial class GameServer
 	[Endpoint("/message/friend")]
 	private JsonObject MessageFriend(JsonObject query)
 	{
-		JsonObject friend = List("friends").FirstOrDefault(f => (int)f["id"] == (int)query["friendId"]) as JsonObject;
+		JsonObject friend = FindIn("friends", (int)query["friendId"]);
 		if (friend == null)
 			return Fail(StatusNotFound, "No friend " + query["friendId"] + ".");
 		DateTime last = DateTime.ParseExact(Text(friend, "lastFriendShip", "20000101000000"), "yyyyMMddHHmmss", CultureInfo.InvariantCulture);

@@ -112,9 +112,8 @@ public partial class GameServer
 		if (failed != null)
 			return failed;
 		int type = (int)product["type"];
-		string[] wealthTakes = { "star", "gold", "stone", "friendPoint" };
-		if (type >= 0 && type < wealthTakes.Length)
-			Give(wealthTakes[type], 0, (int)product["takePrice"]);
+		if (type >= 0 && type < s_wealthTakes.Length)
+			Give(s_wealthTakes[type], 0, (int)product["takePrice"]);
 		else if (type == 4 || type == 5)
 			AddWealth(type == 4 ? "pvpShopPoint" : "pvpTicket", (int)product["takePrice"]);
 		else

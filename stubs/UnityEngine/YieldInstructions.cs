@@ -13,7 +13,6 @@ namespace UnityEngine
 		internal IEnumerator m_routine;
 		internal string m_methodName;
 		internal bool m_done;
-		internal Coroutine m_waitingFor;     // nested coroutine this one waits on
 		internal object m_wait;              // the current yield value
 		internal int m_yieldFrame;
 		internal float m_resumeTime;
