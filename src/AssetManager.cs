@@ -77,7 +77,7 @@ public class AssetManager : MonoBehaviour
 		None = 0,
 
         /// <summary>
-        /// 현재 사운드는 에셋번들로 사용하지 않고 riffpack 으로 사용중.
+        /// 현재 사운드는 에셋번들로 사용하지 않고 Resources 로 사용중.
         /// 그래서 로딩, 및 로딩 순서에서 제외되어 있음.
         /// </summary>
 		Sound,
