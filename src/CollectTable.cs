@@ -73,7 +73,7 @@ public class CollectTable : DataTable
         {
             int groupId = -1;
             string[] desc = new string[(int)LangPack.LangType.MAX];
-            int[] unitList = null;
+            int[] unitList = new int[0];
             int reward = 10;
             int rewartType = 1;
             foreach (string key in keyNames)

@@ -12,7 +12,7 @@ public class CollectionPageObject : ListObjectBase
 	{
 		for(int i=0; i<unitInfoUIs.Length; i++)
 		{
-			if(collectionPageData.CollectionPageItem.unitList != null && i < collectionPageData.CollectionPageItem.unitList.Length)
+			if(i < collectionPageData.CollectionPageItem.unitList.Length)
 			{
 				int unitId = collectionPageData.CollectionPageItem.unitList[i];
 				if(User.myInfo.unitCollectIds.ContainsKey(unitId))

@@ -895,7 +895,7 @@ public class User
 
 					var isAchieved = true;
 
-					for (var i = 0; collectTable.unitList != null && i < collectTable.unitList.Length; i++) {
+					for (var i = 0; i < collectTable.unitList.Length; i++) {
 						var unitId = collectTable.unitList[i];
 						if (!User.myInfo.unitCollectIds.ContainsKey(unitId)) {
 							isAchieved = false;
@@ -916,7 +916,7 @@ public class User
 		{
 			if (0 <= collectId && collectId < CollectTable.itemDataList.Count)
 			{
-				for (var i = 0; CollectTable.itemDataList[collectId].unitList != null && i < CollectTable.itemDataList[collectId].unitList.Length; i++)
+				for (var i = 0; i < CollectTable.itemDataList[collectId].unitList.Length; i++)
 				{
 					var unitId = CollectTable.itemDataList[collectId].unitList[i];
 
