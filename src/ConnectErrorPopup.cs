@@ -193,6 +193,9 @@ public class ConnectErrorPopup : MonoBehaviour
 						
 			if(animTimer >= 0.6)
 			{
+				Destroy(m_instance.gameObject);
+				m_instance = null;
+
 				if( isClickOk)
 				{
 					if(m_okAction != null)
@@ -207,9 +210,6 @@ public class ConnectErrorPopup : MonoBehaviour
 						m_noAction();	
 					}
 				}
-
-				Destroy(m_instance.gameObject);
-				m_instance = null;
 			}
 		}
 	}

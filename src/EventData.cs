@@ -82,7 +82,7 @@ public class EventData : global::Entity
         value = data.GetInt("value", 0);
 
         string tempdata = data.GetString("datas");
-        string[] tempstr = tempdata.Split(',');
+        string[] tempstr = tempdata.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
         datas = new List<int>();
         for (int i = 0; i < tempstr.Length; i++)
@@ -114,7 +114,7 @@ public class EventData : global::Entity
         if (data.Get("datas") != null)
         {
             string tempdata = data.GetString("datas");
-            string[] tempstr = tempdata.Split(',');
+            string[] tempstr = tempdata.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
             datas = new List<int>();
             for (int i = 0; i < tempstr.Length; i++)

@@ -219,7 +219,8 @@ public class SpineAnimationManager : baseObject
 			Play();
 
 		m_currentTrack = m_animationState.AddAnimation(track, animationName, loop, 
-			(m_currentTrack != null ? m_currentTrack.endTime - m_currentTrack.time : 0));
+			delay + (m_currentTrack != null ? m_currentTrack.endTime - m_currentTrack.time : 0));
+		m_currentTrack.timeScale = speed;
 		return true;
 	}
 

@@ -282,9 +282,9 @@ public class Stage : Entity {
 	{
 		if(!StageTable.stageDataList.ContainsKey(stageId)) // 스테이지 정보 없음
 			return false;
-		if(eventData != null && stageId > 1000 && stageId <= 2000)
+		if(stageId > 1000 && stageId <= 2000)
 		{
-			if(!eventData.isOnEvent() || !eventData.datas.Contains(stageId)) // 이벤트 기간 아님, 혹은 이벤트 보너스, EFC 로드뷰에 해당하는 스테이지가 아님
+			if(eventData == null || !eventData.isOnEvent() || !eventData.datas.Contains(stageId)) // 이벤트 기간 아님, 혹은 이벤트 보너스, EFC 로드뷰에 해당하는 스테이지가 아님
 				return false;
 		}
 		if(stageId < 1000 && stageId > User.myInfo.stage.clearStageId + 1) // 월드 스테이지 방어 처리

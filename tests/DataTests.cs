@@ -154,7 +154,8 @@ public class DataTests
 		Assert.Equal(3, GameStatusTable.OpenStageLv_Auto);
 	}
 
-	// normal stages open up to clearStageId + 1; an event stage is valid when a running bonus or extra event lists it, or no such event runs
+	// normal stages open up to clearStageId + 1; an event stage is valid only when a running bonus or extra event lists it;
+	// an event with no stage list (a gold bonus) loads, and an empty list in its update keeps its times
 	[Fact]
 	public void StageLockAndValidityFollowTheClearedStageAndEvents()
 	{
@@ -168,12 +169,16 @@ public class DataTests
 		Assert.True(Stage.ValidStage(3, User.myInfo));
 		Assert.False(Stage.ValidStage(4, User.myInfo));
 		Assert.False(Stage.ValidStage(999, User.myInfo));
-		Assert.True(Stage.ValidStage(1001, User.myInfo));
+		Assert.False(Stage.ValidStage(1001, User.myInfo));
 
 		User.myInfo.UpdateEvents(new JSONObject("{\"e\":[{\"id\":1,\"type\":\"bonusStage\",\"datas\":\"1002\"},{\"id\":2,\"type\":\"extraStage\",\"datas\":\"1003\"}]}").GetJSONList("e"));
 		Assert.False(Stage.ValidStage(1001, User.myInfo));
 		User.myInfo.UpdateEvents(new JSONObject("{\"e\":[{\"id\":1,\"type\":\"bonusStage\",\"datas\":\"1001,1002\"},{\"id\":2,\"type\":\"extraStage\",\"datas\":\"1003\"}]}").GetJSONList("e"));
 		Assert.True(Stage.ValidStage(1001, User.myInfo));
+		User.myInfo.UpdateEvent(new JSONObject("{\"id\":3,\"type\":\"goldBonus\",\"value\":2}"));
+		User.myInfo.UpdateEvent(new JSONObject("{\"id\":3,\"type\":\"goldBonus\",\"datas\":\"\",\"endTime\":\"20000101000000\"}"));
+		EventData gold = User.myInfo.GetEventData(EventData.EventType.goldBonus)[0];
+		Assert.Equal(new object[] { 2, 0, false }, new object[] { gold.value, gold.datas.Count, gold.isOnEvent() });
 		User.myInfo.UpdateEvents(new System.Collections.Generic.List<JSONObject>());
 	}
 

@@ -293,6 +293,12 @@ public class LobbyTests
 		Assert.Equal(LobbyUIManager.LobbyState.Login, lobby.currentState);
 		Assert.Equal(TitleUI.LoginState.GameLogin, lobby.titleUI.currentLoginState);
 		Assert.Equal(LangPack.Get("ConnectError"), ConnectErrorPopup.Instance.descLabel.text);
+
+		// a retry that fails again at once, from inside its callback, keeps the popup it shows
+		ConnectErrorPopup.ShowRetryPopup(() => ConnectErrorPopup.ShowRetryPopup("again", () => { }));
+		ConnectErrorPopup.Instance.OnClickOkButton();
+		Engine.Run(2f);
+		Assert.Equal("again", ConnectErrorPopup.Instance.descLabel.text);
 	}
 
 	// The logout reloads the lobby on its title, which logs in once (the lobby left behind does not)
